@@ -1,0 +1,276 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using JetComponentFactory.Application;
+using Solnolia.Common.COM;
+using Solnolia.Common.Components.Debug;
+using Solnolia.Common.Components.MsgHandlerControl;
+
+namespace Solnolia.Controls.GuiThread
+{
+  [ComVisible(false)]
+  public class GuiThread : MsgHandlerControl
+  {
+    private static readonly object StaticGate = new object();
+    private static GuiThread _instance;
+    private Thread _thread;
+    private NativeWindow _nativeJvsWindow;
+
+    public static GuiThread Instance
+    {
+      get
+      {
+        lock (StaticGate)
+        {
+          if (_instance == null)
+          {
+            _instance = new GuiThread();
+          }
+
+          _instance.HandleDisposed();
+          return _instance;
+        }
+      }
+    }
+
+    internal static bool WaitWhileInit(TimeSpan time)
+    {
+      return Instance.WaitWhileInitialization(time);
+    }
+
+
+    public static void WaitWhileDispose(TimeSpan time)
+    {
+      Instance.WaitWhileDisposing(time);
+    }
+
+    // ReSharper disable once InconsistentNaming
+    internal static void SetManagedControlActive()
+    {
+      if (JVSCallbackSink != null)
+      {
+        Instance.ExecuteRequest(new Action(delegate { JVSCallbackSink.OnManagedControlActive(); }));
+      }
+    }
+
+    // ReSharper disable once InconsistentNaming
+    public static IJVSCallbackSink JVSCallbackSink
+    {
+      get { return Instance.JvsCallbackSink as IJVSCallbackSink; }
+    }
+
+    private readonly System.Threading.ManualResetEvent _initialized = new System.Threading.ManualResetEvent(false);
+
+    private GuiThread()
+    {
+      NativeWindows = new System.Collections.Generic.HashSet<NativeWindow>();
+      _thread = new Thread(RunMessageLoop);
+      _thread.SetApartmentState(System.Threading.ApartmentState.STA);
+      _thread.IsBackground = false;
+      _thread.Name = "DotNetGUIThread";
+      _thread.Start();
+    }
+
+    protected override void OnDisposing()
+    {
+      _initialized.Reset();
+      ControlEventObserver.DetachAllControls();
+      ReleaseJvsCallbackSink();
+      System.Windows.Forms.Application.ExitThread();
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+      // is needed for ApplicationContext version
+      // when the kernel requests the disposing of all application forms.
+      _nativeJvsWindow = null;
+      NativeWindows.All(nativeWindow =>
+      {
+        nativeWindow.ReleaseHandle();
+        return true;
+      });
+      NativeWindows.Clear();
+      base.Dispose(disposing);
+    }
+
+    private bool WaitWhileInitialization(TimeSpan time)
+    {
+      HandleDisposed();
+      return _initialized != null && _initialized.WaitOne(time);
+    }
+
+    private void WaitWhileDisposing(TimeSpan time)
+    {
+      if (_thread == System.Threading.Thread.CurrentThread)
+      {
+        return;
+      }
+
+      lock (_gate)
+      {
+        if (_disposed)
+        {
+          return;
+        }
+      }
+
+      ExecuteRequest(new Action<bool>(Dispose), false);
+      _thread.Join(time);
+      _thread = null;
+    }
+
+    private object JvsCallbackSink { get; set; }
+
+    // ReSharper disable once InconsistentNaming
+    public void SetJvsCallbackSink(IntPtr callbackSinkPtr)
+    {
+      WaitWhileInitialization(TimeSpan.FromSeconds(30.0));
+      ExecuteRequest(new Action(ReleaseJvsCallbackSink));
+      ExecuteRequest(new Action<IntPtr>(CreateJvsCallbackSink), callbackSinkPtr);
+    }
+
+    // ReSharper disable once InconsistentNaming
+    private void ReleaseJvsCallbackSink()
+    {
+      if (JvsCallbackSink == null)
+      {
+        return;
+      }
+
+      try
+      {
+        Marshal.ReleaseComObject(JvsCallbackSink);
+      }
+      catch (Exception e)
+      {
+        Trace.WriteLine("GuiThread.ReleaseCallbackSink: " + Environment.NewLine + e.Message);
+      }
+      finally
+      {
+        JvsCallbackSink = null;
+      }
+    }
+
+    // ReSharper disable once InconsistentNaming
+    private void CreateJvsCallbackSink(IntPtr callbackSinkPtr)
+    {
+      if (JvsCallbackSink != null)
+      {
+        return;
+      }
+
+      if (callbackSinkPtr.Equals(IntPtr.Zero))
+      {
+        return;
+      }
+
+      try
+      {
+        JvsCallbackSink = Marshal.GetObjectForIUnknown(callbackSinkPtr);
+        if (JvsCallbackSink == null)
+        {
+          throw new NullReferenceException("Cannot connect to JVS Callbacksink!");
+        }
+      }
+      catch (Exception e)
+      {
+        Trace.WriteLine("GuiThread.CreateCallbackSink(): " + Environment.NewLine + e.Message);
+      }
+    }
+
+    private static void CurrentDomainUnhandledException(object sender, UnhandledExceptionEventArgs e)
+    {
+      var exception = e.ExceptionObject as Exception;
+      if (exception == null)
+      {
+        Trace.WriteLine("UnhandledExceptionHandler:" + Environment.NewLine + "Application is terminating: " +
+                        e.IsTerminating);
+      }
+      else
+      {
+        Trace.WriteLine("UnhandledExceptionHandler:" + Environment.NewLine + "Application is terminating: " +
+                        e.IsTerminating + Environment.NewLine + "Unhandled Exception: " + Environment.NewLine +
+                        exception);
+      }
+    }
+
+    private void RunMessageLoop()
+    {
+      System.Windows.Forms.Application.OleRequired();
+      System.Windows.Forms.Application.EnableVisualStyles();
+      System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(true);
+
+      AppDomain.CurrentDomain.UnhandledException += CurrentDomainUnhandledException;
+
+      using (new ComMessageFilterImpl(false))
+      {
+        CreateControl();
+
+        if (_initialized != null)
+        {
+          _initialized.Set();
+        }
+
+        while (!_disposed)
+        {
+          try
+          {
+            // ApplicationContext version
+            System.Windows.Forms.Application.Run();
+          }
+          catch (Exception e)
+          {
+            Trace.WriteLine(e.ToString());
+          }
+        }
+      }
+    }
+
+    // ReSharper disable once IdentifierTypo
+    public NativeWindow GetJvsWnd()
+    {
+      if (_nativeJvsWindow == null)
+      {
+        _nativeJvsWindow = GetWindowWrapper(Process.GetCurrentProcess().MainWindowHandle);
+      }
+
+      return _nativeJvsWindow;
+    }
+
+    #region native window wrapper
+
+    private System.Collections.Generic.HashSet<NativeWindow> NativeWindows { get; set; }
+
+    internal NativeWindow GetWindowWrapper(IntPtr nativeWnd)
+    {
+      return WaitForExecuteRequest(new Func<NativeWindow>(delegate { return CreateWindowWrapper(nativeWnd); }));
+    }
+
+    private NativeWindow CreateWindowWrapper(IntPtr nativeWnd)
+    {
+      var wrap = NativeWindow.FromHandle(nativeWnd);
+      if (wrap == null)
+      {
+        wrap = new NativeWindow();
+        wrap.AssignHandle(nativeWnd);
+      }
+      else if (NativeWindows.Contains(wrap))
+      {
+        return wrap;
+      }
+
+      if (NativeWindows.Add(wrap))
+      {
+        return wrap;
+      }
+
+      wrap.ReleaseHandle();
+      return null;
+    }
+
+    #endregion
+  }
+}

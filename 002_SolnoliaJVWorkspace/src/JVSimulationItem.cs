@@ -1,0 +1,16 @@
+using System;
+using System.Xml;
+
+namespace Solnolia.JVWorkspace
+{
+    public class JVSimulationItem : JVWorkspaceItemBase
+    {
+        #region contruction
+        public JVSimulationItem(JVWorkspaceItemBase parent, String sFilePath, XmlElement ParentXmlNode)
+            : base(parent, sFilePath, ParentXmlNode, Common.DataTypes.JetViewSystem.WorkspaceItemType.None)
+        {
+            this.Name = "<unknown display name>";
+        }
+        #endregion
+    }
+}

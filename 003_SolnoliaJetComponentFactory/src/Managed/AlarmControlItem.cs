@@ -1,0 +1,81 @@
+using System;
+
+namespace Solnolia.JetComponentFactory.Managed
+{
+    public class AlarmControlItem : ObjectPoolItem, IEquatable<AlarmControlItem>
+    {
+        #region Static Helper Methods
+
+        public static AlarmControlItem Get(uint id, ObjectPool objectPool)
+        {
+            AlarmControlItem result;
+            result = id >= 1 && objectPool != null
+                             ? (AlarmControlItem)(objectPool.WaitUntilLoaded()
+                                                   ? objectPool.GetObjectPoolItemById(id) as AlarmControlItem
+                                                   : null)
+                             : null;
+            return result;
+        }
+
+        #endregion
+
+        #region IEquatable<AlarmControlItem>
+
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual bool Equals(AlarmControlItem other)
+        {
+            bool result = base.Equals(other);
+            return result;
+        }
+
+        #endregion
+
+        #region Constructors
+
+        protected unsafe AlarmControlItem(INativeVisual* pNativeAlarmControl, ObjectPool objectPool)
+            : base((INativeBaseObject*)pNativeAlarmControl, objectPool)
+        {
+        }
+
+        #endregion
+
+        #region IDisposable Members
+
+        private void DisposeManagedResources()
+        {
+        }
+
+        private void ReleaseNativeResources()
+        {
+        }
+
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(bool disposing)
+        {
+            if(disposing)
+            {
+                try
+                {
+                    this.DisposeManagedResources();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                try
+                {
+                    this.ReleaseNativeResources();
+                }
+                finally
+                {
+                    base.Dispose(false);
+                }
+            }
+        }
+
+        #endregion
+    }
+}

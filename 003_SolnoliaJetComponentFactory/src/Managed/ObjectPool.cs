@@ -1,0 +1,399 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Solnolia.JetComponentFactory.Managed
+{
+    public partial class ObjectPool : IDisposable
+    {
+        public static int DefaultWaitIntervalMs = -1;
+
+        #region Constructors
+
+        public unsafe ObjectPool(INativeObjectPool* pNativeObjectPool)
+        {
+            this._disposed = false;
+            this._syncObject = new object();
+            this._createdItems = new Dictionary<IntPtr, ObjectPoolItem>();
+            this._nativeMasks = new Dictionary<string, IntPtr>();
+            this._pNativeObjectPool = pNativeObjectPool;
+            this._loaded = new ManualResetEvent(false);
+        }
+
+        #endregion
+
+        #region Loading
+
+        [return : MarshalAs(UnmanagedType.U1)]
+        public bool IsLoaded()
+        {
+            bool result = this.WaitUntilLoaded(0);
+            return result;
+        }
+
+        [return : MarshalAs(UnmanagedType.U1)]
+        public bool WaitUntilLoaded(int waitForMs)
+        {
+            if (waitForMs < -1)
+            {
+                waitForMs = -1;
+            }
+            bool result;
+            result = (this._loaded != null && this._loaded.WaitOne(waitForMs));
+            return result;
+        }
+
+        [return : MarshalAs(UnmanagedType.U1)]
+        public bool WaitUntilLoaded()
+        {
+            bool result = this.WaitUntilLoaded(-1);
+            return result;
+        }
+
+        #endregion
+
+        #region Methods
+
+        public virtual event Action Disposed
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { this._disposedHandler = (Action) Delegate.Combine(this._disposedHandler, value); }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { this._disposedHandler = (Action) Delegate.Remove(this._disposedHandler, value); }
+        }
+
+        protected virtual void raise_Disposed() {
+            Action disposed = null;
+            disposed = this._disposedHandler;
+            if (disposed != null) {
+                disposed();
+            }
+        }
+
+        public virtual event Action<ObjectPoolItem> ItemChanged
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { this._itemChangedHandler = (Action<ObjectPoolItem>) Delegate.Combine(this._itemChangedHandler, value); }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { this._itemChangedHandler = (Action<ObjectPoolItem>) Delegate.Remove(this._itemChangedHandler, value); }
+        }
+
+        protected virtual void raise_ItemChanged(ObjectPoolItem value0) {
+            Action<ObjectPoolItem> itemChanged = null;
+            itemChanged = this._itemChangedHandler;
+            if (itemChanged != null) {
+                itemChanged(value0);
+            }
+        }
+
+        public virtual event Action<ObjectPoolItem> ItemDisposed
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { this._itemDisposedHandler = (Action<ObjectPoolItem>) Delegate.Combine(this._itemDisposedHandler, value); }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { this._itemDisposedHandler = (Action<ObjectPoolItem>) Delegate.Remove(this._itemDisposedHandler, value); }
+        }
+
+        protected virtual void raise_ItemDisposed(ObjectPoolItem value0) {
+            Action<ObjectPoolItem> itemDisposed = null;
+            itemDisposed = this._itemDisposedHandler;
+            if (itemDisposed != null) {
+                itemDisposed(value0);
+            }
+        }
+
+        public virtual event Action<ObjectPoolItem> ItemAdded
+        {
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            add { this._itemAddedHandler = (Action<ObjectPoolItem>) Delegate.Combine(this._itemAddedHandler, value); }
+            [MethodImpl(MethodImplOptions.Synchronized)]
+            remove { this._itemAddedHandler = (Action<ObjectPoolItem>) Delegate.Remove(this._itemAddedHandler, value); }
+        }
+
+        protected virtual void raise_ItemAdded(ObjectPoolItem value0) {
+            Action<ObjectPoolItem> itemAdded = null;
+            itemAdded = this._itemAddedHandler;
+            if (itemAdded != null) {
+                itemAdded(value0);
+            }
+        }
+        #endregion
+        public Collection<ObjectPoolItem> GetAllAlarmControls()
+        {
+            Collection<ObjectPoolItem> result = this.GetAllOfType(NativeObjectType.ET_ALARM_CONTROL );
+            return result;
+        }
+
+        public Collection<ObjectPoolItem> GetAllMacros()
+        {
+            Collection<ObjectPoolItem> result = this.GetAllOfType(NativeObjectType.ET_MACRO );
+            return result;
+        }
+
+        public Collection<ObjectPoolItem> GetAllFillStyles()
+        {
+            Collection<ObjectPoolItem> result = this.GetAllOfType(NativeObjectType.ET_FILL_STYLE );
+            return result;
+        }
+
+        /// <param name="type">native object type to look for</param>
+        /// <returns>list of found native objects</returns>
+        public Collection<ObjectPoolItem> GetAllOfType(NativeObjectType type)
+        {
+            ObjectPoolItem item;
+            Collection<ObjectPoolItem> collection3;
+            lock (this._syncObject)
+            {
+                this.HandleDisposed();
+                collection3 = new Collection<ObjectPoolItem>();
+                item = (ObjectPoolItem) null;
+                using (Dictionary<IntPtr, ObjectPoolItem>.ValueCollection.Enumerator enumerator = this._createdItems.Values.GetEnumerator())
+                {
+                    while (enumerator.MoveNext())
+                    {
+                        item = enumerator.Current;
+                        if (item.Type == (int)type)
+                        {
+                            collection3.Add(item);
+                        }
+                    }
+                }
+            }
+            return collection3;
+        }
+
+        public void OnDisposed()
+        {
+            this.ReleaseNativeObjects();
+        }
+
+        public unsafe void OnItemChanged(INativeBaseObject* pObject)
+        {
+            ObjectPoolItem objectPoolItem;
+            lock (this._syncObject)
+            {
+                objectPoolItem = (ObjectPoolItem) null;
+                if (pObject != null)
+                {
+                    var pNativeBaseObjectPtr = new global::System.IntPtr((void*)pObject);
+                    if (!this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
+                    {
+                        objectPoolItem = GetObjectPoolItem(new global::System.IntPtr((void*)pObject));
+                    }
+                    else if (objectPoolItem != null)
+                    {
+                        objectPoolItem.LoadReferencedObjects();
+                        objectPoolItem.OnChange();
+                        raise_ItemChanged(objectPoolItem);
+                    }
+                }
+            }
+        }
+
+        public unsafe void OnItemAdded(INativeBaseObject* pObject)
+        {
+            ObjectPoolItem objectPoolItem;
+            lock (this._syncObject)
+            {
+                objectPoolItem = (ObjectPoolItem) null;
+                if (pObject != null)
+                {
+                    if ((objectPoolItem = GetObjectPoolItem(pObject)) != null)
+                    {
+                        raise_ItemAdded(objectPoolItem);
+                    }
+                }
+            }
+        }
+
+        public unsafe void OnMaskAdded(INativeVisual* pNewModel, String sNewMaskGuid)
+        {
+            ObjectPoolItem objectPoolItem;
+            lock (this._syncObject)
+            {
+                objectPoolItem = (ObjectPoolItem) null;
+
+                if (pNewModel != null)
+                {
+                    if(!_nativeMasks.ContainsKey(sNewMaskGuid))
+                    {
+                        IntPtr pNativeVisual = (IntPtr) pNewModel;
+                        _nativeMasks.Add(sNewMaskGuid, pNativeVisual);
+                    }
+
+                    if((objectPoolItem = GetObjectPoolItem((INativeBaseObject*)pNewModel)) != null)
+                    {
+                        raise_ItemAdded(objectPoolItem);
+                    }
+                }
+            }
+        }
+
+        public unsafe void OnChildItemsChanged(INativeBaseObject* pParentObject)
+        {
+            ObjectPoolItem objectPoolItem;
+            lock (this._syncObject)
+            {
+                objectPoolItem = (ObjectPoolItem)null;
+                if (pParentObject != null)
+                {
+                    var pNativeBaseObjectPtr = new global::System.IntPtr((void*)pParentObject);
+                    if (!this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
+                    {
+                        objectPoolItem = GetObjectPoolItem(new global::System.IntPtr((void*)pParentObject));
+                    }
+                    if (objectPoolItem != null)
+                    {
+                        objectPoolItem.LoadReferencedObjects();
+                        raise_ItemChanged(objectPoolItem);
+                    }
+                }
+            }
+        }
+
+        public unsafe void OnItemDisposed(INativeBaseObject* pObject)
+        {
+            ObjectPoolItem objectPoolItem;
+            lock (this._syncObject)
+            {
+                objectPoolItem = (ObjectPoolItem) null;
+                if (pObject != null)
+                {
+                    var pNativeBaseObjectPtr = new global::System.IntPtr((void*) pObject);
+                    if (this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
+                    {
+                        pNativeBaseObjectPtr = new global::System.IntPtr((void*) pObject);
+                        if (this._createdItems.Remove(pNativeBaseObjectPtr))
+                        {
+                            raise_ItemDisposed(objectPoolItem);
+                        }
+                        objectPoolItem.OnDispose();
+                    }
+                }
+            }
+        }
+
+        public unsafe ObjectPoolItem GetObjectPoolItemById(uint objectId)
+        {
+            lock (this._syncObject)
+            {
+                if (this._pNativeObjectPool == (INativeObjectPool*) 0)
+                {
+                    return (ObjectPoolItem) null;
+                }
+                foreach (ObjectPoolItem item2 in this._createdItems.Values)
+                {
+                    if (item2.ObjectId == objectId)
+                    {
+                        return item2;
+                    }
+                }
+            }
+            return (ObjectPoolItem)null;
+        }
+
+        public void HandleDisposed()
+        {
+            lock (this._syncObject)
+            {
+                if (this._disposed)
+                {
+                    throw new ObjectDisposedException("ObjectPool!");
+                }
+            }
+        }
+
+        protected unsafe ObjectPoolItem GetObjectPoolItem(INativeBaseObject* pObject)
+        {
+            ObjectPoolItem objectPoolItem = (ObjectPoolItem) null;
+            if (pObject == null)
+            {
+                return (ObjectPoolItem) null;
+            }
+            lock (this._syncObject)
+            {
+                this.HandleDisposed();
+                if (this._pNativeObjectPool == (INativeObjectPool*) 0)
+                {
+                    return (ObjectPoolItem) null;
+                }
+                var pNativeBaseObjectPtr = new global::System.IntPtr((void*) pObject);
+                if (!this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
+                {
+                    objectPoolItem = ObjectPoolItem.FromNative(pObject, this);
+                    if (objectPoolItem != null)
+                    {
+                        pNativeBaseObjectPtr = objectPoolItem.ObjectPtr;
+                        this._createdItems.Add(pNativeBaseObjectPtr, objectPoolItem);
+                        objectPoolItem.CreateManagedProperties();
+                        objectPoolItem.LoadReferencedObjects();
+                    }
+                }
+            }
+            return objectPoolItem;
+        }
+
+        /// <summary>
+        /// Gets an object from pool (which has been converted up to the actual type). 
+        /// This method is usefull in case someone only gets the content of the IntPtr.
+        /// (However this is really a bad approach, since it is not clear what the IntPtr represents, 
+        /// - so one must return the native object (JVS_**) in order to convert it to the correct managed type)
+        /// </summary>
+        /// <returns>The object pool item.</returns>
+        /// <param name="objectPtr">Object ptr.</param>
+        public unsafe ObjectPoolItem GetObjectPoolItem(IntPtr objectPtr)
+        {
+            return objectPtr.Equals(IntPtr.Zero) ? (ObjectPoolItem) null : GetObjectPoolItem((INativeBaseObject*)(void*)objectPtr);
+        }
+
+        public unsafe INativeObjectPool* GetNativeObjectPool()
+        {
+            return this._pNativeObjectPool;
+        }
+
+        private void DisposeManaged()
+        {
+            this.ReleaseNativeObjects();
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if(disposing)
+            {
+                DisposeManaged();
+            }
+            else
+            {
+                ReleaseNativeObjects();
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        #region Fields
+
+        protected bool _disposed;
+        protected object _syncObject;
+        protected unsafe INativeObjectPool* _pNativeObjectPool;
+        protected unsafe NativeObjectObserver* _pNativeObjectObserver;
+        protected Dictionary<IntPtr, ObjectPoolItem> _createdItems;
+        protected Dictionary<string, IntPtr> _nativeMasks;
+        protected JetComponentFactory.Managed.Resources.ResourceManager _resourceManager;
+        protected ManualResetEvent _loaded;
+
+        private Action _disposedHandler;
+        private Action<ObjectPoolItem> _itemChangedHandler;
+        private Action<ObjectPoolItem> _itemDisposedHandler;
+        private Action<ObjectPoolItem> _itemAddedHandler;
+        #endregion
+    }
+}

@@ -1,0 +1,99 @@
+/*
+ * Wraps a pointer to the native resource manager and hands out resource entries as managed
+ * ResourceItem collections. GetActiveResourceItems asks for entries of every type through the
+ * type-filtered lookup. Disposal only forgets the native pointer; nothing is released on the
+ * native side.
+ */
+using System;
+using System.Collections.ObjectModel;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Solnolia.JetComponentFactory.Managed.Resources
+{
+    public partial class ResourceManager : IResourceManager, IDisposable
+    {
+
+        #region Methods
+
+        public unsafe ResourceManager(INativeResourceManager* pNativeResourceManager)
+        {
+            m_pNativeResourceManager = pNativeResourceManager;
+            _Disposed = false;
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                Dispose_(true);
+            }
+            else
+            {
+                DisposeCore(false);
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        #endregion Methods
+
+        #region Fields
+
+        private bool _Disposed;
+
+        private unsafe INativeResourceManager* m_pNativeResourceManager;
+
+        #endregion Fields
+
+        #region Methods
+
+        /// <summary>
+        /// The _Disposed flag makes repeated Dispose calls do the work once. The false path in
+        /// Dispose bypasses the flag, but DisposeCore only writes null, so running it again has no
+        /// further effect.
+        /// </summary>
+        private void Dispose_(bool disposing)
+        {
+            if (!_Disposed)
+            {
+                _Disposed = true;
+                DisposeCore(disposing);
+            }
+        }
+
+        /// <summary>
+        /// Returns every active entry, whatever its type, by passing ResourceItemType.ALL as the
+        /// filter.
+        /// </summary>
+        public virtual Collection<ResourceItem> GetActiveResourceItems()
+        {
+            var activeItems = GetActiveResourceItemsWithType(ResourceItemType.ALL);
+            return activeItems;
+        }
+
+        private unsafe void DisposeCore(bool disposing)
+        {
+            m_pNativeResourceManager = null;
+        }
+
+        /// <summary>
+        /// A plain cast with no range check: any integer becomes a ResourceItemType, even one
+        /// matching no named member. For example, -1 converts without error.
+        /// </summary>
+        private ResourceItemType GetResourceItemTypeFromValue(int value)
+        {
+            var itemValueToConvert = (ResourceItemType)value;
+
+            return itemValueToConvert;
+        }
+
+        #endregion Methods
+    }
+
+}

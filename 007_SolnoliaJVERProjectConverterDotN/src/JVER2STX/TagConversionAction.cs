@@ -1,0 +1,8 @@
+namespace Solnolia.JVERProjectConverterDotNet.JVER2STX
+{
+	internal enum TagConversionAction
+	{
+		deleteTag,
+		renameTag
+	}
+}

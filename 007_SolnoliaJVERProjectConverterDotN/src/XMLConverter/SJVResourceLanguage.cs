@@ -1,0 +1,10 @@
+using BI = System.Reflection.BindingFlags;
+
+namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
+{
+    struct SJVResourceLanguage
+    {
+        public string m_strLanguageName;
+        public string m_strLocaleID;
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Text.RegularExpressions;
+using Solnolia.JVERCompilerDotNet.Macros;
+
+namespace Solnolia.JVERCompilerDotNet.MacroCommands
+{
+    #region ExecuteFunctionMacroCommand
+
+    [ComVisible(false)]
+    public class ExecuteFunctionMacroCommand : MacroCommand, ICloneable
+    {
+        /// <summary>
+        /// Ggf binden wir uns an die Platform
+        /// Diese kann einem den Namen liefern.
+        /// </summary>
+        public const string CommandName = "ExecuteFunction";
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public ExecuteFunctionMacroCommand()
+        {
+        }
+
+        /// <summary>
+        /// Creates a clone of the spezific Macro command
+        /// </summary>
+        /// <returns></returns>
+        public override object Clone()
+        {
+            return new ExecuteFunctionMacroCommand();
+        }
+
+        public override bool DoMacroCommandSpecificCompile()
+        {
+            if (m_listParam.Count != 2)
+            {
+                return false;
+            }
+
+            var sFunction = m_listParam[1].Value;
+
+            if (string.IsNullOrEmpty(sFunction))
+            {
+                return false;
+            }
+
+            var localsAndTagsMatches = LocalOrTagReplacer.Matches(sFunction);
+            Group localCollectionGroup = null;
+            Group tagCollectionGroup = null;
+
+            int nIndex = -1;
+            var sb = new StringBuilder(sFunction);
+            int nOffset = 0;
+            bool replacementTookPlace = false;
+            foreach (Match localOrTagMatch in localsAndTagsMatches)
+            {
+                if (localOrTagMatch.Success)
+                {
+                    localCollectionGroup = localOrTagMatch.Groups["Locals"];
+                    if (localCollectionGroup.Success)
+                    {
+                        foreach (Capture local in localCollectionGroup.Captures)
+                        {
+                            replacementTookPlace = true;
+                            nIndex = StringMgr.GetRID(local.Value, 0);
+                            if (nIndex <= 0)
+                            {
+                                throw new ApplicationException("Cannot convert local to RID!");
+                            }
+                            sb.Replace(local.Value, nIndex.ToString(), local.Index - nOffset, local.Length);
+                            nOffset = nOffset + local.Value.Length - nIndex.ToString().Length;
+                        }
+                    }
+                    
+                    tagCollectionGroup = localOrTagMatch.Groups["Tags"];
+                    if (tagCollectionGroup.Success)
+                    {
+                        foreach(Capture tag in tagCollectionGroup.Captures)
+                        {
+                            replacementTookPlace = true;
+                            nIndex = TagMgr.GetTagRID(tag.Value);
+                            if (nIndex <= 0)
+                            {
+                                throw new ApplicationException("Cannot convert tag to RID!");
+                            }
+                            sb.Replace(tag.Value, nIndex.ToString(), tag.Index - nOffset, tag.Length);
+                            nOffset = nOffset + tag.Value.Length - nIndex.ToString().Length;
+                        }
+                    }
+                }
+            }
+
+            if (replacementTookPlace)
+            {
+                m_listParam[1].Value = sb.ToString();
+            }
+
+            return true;
+        }
+
+        private static Regex LocalOrTagReplacer = new Regex("((local\\.(?<Locals>\\w+)|tag\\.(?<Tags>\\w+)|\"\\w+\")\\s*:\\s*\\w+\\s*\\w+\\s*)+", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+    }
+
+    #endregion
+}

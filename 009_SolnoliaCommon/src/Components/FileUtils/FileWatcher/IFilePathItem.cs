@@ -1,0 +1,10 @@
+namespace Solnolia.Common.Components.FileUtils.FileWatcher
+{
+    public interface IFilePathItem
+    {
+        string FilePath
+        {
+            get;
+        }
+    }
+}

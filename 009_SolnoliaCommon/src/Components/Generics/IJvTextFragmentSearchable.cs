@@ -1,0 +1,7 @@
+namespace Solnolia.Common.Components.Generics
+{
+    public interface IJvTextFragmentSearchable
+    {
+        string GetSearchString();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Solnolia.Common.DataTypes.JetViewSystem
+{
+    public enum ButtonType
+    {
+        Normal = 0,
+        StateButton = 1,
+    }
+}

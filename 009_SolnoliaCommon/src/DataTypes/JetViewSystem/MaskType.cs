@@ -1,0 +1,16 @@
+namespace Solnolia.Common.DataTypes.JetViewSystem
+{
+    using System.Runtime.InteropServices;
+
+    [ComVisible(true)]
+    public enum MaskType
+    {
+        AlarmMask,
+        DataMask,
+        SoftKeyMask,
+        WorkingSet,
+        WindowMask,
+        KeyGroup,
+        Unknown = 1000,
+    }
+}

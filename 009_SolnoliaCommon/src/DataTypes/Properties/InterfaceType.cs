@@ -1,0 +1,14 @@
+namespace Solnolia.Common.DataTypes.Properties
+{
+    public enum InterfaceType
+    {
+        eSerial = 0,
+        eJetWay,
+        ePCPPLC,
+        eJetIP,
+        eJetSTX,
+        eJetIPSOAP,
+        eJetSTXSOAP
+    }
+
+}
