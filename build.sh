@@ -6,11 +6,12 @@ export MONO_IOMAP=all
 dotnet build Solnolia.sln -nologo -clp:ErrorsOnly -v q
 packages="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')"
 runner="$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
+log=$(mktemp)
 set +e
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/bin/Debug/Solnolia.Tests.dll -noshadow -parallel none | tee /tmp/solnolia-tests.log
+xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/bin/Debug/Solnolia.Tests.dll -noshadow -parallel none | tee "$log"
 rc=${PIPESTATUS[0]}
 set -e
-summary=$(grep -E '^=== TEST EXECUTION SUMMARY ===' -A5 /tmp/solnolia-tests.log | grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' | tail -1)
+summary=$(grep -E '^=== TEST EXECUTION SUMMARY ===' -A5 "$log" | grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' | tail -1)
 total=$(echo "$summary" | sed -E 's/Total: ([0-9]+).*/\1/')
 errors=$(echo "$summary" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
 failed=$(echo "$summary" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
