@@ -99,6 +99,50 @@ namespace Solnolia.JetComponentFactory.Base
             }
         }
 
+        /// <summary>
+        /// Made on first use from the native factory's pool manager; null once disposed.
+        /// </summary>
+        public unsafe ObjectPoolManager GetObjectPoolManager()
+        {
+            lock (_SyncObject)
+            {
+                if (m_pNativeComponentFactory == null)
+                {
+                    return null;
+                }
+
+                if (_ObjectPoolManager == null)
+                {
+                    _ObjectPoolManager = new ObjectPoolManager(m_pNativeComponentFactory->GetObjectPoolManager());
+                }
+
+                return _ObjectPoolManager;
+            }
+        }
+
+        /// <summary>
+        /// Loads the host's current accelerator table (a table already loaded is kept); null once
+        /// disposed.
+        /// </summary>
+        public unsafe JvsAcceleratorTable GetAcceleratorTable()
+        {
+            lock (_SyncObject)
+            {
+                if (m_pNativeComponentFactory == null)
+                {
+                    return null;
+                }
+
+                if (_acceleratorTable == null)
+                {
+                    _acceleratorTable = new JvsAcceleratorTable();
+                }
+
+                _acceleratorTable.LoadAcceleratorsW(m_pNativeComponentFactory->GetAcceleratorTable());
+                return _acceleratorTable;
+            }
+        }
+
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool managedObject)
         {

@@ -32,9 +32,31 @@ namespace Solnolia.JetComponentFactory.Managed
 
         #region Constructors
 
-        protected unsafe AlarmControlItem(INativeVisual* pNativeAlarmControl, ObjectPool objectPool)
+        protected internal unsafe AlarmControlItem(INativeVisual* pNativeAlarmControl, ObjectPool objectPool)
             : base((INativeBaseObject*)pNativeAlarmControl, objectPool)
         {
+        }
+
+        #endregion
+
+        #region Columns
+
+        /// <summary>
+        /// The control's columns as a ColumnList element.
+        /// </summary>
+        public unsafe string GetColumnsXml()
+        {
+            var pNativeAlarmControl = (INativeVisual*)NativeObjectPtr;
+            return pNativeAlarmControl == null ? null : pNativeAlarmControl->GetColumnsXml();
+        }
+
+        public unsafe void SetColumnsXml(string columnsXml)
+        {
+            var pNativeAlarmControl = (INativeVisual*)NativeObjectPtr;
+            if (pNativeAlarmControl != null)
+            {
+                pNativeAlarmControl->SetColumnsXml(columnsXml);
+            }
         }
 
         #endregion

@@ -115,7 +115,7 @@ namespace Solnolia.JetComponentFactory.Managed
             FillStyleItem.Empty = new FillStyleItem(null, null);
         }
 
-        protected unsafe FillStyleItem(INativeObject* pNativeFillStyle, ObjectPool objectPool)
+        protected internal unsafe FillStyleItem(INativeObject* pNativeFillStyle, ObjectPool objectPool)
             : base((INativeBaseObject*)pNativeFillStyle, objectPool)
         {
         }
@@ -144,6 +144,17 @@ namespace Solnolia.JetComponentFactory.Managed
         }
 
         #endregion Properties
+
+        public override unsafe void CreateManagedProperties()
+        {
+            base.CreateManagedProperties();
+            var pNativeFillStyle = (INativeObject*)NativeObjectPtr;
+            if (pNativeFillStyle != null)
+            {
+                _color = ColorTranslator.FromWin32(pNativeFillStyle->GetColor());
+                _isTransparent = pNativeFillStyle->IsTransparent();
+            }
+        }
 
     }
 }

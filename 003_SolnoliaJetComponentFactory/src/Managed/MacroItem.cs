@@ -98,7 +98,7 @@ namespace Solnolia.JetComponentFactory.Managed
             MacroItem.Empty = new MacroItem(null, null);
         }
 
-        protected unsafe MacroItem(INativeObject* pNativeObject, ObjectPool objectPool)
+        protected internal unsafe MacroItem(INativeObject* pNativeObject, ObjectPool objectPool)
             : base((INativeBaseObject*)pNativeObject, objectPool)
         {
         }

@@ -167,6 +167,148 @@ namespace Solnolia.JetComponentFactory.Managed
             return collection3;
         }
 
+        /// <summary>
+        /// Mirrors every native object, registers for the native changes and releases
+        /// WaitUntilLoaded.
+        /// </summary>
+        public unsafe void LoadAllObjects()
+        {
+            lock (this._syncObject)
+            {
+                this.HandleDisposed();
+                if (this._pNativeObjectPool == null)
+                {
+                    return;
+                }
+                if (this._pNativeObjectObserver == null)
+                {
+                    this._pNativeObjectObserver = NativeObjectObserver.Create(this);
+                    this._pNativeObjectPool->AddObserver(this._pNativeObjectObserver);
+                }
+                foreach (IntPtr pObject in this._pNativeObjectPool->GetObjects())
+                {
+                    this.GetObjectPoolItem(pObject);
+                }
+                this._loaded.Set();
+            }
+        }
+
+        /// <summary>
+        /// Runs once: leaves the native pool, disposes every item and then raises Disposed.
+        /// Waiters on WaitUntilLoaded are released and later waits return false.
+        /// </summary>
+        protected unsafe void ReleaseNativeObjects()
+        {
+            lock (this._syncObject)
+            {
+                if (this._disposed)
+                {
+                    return;
+                }
+                this._disposed = true;
+                if (this._pNativeObjectPool != null && this._pNativeObjectObserver != null)
+                {
+                    this._pNativeObjectPool->RemoveObserver(this._pNativeObjectObserver);
+                }
+                this._pNativeObjectObserver = null;
+                foreach (ObjectPoolItem item in this._createdItems.Values)
+                {
+                    item.Dispose();
+                }
+                this._createdItems.Clear();
+                this._nativeMasks.Clear();
+                if (this._resourceManager != null)
+                {
+                    this._resourceManager.Dispose();
+                    this._resourceManager = null;
+                }
+                this._pNativeObjectPool = null;
+                this._loaded.Set();
+                this._loaded = null;
+            }
+            this.raise_Disposed();
+        }
+
+        /// <summary>
+        /// The items the native object references (a mask's proxies, a proxy's object, an object's
+        /// styles), in native order.
+        /// </summary>
+        public unsafe Collection<ObjectPoolItem> GetNativeChildObjects(ObjectPoolItem item)
+        {
+            Collection<ObjectPoolItem> children = new Collection<ObjectPoolItem>();
+            lock (this._syncObject)
+            {
+                if (item == null || item.NativeObjectPtr == null || this._pNativeObjectPool == null)
+                {
+                    return children;
+                }
+                foreach (IntPtr pChild in this._pNativeObjectPool->GetChildObjects(item.NativeObjectPtr))
+                {
+                    ObjectPoolItem child = this.GetObjectPoolItem(pChild);
+                    if (child != null)
+                    {
+                        children.Add(child);
+                    }
+                }
+            }
+            return children;
+        }
+
+        /// <summary>
+        /// The mask object of a workspace mask (GUID in its default string form); null when the
+        /// native pool has no such mask.
+        /// </summary>
+        public unsafe ObjectPoolItem GetNativeMaskObject(string maskGuid)
+        {
+            lock (this._syncObject)
+            {
+                this.HandleDisposed();
+                IntPtr pNativeVisual;
+                if (!this._nativeMasks.TryGetValue(maskGuid, out pNativeVisual))
+                {
+                    pNativeVisual = (IntPtr)this._pNativeObjectPool->GetMask(maskGuid);
+                    if (pNativeVisual == IntPtr.Zero)
+                    {
+                        return (ObjectPoolItem) null;
+                    }
+                    this._nativeMasks.Add(maskGuid, pNativeVisual);
+                }
+                return this.GetObjectPoolItem(pNativeVisual);
+            }
+        }
+
+        /// <summary>
+        /// The pool's variables as NumberVars/NumberVar and StringVars/StringVar elements
+        /// (ObjectID, Name, value as text).
+        /// </summary>
+        public unsafe string VariableListToXML()
+        {
+            lock (this._syncObject)
+            {
+                this.HandleDisposed();
+                return this._pNativeObjectPool == null ? null : this._pNativeObjectPool->VariableListToXML();
+            }
+        }
+
+        public unsafe JetComponentFactory.Managed.Resources.ResourceManager ResourceHandler
+        {
+            get
+            {
+                lock (this._syncObject)
+                {
+                    if (this._resourceManager == null && this._pNativeObjectPool != null)
+                    {
+                        INativeResourceManager* pNativeResourceManager = this._pNativeObjectPool->GetResourceManager();
+                        if (pNativeResourceManager != null)
+                        {
+                            this._resourceManager = new JetComponentFactory.Managed.Resources.ResourceManager(pNativeResourceManager);
+                        }
+                    }
+                    return this._resourceManager;
+                }
+            }
+        }
+
         public void OnDisposed()
         {
             this.ReleaseNativeObjects();

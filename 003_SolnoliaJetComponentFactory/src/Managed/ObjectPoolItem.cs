@@ -334,6 +334,52 @@ namespace Solnolia.JetComponentFactory.Managed
             GC.SuppressFinalize(this);
         }
 
+        /// <summary>
+        /// Wraps a native object in the managed type its native type code asks for.
+        /// </summary>
+        public static unsafe ObjectPoolItem FromNative(INativeBaseObject* pObject, ObjectPool objectPool)
+        {
+            if (pObject == null)
+            {
+                return null;
+            }
+            switch ((NativeObjectType) pObject->GetObjectType())
+            {
+                case NativeObjectType.ET_FILL_STYLE:
+                    return new FillStyleItem((INativeObject*) pObject, objectPool);
+                case NativeObjectType.ET_MACRO:
+                    return new MacroItem((INativeObject*) pObject, objectPool);
+                case NativeObjectType.ET_ALARM_CONTROL:
+                    return new AlarmControlItem((INativeVisual*) pObject, objectPool);
+                case NativeObjectType.ET_PROXY:
+                    return new ObjectPoolItemProxy((INativeProxy*) pObject, objectPool);
+                default:
+                    return new ObjectPoolItem(pObject, objectPool);
+            }
+        }
+
+        /// <summary>
+        /// Copies the native object's properties into the managed fields.
+        /// </summary>
+        public virtual unsafe void CreateManagedProperties()
+        {
+            lock (this._syncObject)
+            {
+                if (this._disposed || this._pNativeBaseObjectPtr == null)
+                {
+                    return;
+                }
+                this._Type = this._pNativeBaseObjectPtr->GetObjectType();
+                this._TypeName = this._pNativeBaseObjectPtr->GetTypeName();
+                this._name = this._pNativeBaseObjectPtr->GetName();
+                this._objectId = this._pNativeBaseObjectPtr->GetID();
+                this._markedToDelete = this._pNativeBaseObjectPtr->IsMarkedToDelete();
+                this._HasDimension = this._pNativeBaseObjectPtr->GetSize(out this._Size);
+                this._IconHandle = this._pNativeBaseObjectPtr->GetIconHandle();
+                this._rawVoidPtr = this._pNativeBaseObjectPtr->GetRawObject();
+            }
+        }
+
         public virtual void LoadReferencedObjects()
         {
             this._referencedObjects = this._objectPool.GetNativeChildObjects(this);
@@ -405,6 +451,15 @@ return result;
         #endregion
 
         #region Constructors
+
+        protected unsafe ObjectPoolItem(INativeBaseObject* pNativeBaseObject, ObjectPool objectPool)
+        {
+            this._syncObject = new object();
+            this._pNativeBaseObjectPtr = pNativeBaseObject;
+            this._objectPool = objectPool;
+            this._instanceId = System.Threading.Interlocked.Increment(ref _count);
+            this._referencedObjects = new Collection<ObjectPoolItem>();
+        }
 
         #region static/nested
 

@@ -5,7 +5,7 @@ namespace Solnolia.JetComponentFactory.Managed
 {
     public class ObjectPoolItemProxy : ObjectPoolItem
     {
-        protected unsafe ObjectPoolItemProxy(INativeProxy* pNativeProxy, ObjectPool objectPool) :
+        protected internal unsafe ObjectPoolItemProxy(INativeProxy* pNativeProxy, ObjectPool objectPool) :
             base((INativeBaseObject*)pNativeProxy, objectPool)
         {
             _softKeySlotNo = -1;
@@ -74,6 +74,30 @@ namespace Solnolia.JetComponentFactory.Managed
                 {
                     return _stubItem;
                 }
+            }
+        }
+
+        /// <summary>
+        /// Adds the proxy's own properties, its parent (the mask or group that places it) and its
+        /// stub (the placed object).
+        /// </summary>
+        public override unsafe void CreateManagedProperties()
+        {
+            base.CreateManagedProperties();
+            var pNativeProxy = (INativeProxy*)NativeObjectPtr;
+            if (pNativeProxy == null)
+            {
+                return;
+            }
+            lock (_syncObject)
+            {
+                _proxyId = pNativeProxy->GetProxyID();
+                _proxyPtr = RawObjectPtr;
+                _position = pNativeProxy->GetPosition();
+                _HasPosition = true;
+                _softKeySlotNo = pNativeProxy->GetSoftKeySlotNo();
+                _parentItem = _objectPool.GetObjectPoolItem((IntPtr)pNativeProxy->GetParent());
+                _stubItem = _objectPool.GetObjectPoolItem((IntPtr)pNativeProxy->GetStub());
             }
         }
 

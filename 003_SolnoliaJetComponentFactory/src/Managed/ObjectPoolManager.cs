@@ -81,6 +81,37 @@ namespace Solnolia.JetComponentFactory.Managed
         }
 
         /// <summary>
+        /// The wrapper of the project's native pool, made once per native pool; null when the host
+        /// has no pool for the project or the manager is disposed.
+        /// </summary>
+        public virtual unsafe ObjectPool GetProjectObjectPool(string projectGuid)
+        {
+            lock (_syncObject)
+            {
+                if (m_pNativeObjectPoolManager == null)
+                {
+                    return null;
+                }
+
+                var pNativeObjectPool = m_pNativeObjectPoolManager->GetObjectPool(projectGuid);
+                if (pNativeObjectPool == null)
+                {
+                    return null;
+                }
+
+                ObjectPool objectPool;
+                var objectPoolKey = new IntPtr(pNativeObjectPool);
+                if (!_createdObjectPools.TryGetValue(objectPoolKey, out objectPool))
+                {
+                    objectPool = new ObjectPool(pNativeObjectPool);
+                    _createdObjectPools.Add(objectPoolKey, objectPool);
+                }
+
+                return objectPool;
+            }
+        }
+
+        /// <summary>
         /// Only forgets the wrapper. The pool is not disposed here, so the caller keeps ownership
         /// of it. A null pool, or a manager whose native pointer was cleared by disposal, returns
         /// without change. That second check also keeps the call away from the dictionary, which

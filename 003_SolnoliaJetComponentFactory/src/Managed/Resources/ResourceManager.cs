@@ -77,6 +77,63 @@ namespace Solnolia.JetComponentFactory.Managed.Resources
             return activeItems;
         }
 
+        public virtual unsafe string GetActiveLanguage()
+        {
+            return m_pNativeResourceManager == null ? null : m_pNativeResourceManager->GetActiveLanguage();
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool IsInitialized()
+        {
+            return m_pNativeResourceManager != null && m_pNativeResourceManager->IsInitialized();
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public virtual unsafe bool ResourceIDExists(string resourceID)
+        {
+            return m_pNativeResourceManager != null && m_pNativeResourceManager->ResourceIDExists(resourceID);
+        }
+
+        /// <summary>
+        /// The entry with its value in the active language; null when the ID is unknown.
+        /// </summary>
+        public virtual unsafe ResourceItem GetActiveResource(string resourceId)
+        {
+            string value;
+            int type;
+            string sourceFile;
+            if (m_pNativeResourceManager == null || !m_pNativeResourceManager->GetActiveResource(resourceId, out value, out type, out sourceFile))
+            {
+                return null;
+            }
+
+            return new ResourceItem(resourceId, GetResourceItemTypeFromValue(type), value, sourceFile);
+        }
+
+        /// <summary>
+        /// The active entries whose type shares a flag with typeFlag; null once disposed.
+        /// </summary>
+        public virtual unsafe Collection<ResourceItem> GetActiveResourceItemsWithType(Enum typeFlag)
+        {
+            if (m_pNativeResourceManager == null)
+            {
+                return null;
+            }
+
+            var flags = Convert.ToInt32(typeFlag);
+            var activeItems = new Collection<ResourceItem>();
+            foreach (var resourceId in m_pNativeResourceManager->GetResourceIDs())
+            {
+                var resourceItem = GetActiveResource(resourceId);
+                if (resourceItem != null && (Convert.ToInt32(resourceItem.Type) & flags) != 0)
+                {
+                    activeItems.Add(resourceItem);
+                }
+            }
+
+            return activeItems;
+        }
+
         private unsafe void DisposeCore(bool disposing)
         {
             m_pNativeResourceManager = null;
