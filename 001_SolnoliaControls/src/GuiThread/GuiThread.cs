@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using JetComponentFactory.Application;
 using Solnolia.Common.COM;
 using Solnolia.Common.Components.Debug;
 using Solnolia.Common.Components.MsgHandlerControl;

@@ -5,7 +5,6 @@ using Solnolia.Common;
 using Solnolia.Controls.JetUITypeEditor;
 using Solnolia.Controls.PropertyPageTree;
 using System.Windows.Forms;
-using JetComponentFactory;
 using System.ComponentModel;
 using System.Xml;
 using System.IO;
