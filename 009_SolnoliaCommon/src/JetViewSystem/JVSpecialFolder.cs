@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using System.Diagnostics;
+using System.Reflection;
 using System.IO;
 
 namespace Solnolia.Common.JetViewSystem
@@ -22,7 +23,9 @@ namespace Solnolia.Common.JetViewSystem
             get {
                 if (string.IsNullOrEmpty(_exeFullFileName))
                 {
-                    _exeFullFileName = Process.GetCurrentProcess().MainModule.FileName;
+                    // the program's assembly; the process module would be the runtime under Mono
+                    Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
+                    _exeFullFileName = assembly.Location;
                 }
                 return _exeFullFileName;
             }

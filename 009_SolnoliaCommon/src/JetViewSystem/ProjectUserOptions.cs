@@ -317,7 +317,7 @@ namespace Solnolia.Common.JetViewSystem
 
 		private bool SetProduktVersionAndPlatformID(XmlDocument xmlDoc)
 		{
-			if (PlatformType == PlatformType.UNKNOWN)
+			if (PlatformType == PlatformType.pfNone)
 			{
 				return false;
 			}

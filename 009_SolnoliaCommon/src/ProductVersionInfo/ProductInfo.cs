@@ -36,8 +36,7 @@ namespace Solnolia.Common.ProductVersionInfo
                                         ? ResXML.JETVIEWSOFTPRODUCTNAME
                                         : ResXML.ISODESIGNERPRODUCTNAME,
                                 DirectoryPath =
-                                    IOPath.GetDirectoryPath(
-                                        System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName)
+                                    IOPath.GetDirectoryPath(JVSpecialFolder.ExeFullFileName)
                             };
                         
                     }

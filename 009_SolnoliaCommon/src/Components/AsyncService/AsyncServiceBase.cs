@@ -376,7 +376,7 @@ namespace Solnolia.Common.Components.AsyncService
         {
             // Running needs no action, because the loop checks the queue again after each timed
             // wait.
-            if (runstate == (int)RunState.Running) return;
+            if (runstate == (int)RunState.Started) return;
 
             if (runstate == (int)RunState.Paused) // war in Pause - fortsetzen
             {
@@ -395,7 +395,7 @@ namespace Solnolia.Common.Components.AsyncService
                     return; // kein Laufbefehl nötig - der Thread wartet bereits
                 }
                 // else neuen Lauf starten - requests liegen noch in der inneren Queue
-                runstate = (int)RunState.Running;
+                runstate = (int)RunState.Started;
                 // Releases the infinite wait at the top of MainLoop; the loop resets the event
                 // right after waking.
                 PauseTrigger.Set();
@@ -405,7 +405,7 @@ namespace Solnolia.Common.Components.AsyncService
 
             if (runstate == (int)RunState.Stoped) // war gestoppt - starten
             {
-                runstate = (int)RunState.Running;
+                runstate = (int)RunState.Started;
                 if (RunStateChanged != null) RunStateChanged((RunState)runstate);
                 // The first Run starts MainLoop on the dedicated thread.
                 t.Start(); // Worker starten

@@ -27,11 +27,11 @@ namespace Solnolia.Common.Components.Collections
 
             if (m_ListSortDirection.Equals(ListSortDirection.Ascending))
             {
-                return Comparer.Default.Compare(x1, y1);
+                return System.Collections.Comparer.Default.Compare(x1, y1);
             }
             else
             {
-                return Comparer.Default.Compare(y1, x1);
+                return System.Collections.Comparer.Default.Compare(y1, x1);
             }
         }
 

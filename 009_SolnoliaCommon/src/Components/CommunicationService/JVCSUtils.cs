@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Diagnostics;
 
-using Solnolia.Common.DataTypes.CommunicationService;
 using System.Text.RegularExpressions;
 using System.Runtime.InteropServices;
 

@@ -89,7 +89,7 @@ namespace Solnolia.Common.Components.Conversion
             }
         }
 
-        public static bool toBool(object Wert)
+        public static bool toBool(this object Wert)
         {
             return toBool(Wert, false);
         }
@@ -137,7 +137,7 @@ namespace Solnolia.Common.Components.Conversion
             return n;
         }
 
-        public static int toInt(object Wert)
+        public static int toInt(this object Wert)
         {
             return toInt (Wert, 0);
         }
@@ -441,7 +441,7 @@ namespace Solnolia.Common.Components.Conversion
             return toDate(Wert, System.DateTime.Now);
         }
 
-        public static Color toColor(string sValue)
+        public static Color toColor(this string sValue)
         {
             int nPos = -1;
             string rgb = sValue.ToUpper();

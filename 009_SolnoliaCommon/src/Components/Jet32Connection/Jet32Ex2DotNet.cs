@@ -35,6 +35,54 @@ namespace Solnolia.Common.Components.Jet32Connection
 		{
             return(uint) Jet32.Jet32GetControllerTypeId(strControllerName);
 		}
+
+		/// <summary>
+		/// All interfaces the library names, as a new list (callers may remove entries).
+		/// </summary>
+		public static List<Jet32Interface> GetJet32InfoInterfaceList()
+		{
+			lock (_dictContollerLists)
+			{
+				if (_interfaceList == null)
+				{
+					_interfaceList = new List<Jet32Interface>();
+					for (uint nInterfaceType = 0; nInterfaceType < 256; nInterfaceType++)
+					{
+						string strName = GetJet32InterfaceName(nInterfaceType);
+						if (strName.Length > 0)
+						{
+							_interfaceList.Add(new Jet32Interface(nInterfaceType, strName));
+						}
+					}
+				}
+				return new List<Jet32Interface>(_interfaceList);
+			}
+		}
+
+		/// <summary>
+		/// All controller types the library names for the interface, as a new list.
+		/// </summary>
+		public static List<Jet32Controller> GetJet32InfoControllerList(string strInterfaceName)
+		{
+			lock (_dictContollerLists)
+			{
+				List<Jet32Controller> controllerList;
+				if (!_dictContollerLists.TryGetValue(strInterfaceName ?? string.Empty, out controllerList))
+				{
+					controllerList = new List<Jet32Controller>();
+					for (uint nControllerType = 0; nControllerType < 256; nControllerType++)
+					{
+						string strName = GetJet32ControllerName(nControllerType);
+						if (strName.Length > 0)
+						{
+							controllerList.Add(new Jet32Controller(nControllerType, strName));
+						}
+					}
+					_dictContollerLists.Add(strInterfaceName ?? string.Empty, controllerList);
+				}
+				return new List<Jet32Controller>(controllerList);
+			}
+		}
 		#endregion
 	}
 }

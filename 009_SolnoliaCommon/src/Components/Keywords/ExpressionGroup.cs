@@ -23,7 +23,7 @@ namespace Solnolia.Common.Components.Keywords
         //The keywords that are related to a hit are collected in a list. Depending on the logical link need not all keywords
         //apply to the hit. Example: Circuit AND Stencil OR XOr NOT Sys04072
         //The group is created within the searched list. 
-        public bool Match(Interfaces.Common.IComponent component)
+        public bool Match(IComponent component)
         {
             bool? localResult = null;
 

@@ -33,7 +33,7 @@ namespace Solnolia.Common.Components.Keywords
         //Nested expressions look for the given keyword via a regular expression.
         private Regex KeywordMatch { get; set; }
 
-        public bool Match(Interfaces.Common.IComponent component)
+        public bool Match(IComponent component)
         {
        
             if (string.IsNullOrWhiteSpace(Keyword) || component.ContainsKeyword(Keyword)) return true;

@@ -227,7 +227,39 @@ namespace Solnolia.Common.Components.MsgHandlerControl
                 return default( TResultType );
             }
         } 
+
+        /// <summary>
+        /// Executes the callback on the GUI thread and returns its result.
+        /// </summary>
+        public TResultType WaitForExecuteRequest<TResultType>( Func<TResultType> callbackMethod )
+        {
+            return WaitForExecuteRequest<TResultType>( -1, callbackMethod, null );
+        }
+
+        /// <summary>
+        /// Executes the callback with the argument on the GUI thread and returns its result.
+        /// </summary>
+        public TResultType WaitForExecuteRequest<TArg, TResultType>( Func<TArg, TResultType> callbackMethod, TArg arg )
+        {
+            return WaitForExecuteRequest<TResultType>( -1, callbackMethod, arg );
+        }
         #endregion
+
+        /// <summary>
+        /// Disposes this control on its GUI thread and waits at most the given time for it.
+        /// </summary>
+        public void WaitForDispose( TimeSpan time )
+        {
+            lock(_gate)
+            {
+                if(_disposed)
+                {
+                    return;
+                }
+            }
+
+            WaitForExecuteRequest<object>( (int) time.TotalMilliseconds, new Action<bool>( Dispose ), true );
+        }
 
         /// <summary>
         /// locking this object is used to lock all recursion to this object until Disposed returns

@@ -34,7 +34,7 @@ namespace Solnolia.Common.Components.Xml
             ResXML.DISPID,
             "{0}");
 
-        public static XmlNode GetPropertySheet(XmlNode nodeParent, string strPorpertySheetName)
+        public static XmlNode GetPropertySheet(this XmlNode nodeParent, string strPorpertySheetName)
         {
             XmlNode nodeReturn = null;
 
@@ -48,7 +48,7 @@ namespace Solnolia.Common.Components.Xml
             return nodeReturn;
         }
 
-        public static XmlNode CreateAndAppendPropertySheet(XmlNode parentNode, string strAttributeName)
+        public static XmlNode CreateAndAppendPropertySheet(this XmlNode parentNode, string strAttributeName)
         {
             XmlDocument xmlDoc = parentNode.OwnerDocument;
 
@@ -58,7 +58,7 @@ namespace Solnolia.Common.Components.Xml
             return nodePropertySheet;
         }
 
-        public static XmlNode CreateAndAppendProperty(XmlNode parentNode, string strAttributeName, string strValue, bool bUseCDATASection)
+        public static XmlNode CreateAndAppendProperty(this XmlNode parentNode, string strAttributeName, string strValue, bool bUseCDATASection)
         {
             XmlDocument xmlDoc = parentNode.OwnerDocument;
 
@@ -71,7 +71,7 @@ namespace Solnolia.Common.Components.Xml
             return nodeProperty;
         }
 
-        public static bool PropertyExists(XmlNode nodeParent, string strPorpertyName)
+        public static bool PropertyExists(this XmlNode nodeParent, string strPorpertyName)
         {
             if (nodeParent != null)
             {
@@ -86,7 +86,7 @@ namespace Solnolia.Common.Components.Xml
             return false;
         }
 
-        public static string GetPropertyValue(XmlNode nodeParent, string strPorpertyName)
+        public static string GetPropertyValue(this XmlNode nodeParent, string strPorpertyName)
         {
             if(nodeParent !=null)
             {
@@ -113,7 +113,7 @@ namespace Solnolia.Common.Components.Xml
             return String.Empty;
         }
 
-        public static string GetPropertyValue(XmlNode node)
+        public static string GetPropertyValue(this XmlNode node)
         {
             if(node.Name== ResXML.PROPERTY)
             {
@@ -134,7 +134,7 @@ namespace Solnolia.Common.Components.Xml
             return "";
         }
 
-        public static string GetPropertyValueByDispId(XmlNode nodeParent, string strDispId)
+        public static string GetPropertyValueByDispId(this XmlNode nodeParent, string strDispId)
         {
             if (nodeParent != null)
             {
@@ -161,7 +161,7 @@ namespace Solnolia.Common.Components.Xml
             return String.Empty;
         }
 
-        public static void SetPropertyValue(XmlNode nodeParent, string strPropertyName, string strValue, bool bUseCDATASection)
+        public static void SetPropertyValue(this XmlNode nodeParent, string strPropertyName, string strValue, bool bUseCDATASection = false)
         {
             try
             {
@@ -218,7 +218,7 @@ namespace Solnolia.Common.Components.Xml
             }
         }
 
-        public static void SetPropertyValue(XmlNode node, string strValue, bool bUseCDATASection)
+        public static void SetPropertyValue(this XmlNode node, string strValue, bool bUseCDATASection)
         {
             if (node.Name == ResXML.PROPERTY)
             {
@@ -252,7 +252,7 @@ namespace Solnolia.Common.Components.Xml
             }
         }
         
-        public static void ConvertPropertyValuesToBase64(XmlNode xmlSourceNode)
+        public static void ConvertPropertyValuesToBase64(this XmlNode xmlSourceNode)
         {
             Encoding ecType = Encoding.Unicode;
             foreach (XmlNode propertyNode in xmlSourceNode.ChildNodes)
@@ -273,7 +273,7 @@ namespace Solnolia.Common.Components.Xml
         /// <param name="strPropertySheetName">the ID of the source property sheet</param>
         /// <param name="strPropertyName">the ID of the source property</param>
         /// <returns>the imported node</returns>
-        public static XmlNode ImportAndAppendProperty(XmlNode xmlSourceNode, XmlNode xmlTargetNode, string strPropertySheetName, string strPropertyName)
+        public static XmlNode ImportAndAppendProperty(this XmlNode xmlSourceNode, XmlNode xmlTargetNode, string strPropertySheetName, string strPropertyName)
         {
             try
             {
@@ -303,7 +303,7 @@ namespace Solnolia.Common.Components.Xml
         /// <param name="nodeRoot">The root xml container that contains the target property node</param>
         /// <param name="sDispID">The display-id of the target node</param>
         /// <returns>The xml node that was found or null if the node was not found</returns>
-        public static XmlNode GetXmlPropertyNodeByDispID(XmlNode nodeRoot, string sDispID)
+        public static XmlNode GetXmlPropertyNodeByDispID(this XmlNode nodeRoot, string sDispID)
         {
             if (nodeRoot == null || (String.IsNullOrEmpty(sDispID)))
             {
@@ -313,7 +313,7 @@ namespace Solnolia.Common.Components.Xml
             string query = string.Format("{0}/{1}[@{2}='{3}']",ResXML.PROPERTIES, ResXML.PROPERTY, ResXML.DISPID, sDispID);
             return (XmlElement)nodeRoot.SelectSingleNode(query);
         }
-        public static string GetXmlProperty(XmlNode node, string sAdditionalPath, string sName)
+        public static string GetXmlProperty(this XmlNode node, string sAdditionalPath, string sName)
         {
             try
             {
@@ -339,7 +339,7 @@ namespace Solnolia.Common.Components.Xml
 
             return "";
         }
-        public static string GetXmlProperty(XmlNode node, string sName)
+        public static string GetXmlProperty(this XmlNode node, string sName)
         {
             return GetXmlProperty(node, "",sName);
         }
@@ -350,7 +350,7 @@ namespace Solnolia.Common.Components.Xml
         /// <param name="nodeRoot">The root xml container that contains the target property node</param>
         /// <param name="sDispID">The display-id of the target node</param>
         /// <returns>The value that was found or null if the node was not found</returns>
-        public static string GetXmlPropertyValueByDispID(XmlNode nodeRoot, string sDispID)
+        public static string GetXmlPropertyValueByDispID(this XmlNode nodeRoot, string sDispID)
         {
             if (nodeRoot == null || (String.IsNullOrEmpty(sDispID)))
             {
@@ -384,7 +384,7 @@ namespace Solnolia.Common.Components.Xml
             return sValue;
         }
 
-        public static void AddNodeAttribute(XmlNode xmlNodeObject, string strAttributeName, string strAttributeValue)
+        public static void AddNodeAttribute(this XmlNode xmlNodeObject, string strAttributeName, string strAttributeValue)
         {
             try
             {
@@ -398,7 +398,7 @@ namespace Solnolia.Common.Components.Xml
             }
         }
 
-        public static string ReadAttribute(XmlNode node, string strAttributeName)
+        public static string ReadAttribute(this XmlNode node, string strAttributeName)
         {
             try
             {
@@ -417,7 +417,7 @@ namespace Solnolia.Common.Components.Xml
             return String.Empty;
         }
 
-        public static bool ReadIntegerAttributeAsBool(XmlNode node, string strAttributeName, bool bDefault)
+        public static bool ReadIntegerAttributeAsBool(this XmlNode node, string strAttributeName, bool bDefault)
         {
             try
             {
@@ -437,7 +437,7 @@ namespace Solnolia.Common.Components.Xml
             return bDefault;
         }
 
-        public static uint ReadAttributeAsUInt(XmlNode node, string strAttributeName)
+        public static uint ReadAttributeAsUInt(this XmlNode node, string strAttributeName)
         {
             try
             {
@@ -457,7 +457,7 @@ namespace Solnolia.Common.Components.Xml
             return 0;
         }
 
-        public static int ReadAttributeAsInt(XmlNode node, string strAttributeName)
+        public static int ReadAttributeAsInt(this XmlNode node, string strAttributeName)
         {
             try
             {
@@ -477,7 +477,7 @@ namespace Solnolia.Common.Components.Xml
             return 0;
         }
 
-        public static JetColor ReadAttributeAsJVColor(XmlNode node, string strAttributeName, JetColor defaultColor)
+        public static JetColor ReadAttributeAsJVColor(this XmlNode node, string strAttributeName, JetColor defaultColor)
         {
             try
             {
@@ -496,7 +496,7 @@ namespace Solnolia.Common.Components.Xml
             return defaultColor;
         }
 
-        public static bool ReadAttributeAsBool(XmlNode node, string strAttributeName, bool defaultValue)
+        public static bool ReadAttributeAsBool(this XmlNode node, string strAttributeName, bool defaultValue)
         {
             try
             {
@@ -515,7 +515,7 @@ namespace Solnolia.Common.Components.Xml
             return defaultValue;
         }
 
-        public static void WriteAttribute(XmlNode node, string strAttributeName, string sValue)
+        public static void WriteAttribute(this XmlNode node, string strAttributeName, string sValue)
         {
             try
             {
@@ -535,7 +535,7 @@ namespace Solnolia.Common.Components.Xml
             }
         }
 
-        public static void WriteBoolAsIntegerAttribute(XmlNode node, string strAttributeName, bool bValue)
+        public static void WriteBoolAsIntegerAttribute(this XmlNode node, string strAttributeName, bool bValue)
         {
             try
             {
@@ -562,7 +562,7 @@ namespace Solnolia.Common.Components.Xml
             }
         }
 
-        public static bool HasXmlNodeAttribute(XmlNode node,string sName)
+        public static bool HasXmlNodeAttribute(this XmlNode node,string sName)
         {
             try
             {
@@ -585,7 +585,7 @@ namespace Solnolia.Common.Components.Xml
             return false;
         }
 
-        public static string GetXmlNodeAttribute(XmlNode node,string sName)
+        public static string GetXmlNodeAttribute(this XmlNode node,string sName)
         {
             try
             {
@@ -608,7 +608,7 @@ namespace Solnolia.Common.Components.Xml
             return "";
         }
 
-        public static void SetXmlNodeAttribute(XmlNode node, string sName, string sValue)
+        public static void SetXmlNodeAttribute(this XmlNode node, string sName, string sValue)
         {
             try
             {
@@ -634,7 +634,7 @@ namespace Solnolia.Common.Components.Xml
             }
         }
 
-        public static void SaveFormatted(XmlDocument xmlDoc, string sFilePath)
+        public static void SaveFormatted(this XmlDocument xmlDoc, string sFilePath)
         {
             if(xmlDoc == null || xmlDoc.DocumentElement == null)
             {
@@ -672,7 +672,7 @@ namespace Solnolia.Common.Components.Xml
             }
             
         }
-        public static void SaveFormatted(XDocument xmlDoc, string sFilePath)
+        public static void SaveFormatted(this XDocument xmlDoc, string sFilePath)
         {
             if (xmlDoc == null)
             {
@@ -711,7 +711,7 @@ namespace Solnolia.Common.Components.Xml
 
         }
 
-        public static void SaveFormatted(XElement xNode, string sFilePath)
+        public static void SaveFormatted(this XElement xNode, string sFilePath)
         {
             if (xNode == null)
             {

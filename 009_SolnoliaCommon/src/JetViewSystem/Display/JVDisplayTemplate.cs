@@ -19,7 +19,7 @@ namespace Solnolia.Common.JetViewSystem.Display
         #region Member
         private string _fullFileName = null;
         List<PlatformType> _supportedPlatformTypes = new List<PlatformType>();
-        PlatformType _defaultPlatform = PlatformType.NotInitialized;
+        PlatformType _defaultPlatform = PlatformType.pfNone;
         XmlDocument _xmlDoc = null;
         #endregion Member
 
@@ -85,7 +85,7 @@ namespace Solnolia.Common.JetViewSystem.Display
                 {
                     pt = (PlatformType)XmlUtils.ReadAttributeAsInt(nPlatform, "PlatformID");
 
-                    if (pt != PlatformType.NotInitialized)
+                    if (pt != PlatformType.pfNone)
                     {
                         if (!_supportedPlatformTypes.Contains(pt))
                         {

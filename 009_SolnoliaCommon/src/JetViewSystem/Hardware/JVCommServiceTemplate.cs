@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Collections.Generic;
-using Solnolia.Jet32DotNet.Jet32;
+using static Solnolia.Jet32DotNet.Jet32;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.Common.Components.Xml;
 

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using Solnolia.Jet32DotNet.Jet32;
+using static Solnolia.Jet32DotNet.Jet32;
 using Solnolia.Common.Components.Conversion;
 
 namespace Solnolia.Common.JetViewSystem.Hardware

@@ -11,8 +11,7 @@ using Solnolia.Common.Components.Jet32Connection;
 using Solnolia.Common.Components.Xml;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.DataTypes.Properties;
-using Solnolia.Common.Resources;
-using Solnolia.Jet32DotNet.Jet32;
+using static Solnolia.Jet32DotNet.Jet32;
 
 namespace Solnolia.Common.JetViewSystem.Hardware
 {
