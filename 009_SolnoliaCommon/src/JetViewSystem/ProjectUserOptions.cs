@@ -312,7 +312,12 @@ namespace Solnolia.Common.JetViewSystem
 				strRet = string.Format(strValue, strToReplace);
 				XmlUtils.SetPropertyValue(nodeFTP, "LocalPath", strRet);
 			}
-			return SetProduktVersionAndPlatformID(xmlDoc);
+			if (!SetProduktVersionAndPlatformID(xmlDoc))
+			{
+				return false;
+			}
+			XmlUtils.SaveFormatted(xmlDoc, UserOptionsFile);
+			return true;
 		}
 
 		private bool SetProduktVersionAndPlatformID(XmlDocument xmlDoc)

@@ -1,0 +1,50 @@
+using System.Linq;
+using System.Xml;
+using Solnolia.Common.Components.Jet32Connection;
+using Solnolia.Common.JetViewSystem.Hardware;
+using Solnolia.Jet32DotNet;
+using Xunit;
+
+namespace Solnolia.Tests.Common
+{
+  public class JVControllerDataTests
+  {
+    [Fact]
+    public void Controller_settings_list_interfaces_and_controllers_and_survive_save_and_load()
+    {
+      JVCommServiceTemplate service;
+      Assert.True(JVCommServiceTemplates.GetCommunicationServiceTemplate("Jet32STX", out service));
+      var data = new JVControllerData();
+      data.InitNew(service, "PLC 1");
+
+      var interfaces = data.GetValuesCollection("Jet32InterfaceColl").Cast<Jet32Interface>().Select(i => i.InterfaceName);
+      Assert.Equal(new[] { "Serial", "Ethernet (UDP)", "Ethernet (TCP)" }, interfaces);
+      Assert.Contains("Compact controller", data.GetValuesCollection("Jet32ControllerColl").Cast<Jet32Controller>().Select(c => c.ControllerName));
+      Assert.Equal("Any controller (TCP)", data.ControllerTypeName);
+
+      data.ControllerTypeName = "Compact controller";
+      data.IP_Address = "127.0.0.2";
+      data.PortSend = "5000";
+      var doc = new XmlDocument();
+      doc.LoadXml("<Properties />");
+      data.Save(doc.DocumentElement);
+
+      var loaded = new JVControllerData();
+      loaded.Load(doc.DocumentElement);
+      Assert.Equal(Jet32.JET32INTERFACEDotNet.INTERFACE_ETHERNET, loaded.InterfaceTypeID);
+      Assert.Equal("Compact controller", loaded.ControllerTypeName);
+      Assert.Equal("127.0.0.2", loaded.IP_Address);
+      Assert.Equal("5000", loaded.PortSend);
+      Assert.Equal("Jet32" + System.IO.Path.DirectorySeparatorChar + "Jet32STX.xml", loaded.ServiceID_RelativePath);
+    }
+
+    [Fact]
+    public void Loading_settings_of_an_unknown_service_type_fails()
+    {
+      var doc = new XmlDocument();
+      doc.LoadXml("<Properties><Property Name='Type' DISPID='ID_TYPE'><Value><![CDATA[Jet32CAN]]></Value></Property></Properties>");
+      var error = Assert.Throws<System.ApplicationException>(() => new JVControllerData().Load(doc.DocumentElement));
+      Assert.Contains("Jet32CAN", error.Message);
+    }
+  }
+}
