@@ -32,12 +32,17 @@ namespace Solnolia.Common.Components.Keywords
         internal ExpressionGroup Expression { get; private set; }
 
         /// <summary>
+        /// Set when the text could not be parsed; Expression then holds an empty group.
+        /// </summary>
+        private bool _parseFailed;
+
+        /// <summary>
         /// The <see cref="Expression" />
         /// </summary>
         /// <returns>True, if the text could be parsed. false, if not</returns>
         internal bool Parse()
         {
-            if (Expression != null) return true;
+            if (Expression != null) return !_parseFailed;
 
             if (Text == null) return true;
 
@@ -55,6 +60,7 @@ namespace Solnolia.Common.Components.Keywords
                 Tracer.TraceEvent(TraceEventType.Error, 0, "Cannot evaluate Keywords:" +
                                                       Text + Environment.NewLine + "at Position: " + abPos + Environment.NewLine + pex);
                 Expression = new ExpressionGroup();
+                _parseFailed = true;
                 return false;
             }
         }
