@@ -148,7 +148,22 @@ namespace Solnolia.Common.Components.AbortableThreadPool
                 return true;
 
             using(var otherEvent = item.Executed)
-                return otherEvent.WaitOne(timeInMs);
+            {
+                try
+                {
+                    return otherEvent.WaitOne(timeInMs);
+                }
+                finally
+                {
+                    // The event is disposed when the wait ends (also by timeout or abort), so
+                    // Execute must not set it any more.
+                    lock (item.Gate)
+                    {
+                        if (item._waiterEvents != null)
+                            item._waiterEvents.Remove(otherEvent);
+                    }
+                }
+            }
         }
 
 
