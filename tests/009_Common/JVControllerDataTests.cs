@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Linq;
 using System.Xml;
 using Solnolia.Common.Components.Jet32Connection;
@@ -36,6 +37,25 @@ namespace Solnolia.Tests.Common
       Assert.Equal("127.0.0.2", loaded.IP_Address);
       Assert.Equal("5000", loaded.PortSend);
       Assert.Equal("Jet32" + System.IO.Path.DirectorySeparatorChar + "Jet32STX.xml", loaded.ServiceID_RelativePath);
+    }
+
+    [Fact]
+    public void With_any_controller_allowed_the_controller_type_is_fixed_and_hidden_with_the_fields_ethernet_does_not_use()
+    {
+      JVCommServiceTemplate service;
+      JVCommServiceTemplates.GetCommunicationServiceTemplate("Jet32STX", out service);
+      var data = new JVControllerData();
+      data.InitNew(service, "PLC 1");
+      data.OnCanUseAnyController += (sender, e) => e.Result = true;
+
+      data.ControllerTypeName = "Compact controller";
+      Assert.Equal((int)Jet32.JET32CONTROLLERTYPEDotNet.ANY_CONTROLLER_TCP, data.ControllerType);
+      var shown = TypeDescriptor.GetProperties(data, new System.Attribute[] { BrowsableAttribute.Yes }).Cast<PropertyDescriptor>().Select(p => p.Name).ToList();
+      Assert.DoesNotContain("ControllerTypeName", shown);
+      Assert.DoesNotContain("Baudrate", shown);
+      Assert.DoesNotContain("UseTCP", shown);
+      Assert.Contains("IP_Address", shown);
+      Assert.Contains("PortSend", shown);
     }
 
     [Fact]
