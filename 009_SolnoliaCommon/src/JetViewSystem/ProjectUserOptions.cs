@@ -312,12 +312,17 @@ namespace Solnolia.Common.JetViewSystem
 				strRet = string.Format(strValue, strToReplace);
 				XmlUtils.SetPropertyValue(nodeFTP, "LocalPath", strRet);
 			}
-			return SetProduktVersionAndPlatformID(xmlDoc);
+			if (!SetProduktVersionAndPlatformID(xmlDoc))
+			{
+				return false;
+			}
+			XmlUtils.SaveFormatted(xmlDoc, UserOptionsFile);
+			return true;
 		}
 
 		private bool SetProduktVersionAndPlatformID(XmlDocument xmlDoc)
 		{
-			if (PlatformType == PlatformType.UNKNOWN)
+			if (PlatformType == PlatformType.pfNone)
 			{
 				return false;
 			}
