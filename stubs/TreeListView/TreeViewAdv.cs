@@ -93,9 +93,9 @@ namespace Solnolia.Controls.TreeListView.Tree
             DragDropMarkWidth = 3;
             HighlightDropPosition = true;
             KeepNodesExpanded = true;
+            CreateRoot();
             InitializeScrollBars();
             InitializeInput();
-            CreateRoot();
         }
 
         #region Settings
