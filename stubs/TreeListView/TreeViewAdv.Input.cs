@@ -46,6 +46,17 @@ namespace Solnolia.Controls.TreeListView.Tree
             _toolTip = new ToolTip();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (CurrentEditorOwner != null)
+                    CurrentEditorOwner.EndEdit(false);
+                _toolTip.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         /// <summary>
         /// The last press landed on the row that was already current and selected.
         /// </summary>
