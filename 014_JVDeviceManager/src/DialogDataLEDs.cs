@@ -476,7 +476,7 @@ namespace JVDeviceManager
 		{
 			base.InitializeProperties();
 
-			m_configFile = "\\Flash\\Solnolia\\USB\\BLKConf.xml";
+			m_configFile = Common.DevicePath.Map("\\Flash\\Solnolia\\USB\\BLKConf.xml");
 			m_serviceNode = "JETBLKConfiguration/Services/Service";
 			m_ledsNode = "JETBLKConfiguration/Services/Service/LEDs";
 		}

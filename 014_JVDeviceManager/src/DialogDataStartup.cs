@@ -26,12 +26,12 @@ namespace JVDeviceManager
         /// XML file whose Path attribute on JVER-DeviceConfig/Start-Project holds the project path
         /// used with fileJVER.
         /// </summary>
-        private const string fileJVERDevice = @"\Flash\Solnolia\JVER\JVERDeviceCE.xml";
+        private static readonly string fileJVERDevice = Common.DevicePath.Map(@"\Flash\Solnolia\JVER\JVERDeviceCE.xml");
         /// <summary>
         /// Batch file run at boot; load and save find its USER_APPL_EXE block by a marker line or
         /// by the "rem $1" line, whose characters at index 4 and 5 are "$1".
         /// </summary>
-        private const string fileJVRStart = @"\Flash\JVRStart.bat";
+        private static readonly string fileJVRStart = Common.DevicePath.Map(@"\Flash\JVRStart.bat");
         /// <summary>
         /// Written between quotes into the first USER_APPL_EXE line of the block; fileJVER goes
         /// into the second.

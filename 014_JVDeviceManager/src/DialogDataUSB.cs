@@ -16,7 +16,7 @@ namespace JVDeviceManager
             m_keyStartRegister = 200;
             m_keyCountRegister = 6;
 
-            m_configFile = "\\Flash\\Solnolia\\USB\\JHIConf.xml";
+            m_configFile = Common.DevicePath.Map("\\Flash\\Solnolia\\USB\\JHIConf.xml");
             m_serviceNode = "JHIUSBConfiguration/Services/Service";
             m_ledsNode = "JHIUSBConfiguration/Services/Service/LEDs";
             m_keysNode = "JHIUSBConfiguration/Services/Service/Keys";

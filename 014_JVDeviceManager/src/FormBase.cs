@@ -215,6 +215,22 @@ namespace JVDeviceManager
 		{
 			base.OnActivated (e);
 
+			ShowDialogData();
+		}
+
+		// Mono raises no Activated without a window manager, so showing the form loads it as well.
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged (e);
+
+			if (Visible)
+			{
+				ShowDialogData();
+			}
+		}
+
+		private void ShowDialogData()
+		{
 			if (m_state == FormState.Hide)
 			{
 				m_state = FormState.Show;

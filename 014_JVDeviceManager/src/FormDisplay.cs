@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-using AI.UI.Controls;
 
 using JVDeviceManager.Controls;
 

@@ -2,9 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.WindowsCE.Forms;
-using JV200Info;
 using System.Data;
-using Solnolia;
 
 namespace JVDeviceManager {
 	/// <summary>

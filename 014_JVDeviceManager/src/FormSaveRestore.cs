@@ -3,10 +3,8 @@ using System.Xml;
 using System.Drawing;
 using System.Windows.Forms;
 
-using AI.UI.Controls;
 
 using JVDeviceManager.Controls;
-using JVDeviceManager.Controls.Design;
 
 namespace JVDeviceManager
 {

@@ -191,7 +191,7 @@ namespace JVDeviceManager
 
 		private void SetShortProjectPathName()
 		{
-			Graphics g = Graphics.FromHdc(GetDC(edStartProject.Handle));
+			Graphics g = edStartProject.CreateGraphics();
 			if (g != null)
 			{
 				this.edStartProject.Text = Utils.FitFullNameToWidth(g, m_strStartProject,
@@ -203,7 +203,7 @@ namespace JVDeviceManager
 
 		private void SetShortExternalApplicationPathName()
 		{
-			Graphics g = Graphics.FromHdc(GetDC(this.edExternalApplication.Handle));
+			Graphics g = this.edExternalApplication.CreateGraphics();
 			if (g != null)
 			{
 				this.edExternalApplication.Text = Utils.FitFullNameToWidth(g, this.m_strExternalApplication,

@@ -14,6 +14,8 @@ namespace JVDeviceManager
         public JVButton()
             : base()
         {
+            // Mono draws no text in the 20-pixel buttons at the default font size.
+            Font = new System.Drawing.Font(Font.FontFamily, 7F);
             // Each button creates its own manager from this control and null, and wires the
             // manager's event to the handler below.
             m_rotMgr = new RotaryEncoderManager(this, null);

@@ -27,7 +27,7 @@ namespace JVDeviceManager
 					m_oldValue = this.Text;
 					break;
 				case RotaryEncoderManager.action.LeaveInput :
-					this.BackColor = Color.Transparent;
+					this.BackColor = Color.Empty;
 					break;
 				case RotaryEncoderManager.action.ValueDown :
 					// arrow key left emulation

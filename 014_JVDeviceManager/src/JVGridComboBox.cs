@@ -17,21 +17,21 @@ namespace JVDeviceManager
             switch (e.Action)
             {
                 case RotaryEncoderManager.action.LeaveInput:
-                    this.BackColor = Color.Transparent;
+                    this.BackColor = Color.Empty;
 
                     if (OnEndEditingEvent != null)
                         OnEndEditingEvent(this, false, e.OldState == RotaryEncoderManager.state.NotFocused);
                     break;
 
                 case RotaryEncoderManager.action.OK:
-                    this.BackColor = Color.Transparent;
+                    this.BackColor = Color.Empty;
 
                     if (OnEndEditingEvent != null)
                         OnEndEditingEvent(this, false, e.OldState == RotaryEncoderManager.state.NotFocused);
                     break;
 
                 case RotaryEncoderManager.action.Cancel:
-                    this.BackColor = Color.Transparent;
+                    this.BackColor = Color.Empty;
 
                     if (OnEndEditingEvent != null)
                         OnEndEditingEvent(this, true, e.OldState == RotaryEncoderManager.state.NotFocused);

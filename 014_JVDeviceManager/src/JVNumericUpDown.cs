@@ -70,7 +70,7 @@ namespace JVDeviceManager
           m_oldValue                    = (long)Value;
           break;
         case RotaryEncoderManager.action.LeaveInput:
-          BackColor                     = System.Drawing.Color.Transparent;
+          BackColor                     = System.Drawing.Color.Empty;
           break;
         case RotaryEncoderManager.action.ValueDown:
           Value                         = (Decimal)m_rotMgr.CalculateNewValue(false, (long)Value, e.Speed);

@@ -412,7 +412,7 @@ namespace JVDeviceManager
             {
                 try
                 {
-                    if (Directory.Exists(value))
+                    if (Directory.Exists(Common.DevicePath.Map(value)))
                     {
                         m_currentDirectory = value;
                     }
@@ -470,16 +470,16 @@ namespace JVDeviceManager
                 
                 FileAttributes ignoreAttributes = FileAttributes.Directory | FileAttributes.Temporary;
 
-                if (!Directory.Exists(directory))
+                if (!Directory.Exists(Common.DevicePath.Map(directory)))
                 {
                     directory = @"\";
                 }
 
                 string[] directories;
-                directories = Directory.GetDirectories(directory);
+                directories = Directory.GetDirectories(Common.DevicePath.Map(directory));
                 foreach (string dir in directories)
                 {
-                    string[] subDirs = dir.Split(new char[] { '\\' });
+                    string[] subDirs = dir.Split(new char[] { '\\', '/' });
                     ListViewItem item = new ListViewItem(subDirs[subDirs.Length - 1]);
                     FileInfo dirInfo = new FileInfo(dir);
                     if ((dirInfo.Attributes & ignoreAttributes) == ignoreAttributes)
@@ -501,10 +501,10 @@ namespace JVDeviceManager
                         filter = cbFileType.SelectedValue.ToString();
                     }
                     string[] files;
-                    files = Directory.GetFiles(directory, filter);
+                    files = Directory.GetFiles(Common.DevicePath.Map(directory), filter);
                     foreach (string s in files)
                     {
-                        string[] dirs = s.Split(new char[] { '\\' });
+                        string[] dirs = s.Split(new char[] { '\\', '/' });
                         ListViewItem item = new ListViewItem(dirs[dirs.Length - 1]);
 
                         SHFILEINFO shfi = new SHFILEINFO();
@@ -515,9 +515,14 @@ namespace JVDeviceManager
                         catch (Exception)
                         {
                         }
-                        Icon ico = Icon.FromHandle(shfi.hIcon);
-                        this.lvFiles.SmallImageList.Images.Add(ico);
-                        item.ImageIndex = imgCount++;
+                        // without a shell icon the file keeps the list's own file icon
+                        item.ImageIndex = FileListView.ICO_FILE;
+                        if (shfi.hIcon != IntPtr.Zero)
+                        {
+                            Icon ico = Icon.FromHandle(shfi.hIcon);
+                            this.lvFiles.SmallImageList.Images.Add(ico);
+                            item.ImageIndex = imgCount++;
+                        }
                         item.SubItems.Add("File");
                         this.lvFiles.Items.Add(item);
                     }

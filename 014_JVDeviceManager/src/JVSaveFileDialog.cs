@@ -21,7 +21,7 @@ namespace JVDeviceManager
 		}
 		protected override void buttonOK_Click(object sender, EventArgs e)
 		{
-			if (System.IO.File.Exists(FileName))
+			if (System.IO.File.Exists(Common.DevicePath.Map(FileName)))
 			{
 				StringBuilder sb = new StringBuilder("File ");
 				sb.Append(FileName);

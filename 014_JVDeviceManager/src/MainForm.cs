@@ -308,6 +308,11 @@ namespace JVDeviceManager
 
 		private bool AskForCancel()
 		{
+			// Application.Exit closes this form again; that Closing must not ask once more
+			if (m_exiting)
+			{
+				return true;
+			}
 			if (this.IsModified)
 			{
 			DialogResult dlgResult = JVMessageBox.Show("Do you realy want to close the application an loose all changes?", this.Text,
@@ -318,6 +323,7 @@ namespace JVDeviceManager
 			}
 			}
 			CloseAllForms();
+			m_exiting = true;
 			Application.Exit();
 			return true;
 		}
@@ -358,6 +364,7 @@ namespace JVDeviceManager
 			{
 				bool bReboot = MustReboot;
 				CloseAllForms();
+				m_exiting = true;
 				Application.Exit();
 				Thread.Sleep(1000);
 				if (bReboot)
@@ -408,11 +415,11 @@ namespace JVDeviceManager
 
 			try
 			{
-				if (System.IO.File.Exists(defFile))
+				if (System.IO.File.Exists(Common.DevicePath.Map(defFile)))
 				{
 					XmlDocument configDoc = new XmlDocument();
 					configDoc.XmlResolver = null;
-					configDoc.Load(new System.IO.FileStream(defFile, System.IO.FileMode.Open, System.IO.FileAccess.Read));
+					configDoc.Load(new System.IO.FileStream(Common.DevicePath.Map(defFile), System.IO.FileMode.Open, System.IO.FileAccess.Read));
 					foreach (FormBase fb in m_forms)
 					{
 						string nodePath = "JVDevice/Groups/Group[@Name='" + fb.Text + "']/Data";
@@ -461,7 +468,7 @@ namespace JVDeviceManager
 
 			try
 			{
-				XmlTextWriter ownWriter = new XmlTextWriter(defFile, System.Text.Encoding.UTF8);
+				XmlTextWriter ownWriter = new XmlTextWriter(Common.DevicePath.Map(defFile), System.Text.Encoding.UTF8);
 				if (ownWriter != null)
 				{
 					ownWriter.WriteStartDocument();
@@ -599,6 +606,7 @@ namespace JVDeviceManager
 			return new DialogDataMainForm();
 		}
 
+		private bool m_exiting;
 		public static ArrayList m_forms;
 		public static FormCollection m_formCollection = new FormCollection();
 		#endregion

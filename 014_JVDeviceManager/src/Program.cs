@@ -107,10 +107,10 @@ namespace JVDeviceManager
         public static string GetFullPathName()
         {
             // First we get the full path name 
-            // (example: file:\\My Documents\MyProgram.exe).
-            string path = Assembly.GetExecutingAssembly().GetName().CodeBase;
+            // (example: \My Documents\MyProgram.exe).
+            string path = Assembly.GetExecutingAssembly().Location;
 
-            // Now we chop off the Filename (example: file:\\My Documents).
+            // Now we chop off the Filename (example: \My Documents).
             string directoryName = Path.GetDirectoryName(path);
 
             return directoryName;

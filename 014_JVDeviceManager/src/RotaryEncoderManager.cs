@@ -9,8 +9,15 @@ namespace JVDeviceManager
         public delegate bool ProcessRotaryEncoderEventHandler (object sender, ProcessRotaryEncoderEventArgs e);
 
         // constants taken from winuser.h
+        public const int KEYEVENTF_KEYDOWN = 0x0000;
         public const int KEYEVENTF_KEYUP = 0x0002;
         public const int KEYEVENTF_SILENT = 0x0004;
+
+        public class KEYEVENTF
+        {
+            public const int KEYDOWN = KEYEVENTF_KEYDOWN;
+            public const int KEYUP = KEYEVENTF_KEYUP;
+        }
 
         public enum state
         {
@@ -33,7 +40,10 @@ namespace JVDeviceManager
             Cancel = 8,
             TimeOut = 9,
             EnterControlInput = 10,
-            LeaveControlInput = 11
+            LeaveControlInput = 11,
+            // sent as key codes (VK_UP, VK_DOWN)
+            Up = 0x26,
+            Down = 0x28
         }
 
         public event ProcessRotaryEncoderEventHandler processRotaryEncoder;

@@ -11,7 +11,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
-using JVTranslations;
 
 namespace JVDeviceManager
 {

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using JVDeviceManager.Controls;
 using System.Windows.Forms.Design;
-using JVDeviceManager.Controls.DataGridLEDs;
+using static JVDeviceManager.Controls.DataGridLEDs;
 
 namespace JVDeviceManager
 {

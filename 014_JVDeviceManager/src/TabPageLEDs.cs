@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
 
-using AI.UI.Controls;
 
 using JVDeviceManager.Controls;
 

@@ -51,14 +51,14 @@ namespace JVDeviceManager
 		{
 			HardwareInfo.ActivateDriverOnDevice ("Drivers\\BuiltIn\\JetBLK");
 
-			Common.Utils.StartProcess("JVERTelnetSvr.exe", "\\Flash\\Solnolia\\JVER", true);
+			JVDeviceManager.Utils.StartProcess("JVERTelnetSvr.exe", "\\Flash\\Solnolia\\JVER", true);
 		}
 
 		private void btnDeactivate_Click(object sender, System.EventArgs e)
 		{
 			HardwareInfo.DeactivateDriverOnDevice ("BLK*"); 
 
-			Common.Utils.StopProcess("JVERTelnetSvr.exe");
+			JVDeviceManager.Utils.StopProcess("JVERTelnetSvr.exe");
 		}
 
 		#region Basic

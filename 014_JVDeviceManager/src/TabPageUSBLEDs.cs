@@ -59,7 +59,7 @@ namespace JVDeviceManager
 			dialogData.m_leds.Clear();
 			for (int ledCnt = 0; ledCnt < m_ledList.Count; ledCnt ++)
 			{
-				dialogData.m_leds.Add(new Controls.DataGridLEDs.LEDMapper(ledCnt+1 , Controls.DataGridLEDs.LEDMapper.GetLEDSource(dataGridLEDs[ledCnt,1].ToString())  ));
+				dialogData.m_leds.Add(new Controls.DataGridLEDs.LEDMapper(ledCnt+1 , JVDeviceManager.Controls.DataGridLEDs.LEDMapper.GetLEDSource(dataGridLEDs[ledCnt,1].ToString())  ));
 			}
 
 			if (dataGridLEDs.IsModified)

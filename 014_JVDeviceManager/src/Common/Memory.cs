@@ -99,7 +99,7 @@ namespace Common
 			StorageCard2 = new DRIVEINFO();
 
 			//Check Root directory for the storage cards
-			DirectoryInfo dir = new DirectoryInfo(@"\");
+			DirectoryInfo dir = new DirectoryInfo(DevicePath.Map(@"\"));
 			//Determine a directory that is both Directory and Temporary in nature
 			//We will check the names of these specific directories to determine if they are storage cards
 			FileAttributes atts = FileAttributes.Directory | FileAttributes.Temporary;

@@ -108,6 +108,52 @@ namespace JVDeviceManager.Controls
 
 		}
 
+		/// <summary>
+		/// Builds the two columns (LED, source), the hidden combo box that edits the source and the
+		/// rotary-encoder handling; called by the owning tab page once the grid is laid out.
+		/// </summary>
+		public void InitializeComponent()
+		{
+			DataGridTableStyle tableStyle = new DataGridTableStyle();
+			tableStyle.MappingName = "ArrayList";
+			int width = Width - m_ScrollbarWidth - m_BorderWidht;
+
+			DataGridTextBoxColumn ledColumn = new DataGridTextBoxColumn();
+			ledColumn.MappingName = "strLED";
+			ledColumn.HeaderText = "LED";
+			ledColumn.ReadOnly = true;
+			ledColumn.Width = width / 3;
+			tableStyle.GridColumnStyles.Add(ledColumn);
+
+			DataGridTextBoxColumn sourceColumn = new DataGridTextBoxColumn();
+			sourceColumn.MappingName = "strLEDSource";
+			sourceColumn.HeaderText = "Source";
+			sourceColumn.ReadOnly = true;
+			sourceColumn.Width = width - ledColumn.Width;
+			tableStyle.GridColumnStyles.Add(sourceColumn);
+
+			TableStyles.Clear();
+			TableStyles.Add(tableStyle);
+
+			cbEditTemp = new JVGridComboBox();
+			cbEditTemp.DropDownStyle = ComboBoxStyle.DropDownList;
+			cbEditTemp.Items.Add(cszControllerDisplay);
+			cbEditTemp.Items.Add(cszDisplay);
+			cbEditTemp.Items.Add(cszController);
+			cbEditTemp.Visible = false;
+			cbEditTemp.SelectedValueChanged += new EventHandler(cbEditTemp_SelectedValueChanged);
+			cbEditTemp.OnEndEditing += new JVGridComboBox.OnEndEditingEventHandler(cbEditTemp_OnEndEditing);
+			Controls.Add(cbEditTemp);
+
+			m_rotMgr = new RotaryEncoderManager(this, cbEditTemp);
+			m_rotMgr.processRotaryEncoder += new RotaryEncoderManager.ProcessRotaryEncoderEventHandler(processRotaryEncoder);
+
+			VertScrollBar.ValueChanged += new EventHandler(VScrollBar_ValueChanged);
+
+			m_FirstRowYPos = PreferredRowHeight;
+			DataSource = m_LEDList;
+		}
+
 		private void cbEditTemp_SelectedValueChanged(object sender, System.EventArgs e)
 		{
 			DataGridCell currCell = CurrentCell;
