@@ -72,10 +72,11 @@ namespace JVDeviceManager
 				values[0] = this.m_ipAddress.ToString();
 				devDevice.SetValue ("IpAddress", values
 					, RegistryValueKind.MultiString);
-				values[0] = this.m_subNet.ToString();
+				// Mono's registry keeps the array itself, so each value gets its own
+				values = new string[] { this.m_subNet.ToString() };
 				devDevice.SetValue ("Subnetmask", values
 					, RegistryValueKind.MultiString);
-				values[0] = this.m_gateWay.ToString();
+				values = new string[] { this.m_gateWay.ToString() };
 				devDevice.SetValue ("DefaultGateway", values
 					, RegistryValueKind.MultiString);
 				devDevice.Flush ();

@@ -110,12 +110,15 @@ namespace JVDeviceManager.Controls
 
 		/// <summary>
 		/// Builds the two columns (LED, source), the hidden combo box that edits the source and the
-		/// rotary-encoder handling; called by the owning tab page once the grid is laid out.
+		/// rotary-encoder handling; called by the owning tab page once the grid is laid out. The
+		/// list is bound by ResetDataSource once the page has filled it.
 		/// </summary>
 		public void InitializeComponent()
 		{
 			DataGridTableStyle tableStyle = new DataGridTableStyle();
 			tableStyle.MappingName = "ArrayList";
+			tableStyle.RowHeadersVisible = RowHeadersVisible;
+			CaptionVisible = false;
 			int width = Width - m_ScrollbarWidth - m_BorderWidht;
 
 			DataGridTextBoxColumn ledColumn = new DataGridTextBoxColumn();
@@ -151,7 +154,6 @@ namespace JVDeviceManager.Controls
 			VertScrollBar.ValueChanged += new EventHandler(VScrollBar_ValueChanged);
 
 			m_FirstRowYPos = PreferredRowHeight;
-			DataSource = m_LEDList;
 		}
 
 		private void cbEditTemp_SelectedValueChanged(object sender, System.EventArgs e)
