@@ -49,6 +49,13 @@ namespace Solnolia.Tests.DeviceManager
       return File.Exists(path) ? File.ReadAllText(path) : "";
     }
 
+    public static void Write(string devicePath, string text)
+    {
+      string path = global::Common.DevicePath.Map(devicePath);
+      Directory.CreateDirectory(Path.GetDirectoryName(path));
+      File.WriteAllText(path, text);
+    }
+
     public static XmlDocument Config()
     {
       XmlDocument doc = new XmlDocument();

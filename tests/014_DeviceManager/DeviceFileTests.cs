@@ -1,0 +1,108 @@
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using JVDeviceManager;
+using JVDeviceManager.Controls;
+using Xunit;
+
+namespace Solnolia.Tests.DeviceManager
+{
+  /// <summary>The screens that keep their settings in files on the device.</summary>
+  public class DeviceFileTests
+  {
+    [Fact]
+    public void Startup_writes_the_chosen_runtime_and_project_into_the_start_files()
+    {
+      Device.Reset();
+      Device.Write(@"\Flash\Projects\demo.jrp", "");
+      Ui.Run(() =>
+      {
+        FormStartup form = Ui.Open<FormStartup>();
+        Assert.False(Ui.Find<CheckBox>(form, "cbStartApplication").Checked);
+        Ui.Find<CheckBox>(form, "cbStartApplication").CheckState = CheckState.Checked;
+        Ui.Find<RadioButton>(form, "btnJVER").Checked = true;
+        using (new Answer<JVOpenFileDialog>(dialog =>
+        {
+          dialog.InitialDirectory = @"\Flash\Projects";
+          dialog.FileName = "demo.jrp";
+          Ui.Find<Button>(dialog, "buttonOK").PerformClick();
+        }))
+          Ui.Find<Button>(form, "btnStartProject").PerformClick();
+        Assert.True(Ui.Save(form));
+
+        form = Ui.Open<FormStartup>();
+        Assert.True(Ui.Find<CheckBox>(form, "cbStartApplication").Checked);
+        Assert.True(Ui.Find<RadioButton>(form, "btnJVER").Checked);
+      });
+      string start = Device.Read(@"\Flash\JVRStart.bat");
+      Assert.Contains("\nSET USER_APPL_EXE=\"\\Flash\\Solnolia\\JVER\\JVERCE.exe\"", start);
+      Assert.Contains("\nrem SET USER_APPL_EXE=\"\\Flash\\Solnolia\\JetViewRuntime\\JetViewCERT.exe\"", start);
+      Assert.Contains("Path=\"\\Flash\\Projects\\demo.jrp\"", Device.Read(@"\Flash\Solnolia\JVER\JVERDeviceCE.xml"));
+    }
+
+    [Fact]
+    public void USB_keyboard_saves_its_key_registers_to_the_driver_configuration()
+    {
+      Device.Reset();
+      Ui.Run(() =>
+      {
+        FormUSB form = Ui.Open<FormUSB>();
+        JVNumericTextBox start = Ui.Find<JVNumericTextBox>(form, "edStartRegister");
+        Assert.Equal(200, start.Value);
+        start.Value = 300;
+        Assert.True(Ui.Save(form));
+        Assert.True(form.MustReboot);
+        Assert.Equal(300, Ui.Find<JVNumericTextBox>(Ui.Open<FormUSB>(), "edStartRegister").Value);
+      });
+      Assert.Contains("<Keys StartRegister=\"300\" Count=\"6\" />", Device.Read(@"\Flash\Solnolia\USB\JHIConf.xml"));
+    }
+
+    [Fact]
+    public void LEDs_a_source_picked_in_the_grid_is_saved_to_the_driver_configuration()
+    {
+      Device.Reset();
+      Ui.Run(() =>
+      {
+        FormLEDs form = Ui.Open<FormLEDs>();
+        DataGridLEDs grid = Ui.Find<DataGridLEDs>(form, "dataGridLEDs");
+        Assert.Equal("Display", grid[1, 1]);
+        grid.CurrentCell = new DataGridCell(1, 1);
+        grid.Controls.OfType<JVGridComboBox>().Single().SelectedItem = "Controller";
+        Assert.True(Ui.Save(form));
+        Assert.Equal("Controller", Ui.Find<DataGridLEDs>(Ui.Open<FormLEDs>(), "dataGridLEDs")[1, 1]);
+      });
+      string leds = Device.Read(@"\Flash\Solnolia\USB\BLKConf.xml");
+      Assert.Contains("<LED Number=\"1\" Source=\"1\" />", leds);
+      Assert.Contains("<LED Number=\"2\" Source=\"2\" />", leds);
+    }
+
+    [Fact]
+    public void Solnolia_registers_software_hardware_shortcuts_and_hotkey()
+    {
+      Device.Reset();
+      using (var reg = new RegistryScope(Registry.LocalMachine, @"Comm\FTPD", @"Comm\Afd", "Explorer", "Loader",
+        @"Drivers\HID", @"Drivers\BuiltIn\JetBLK", @"Software\Solnolia\JVERTelnet", @"Software\Evnezo"))
+      {
+        reg.Set(Registry.LocalMachine, @"Software\Evnezo\HOTKEYS", "100", "other", RegistryValueKind.String);
+        Ui.Run(() =>
+        {
+          FormSolnolia form = Ui.Open<FormSolnolia>();
+          foreach (string box in new[] { "cbRegisterSoftware", "cbRegisterHardware", "cbDesktopShortcut", "cbMenuShortcuts", "cbCreateHotkey" })
+            Ui.Find<CheckBox>(form, box).Checked = true;
+          using (var boxes = new Answer<JVMessageBoxForm>(box => box.DialogResult = DialogResult.OK))
+          {
+            Ui.Find<Button>(form, "btnRegister").PerformClick();
+            Assert.Equal(new[] { "Register Software succeeded", "Register Hardware succeeded", "Register Desktop Shortcuts succeeded",
+              "Create Menu Shortcuts succeeded", "Create Hotkey succeeded" }, boxes.Texts);
+          }
+        });
+        Assert.Contains(@"MyDllRegisterServer \Flash\Solnolia\System\Jet32X.dll", Device.Read(@"\JVSystem.log"));
+        Assert.Equal(new[] { @"\Flash\Solnolia\System\" }, (string[])RegistryScope.Get(Registry.LocalMachine, "Loader", "SystemPath"));
+        Assert.Equal("admin", RegistryScope.Get(Registry.LocalMachine, @"Comm\FTPD", "UserList"));
+        Assert.Equal(@"C,E,\Flash\Solnolia\Config\JVStartup.exe", RegistryScope.Get(Registry.LocalMachine, @"Software\Evnezo\HOTKEYS", "112"));
+        Assert.Equal("38#\"\\Flash\\Solnolia\\Config\\JVStartup.exe\"", Device.Read(@"\Windows\Programs\Solnolia\JV Device Manager.lnk"));
+        Assert.Equal("33#\"\\Flash\\Solnolia\\JVER\\JVERCE.exe\"", Device.Read(@"\Windows\Desktop\JV Embedded Runtime.lnk"));
+      }
+    }
+  }
+}
