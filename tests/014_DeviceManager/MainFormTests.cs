@@ -112,7 +112,12 @@ namespace Solnolia.Tests.DeviceManager
         {
           Assert.False(first.WaitForExit(8000));
           using (Process second = Start())
-            Assert.True(second.WaitForExit(30000));
+          {
+            bool exited = second.WaitForExit(30000);
+            if (!exited)
+              second.Kill();
+            Assert.True(exited);
+          }
           Assert.False(first.HasExited);
         }
         finally
