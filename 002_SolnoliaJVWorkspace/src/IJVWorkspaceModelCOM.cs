@@ -4,6 +4,8 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Collections;
 using Solnolia.Common;
+using DataTypes = Solnolia.Common.DataTypes;
+using JetViewSystem = Solnolia.Common.JetViewSystem;
 
 namespace Solnolia.JVWorkspace
 {

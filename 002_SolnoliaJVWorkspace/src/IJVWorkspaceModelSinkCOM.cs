@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Solnolia.Common;
+using DataTypes = Solnolia.Common.DataTypes;
 using Solnolia.Common.Contracts.Workspace;
 
 namespace Solnolia.JVWorkspace

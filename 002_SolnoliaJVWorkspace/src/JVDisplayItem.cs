@@ -14,7 +14,7 @@ namespace Solnolia.JVWorkspace
     {
         #region ctor
         public JVDisplayItem(JVWorkspaceItemBase parent, string sFilePath, XmlElement ParentXmlNode)
-            : base(parent, sFilePath, ParentXmlNode, WorkspaceItemType.None)
+            : base(parent, sFilePath, ParentXmlNode, WorkspaceItemType.Unknown)
         {
             this.Name = "<unknown device name>";
         }

@@ -7,7 +7,6 @@ using Solnolia.Common.JetViewSystem.Platforms;
 using JS = Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.JVWorkspaceModel.Properties;
-using Solnolia.Common.JetViewSystem.DataHelperClasses;
 using Solnolia.JetComponentFactory.Managed;
 
 namespace Solnolia.JVWorkspace
@@ -17,13 +16,13 @@ namespace Solnolia.JVWorkspace
         //if this is true, the filepath is outside of the project path
         protected bool m_bIsLink;
         protected ObjectPoolItem m_ObjectPoolItem = null;
-        protected MaskType m_MaskType = MaskType.Undefined;
+        protected MaskType m_MaskType = MaskType.Unknown;
 
         #region construction
-        public JVFileItem(JVItemBase parent, String sFilePath, XmlElement ParentXmlNode, WorkspaceItemType type = WorkspaceItemType.None)
+        public JVFileItem(JVItemBase parent, String sFilePath, XmlElement ParentXmlNode, WorkspaceItemType type = WorkspaceItemType.Unknown)
             : base(parent, sFilePath, ParentXmlNode, type)
         {
-            if (ItemType == WorkspaceItemType.MaskFolder)
+            if (ItemType == WorkspaceItemType.Folder)
             {
                 //mask folder doesn't have a filepath.
                 //so we calculate it's name by the given path
@@ -46,7 +45,7 @@ namespace Solnolia.JVWorkspace
                 }
             }
 
-            if (ItemType == WorkspaceItemType.Mask)
+            if (ItemType == WorkspaceItemType.Page)
             {
                 m_MaskType = JetFileUtils.GetMaskTypeFromJVIDoc(this.ItemPath);
 
@@ -71,7 +70,7 @@ namespace Solnolia.JVWorkspace
             try
             {
                 //nothing to check for mask folders
-                if (ItemType == WorkspaceItemType.MaskFolder || String.IsNullOrEmpty(ItemPath))
+                if (ItemType == WorkspaceItemType.Folder || String.IsNullOrEmpty(ItemPath))
                     return;
 
                 string parentPath = "";
@@ -101,7 +100,7 @@ namespace Solnolia.JVWorkspace
                     if (parent is JVFileItem)
                     {
                         JVFileItem parentFileItem = parent as JVFileItem;
-                        if (parentFileItem.ItemType == WorkspaceItemType.MaskFolder)
+                        if (parentFileItem.ItemType == WorkspaceItemType.Folder)
                         {
                             parentPath = parentFileItem.ItemPath.Replace("\\", "/").ToLower();
                             if (!parentPath.EndsWith("/"))
@@ -197,18 +196,18 @@ namespace Solnolia.JVWorkspace
                 bool active = false;
                 switch (this.ItemType)
                 {
-                    case WorkspaceItemType.CommService:
+                    case WorkspaceItemType.CommServices:
                         {
                             JVWorkspaceItemBase parent = this.Parent as JVWorkspaceItemBase;
                             if (parent != null)
                             {
-                                if (parent.ItemType == WorkspaceItemType.MaskFolder)
+                                if (parent.ItemType == WorkspaceItemType.Folder)
                                 {
                                     bool masked = false;
                                     foreach (JVItemBase item in parent.Items)
                                     {
                                         JVFileItem tmpFileItem = item as JVFileItem;
-                                        if ((tmpFileItem != null) && (tmpFileItem.MaskType != MaskType.Undefined))
+                                        if ((tmpFileItem != null) && (tmpFileItem.MaskType != MaskType.Unknown))
                                         {
                                             masked = true;
                                             break;
@@ -226,7 +225,7 @@ namespace Solnolia.JVWorkspace
                             }
                             break;
                         }
-                    case WorkspaceItemType.Mask:
+                    case WorkspaceItemType.Page:
                         {
                             if (this.MaskType != MaskType.Generics) 
                                 active = this.Project.IsStartPage(this);
@@ -281,7 +280,7 @@ namespace Solnolia.JVWorkspace
                     continue;
 
                 JVFileItem file = new JVFileItem(this, fullPath, xml);
-                if (file.ItemType == JS.WorkspaceItemType.CommService)
+                if (file.ItemType == JS.WorkspaceItemType.CommServices)
                 {
                     if (tmpCommService == null)
                     {
@@ -302,7 +301,7 @@ namespace Solnolia.JVWorkspace
                 Items.Add(file);
             }
 
-            if (this.ItemType != JS.WorkspaceItemType.MaskFolder || HasMaskChilds)
+            if (this.ItemType != JS.WorkspaceItemType.Folder || HasMaskChilds)
                 this.CommServiceFile = activeCommService;
         }
         #endregion
@@ -310,7 +309,7 @@ namespace Solnolia.JVWorkspace
         //This method is used to create masks
         public static JVFileItem CreateMask(JVItemBase parent, MaskType maskType, String filePath)
         {
-            JVFileItem item = new JVFileItem(parent, filePath, null, WorkspaceItemType.None);
+            JVFileItem item = new JVFileItem(parent, filePath, null, WorkspaceItemType.Unknown);
             item.MaskType = maskType;
             parent.Items.Add(item);
             return item;
@@ -346,7 +345,7 @@ namespace Solnolia.JVWorkspace
         {
             get
             {
-                if (this.ItemType != WorkspaceItemType.Mask)
+                if (this.ItemType != WorkspaceItemType.Page)
                     return base.ObjectName;
 
                 if (m_ObjectPoolItem == null)
@@ -367,7 +366,7 @@ namespace Solnolia.JVWorkspace
         {
             get
             {
-                if (this.ItemType != WorkspaceItemType.Mask)
+                if (this.ItemType != WorkspaceItemType.Page)
                     return base.ObjectID;
 
                 if (m_ObjectPoolItem == null)
@@ -393,7 +392,7 @@ namespace Solnolia.JVWorkspace
         {
             get
             {
-                if (this.ItemType != WorkspaceItemType.Mask)
+                if (this.ItemType != WorkspaceItemType.Page)
                     return base.ObjectSize;
 
                 if (m_ObjectPoolItem == null)
@@ -412,7 +411,7 @@ namespace Solnolia.JVWorkspace
 
         public override bool TryGetSearchName(out string searchName)
         {
-            if (this.ItemType == WorkspaceItemType.Mask)
+            if (this.ItemType == WorkspaceItemType.Page)
             {
                 searchName = this.ObjectName;
                 return true;
@@ -423,7 +422,7 @@ namespace Solnolia.JVWorkspace
 
         public override bool TryGetSearchID(out uint searchID)
         {
-            if (this.ItemType != WorkspaceItemType.Mask)
+            if (this.ItemType != WorkspaceItemType.Page)
                 return base.TryGetSearchID(out searchID);
 
             ObjectPoolItem item = Model.Instance.GetNativeMaskObject(this);

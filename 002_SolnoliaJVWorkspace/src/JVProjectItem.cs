@@ -9,7 +9,6 @@ namespace Solnolia.JVWorkspace {
 
   using Solnolia.JetUserManagementDotNet;
 
-  using Solnolia.Common.Configuration;
   using Solnolia.Common.Components.Xml;
   using Solnolia.Common.Components.FileUtils;
   using Solnolia.Common.Components.Conversion;
@@ -18,7 +17,6 @@ namespace Solnolia.JVWorkspace {
   using Solnolia.Common.DataTypes.Properties;
   using Solnolia.Common.JetViewSystem;
   using Solnolia.Common.JetViewSystem.Platforms;
-  using Solnolia.Common.JetViewSystem.Resources;
   using Solnolia.JVWorkspaceModel.VersionCompatibility;
 
   using Solnolia.Common.JetViewSystem.Display;
@@ -44,7 +42,7 @@ namespace Solnolia.JVWorkspace {
       
       protected string                          m_sProjectPath                            = "";
 
-      protected PlatformType                    m_Platform                                = PlatformType.Auto;
+      protected PlatformType                    m_Platform                                = PlatformType.pfNone;
 
       protected JVHardwareItem                  _HardwareItem                             = null;
 
@@ -81,7 +79,7 @@ namespace Solnolia.JVWorkspace {
     public List<JVFileItem> GetCSFiles(bool bJustActiveOnes = false) {
       List<JVFileItem>          List = new List<JVFileItem>();
       List<JVWorkspaceItemBase> ListTmp = new List<JVWorkspaceItemBase>();
-      FindChildItems(WorkspaceItemType.ctl, true, ListTmp);
+      FindChildItems(WorkspaceItemType.CommServices, true, ListTmp);
 
       foreach (JVItemBase item in ListTmp) {
         JVFileItem file = item as JVFileItem;
@@ -101,7 +99,7 @@ namespace Solnolia.JVWorkspace {
       List<JVFileItem>             fileItemList = new List<JVFileItem>();
       List<JVWorkspaceItemBase>    itemList = new List<JVWorkspaceItemBase>();
 
-      FindChildItems(WorkspaceItemType.jvi, true, itemList);
+      FindChildItems(WorkspaceItemType.Page, true, itemList);
 
       foreach (JVWorkspaceItemBase item in itemList) {
         JVFileItem fileItem = item as JVFileItem;
@@ -161,13 +159,12 @@ namespace Solnolia.JVWorkspace {
       #region user settings
       if(ProjectUserOptions != null && ProjectUserOptions.DeploymentOptions != null) {
         switch(platform) {
-          case PlatformType.VC6_2003_VGA:
-          case PlatformType.CE500LB2:
-          case PlatformType.CE600PXA255:
-            ProjectUserOptions.DeploymentOptions.m_eTargetType = DeploymentTargetType.SmartDevice;
+          case PlatformType.pfJVER_CE:
+          case PlatformType.pfJVER_STX_CE:
+            ProjectUserOptions.DeploymentOptions.m_eTargetType = DeploymentTargetType.eActiveSync;
             break;
            default:
-            ProjectUserOptions.DeploymentOptions.m_eTargetType = DeploymentTargetType.Win;
+            ProjectUserOptions.DeploymentOptions.m_eTargetType = DeploymentTargetType.eFilesystem;
             break;
         }
       }
@@ -286,7 +283,7 @@ namespace Solnolia.JVWorkspace {
           if (!string.IsNullOrEmpty(sItemPath)) {
             sItemPath = sItemPath.ToLower().Replace("\\", "/");
             WorkspaceItemType itemType = JVTypes.GetFileTypeFromPath(sItemPath);
-            if (itemType == WorkspaceItemType.jrc) {
+            if (itemType == WorkspaceItemType.Resource) {
               JVResourceItem rscItem = new JVResourceItem(this, sItemPath, element);
               m_dictItems[sItemPath.ToLower()] = rscItem;
               Items.Add(rscItem);
@@ -320,7 +317,7 @@ namespace Solnolia.JVWorkspace {
     }
 
     protected JVOpenResult OnBeforeOpenProject() {
-      if (Platform != PlatformType.Auto && !JVPlatformMgr.SupportPlatform(Platform)) {
+      if (Platform != PlatformType.pfNone && !JVPlatformMgr.SupportPlatform(Platform)) {
         string msg = "Cannot open project '" +
                               ItemPath
                     + "'\nbecause it was created with an unsupported platform (id " +
@@ -538,7 +535,7 @@ namespace Solnolia.JVWorkspace {
 
     // Check if JVER file exists and copy it from the template folder if necessary
     internal void VerifySystemJVER() {
-      string templateFile = JetFileUtils.JVGetPath(FolderID.Templates) + ResFile.JVER_FILE;
+      string templateFile = JetFileUtils.JVGetPath(FolderID.TEMPLATE_JVER) + ResFile.JVER_FILE;
       string projectFile = Path.GetDirectoryName(ItemPath) + "/" + ResFile.JVER_FILE;
       if (!File.Exists(projectFile)) {
         try {
@@ -639,7 +636,7 @@ namespace Solnolia.JVWorkspace {
 
       string projectFile = Path.GetDirectoryName(ItemPath) + "/" + deviceFileName;
       if (!File.Exists(projectFile)) {
-        string templateFile = JetFileUtils.JVGetPath(FolderID.Templates) + deviceFileName;
+        string templateFile = JetFileUtils.JVGetPath(FolderID.TEMPLATE_JVER) + deviceFileName;
         try {
           File.Copy(templateFile, projectFile);
           FileInfo fileInfo = new FileInfo(projectFile);
@@ -664,7 +661,7 @@ namespace Solnolia.JVWorkspace {
       if (!JVPlatformMgr.IsJVER(Platform))
         return;
 
-      string templateFile = JetFileUtils.JVGetPath(FolderID.Templates) + ResFile.JVER_SYSTEM_RESOURCE_FILE;
+      string templateFile = JetFileUtils.JVGetPath(FolderID.TEMPLATE_JVER) + ResFile.JVER_SYSTEM_RESOURCE_FILE;
       string projectFile = Path.GetDirectoryName(ItemPath) + "/" + ResFile.JVER_SYSTEM_RESOURCE_FILE;
       if (!File.Exists(projectFile)) {
         try {
@@ -785,10 +782,10 @@ namespace Solnolia.JVWorkspace {
 
     public PlatformType Platform {
       get {
-        if (m_Platform != PlatformType.Auto)
+        if (m_Platform != PlatformType.pfNone)
           return m_Platform;
         if (ParentXmlNode == null)
-          return PlatformType.Auto;
+          return PlatformType.pfNone;
 
         try {
           m_Platform = (PlatformType)JVConvert.toInt(ParentXmlNode.GetAttribute("PlatformID"));
@@ -797,9 +794,9 @@ namespace Solnolia.JVWorkspace {
         return m_Platform;
       } // getter
       set {
-        if (value == PlatformType.Auto)
+        if (value == PlatformType.pfNone)
           return;
-        if (m_Platform == PlatformType.Auto) {
+        if (m_Platform == PlatformType.pfNone) {
           m_Platform = Platform;
         }
         if (JVPlatformMgr.ArePlatformsCompatible(m_Platform, value)) {
@@ -882,7 +879,7 @@ namespace Solnolia.JVWorkspace {
       if (VisuFolderItem.CommServiceFile == fileItem) {
         VisuFolderItem.CommServiceFile = null;
       }
-      if (fileItem.ItemType == WorkspaceItemType.ctl) {
+      if (fileItem.ItemType == WorkspaceItemType.CommServices) {
         List<JVFileItem> maskList = GetAllMasks();
         foreach (JVFileItem mask in maskList) {
           if (mask.CommServiceFile == fileItem) {
@@ -895,7 +892,7 @@ namespace Solnolia.JVWorkspace {
 
     public List<JVFileItem> GetAllMasks() {
       List<JVWorkspaceItemBase> itemList = new List<JVWorkspaceItemBase>();
-      FindChildItems(WorkspaceItemType.jvi, true, itemList);
+      FindChildItems(WorkspaceItemType.Page, true, itemList);
 
       List<JVFileItem> maskList = new List<JVFileItem>();
       foreach (JVWorkspaceItemBase item in itemList) {

@@ -7,7 +7,7 @@ namespace Solnolia.JVWorkspace
     {
         #region contruction
         public JVSimulationItem(JVWorkspaceItemBase parent, String sFilePath, XmlElement ParentXmlNode)
-            : base(parent, sFilePath, ParentXmlNode, Common.DataTypes.JetViewSystem.WorkspaceItemType.None)
+            : base(parent, sFilePath, ParentXmlNode, Common.DataTypes.JetViewSystem.WorkspaceItemType.Unknown)
         {
             this.Name = "<unknown display name>";
         }

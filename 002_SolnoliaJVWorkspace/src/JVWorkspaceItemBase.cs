@@ -3,7 +3,6 @@ namespace Solnolia.JVWorkspace
     using Solnolia.Common.Components.FileUtils;
     using Solnolia.Common.Components.Xml;
     using Solnolia.Common.DataTypes.JetViewSystem;
-    using Solnolia.Common.JetViewSystem.Framework;
     using Solnolia.Common.JetViewSystem.Platforms;
     using Solnolia.JVWorkspaceModel;
     using System;
@@ -119,7 +118,7 @@ namespace Solnolia.JVWorkspace
                     AddPropertyToFilter("ItemPath");
                     AddPropertyToFilter("LastModified");
                     break;
-                case WorkspaceItemType.None:
+                case WorkspaceItemType.Unknown:
                     Type type = GetType();
                     if (type == typeof(JVControllerListItem) || type == typeof(JVDisplayListItem))
                     {
@@ -156,7 +155,7 @@ namespace Solnolia.JVWorkspace
                     }
                     else if (GetType() == typeof(JVVisuFolderItem))
                     {
-                        m_ItemType = WorkspaceItemType.VisualizationFolder;
+                        m_ItemType = WorkspaceItemType.VisuFolder;
                     }
                     else if (GetType() == typeof(JVObjectsItem))
                     {
@@ -189,7 +188,7 @@ namespace Solnolia.JVWorkspace
             {
                 if (Project == null)
                 {
-                    return PlatformType.NONE;
+                    return PlatformType.pfNone;
                 }
                 return Project.Platform;
             }
@@ -224,7 +223,7 @@ namespace Solnolia.JVWorkspace
                     if (fi is not null)
                     {
                         // do not show comm service entries!
-                        if (fi.MaskType != ItemMaskType.kAll)
+                        if (fi.MaskType != MaskType.Unknown)
                         {
                             return true;
                         }
@@ -307,7 +306,7 @@ namespace Solnolia.JVWorkspace
                     foreach (JVItemBase item in Parent.Items)
                     {
                         JVFileItem jvcs = item as JVFileItem;
-                        if (jvcs is not null && jvcs.ItemType == WorkspaceItemType.CommService && jvcs.IsActive)
+                        if (jvcs is not null && jvcs.ItemType == WorkspaceItemType.CommServices && jvcs.IsActive)
                         {
                             return jvcs;
                         }
@@ -360,7 +359,7 @@ namespace Solnolia.JVWorkspace
             foreach (JVItemBase iVWIB in Items)
             {
                 JVWorkspaceItemBase item = iVWIB as JVWorkspaceItemBase;
-                if (item is not null && item.ItemType == WorkspaceItemType.CommService)
+                if (item is not null && item.ItemType == WorkspaceItemType.CommServices)
                 {
                     item.CalculateIcon();
                 }
@@ -507,7 +506,7 @@ namespace Solnolia.JVWorkspace
             itemElement.SetAttribute("guid", m_guid.ToString());
             if (CommServiceFile is not null)
             {
-                if (ItemType == WorkspaceItemType.Project || ItemType == WorkspaceItemType.VisualizationFolder || ItemType == WorkspaceItemType.Folder || ItemType == WorkspaceItemType.Configuration)
+                if (ItemType == WorkspaceItemType.Project || ItemType == WorkspaceItemType.VisuFolder || ItemType == WorkspaceItemType.Folder || ItemType == WorkspaceItemType.Configuration)
                 {
                     String serviceRelPath = JetFileUtils.RelativePathTo(Project.ProjectPath, CommServiceFile.ItemPath);
                     itemElement.SetAttribute("CommServicesPath", serviceRelPath);
@@ -554,7 +553,7 @@ namespace Solnolia.JVWorkspace
                 sServicePath = JetFileUtils.MakeAbsolutePath(Project.ProjectPath, sServicePath, false);
                 JVItemBase commServiceItem = FindByPath(sServicePath);
                 JVFileItem commServiceFile = commServiceItem as JVFileItem;
-                if (commServiceFile != null && commServiceFile.ItemType == WorkspaceItemType.CommService)
+                if (commServiceFile != null && commServiceFile.ItemType == WorkspaceItemType.CommServices)
                 {
                     CommServiceFile = commServiceFile;
                 }

@@ -6,7 +6,6 @@ using System.Collections;
 using System.IO;
 using System.Xml;
 using System.Diagnostics;
-using Solnolia.Common.Components.RegistryAccess;
 using System.Threading;
 using System.Linq;
 using Solnolia.Common.Contracts.Workspace;
@@ -20,7 +19,6 @@ using Solnolia.Common.JetViewSystem.Display;
 using Solnolia.Common.JetViewSystem.Hardware;
 using Solnolia.Common.JetViewSystem.Platforms;
 using Solnolia.Common.Components.FileUtils;
-using Solnolia.Common.JetViewSystem.Startup;
 using Solnolia.JetComponentFactory.Base;
 using Solnolia.Common.JetViewSystem.Deployment;
 using System.Drawing;
@@ -129,7 +127,7 @@ namespace Solnolia.JVWorkspace
         /// <returns></returns>
         public ObjectPoolItem GetNativeMaskObject(JVWorkspaceItemBase maskItem)
         {
-            if (maskItem == null || maskItem.ItemType != WorkspaceItemType.Mask)
+            if (maskItem == null || maskItem.ItemType != WorkspaceItemType.Page)
             {
                 throw new ArgumentException("A Mask item must be set, did you forgot ManagedComponentLoader()->OnObjectPoolLoaded ???");
             }
@@ -206,7 +204,7 @@ namespace Solnolia.JVWorkspace
 
             foreach (var maskItem in maskItems)
             {
-                if (maskItem.ItemType == WorkspaceItemType.Mask)
+                if (maskItem.ItemType == WorkspaceItemType.Page)
                 {
                     maskItem.SetObjectPoolItem(GetNativeMaskObject(maskItem));
                 }
@@ -471,7 +469,7 @@ namespace Solnolia.JVWorkspace
 
             if (bSaveAllProjects)
             {
-                UpdateItemView(this, null, ViewUpdateHint.Content);
+                UpdateItemView(this, null, ViewUpdateHint.Refresh);
             }
 
             return success;
@@ -592,7 +590,7 @@ namespace Solnolia.JVWorkspace
                 return m_WorkspaceItem.GetProjectPlatform(guidProject);
             }
 
-            return PlatformType.Unknown;
+            return PlatformType.pfNone;
         }
 
         public string GetProjectPlatformName(Guid guidProject)
@@ -900,7 +898,7 @@ namespace Solnolia.JVWorkspace
                 return false;
             }
 
-            if (maskItem.ItemType != WorkspaceItemType.Mask)
+            if (maskItem.ItemType != WorkspaceItemType.Page)
             {
                 this.traceSource.TraceEvent(TraceEventType.Error, 0, "Cannot set active mask. Only allowed form mask-objects.");
                 return false;
@@ -963,7 +961,7 @@ namespace Solnolia.JVWorkspace
                 throw new ApplicationException("The item must belong to a project");
             }
 
-            if (item.ItemType != WorkspaceItemType.Mask)
+            if (item.ItemType != WorkspaceItemType.Page)
             {
                 throw new ApplicationException("A Mask-Item was expected");
             }
@@ -1006,7 +1004,7 @@ namespace Solnolia.JVWorkspace
             {
                 // Request update of current view.
                 if (OnNeedItemUpdate != null)
-                    OnNeedItemUpdate(this, new WorkspaceItemEventArgs(maskItemBase, ViewUpdateHint.Content));
+                    OnNeedItemUpdate(this, new WorkspaceItemEventArgs(maskItemBase, ViewUpdateHint.Refresh));
             }
         }
 
@@ -1022,7 +1020,7 @@ namespace Solnolia.JVWorkspace
             if (itemWsp != null && itemWsp.Parent != null)
             {
                 if(OnNeedItemUpdate != null)
-                    OnNeedItemUpdate(this, new WorkspaceItemEventArgs(itemWsp.Parent as JVWorkspaceItemBase, ViewUpdateHint.Content));
+                    OnNeedItemUpdate(this, new WorkspaceItemEventArgs(itemWsp.Parent as JVWorkspaceItemBase, ViewUpdateHint.Refresh));
             }
         }
 
@@ -1031,7 +1029,7 @@ namespace Solnolia.JVWorkspace
         /// </summary>
         /// <param name="item">Changed Item</param>
         /// <param name="hint">Help the GUI to decide which method will be called</param>
-        public void UpdateItemView(Object sender, JVItemBase item, ViewUpdateHint hint = ViewUpdateHint.Content)
+        public void UpdateItemView(Object sender, JVItemBase item, ViewUpdateHint hint = ViewUpdateHint.Refresh)
         {
             if (OnNeedItemUpdate != null)
             {
@@ -1061,7 +1059,7 @@ namespace Solnolia.JVWorkspace
                     JVDisplayTemplate template = null;
 
                     // Get template for the new diplay
-                    if (JVDisplayTemplates.TryGetTemplateByServiceID_RelativePath(serviceID_RelativePath, ref template) == false)
+                    if (JVDisplayTemplates.TryGetTemplateByServiceID_RelativePath(serviceID_RelativePath, out template) == false)
                     {
                         return;
                     }
@@ -1287,7 +1285,7 @@ namespace Solnolia.JVWorkspace
                 {
                     return null;
                 }
-                if (item.ItemType != WorkspaceItemType.ProjectItem)
+                if (item.ItemType != WorkspaceItemType.Project)
                 {
                     item = item.Project;
                 }
@@ -1368,7 +1366,7 @@ namespace Solnolia.JVWorkspace
 
         public bool AddNewFile(Guid guidParent, string sFullFilePath, WorkspaceItemType ft)
         {
-           if (ft != WorkspaceItemType.Mask)
+           if (ft != WorkspaceItemType.Page)
                return false;
 
            return false;
@@ -1462,7 +1460,7 @@ namespace Solnolia.JVWorkspace
             if (OnNeedItemUpdate != null)
             {
                 // Request update of current view.
-                OnNeedItemUpdate(this, new WorkspaceItemEventArgs(projectItem, ViewUpdateHint.Content));
+                OnNeedItemUpdate(this, new WorkspaceItemEventArgs(projectItem, ViewUpdateHint.Refresh));
             }
         }
 
@@ -1487,7 +1485,7 @@ namespace Solnolia.JVWorkspace
         {
             if (OnGetIcon != null)
             {
-                return OnGetIcon(this, new WorkspaceItemEventArgs(item, ViewUpdateHint.Content));
+                return OnGetIcon(this, new WorkspaceItemEventArgs(item, ViewUpdateHint.Refresh));
             }
 
             return null;
@@ -1891,9 +1889,9 @@ namespace Solnolia.JVWorkspace
             // Check for valid filetype by extension
             var extension = "";
 
-            JVTypes.TryGetExtensionFromWorkspaceItemType(WorkspaceItemType.TagDB, out extension);
+            JVTypes.TryGetExtensionFromWorkspaceItemType(WorkspaceItemType.TagDBFile, out extension);
 
-            if (itemType != WorkspaceItemType.TagDB)
+            if (itemType != WorkspaceItemType.TagDBFile)
             {
                 throw new Exception("A TagDB File needs the file-extension " + extension);
             }
@@ -2132,7 +2130,7 @@ namespace Solnolia.JVWorkspace
 
             return fileItem != null
                    && fileItem.Project != null
-                   && (fileItem.ItemType == WorkspaceItemType.Mask)
+                   && (fileItem.ItemType == WorkspaceItemType.Page)
                    && ComSink.OnMaskCanAddEvents(fileItem.Project.Guid, fileItem.Guid);
         }
 
@@ -2156,7 +2154,7 @@ namespace Solnolia.JVWorkspace
 
             JVFileItem maskParent = eventObject.Parent as JVFileItem;
 
-            if (maskParent != null && maskParent.ItemType == WorkspaceItemType.Mask)
+            if (maskParent != null && maskParent.ItemType == WorkspaceItemType.Page)
             {
                 parent = Model.Instance.GetNativeMaskObjectPointer(maskParent);
             }
@@ -2187,12 +2185,12 @@ namespace Solnolia.JVWorkspace
 
             var parentBase = objectItemToRemove.Parent as JVWorkspaceItemBase;
 
-            if (parentBase != null && parentBase.ItemType == WorkspaceItemType.EventsFolder)
+            if (parentBase != null && parentBase.ItemType == WorkspaceItemType.Objects)
             {
                 parentBase = parentBase.Parent as JVWorkspaceItemBase;
             }
 
-            if (parentBase == null || (parentBase.ItemType != WorkspaceItemType.Mask))
+            if (parentBase == null || (parentBase.ItemType != WorkspaceItemType.Page))
             {
                 throw new Exception("Removing objects only for mask-objects (parent is not a mask)");
             }
@@ -2226,7 +2224,7 @@ namespace Solnolia.JVWorkspace
 
             // Close all open masks
             List<JVWorkspaceItemBase> children = new List<JVWorkspaceItemBase>();
-            var watchList = new[]{ WorkspaceItemType.Mask, WorkspaceItemType.Script , WorkspaceItemType.SourceFile};
+            var watchList = new[]{ WorkspaceItemType.Page, WorkspaceItemType.JavaScript , WorkspaceItemType.CodeComponent};
 
             foreach (var itemT in watchList)
             {
@@ -2269,7 +2267,7 @@ namespace Solnolia.JVWorkspace
 
                 // Update View
                 if (OnNeedItemUpdate != null)
-                    OnNeedItemUpdate(this, new WorkspaceItemEventArgs(maskItem.Parent, ViewUpdateHint.Structure));
+                    OnNeedItemUpdate(this, new WorkspaceItemEventArgs(maskItem.Parent, ViewUpdateHint.RefreshChildren));
 
                 return true;
             }
@@ -2294,7 +2292,7 @@ namespace Solnolia.JVWorkspace
 
                 // Update View
                 if (OnNeedItemUpdate != null)
-                    OnNeedItemUpdate(this, new WorkspaceItemEventArgs(fileItem.Parent, ViewUpdateHint.Structure));
+                    OnNeedItemUpdate(this, new WorkspaceItemEventArgs(fileItem.Parent, ViewUpdateHint.RefreshChildren));
             }
         }
 
@@ -2354,7 +2352,7 @@ namespace Solnolia.JVWorkspace
 
             // Update View
             if (OnNeedItemUpdate != null)
-                OnNeedItemUpdate(this, new WorkspaceItemEventArgs(parentItem, ViewUpdateHint.Structure));
+                OnNeedItemUpdate(this, new WorkspaceItemEventArgs(parentItem, ViewUpdateHint.RefreshChildren));
 
             return true;
         }
@@ -2487,7 +2485,7 @@ namespace Solnolia.JVWorkspace
         {
             var maskItem = baseItem as JVWorkspaceItemBase;
             if(maskItem != null)
-                return maskItem.ItemType == WorkspaceItemType.Mask;
+                return maskItem.ItemType == WorkspaceItemType.Page;
             
             var wbsObjectItem = baseItem as JVObjectItem;
             return wbsObjectItem != null && !(wbsObjectItem.ObjectType == JVObjectItem.NativeObjectType.Event);
@@ -2498,7 +2496,7 @@ namespace Solnolia.JVWorkspace
             bool result = false;
 
             var maskItem = baseItem as JVWorkspaceItemBase;
-            if (maskItem != null && maskItem.ItemType == WorkspaceItemType.Mask)
+            if (maskItem != null && maskItem.ItemType == WorkspaceItemType.Page)
             {
                 result = ComSink.SetMaskName(maskItem.Project.Guid, maskItem.Guid, newName, out errorMessage);
 
@@ -2528,7 +2526,7 @@ namespace Solnolia.JVWorkspace
             bool result = false;
 
             var maskItem = baseItem as JVWorkspaceItemBase;
-            if (maskItem != null && maskItem.ItemType == WorkspaceItemType.Mask)
+            if (maskItem != null && maskItem.ItemType == WorkspaceItemType.Page)
             {
                 result = ComSink.SetMaskID(maskItem.Project.Guid, maskItem.Guid, newID, out errorMessage);
 

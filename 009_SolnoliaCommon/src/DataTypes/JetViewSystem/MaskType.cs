@@ -11,6 +11,7 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         WorkingSet,
         WindowMask,
         KeyGroup,
+        Generics,
         Unknown = 1000,
     }
 }

@@ -23,6 +23,7 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         HTML = 30,
         JavaScript = 0x1f,
         StyleSheet = 0x20,
+        Configuration = 0x21,
         Other = 0,
     }
 }
