@@ -1,11 +1,9 @@
-using Solnolia.Common.Components.Commands;
 using Solnolia.Common.Components.CommandTaskHandler;
 using Solnolia.Common.Components.Extensions;
 using Solnolia.Common.Components.Keywords;
 using Solnolia.Common.Components.Reflection;
 using Solnolia.JetUtilityServer.LibraryManager.Classes;
 using Solnolia.JetUtilityServer.LibraryManager.Commands;
-using Solnolia.JetUtilityServer.LibraryManager.Commands.LibraryManagementCommands;
 using Solnolia.JetUtilityServer.LibraryManager.DataClasses;
 using System;
 using System.Collections.Generic;
@@ -15,7 +13,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Threading.Tasks;
-using Solnolia.Common.Components.Commands.Managed;
 using Control = Solnolia.JetUtilityServer.LibraryManager.DataClasses.Control;
 using Directory = Solnolia.JetUtilityServer.LibraryManager.DataClasses.Directory;
 

@@ -10,6 +10,7 @@ using Solnolia.Common.Components.Extensions;
 using Solnolia.Common.Components.TreePath;
 using Solnolia.Common.Components.Zip;
 using Solnolia.JetUtilityServer.LibraryManager.DataClasses;
+using Directory = System.IO.Directory;
 
 namespace Solnolia.JetUtilityServer.LibraryManager.Classes
 {

@@ -148,7 +148,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Commands
                     if (!LastActionConcernsFollowing(_lastCopyAction))
                     {
                         _lastCopyAction = LibraryManager.DlgHandler.ShowCopyDlg(this.ParentWindow, this.Target, currentComponent);
-                        if (_lastCopyAction == CopyAction.Cancel)
+                        if (_lastCopyAction == CopyAction.CancelCopy)
                             break;
                     }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.ComponentModel;
 using Solnolia.Common.Components.Extensions;
 using Solnolia.Common.Components.Keywords;
+using IComponent = Solnolia.Common.Components.Keywords.IComponent;
 
 namespace Solnolia.JetUtilityServer.LibraryManager.DataClasses
 {

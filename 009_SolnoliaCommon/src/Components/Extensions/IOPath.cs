@@ -9,13 +9,19 @@ namespace Solnolia.Common.Components.Extensions
     public static class IOPath
     {
         /// <summary>
-        /// Returns the full path of the folder that holds the file, without a trailing separator.
+        /// Returns the full path of the folder that holds the file, or of the folder itself where the
+        /// path names an existing folder, without a trailing separator.
         /// </summary>
-        public static string GetDirectoryPath(string filePath)
+        public static string GetDirectoryPath(this string filePath)
         {
             if (string.IsNullOrWhiteSpace(filePath))
             {
                 return string.Empty;
+            }
+
+            if (Directory.Exists(filePath))
+            {
+                return Path.GetFullPath(filePath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
             }
 
             return Path.GetDirectoryName(Path.GetFullPath(filePath)) ?? string.Empty;

@@ -33,6 +33,14 @@ namespace Solnolia.Common.Components.TreePath
         }
 
         /// <summary>
+        /// The first element of the path: the root of the tree.
+        /// </summary>
+        public T Root
+        {
+            get { return FullPath.FirstOrDefault(); }
+        }
+
+        /// <summary>
         /// The nearest ancestor, null at the root.
         /// </summary>
         public T Parent
