@@ -28,7 +28,7 @@ namespace Solnolia.JVWorkspaceView
 
         protected override bool InitApplicationBaseForm(out IJVApplicationBaseForm form, string appText, ApplicationBaseFormTypes type)
         {
-            if (!base.InitApplicationBaseForm(out form, "Hardware", ApplicationBaseFormTypes.ToolWindow))
+            if (!base.InitApplicationBaseForm(out form, "Hardware", ApplicationBaseFormTypes.CPPChildWindowForm))
             {
                 return false;
             }

@@ -73,7 +73,7 @@ namespace Solnolia.JVWorkspaceView
             // The caller's text and form type are ignored: the form is always titled "Workspace"
             // and uses the variant without a minimize button. If the base setup fails, false is
             // returned and the form is not adjusted.
-            if (!base.InitApplicationBaseForm(out form, "Workspace", ApplicationBaseFormTypes.UndefinedWithoutMinimizeButton))
+            if (!base.InitApplicationBaseForm(out form, "Workspace", ApplicationBaseFormTypes.DotNetAppForm))
             {
                 return false;
             }

@@ -14,7 +14,7 @@ namespace Solnolia.JVDotNetWindows.MessageLogger
 
 		protected override bool InitApplicationBaseForm(out IJVApplicationBaseForm form, string appText, ApplicationBaseFormTypes type)
 		{
-			if (!base.InitApplicationBaseForm(out form, "Messages", ApplicationBaseFormTypes.Station))
+			if (!base.InitApplicationBaseForm(out form, "Messages", ApplicationBaseFormTypes.CPPChildWindowForm))
                 return false;
 
 			form.GetWindowsForm().FormBorderStyle = FormBorderStyle.None;

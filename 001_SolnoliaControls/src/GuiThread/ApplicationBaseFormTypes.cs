@@ -1,6 +1,7 @@
 /*
  * Tells which kind of window a base form is: none, a managed application form, or a CPP child or
- * dialog window.
+ * dialog window: a window of its own (DotNetAppForm), a pane docked in a native window
+ * (CPPChildWindowForm), or a dialog shown over one (CPPDialogWindowForm).
  */
 using System.Windows.Forms;
 using System.Runtime.InteropServices;

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Solnolia.Common.COM;
-using Solnolia.Common.Components.Debug;
 using Solnolia.Common.Components.MsgHandlerControl;
 
 namespace Solnolia.Controls.GuiThread

@@ -1,5 +1,5 @@
 /*
- * Something disposable that Create turns into an IntPtr handle.
+ * Something disposable that Create turns into an IntPtr handle under its native parent window.
  */
 using System;
 
@@ -7,6 +7,12 @@ namespace Solnolia.Controls.GuiThread
 {
     public interface IInteropHost : IDisposable
     {
+        IntPtr NativeParentHwnd { get; set; }
+
+        bool Disposed { get; }
+
+        new void Dispose();
+
         IntPtr Create();
     }
 }

@@ -9,7 +9,24 @@ namespace Solnolia.Controls.GuiThread
   [System.Runtime.InteropServices.ComVisible(false)]
   public abstract class WindowFormsLoader : ComObjectLoader, IWindowFormsLoader
   {
-    protected abstract Control OnCreateControl();
+    /// <summary>
+    /// Creates the view the loader shows; by default the one CreateAndInitUserDefinedControl gives.
+    /// </summary>
+    protected virtual Control OnCreateControl()
+    {
+      Control control = null;
+      CreateAndInitUserDefinedControl(ref control);
+      return control;
+    }
+
+    protected virtual void CreateAndInitUserDefinedControl(ref Control userDefinedControl)
+    {
+    }
+
+    /// <summary>
+    /// Raised on the GUI thread before a loader closes its window.
+    /// </summary>
+    public static event Action<WindowFormsLoader> BeforeDisposingDotNetWindow;
 
     private IJVApplicationBaseForm _appContext;
 
@@ -50,6 +67,11 @@ namespace Solnolia.Controls.GuiThread
 
     protected virtual void OnDispose()
     {
+      if (BeforeDisposingDotNetWindow != null)
+      {
+        BeforeDisposingDotNetWindow(this);
+      }
+
       WrappedControl = null;
       if (_appContext != null)
       {

@@ -4,16 +4,6 @@ using System.Windows.Media;
 
 namespace Solnolia.Controls.GuiThread
 {
-  internal interface IInteropHost : IDisposable
-  {
-    IntPtr NativeParentHwnd { get; set; }
-
-    bool Disposed { get; }
-
-    new void Dispose();
-  }
-
-
   public class WpfHost : IInteropHost
   {
     #region win32 calls

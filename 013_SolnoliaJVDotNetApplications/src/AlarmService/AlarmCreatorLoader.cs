@@ -25,7 +25,7 @@ namespace Solnolia.JVDotNetApplications.AlarmService {
 		protected override bool InitApplicationBaseForm(out IJVApplicationBaseForm form, string appText, ApplicationBaseFormTypes type) {
             // The appText and type arguments are ignored, so the title and the form type are
             // always the fixed values passed here.
-            if (!base.InitApplicationBaseForm(out form, "Alarm Creator", ApplicationBaseFormTypes.AppChildFormWithLogo))
+            if (!base.InitApplicationBaseForm(out form, "Alarm Creator", ApplicationBaseFormTypes.CPPChildWindowForm))
 				return false;
 
 			form.GetWindowsForm().FormBorderStyle = FormBorderStyle.None;

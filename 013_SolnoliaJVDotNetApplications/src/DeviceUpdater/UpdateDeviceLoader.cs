@@ -55,7 +55,7 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
         {
             //Initialize the System.Windows.Forms.Form
             if (!base.InitApplicationBaseForm(out form, "Device Update",
-                                              ApplicationBaseFormTypes.ErrorReportApplication))
+                                              ApplicationBaseFormTypes.DotNetAppForm))
                 return false;
 
             if (Properties.Resources.DeviceUpdater != null)

@@ -25,7 +25,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB {
         }
 
         protected override bool InitApplicationBaseForm(out IJVApplicationBaseForm form, string appText, ApplicationBaseFormTypes type) {
-            if (!base.InitApplicationBaseForm(out form, "Tag DB Manager", ApplicationBaseFormTypes.ModalWithConfirm))
+            if (!base.InitApplicationBaseForm(out form, "Tag DB Manager", ApplicationBaseFormTypes.CPPDialogWindowForm))
                 return false;
             form.GetWindowsForm().FormBorderStyle = FormBorderStyle.None;
             form.SendUnhandledShortcutsToParent = false;

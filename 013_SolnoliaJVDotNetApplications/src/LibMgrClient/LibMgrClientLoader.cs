@@ -25,7 +25,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient
 
     protected override bool InitApplicationBaseForm(out IJVApplicationBaseForm form, string appText, ApplicationBaseFormTypes type)
     {
-      if (!base.InitApplicationBaseForm(out form, "Library Manager", ApplicationBaseFormTypes.Keyboard))
+      if (!base.InitApplicationBaseForm(out form, "Library Manager", ApplicationBaseFormTypes.CPPChildWindowForm))
         return false;
       form.GetWindowsForm().FormBorderStyle = FormBorderStyle.None;
       form.SendUnhandledShortcutsToParent = true;

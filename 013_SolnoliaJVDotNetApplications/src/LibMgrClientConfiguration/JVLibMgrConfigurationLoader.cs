@@ -13,7 +13,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
   /// </summary>
   [ClassInterface(ClassInterfaceType.None)]
   [Guid("12943208-C545-4952-97D3-E4FF9A0F001D")]
-  public class JVLibMgrConfigurationLoader : ComWindowLoader, ILibMgrClientConfigLoader
+  public class JVLibMgrConfigurationLoader : WindowFormsLoader, ILibMgrClientConfigLoader
   {
     JVLibMgrConfiguration m_ConfigurationView = null;
 
@@ -44,7 +44,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 
     protected override bool InitApplicationBaseForm(out IJVApplicationBaseForm form, string appText, ApplicationBaseFormTypes type)
     {
-      if (!base.InitApplicationBaseForm(out form, "Library Manager Configuration", ApplicationBaseFormTypes.KeyboardFormNotTransparent))
+      if (!base.InitApplicationBaseForm(out form, "Library Manager Configuration", ApplicationBaseFormTypes.CPPChildWindowForm))
         return false;
 
       form.GetWindowsForm().FormBorderStyle = FormBorderStyle.None;

@@ -10,7 +10,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Base
 {
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("7A8B3AB2-49E2-4b92-9526-2CAD788E339E")]
-    public class DlgLoader : ComWindowLoader, IDlgLoader
+    public class DlgLoader : WindowFormsLoader, IDlgLoader
     {
         private DlgUserControlBase _DlgControl = null;
         private Solnolia.Common.COM.IJVSCallbackSink _CallbackSink = null;
@@ -89,7 +89,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Base
 
         protected override bool InitApplicationBaseForm(out IJVApplicationBaseForm form, string appText, ApplicationBaseFormTypes type)
         {
-            if (false == base.InitApplicationBaseForm(out form, appText, ApplicationBaseFormTypes.NON_MDI_DLG_APPLICATION_BASE_FORM_TYP)) return false;
+            if (false == base.InitApplicationBaseForm(out form, appText, ApplicationBaseFormTypes.CPPDialogWindowForm)) return false;
 
             form.GetWindowsForm().FormBorderStyle = FormBorderStyle.Sizable;
 

@@ -56,7 +56,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
             lock (_syncObject)
             {
                 //add wenn Propgrid disposed wird  wird wieder entfernt, auch wenn alle Events noch aktiv sind....
-                ComWindowLoader.BeforeDisposingDotNetWindow += DetachFromPropertyGridView;
+                WindowFormsLoader.BeforeDisposingDotNetWindow += DetachFromPropertyGridView;
                 if(_propertyGridView!=null)
                     return;
 
@@ -68,11 +68,11 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
             }
         }
 
-        private void DetachFromPropertyGridView(ComWindowLoader windowLoader)
+        private void DetachFromPropertyGridView(WindowFormsLoader windowLoader)
         {
             if (windowLoader.GetType().Equals(typeof (PropertyGridLoader)))
             {
-                ComWindowLoader.BeforeDisposingDotNetWindow -= DetachFromPropertyGridView;
+                WindowFormsLoader.BeforeDisposingDotNetWindow -= DetachFromPropertyGridView;
                 if (_propertyGridView != null)
                 {
                     _propertyGridView.PropertyGridTableCreated -= PropertyGridViewPropertyGridTableCreated;
