@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using Solnolia.Common.Components.ColorMapping;
 using Solnolia.Common.Components.ComponentModel;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.Controls.UserControls;

@@ -70,7 +70,7 @@ namespace Solnolia.Controls.JetUITypeEditor
             {
                 JetColor currentColor = value as JetColor;
 
-                if (attr.ColorType == JetColorListAttribute.eColorType.AllColorsFreePick)
+                if (attr.ColorType == JetColorListAttribute.eColorType.eAllColors)
                 {
                     CultureInfo cur = Thread.CurrentThread.CurrentCulture;
                     Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");

@@ -70,10 +70,10 @@ namespace Solnolia.Controls.UserControls
 			_treeView.Model = new ColorMappingModel(_treeView, _colorMappingType, jColorMapping);
 			switch (_colorMappingType)
 			{
-			case JetColorMappingAttribute.ColorMappingType.Colors256To16:
+			case JetColorMappingAttribute.ColorMappingType.colorMappingType256To16:
 				Text = Resources.DlgColoMappingText256To16;
 				break;
-			case JetColorMappingAttribute.ColorMappingType.Colors256To2:
+			case JetColorMappingAttribute.ColorMappingType.colorMappingType256To2:
 				Text = Resources.DlgColoMappingText256To2;
 				break;
 			}
@@ -93,10 +93,10 @@ namespace Solnolia.Controls.UserControls
 			ISOColorTable.ColorType colorType;
 			switch (_colorMappingType)
 			{
-			case JetColorMappingAttribute.ColorMappingType.Colors256To16:
+			case JetColorMappingAttribute.ColorMappingType.colorMappingType256To16:
 				colorType = ISOColorTable.ColorType.Colors16;
 				break;
-			case JetColorMappingAttribute.ColorMappingType.Colors256To2:
+			case JetColorMappingAttribute.ColorMappingType.colorMappingType256To2:
 				colorType = ISOColorTable.ColorType.Colors4;
 				break;
 			default:
@@ -131,10 +131,10 @@ namespace Solnolia.Controls.UserControls
 				int colorTable = 0;
 				switch (_colorMappingType)
 				{
-				case JetColorMappingAttribute.ColorMappingType.Colors256To16:
+				case JetColorMappingAttribute.ColorMappingType.colorMappingType256To16:
 					colorTable = 16;
 					break;
-				case JetColorMappingAttribute.ColorMappingType.Colors256To2:
+				case JetColorMappingAttribute.ColorMappingType.colorMappingType256To2:
 					colorTable = 2;
 					break;
 				}

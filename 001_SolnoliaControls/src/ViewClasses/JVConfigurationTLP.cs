@@ -114,7 +114,7 @@ namespace Solnolia.Controls.ViewClasses
             else
             {
                 bool isHeader = false;
-                if ((1 < this.GetColumnSpan(control)) || ((null != control.Tag) && (JVConvert.TryConvertTo<bool>(control.Tag, ref isHeader) && isHeader != false)))
+                if ((1 < this.GetColumnSpan(control)) || ((null != control.Tag) && (JVConvert.TryConvertTo<bool>(control.Tag, out isHeader) && isHeader != false)))
                 {
                     continue;
                 }
