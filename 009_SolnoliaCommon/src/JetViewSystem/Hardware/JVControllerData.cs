@@ -474,7 +474,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
         [Category("Controller Settings")]
         [DisplayName("Test")]
         [Description("Try to connect to controller.")]
-        [Editor("Solnolia.Controls.JetUITypeEditor.JetJet32TestConnectionUITypeEditor, JetControlsJVS, Version=3.3.6.2966, Culture=neutral, PublicKeyToken=9ff229714745d9b0", typeof(UITypeEditor))]
+        [Editor("Solnolia.Controls.JetUITypeEditor.JetJet32TestConnectionUITypeEditor, JetControlsJVS", typeof(UITypeEditor))]
         public string TestConnection
 		{
 			get { return "Test connection ..."; }
