@@ -7,39 +7,23 @@ using System.Windows.Forms;
 namespace Solnolia.Tests.TreeListView
 {
   /// <summary>
-  /// Runs test code on one long-lived GUI thread (Mono's X11 driver wants a single UI thread),
-  /// shows controls in a form there, and raises the protected input handlers of a control.
+  /// Runs test code on a GUI thread of its own that ends with it, shows controls in a form there,
+  /// and raises the protected input handlers of a control.
   /// </summary>
   internal static class Gui
   {
-    private static readonly Control Invoker = StartThread();
-
-    private static Control StartThread()
-    {
-      Control invoker = null;
-      ManualResetEvent ready = new ManualResetEvent(false);
-      Thread thread = new Thread(() =>
-      {
-        invoker = new Control();
-        invoker.CreateControl();
-        ready.Set();
-        Application.Run();
-      });
-      thread.IsBackground = true;
-      thread.SetApartmentState(ApartmentState.STA);
-      thread.Start();
-      ready.WaitOne();
-      return invoker;
-    }
-
     public static void Run(Action action)
     {
       Exception error = null;
-      Invoker.Invoke(new Action(() =>
+      Thread thread = new Thread(() =>
       {
         try { action(); }
         catch (Exception e) { error = e; }
-      }));
+      });
+      thread.SetApartmentState(ApartmentState.STA);
+      thread.Start();
+      if (!thread.Join(60000))
+        throw new TimeoutException("the test did not end");
       if (error != null)
         ExceptionDispatchInfo.Capture(error).Throw();
     }
