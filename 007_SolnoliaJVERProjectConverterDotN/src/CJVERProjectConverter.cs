@@ -86,7 +86,7 @@ namespace Solnolia.JVERProjectConverterDotNet
                     }
                     catch (Exception)
                     {
-                        eConversionType = ConversionType.Broken;
+                        eConversionType = ConversionType.errorInvalidFile;
                         return false;
                     }
 
@@ -111,7 +111,7 @@ namespace Solnolia.JVERProjectConverterDotNet
                         if (nVersionCompareUpper < 0 &&
                             nVersionCompareLower >= 0)
                         {
-                            eConversionType |= ConversionType.OldToNew;
+                            eConversionType |= ConversionType.noneOOProjectsToOOProjects;
                             return true;
                         }
                         nVersionCompareUpper
@@ -125,7 +125,7 @@ namespace Solnolia.JVERProjectConverterDotNet
                         if ((nVersionCompareUpper < 0) &&
                             (nVersionCompareLower >= 0))
                         {
-                            eConversionType |= ConversionType.DeploymentOut;
+                            eConversionType |= ConversionType.removeDeploymentFromProjectFile;
                         }
                         nVersionCompareUpper
                             = VersionMgr.CompareVersionString(OldProductVersion,
@@ -137,7 +137,7 @@ namespace Solnolia.JVERProjectConverterDotNet
                                                                   UPDATEISODEVICECONFIGURATION_LOWER);
                         if (nVersionCompareUpper < 0 && nVersionCompareLower >= 0)
                         {
-                            eConversionType |= ConversionType.ISOUpgrade;
+                            eConversionType |= ConversionType.updateISODeviceConfiguration;
                         }
 
                         // Check for change in the ISO drawing routines
@@ -147,12 +147,12 @@ namespace Solnolia.JVERProjectConverterDotNet
                         
                         if (nVersionCompareUpper < 0)
                         {
-                            eConversionType |= ConversionType.ModifyPolyAndLinePoints;
+                            eConversionType |= ConversionType.updateISOPolygonAndLinePoints;
                         }
                     }
                 }
             }
-            return false.Equals(eConversionType.Equals(ConversionType.Nothing));
+            return false.Equals(eConversionType.Equals(ConversionType.none));
         }
 
         public void ShowConversionLog(string newProjectFullFileName, bool converted)

@@ -48,7 +48,7 @@ namespace Solnolia.JVERProjectConverterDotNet
 
             try
             {
-                if (ConverterInitialData.ConversionType.Equals(ConversionType.ConversionDialog))
+                if (ConverterInitialData.ConversionType.HasFlag(ConversionType.conversionDialog))
                 {
                     logger.Log(JVConversionItem.Utility, JVMessagetype.Start, OldWorkspaceDirectory, NewWorkspaceDirectory, string.Empty);
                     CJVFileUtils.CreateWorkingCopy(OldWorkspaceDirectory, NewWorkspaceDirectory, true);

@@ -1,4 +1,3 @@
-using Solnolia.Common.DataTypes.Registry;
 using Solnolia.Common.DataTypes.Resources;
 using Solnolia.Common.Components.FileUtils;
 using Solnolia.Common.Components.Xml;

@@ -536,13 +536,13 @@ namespace Solnolia.JVERProjectConverterDotNet.Singletons
         {
             switch (ePlatform)
             {
-                case PlatformType.WCE5:
+                case PlatformType.pfJVER_CE:
                     return true;
 
-                case PlatformType.Win32:
+                case PlatformType.pfJVER_PC:
                     return true;
 
-                case PlatformType.JVQ4Qt:
+                case PlatformType.pfNone:
                 default:
                     return false;
             }
@@ -552,31 +552,31 @@ namespace Solnolia.JVERProjectConverterDotNet.Singletons
         {
             switch (ePlatform)
             {
-                case PlatformType.WCE5:
+                case PlatformType.pfJVER_CE:
                     return true;
 
-                case PlatformType.Win32:
+                case PlatformType.pfJVER_PC:
                     return true;
 
-                case PlatformType.JVQWin32:
+                case PlatformType.pfJVER_STX_PC:
                     return true;
 
-                case PlatformType.JVQW5:
+                case PlatformType.pfJVER_STX_CE:
                     return true;
 
-                case PlatformType.JVHPhoneEdition:
+                case PlatformType.pfISO_11783_6_L3_2004:
                     return true;
 
-                case PlatformType.JVQLinux:
+                case PlatformType.pfJVER_STX_S:
                     return true;
 
-                case PlatformType.JVQQWV2Sh:
+                case PlatformType.pfISO_11783_6_L4_2009:
                     return true;
 
-                case PlatformType.JVQW10:
+                case PlatformType.pfISO_11783_6_L5_2010:
                     return true;
 
-                case PlatformType.JVQ4Qt:
+                case PlatformType.pfNone:
                 default:
                     return false;
             }

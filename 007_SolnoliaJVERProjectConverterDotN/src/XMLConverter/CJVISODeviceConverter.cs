@@ -4,14 +4,11 @@ using Solnolia.Common.DataTypes.Resources;
 using Solnolia.JVERProjectConverterDotNet.Singletons;
 using System.Xml;
 using Solnolia.Common.Components.JetViewSystem;
-using Solnolia.Common.Components.Strings;
 using Solnolia.Common.Components.Xml;
-using Solnolia.Common.JVPackage;
 using System.IO;
 using Solnolia.JVERProjectConverterDotNet.Resources;
 using Solnolia.Common.JetViewSystem;
 using System.Xml.Linq;
-using Solnolia.Common.Components.Windows;
 
 namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 {

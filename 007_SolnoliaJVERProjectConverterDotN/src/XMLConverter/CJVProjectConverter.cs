@@ -57,22 +57,22 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 
             switch (ConversionType)
             {
-                case ConversionType.ProjectNoneOOToJVP:
+                case ConversionType.noneOOProjectsToOOProjects:
                 {
                     bReturnValue = NoneOOProjectsToOOProjectsConversion();
 				    break;
 				}
-                case ConversionType.ProjectDeploymentConversion:
+                case ConversionType.removeDeploymentFromProjectFile:
 				{
 				    bReturnValue = DeploymentConversion();
 				    break;
 				}
-				case ConversionType.ProjectISODevice:
+				case ConversionType.updateISODeviceConfiguration:
 				{
                     bReturnValue = ISODeviceConversion();
 				    break;
 				}
-                case ConversionType.ProjectObjectPoolAndMask:
+                case ConversionType.updateISOPolygonAndLinePoints:
                 {
                     bReturnValue = ISOPolygonAndLinePointsConversion();
                     break;
@@ -905,13 +905,13 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 						convInitialData.Name = Path.GetFileName(attributePath.Value);
 						CJVMaskConverter conv = new CJVMaskConverter(convInitialData, objectPoolnWriter);
 
-						SJVObjectPoolConverterInitialData objectPoolWriterInitialData = objectPoolnWriter.ConverterInitialData;
+						SJVConverterInitialData objectPoolWriterInitialData = objectPoolnWriter.ConverterInitialData;
 						objectPoolWriterInitialData.NewMaskDir = conv.InitialData.NewMaskDir;
 						objectPoolWriterInitialData.OldMaskDir = conv.InitialData.OldMaskDir;
 						objectPoolWriterInitialData.ConversionItem = conv.InitialData.ConversionItem;
 						objectPoolnWriter.ConverterInitialData = objectPoolWriterInitialData;
 
-						if (ConversionType.Equals(ConversionType.ProjectObjectPoolAndMask))
+						if (ConversionType.Equals(ConversionType.updateISOPolygonAndLinePoints))
 						{
 							conv.UpdateProxiesForISOPolygonAndLinePoints(m_offset4IdMap);
 						}
@@ -922,7 +922,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 					}
 				}
 
-				if (!ConversionType.Equals(ConversionType.ProjectObjectPoolAndMask))
+				if (!ConversionType.Equals(ConversionType.updateISOPolygonAndLinePoints))
 				{
 					objectPoolnWriter.SaveDocument();
 				}
@@ -965,7 +965,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 		{
 			get
 			{
-			    if (InitialData.ConversionType.HasFlag(ConversionType.ProjectNoneOOToJVP))
+			    if (InitialData.ConversionType.HasFlag(ConversionType.noneOOProjectsToOOProjects))
 			    {
 			        return CJVObjectTemplateManager.IsProjectPlatformSupported(m_ePlatformID);
 			    }
@@ -1006,7 +1006,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 					Trace.WriteLine(e.ToString());
 				}
 
-				return PlatformType.None;
+				return PlatformType.pfNone;
 			}
 		}
         #endregion Properties

@@ -43,9 +43,9 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 			Log(JVMessagetype.Start);
 
 			// convert everything
-			if (InitialData.ConversionType.HasFlag(ConversionType.OOProjects))
+			if (InitialData.ConversionType.HasFlag(ConversionType.noneOOProjectsToOOProjects))
 			{
-				ConversionType = ConversionType.OOProjects;
+				ConversionType = ConversionType.noneOOProjectsToOOProjects;
 				Log(JVMessagetype.Message, string.Format(ResMsg.CURRENT_CONVERSIONTYPE, ConversionType));
 
 				bSucceeded = NoneOOProjectsToOOProjectsConversion();
@@ -55,26 +55,26 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 			{
 				bSucceeded = true;
 
-				if (InitialData.ConversionType.HasFlag(ConversionType.Deployment))
+				if (InitialData.ConversionType.HasFlag(ConversionType.removeDeploymentFromProjectFile))
 				{
-					ConversionType = ConversionType.Deployment;
+					ConversionType = ConversionType.removeDeploymentFromProjectFile;
 					Log(JVMessagetype.Message, string.Format(ResMsg.CURRENT_CONVERSIONTYPE, ConversionType));
 
 					// deployment stuff
 					bSucceeded &= DeploymentConversion(false);
 				}
 
-				if (InitialData.ConversionType.HasFlag(ConversionType.ObsoleteIsoDevices))
+				if (InitialData.ConversionType.HasFlag(ConversionType.updateISODeviceConfiguration))
 				{
-				    ConversionType = ConversionType.ObsoleteIsoDevices;
+				    ConversionType = ConversionType.updateISODeviceConfiguration;
 					Log(JVMessagetype.Message, string.Format(ResMsg.CURRENT_CONVERSIONTYPE, ConversionType));
 
 				    bSucceeded &= ISODeviceConversion(false);
 				}
 
-				if (InitialData.ConversionType.HasFlag(ConversionType.ObsoletePolygonAndLinePoints))
+				if (InitialData.ConversionType.HasFlag(ConversionType.updateISOPolygonAndLinePoints))
 				{
-				    ConversionType = ConversionType.ObsoletePolygonAndLinePoints;
+				    ConversionType = ConversionType.updateISOPolygonAndLinePoints;
 					Log(JVMessagetype.Message, string.Format(ResMsg.CURRENT_CONVERSIONTYPE, ConversionType));
 
 				    bSucceeded &= ISOPolygonAndLinePointsConversion(false);
@@ -96,9 +96,9 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 
 			Log(JVMessagetype.Start);
 
-			if (InitialData.ConversionType.HasFlag(ConversionType.OOProjects))
+			if (InitialData.ConversionType.HasFlag(ConversionType.noneOOProjectsToOOProjects))
 			{
-				ConversionType = ConversionType.OOProjects;
+				ConversionType = ConversionType.noneOOProjectsToOOProjects;
 				Log(JVMessagetype.Message, string.Format(ResMsg.CURRENT_CONVERSIONTYPE, ConversionType));
 
 				bSucceeded = SingleNoneOOProjectToOOProjectConversion();
@@ -108,26 +108,26 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 			{
 				bSucceeded = true;
 
-				if (InitialData.ConversionType.HasFlag(ConversionType.Deployment))
+				if (InitialData.ConversionType.HasFlag(ConversionType.removeDeploymentFromProjectFile))
 				{
-					ConversionType = ConversionType.Deployment;
+					ConversionType = ConversionType.removeDeploymentFromProjectFile;
 					Log(JVMessagetype.Message, string.Format(ResMsg.CURRENT_CONVERSIONTYPE, ConversionType));
 
 					// deployment stuff
 					bSucceeded &= DeploymentConversion(true);
 				}
 
-				if (InitialData.ConversionType.HasFlag(ConversionType.ObsoleteIsoDevices))
+				if (InitialData.ConversionType.HasFlag(ConversionType.updateISODeviceConfiguration))
 				{
-				    ConversionType = ConversionType.ObsoleteIsoDevices;
+				    ConversionType = ConversionType.updateISODeviceConfiguration;
 					Log(JVMessagetype.Message, string.Format(ResMsg.CURRENT_CONVERSIONTYPE, ConversionType));
 
 				    bSucceeded &= ISODeviceConversion(true);
 				}
 
-				if (InitialData.ConversionType.HasFlag(ConversionType.ObsoletePolygonAndLinePoints))
+				if (InitialData.ConversionType.HasFlag(ConversionType.updateISOPolygonAndLinePoints))
 				{
-				    ConversionType = ConversionType.ObsoletePolygonAndLinePoints;
+				    ConversionType = ConversionType.updateISOPolygonAndLinePoints;
 					Log(JVMessagetype.Message, string.Format(ResMsg.CURRENT_CONVERSIONTYPE, ConversionType));
 
 				    bSucceeded &= ISOPolygonAndLinePointsConversion(true);

@@ -961,7 +961,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLWriter
             string[] strValues = strAttributes.Split(',');
             if (strValues.Length != oEvent.m_listConditionalParam.Count)
             {
-              string strMsg = string.Format(ERTResources.EVENT_IS_NOT_DEFINED_FOR_PLATFORM,
+              string strMsg = string.Format(ERTResources.EVENT_INVALID_PARAM_COUNT,
                 strEventNameOld, strValues.Length.ToString(), oEvent.m_listConditionalParam.Count.ToString());
               m_conversionLogger.Log(JVConversionItem.ObjectpoolWriter, JVMessagetype.Error, strMsg);
               return;

@@ -203,6 +203,11 @@ namespace Solnolia.Common.Components.Conversion
             return n;
         }
 
+        public static uint toDWord(this object Wert)
+        {
+            return toDWord(Wert, 0);
+        }
+
         public static bool CanConvertToDecimal(object Wert)
         {
             bool bRet = false;

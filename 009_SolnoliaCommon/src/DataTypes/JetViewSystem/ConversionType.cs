@@ -13,5 +13,6 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         errorInvalidFile = 8,
         updateISODeviceConfiguration = 16,
         updateISOPolygonAndLinePoints = 32,
+        conversionDialog = 64,
     }
 }
