@@ -30,12 +30,11 @@ namespace Solnolia.JVERProjectConverterDotNet.ConsistencyChecker
             this.m_bLanguageInconsistency = false;
             this.m_DuplicateResourceID2ResourceFilesMap = new Dictionary<string, Dictionary<string, string>>();
             this.m_ResourceIDMap = new Dictionary<string, string>();
-            this.m_ResourceFilesMap = new Dictionary<string, string>();
+            this.m_ResourceFilesMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             this.m_LocaleID2LanguageNameMap = new Dictionary<string, string>();
             this.m_ResourceFilesInitialList = new List<string>();
             this.m_strProjectFullPath = Path.Combine(sInitialData.NewWorkingDir, sInitialData.Name);
             this.m_strProjectFullPath = Path.GetFullPath(this.m_strProjectFullPath);
-            this.m_strProjectFullPath = this.m_strProjectFullPath.ToUpperInvariant();
         }
         
         public void CheckResourceConsistency()
@@ -94,7 +93,6 @@ namespace Solnolia.JVERProjectConverterDotNet.ConsistencyChecker
                                 string strResourcePath = nodeIteratorItems.Current.GetAttribute(ResXML.RESOURCEPATH, manager.DefaultNamespace);
                                 string strFullPathResourcePath = Path.Combine(strWorkingDirectory, strResourcePath);
                                 strFullPathResourcePath = Path.GetFullPath(strFullPathResourcePath);
-                                strFullPathResourcePath = strFullPathResourcePath.ToUpperInvariant();
 
                                 if (!this.m_ResourceFilesMap.ContainsKey(strFullPathResourcePath))
                                 {
@@ -129,7 +127,6 @@ namespace Solnolia.JVERProjectConverterDotNet.ConsistencyChecker
                             string strInclude = nodeIteratorIncludes.Current.Value;
                             string strFullPathResourceInclude = Path.Combine(strResourceWorkingDirectory, strInclude);
                             strFullPathResourceInclude = Path.GetFullPath(strFullPathResourceInclude);
-                            strFullPathResourceInclude = strFullPathResourceInclude.ToUpperInvariant();
 
                             if (!this.m_ResourceFilesMap.ContainsKey(strFullPathResourceInclude))
                             {

@@ -1,7 +1,6 @@
 /*
- * Base of the converters. Each converter converts one file, InitialData.Name, which lies in the mask
- * folder when one is given, else in the working folder. The file is read from the new folder, or from
- * the old one while it has not been written to the new folder yet, and is always saved to the new folder.
+ * Base of the converters. Each converter converts one file, InitialData.Name, in the new folder (the
+ * working copy): in the mask folder when one is given, else in the working folder.
  */
 using System;
 using System.Collections.Generic;
@@ -49,10 +48,9 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
                 {
                     m_xmlDocument = new XmlDocument();
                     m_xmlDocument.XmlResolver = null;
-                    string strFullFileName = File.Exists(NewFullFileName) ? NewFullFileName : OldFullFileName;
-                    if (File.Exists(strFullFileName))
+                    if (File.Exists(NewFullFileName))
                     {
-                        m_xmlDocument.Load(strFullFileName);
+                        m_xmlDocument.Load(NewFullFileName);
                     }
                 }
                 return m_xmlDocument;
@@ -65,7 +63,6 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
             {
                 if (Document.DocumentElement != null)
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(NewFullFileName));
                     XmlUtils.SaveFormatted(Document, NewFullFileName);
                 }
             }
@@ -122,8 +119,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
                 {
                     var project = new XmlDocument();
                     project.XmlResolver = null;
-                    string strProject = Path.ChangeExtension(NewFullFileName, ResFile.EXT_JVP);
-                    project.Load(File.Exists(strProject) ? strProject : Path.ChangeExtension(OldFullFileName, ResFile.EXT_JVP));
+                    project.Load(Path.ChangeExtension(NewFullFileName, ResFile.EXT_JVP));
                     return (PlatformType)JVConvert.toInt(project.DocumentElement.GetAttribute(ResXML.PLATFORMID), 0);
                 }
                 catch (Exception e)
@@ -136,11 +132,11 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
         }
 
         /// <summary>
-        /// True when there is no file to convert, neither in the new nor in the old folder.
+        /// True when there is no file to convert: it is to be generated.
         /// </summary>
         protected bool AutoGenerate
         {
-            get { return !File.Exists(NewFullFileName) && !File.Exists(OldFullFileName); }
+            get { return !File.Exists(NewFullFileName); }
         }
 
         public string NewWorkingDirectory
