@@ -35,9 +35,11 @@ namespace Solnolia.Tests.Converter
         string project = folder.File("Old.jvp", "<JetView-Project ProductVersion=\"2.5.0.1000\" PlatformID=\"5\" />");
         folder.File("JVERDevicePC.xml", "<JVER-Device-Config Version=\"0.9\"><Keyboard><Layouts /></Keyboard><Numpad /></JVER-Device-Config>");
 
+        var converter = new CJVERProjectConverter();
         ConversionType type;
-        Assert.True(new CJVERProjectConverter().IsConversionNeeded(project, out type));
+        Assert.True(converter.IsConversionNeeded(project, out type));
         Assert.Equal(ConversionType.noneOOProjectsToOOProjects, type);
+        Assert.Contains("folder", converter.GetResourceString("SELECT_CONVERSION_FOLDER"));
 
         XmlElement device = Load(folder.Path, "JVERDevicePC.xml").DocumentElement;
         Assert.NotEqual("0.9", device.GetAttribute("Version"));

@@ -44,11 +44,11 @@ namespace Solnolia.JVERProjectConverterDotNet.JVER2STX
             if (false == File.Exists(ProjectFullFileName))
                 return false;
 
-            _conversionLogger.StartLogging(Path.GetDirectoryName(ProjectFullFileName));
-
             var strEventNodeFullFileName = Path.ChangeExtension(ProjectFullFileName, ResFile.EXT_JOP);
             if (false == File.Exists(strEventNodeFullFileName))
                 return false;
+
+            _conversionLogger.StartLogging(Path.GetDirectoryName(ProjectFullFileName));
 
             UpgradeCommServices(ProjectFullFileName);
             UpgradeProjectFile(ProjectFullFileName);
