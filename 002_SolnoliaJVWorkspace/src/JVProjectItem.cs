@@ -735,6 +735,7 @@ namespace Solnolia.JVWorkspace {
       set {
         if (m_bIsModified != value) {
           m_bIsModified = value;
+          Model.Instance.OnProjectModifiedChanged(this, value);
         }
       } // setter
     } //IsModified

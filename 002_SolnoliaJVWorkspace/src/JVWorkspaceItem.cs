@@ -255,8 +255,13 @@ namespace Solnolia.JVWorkspace
 
         public Guid GetGuidFromProjectPath(string sProjectPath)
         {
-            JVProjectItem found = Projects.FirstOrDefault(project => SamePath(project.ItemPath, sProjectPath));
+            JVProjectItem found = FindProjectByPath(sProjectPath);
             return found == null ? Guid.Empty : found.Guid;
+        }
+
+        public JVProjectItem FindProjectByPath(string sProjectPath)
+        {
+            return Projects.FirstOrDefault(project => SamePath(project.ItemPath, sProjectPath));
         }
 
         public string GetProjectPath(Guid guidProject)
@@ -460,7 +465,7 @@ namespace Solnolia.JVWorkspace
         public bool ChangeDisplayName(string projectFullFileName, string oldName, string newName, out JVWorkspaceItemBase displayItem)
         {
             displayItem = null;
-            JVProjectItem project = Projects.FirstOrDefault(item => SamePath(item.ItemPath, projectFullFileName));
+            JVProjectItem project = FindProjectByPath(projectFullFileName);
             if (project == null || project.HardwareItem == null || project.HardwareItem.DisplayListItem == null)
             {
                 return false;
@@ -482,7 +487,7 @@ namespace Solnolia.JVWorkspace
         public void NewDocumentCreated(string projectFullFileName, string newDocumentFile, out JVWorkspaceItemBase itemWsp)
         {
             itemWsp = null;
-            JVProjectItem project = Projects.FirstOrDefault(item => SamePath(item.ItemPath, projectFullFileName));
+            JVProjectItem project = FindProjectByPath(projectFullFileName);
             if (project == null)
             {
                 return;
