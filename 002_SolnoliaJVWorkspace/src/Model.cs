@@ -1962,7 +1962,7 @@ namespace Solnolia.JVWorkspace
                 throw new Exception(String.Format("File '{0}' cannot be loaded: " + ex.Message.ToString(), fullFileName));
             }
 
-            if (doc.FirstChild.Name != "JetSym-DeclarationExport")
+            if (doc.DocumentElement.Name != "JetSym-DeclarationExport")
             {
                 throw new Exception(String.Format("File '{0}' is not a valid TagDB-File: ", fullFileName));
             }

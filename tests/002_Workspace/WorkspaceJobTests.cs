@@ -3,7 +3,11 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using Solnolia.Common.Components.Tracing;
 using Solnolia.Common.DataTypes.JetViewSystem;
+using Solnolia.Common.JetViewSystem.Display;
+using Solnolia.Common.JetViewSystem.Hardware;
+using Solnolia.Jet32DotNet;
 using Solnolia.JVWorkspace;
 using Xunit;
 
@@ -19,6 +23,28 @@ namespace Solnolia.Tests.Workspace
         list.Add(enumerator.Current);
       }
       return list.Cast<Guid>().ToArray();
+    }
+
+    private static string[] Strings(IEnumerator enumerator)
+    {
+      var list = new ArrayList();
+      while (enumerator.MoveNext())
+      {
+        list.Add(enumerator.Current);
+      }
+      return list.Cast<string>().ToArray();
+    }
+
+    internal static JVControllerItem AddController(WorkspaceFixture ws, JVProjectItem project, string name)
+    {
+      JVCommServiceTemplate service;
+      Assert.True(JVCommServiceTemplates.GetCommunicationServiceTemplate(Jet32.JET32INTERFACEDotNet.INTERFACE_ETHERNET, out service));
+      return ws.Model.AddHardwareController(project, name, service);
+    }
+
+    internal static JVFileItem AddMask(WorkspaceFixture ws, JVProjectItem project, string name)
+    {
+      return ws.Model.AddNewMask(project, project.VisuFolderItem, Path.Combine(project.ProjectPath, name + ".jvi"), MaskType.DataMask, name, 10);
     }
 
     [Fact]
@@ -81,6 +107,190 @@ namespace Solnolia.Tests.Workspace
         Assert.True(ws.Model.SaveWorkspace(false, true));
         ws.Reload();
         Assert.Equal(second.Guid, ws.Model.GetActiveProjectGuid());
+      }
+    }
+  
+    [Fact]
+    public void Job3_controllers_and_displays_are_added_renamed_and_read_back()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        AddController(ws, project, "PLC1").Name = "PLC2";
+        JVDisplayItem display;
+        ws.Model.AddNewDisplay(project, JVDisplayTemplates.Items.First(), "Display2", out display);
+        Assert.Contains("NewDisplayAdded Display2", ws.Sink.Calls);
+        ws.Model.ChangeDisplayName(project.ItemPath, "Display2", "Panel");
+        Assert.True(ws.Model.SaveProject(project.Guid, true, true));
+
+        ws.Reload();
+        Assert.Equal(new[] { "PLC2" }, Strings(ws.Model.GetControllerNames(project.Guid, false)));
+        Assert.Contains("<Property", ws.Model.GetControllerXmlNode(project.Guid, "PLC2"));
+        Assert.Equal(Path.Combine("Jet32", "Jet32STX.xml"), ws.Model.GetControllerServiceID(project.Guid, "PLC2"));
+        JVHardwareItem hardware = ws.Model.GetProjectFromGuid(project.Guid).HardwareItem;
+        Assert.Equal(new[] { "Display1", "Panel" }, hardware.DisplayListItem.Items.Select(item => item.Name).ToArray());
+        Assert.Equal(display.ServiceID_RelativePath, ((JVDisplayItem)hardware.DisplayListItem.Items[1]).ServiceID_RelativePath);
+      }
+    }
+
+    [Fact]
+    public void Job4_masks_files_and_folders_are_added_and_removed_and_a_wrong_tag_database_is_refused()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        JVFileItem mask = AddMask(ws, project, "Start");
+        Assert.Equal(MaskType.DataMask, mask.MaskType);
+        Assert.True(ws.Model.SetActiveMask(mask));
+        Assert.Equal(mask.Guid, ws.Model.GetStartPage(project.Guid));
+
+        string existing = Path.Combine(project.ProjectPath, "Old.jvi");
+        File.Copy(mask.ItemPath, existing);
+        Assert.True(ws.Model.AddExistingMask(project.Guid, existing, MaskType.DataMask));
+        Assert.Equal(3, Guids(ws.Model.GetMasksFromProject(project.Guid)).Length);
+
+        ws.Model.AddFolder(project.VisuFolderItem, "Pictures");
+        JVFileItem folder = project.VisuFolderItem.Items.OfType<JVFileItem>().Single(item => item.ItemType == WorkspaceItemType.Folder);
+        JVFileItem file = ws.Model.AddFile(folder, ws.File("logo.png", "png"), true);
+        Assert.True(File.Exists(Path.Combine(project.ProjectPath, "Pictures", "logo.png")));
+        Assert.False(ws.Model.RemoveFolder(folder));
+        ws.Model.RemoveFile(file, true);
+        Assert.False(File.Exists(file.ItemPath));
+        Assert.Contains("OnCloseDocument logo.png", ws.Sink.Calls);
+        Assert.True(ws.Model.RemoveFolder(folder));
+        Assert.False(Directory.Exists(folder.ItemPath));
+        Assert.Null(ws.Model.GetItemFromGuid(folder.Guid));
+
+        string tags = ws.File("Tags.jde", "<?xml version='1.0'?><JetSym-Other />");
+        Exception refused = Assert.Throws<Exception>(() => ws.Model.AddTagDBFile(project.VisuFolderItem, tags, false));
+        Assert.Contains("not a valid TagDB", refused.Message);
+      }
+    }
+
+    [Fact]
+    public void Job5_a_new_communication_service_is_written_an_existing_one_added_and_one_set_active()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        JVControllerItem controller = AddController(ws, project, "PLC1");
+        JVFileItem mask = AddMask(ws, project, "Start");
+        string file = Path.Combine(project.ProjectPath, "Services.jcs");
+        JVFileItem service = ws.Model.AddNewCommunicationService(project.VisuFolderItem, file, new[] { controller.ControllerData }.ToList());
+        var doc = new XmlDocument();
+        doc.Load(file);
+        Assert.Equal("1.2", doc.DocumentElement.GetAttribute("Version"));
+        Assert.NotNull(doc.SelectSingleNode("/JetView-Communication-Services/Service[@Name='PLC1']/Groups/Group[@Name='NewGroup1']"));
+        Assert.Equal("plc1", doc.SelectSingleNode("//Layout/TreeState/@TopItemKey").Value);
+        Assert.Equal(service.Guid, ws.Model.GetMaskCommService(mask.Guid, true));
+
+        string copy = Path.Combine(project.ProjectPath, "Other.jcs");
+        File.Copy(file, copy);
+        JVFileItem other = ws.Model.AddNewCommunicationService(project.VisuFolderItem, copy);
+        Assert.Equal(other.Guid, ws.Model.GetMaskCommService(mask.Guid, true));
+        ws.Model.SetActiceCommService(service);
+        Assert.True(service.IsActive);
+        Assert.False(other.IsActive);
+
+        Assert.True(ws.Model.SaveProject(project.Guid, true, false));
+        ws.Reload();
+        Assert.Equal(service.Guid, ws.Model.GetMaskCommService(mask.Guid, true));
+      }
+    }
+
+    [Fact]
+    public void Job6_the_guid_lookups_answer_for_projects_masks_and_hardware()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        AddController(ws, project, "PLC1");
+        JVFileItem mask = AddMask(ws, project, "Start");
+        ws.Model.SetActiveMask(mask);
+        Assert.True(ws.Model.SaveProject(project.Guid, true, true));
+        ws.Reload();
+
+        Assert.Equal(new[] { project.Guid }, Guids(ws.Model.GetAllProjectGuids()));
+        Assert.Contains(mask.Guid, Guids(ws.Model.GetMasksFromProject(project.Guid)));
+        Assert.Equal(WorkspaceItemType.Page, ws.Model.GetItemType(mask.Guid));
+        Assert.Equal(MaskType.DataMask, ws.Model.GetMaskType(mask.Guid));
+        Assert.Equal(mask.ItemPath, ws.Model.GetPathFromGuid(mask.Guid), StringComparer.OrdinalIgnoreCase);
+        Assert.Equal(mask.Guid, ws.Model.GetGuidFromPath(project.Guid, mask.ItemPath));
+        Assert.Equal(project.Guid, ws.Model.GetProjectGuidFromChildGuid(mask.Guid));
+        Assert.Equal(project.Guid, ws.Model.GetGuidFromProjectPath(project.ItemPath));
+        Assert.Equal(mask.Guid, ws.Model.GetStartPage(project.Guid));
+        Assert.Equal(PlatformType.pfJVER_PC, ws.Model.GetProjectPlatform(project.Guid));
+        Assert.Equal("JetView ER (PC)", ws.Model.GetProjectPlatformName(project.Guid));
+        Assert.StartsWith("<Hardware Name=\"PLC1\"", ws.Model.GetControllerXmlNode(project.Guid, "PLC1"));
+        Assert.NotNull(ws.Model.GetDeploymentSettings(project.Guid));
+        Assert.Equal(project.ProjectPath + "Output", ws.Model.GetProjectOutputFolder(project.Guid));
+      }
+    }
+
+    [Fact]
+    public void Job7_trace_events_are_saved_to_a_text_file()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        ws.Model.TraceEvent(JVTraceEventType.Warning, 7, "Tank level low");
+        string log = Path.Combine(ws.Folder, "Logs", "events.txt");
+        ws.Model.SaveTraceEventsToFile(log);
+        Assert.Contains("Tank level low", File.ReadAllLines(log));
+      }
+    }
+
+    [Fact]
+    public void Job8_compatibility_info_is_recorded_and_scanned_over_the_project_files()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        JVFileItem first = AddMask(ws, project, "First");
+        JVFileItem second = AddMask(ws, project, "Second");
+        File.WriteAllText(second.ItemPath, "<JetView-Mask><Gradient /></JetView-Mask>");
+        ws.Model.AddDocFormatCompatibilityInfo(project.Guid, first.ItemPath, 12, 2, "//PropertySheets");
+        ws.Model.AddDocFormatCompatibilityInfo(project.Guid, second.ItemPath, 13, 1, "//Gradient");
+        string info = Path.Combine(project.ProjectPath, "CompatibilityInfo.xml");
+        var doc = new XmlDocument();
+        doc.Load(info);
+        Assert.Equal("2", doc.SelectSingleNode("//File[@Path='First.jvi']/Key[@ID='12']/@Relevance").Value);
+
+        File.WriteAllText(first.ItemPath, "<JetView-Mask><Gradient /></JetView-Mask>");
+        ws.Model.ScanAllProjectFilesForCompatibilityInfo(project.Guid);
+        doc.Load(info);
+        Assert.Null(doc.SelectSingleNode("//File[@Path='First.jvi']/Key[@ID='12']"));
+        Assert.NotNull(doc.SelectSingleNode("//File[@Path='First.jvi']/Key[@ID='13']"));
+        Assert.NotNull(doc.SelectSingleNode("//File[@Path='Second.jvi']/Key[@ID='13']"));
+        Assert.NotNull(doc.SelectSingleNode("//File[@Path='WindowMask1.jvi']/Key[@ID='12']"));
+      }
+    }
+
+    [Fact]
+    public void Job9_the_events_of_the_views_fire()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        var events = new System.Collections.Generic.List<string>();
+        ws.Model.ItemLoaded += item => events.Add("loaded " + item.GetType().Name);
+        ws.Model.ItemAdded += item => events.Add("added " + item.GetType().Name);
+        ws.Model.ItemRemoved += item => events.Add("removed " + item.GetType().Name);
+        ws.Model.ItemSaved += item => events.Add("saved " + item.GetType().Name);
+        ws.Model.OnNeedItemUpdate += (sender, e) => events.Add("update " + (e.Item == null ? "" : e.Item.GetType().Name));
+
+        JVProjectItem project = ws.AddProject();
+        Assert.Contains("added JVProjectItem", events);
+        Assert.Contains("saved JVWorkspaceItem", events);
+        Assert.Contains("update JVProjectItem", events);
+        JVFileItem mask = AddMask(ws, project, "Start");
+        Assert.Contains("added JVFileItem", events);
+        Assert.True(ws.Model.RemoveMask(project, mask));
+        Assert.Contains("removed JVFileItem", events);
+        Assert.Contains("update JVVisuFolderItem", events);
+
+        ws.Reload();
+        Assert.Contains("loaded JVWorkspaceItem", events);
+        ws.Model.WorkspaceItem.ActiveProject = null;
+        Assert.Contains("OnActiveProjectChanged " + Guid.Empty, ws.Sink.Calls);
       }
     }
   }
