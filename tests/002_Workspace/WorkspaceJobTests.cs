@@ -168,6 +168,43 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
+    public void Job4_masks_take_their_objects_from_the_project_object_pool_and_object_edits_go_to_the_ide()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        JVFileItem mask = project.GetAllMasks().Single();
+        File.WriteAllText(Path.Combine(project.ProjectPath, "Demo.jop"), "<JetView-ObjectPool><Objects>"
+          + "<Object Class='CDataMask' ObjectName='Main' JVS-ID='1'><PropertySheet Name='Model'><Property Name='Path'><Value>WindowMask1.jvi</Value></Property></PropertySheet>"
+          + "<Objects><Object JVS-ID='10' /></Objects></Object>"
+          + "<Object Class='CProxy' ObjectName='' JVS-ID='10'><Objects><Object JVS-ID='2' /></Objects></Object>"
+          + "<Object Class='CPicture' ObjectName='Logo' JVS-ID='2'><PropertySheet Name='Picture'><Property Name='Width'><Value>40</Value></Property>"
+          + "<Property Name='Height'><Value>20</Value></Property></PropertySheet></Object></Objects></JetView-ObjectPool>");
+        unsafe
+        {
+          Solnolia.JetComponentFactory.Base.ComponentFactory.CreateJetComponentFactory(Solnolia.JetComponentFactory.NativeComponentFactory.Instance.Native);
+        }
+        Solnolia.JetComponentFactory.NativeComponentFactory.Instance.ObjectPoolManager.Load(project.Guid, project.ItemPath,
+          new System.Collections.Generic.Dictionary<Guid, string> { { mask.Guid, mask.ItemPath } });
+
+        ws.Model.InitAllProjectMasks(project.Guid);
+        Assert.Equal("Main", mask.ObjectName);
+        Assert.Equal("1", mask.ObjectID);
+        var picture = new JVObjectItem(mask, ws.Model.GetChildObjects(mask).Single());
+        Assert.Equal(JVObjectItem.NativeObjectType.Picture, picture.ObjectType);
+        Assert.Equal("Logo", picture.Name);
+        Assert.Equal("40 x 20", picture.ObjectSize);
+        Assert.Same(project, picture.Project);
+        Assert.True(ws.Model.ChangingObjectIDorNameIsEditEnabled(picture));
+        string error;
+        Assert.True(ws.Model.SetObjectName(picture, "Brand", out error));
+        Assert.True(ws.Model.ItemCanAddEvents(picture));
+        ws.Model.RemoveObjectFromParentItem(picture);
+        Assert.Equal(new[] { "SetObjectName", "OnObjectItemCanAddEvents", "OnRemoveObjectFromParentItem" }, ws.Sink.Calls.Skip(ws.Sink.Calls.Count - 3));
+      }
+    }
+
+    [Fact]
     public void Job5_a_new_communication_service_is_written_an_existing_one_added_and_one_set_active()
     {
       using (var ws = new WorkspaceFixture())
@@ -234,8 +271,12 @@ namespace Solnolia.Tests.Workspace
       {
         ws.Model.TraceEvent(JVTraceEventType.Warning, 7, "Tank level low");
         string log = Path.Combine(ws.Folder, "Logs", "events.txt");
+        string missing = Path.Combine(ws.Folder, "Missing.jvw");
+        Assert.False(ws.Model.LoadWorkspace(missing, false));
         ws.Model.SaveTraceEventsToFile(log);
-        Assert.Contains("Tank level low", File.ReadAllLines(log));
+        string[] lines = File.ReadAllLines(log);
+        Assert.Contains("Tank level low", lines);
+        Assert.Contains("Cannot find file " + missing + " open workspace failed.", lines);
       }
     }
 
