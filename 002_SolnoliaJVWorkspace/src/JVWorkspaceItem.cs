@@ -192,7 +192,7 @@ namespace Solnolia.JVWorkspace
             JVProjectItem project;
             if (addExisting)
             {
-                JVOpenResult result = LoadProject(sProjectFile, Guid.NewGuid(), out project);
+                LoadProject(sProjectFile, Guid.NewGuid(), out project);
                 if (project == null)
                 {
                     return null;
@@ -202,7 +202,15 @@ namespace Solnolia.JVWorkspace
             {
                 project = new JVProjectItem(this, sProjectFile, Guid.NewGuid());
                 Items.Add(project);
-                project.Create(platform, displayTemplate, displayName, addNeededMasks);
+                try
+                {
+                    project.Create(platform, displayTemplate, displayName, addNeededMasks);
+                }
+                catch (Exception)
+                {
+                    Items.Remove(project);
+                    throw;
+                }
                 project.IsModified = true;
                 project.Save(true, true);
             }

@@ -25,6 +25,13 @@ namespace Solnolia.Tests.Workspace
       return list.Cast<Guid>().ToArray();
     }
 
+    private static XmlElement XmlDocumentElement(string file)
+    {
+      var doc = new XmlDocument();
+      doc.Load(file);
+      return doc.DocumentElement;
+    }
+
     private static string[] Strings(IEnumerator enumerator)
     {
       var list = new ArrayList();
@@ -56,14 +63,18 @@ namespace Solnolia.Tests.Workspace
         Assert.Equal(ws.WorkspaceFile, ws.Model.GetWorkspacePath());
         Assert.Contains("OnAfterOpenWorkspace", ws.Sink.Calls);
         Assert.True(ws.Model.SaveWorkspace(true, true));
-        var doc = new XmlDocument();
-        doc.Load(ws.WorkspaceFile);
-        Assert.Equal("JetView-Workspace", doc.DocumentElement.Name);
-        Assert.Equal("Test", doc.DocumentElement.GetAttribute("Name"));
+        Assert.Equal("JetView-Workspace", XmlDocumentElement(ws.WorkspaceFile).Name);
+        Assert.Equal("Test", XmlDocumentElement(ws.WorkspaceFile).GetAttribute("Name"));
 
         ws.Model.CloseWorkspace();
         Assert.False(ws.Model.IsValidWorkspace());
         Assert.Contains("OnAfterCloseWorkspace", ws.Sink.Calls);
+
+        string created = Path.Combine(ws.Folder, "Created.jvw");
+        ws.Model.CreateWorkspace(created);
+        Assert.Equal(created, ws.Model.GetWorkspacePath());
+        Assert.Equal("Created", XmlDocumentElement(created).GetAttribute("Name"));
+        ws.Model.CloseWorkspace();
 
         string other = ws.File("Other.jvw", "<JetView-Project ProductVersion='3.3.6.2966' />");
         Assert.False(ws.Model.LoadWorkspace(other, false));
