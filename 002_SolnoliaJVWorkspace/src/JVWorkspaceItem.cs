@@ -192,7 +192,7 @@ namespace Solnolia.JVWorkspace
             JVProjectItem project;
             if (addExisting)
             {
-                JVOpenResult result = LoadProject(sProjectFile, Guid.NewGuid(), out project);
+                LoadProject(sProjectFile, Guid.NewGuid(), out project);
                 if (project == null)
                 {
                     return null;
@@ -202,7 +202,15 @@ namespace Solnolia.JVWorkspace
             {
                 project = new JVProjectItem(this, sProjectFile, Guid.NewGuid());
                 Items.Add(project);
-                project.Create(platform, displayTemplate, displayName, addNeededMasks);
+                try
+                {
+                    project.Create(platform, displayTemplate, displayName, addNeededMasks);
+                }
+                catch (Exception)
+                {
+                    Items.Remove(project);
+                    throw;
+                }
                 project.IsModified = true;
                 project.Save(true, true);
             }
@@ -255,8 +263,13 @@ namespace Solnolia.JVWorkspace
 
         public Guid GetGuidFromProjectPath(string sProjectPath)
         {
-            JVProjectItem found = Projects.FirstOrDefault(project => SamePath(project.ItemPath, sProjectPath));
+            JVProjectItem found = FindProjectByPath(sProjectPath);
             return found == null ? Guid.Empty : found.Guid;
+        }
+
+        public JVProjectItem FindProjectByPath(string sProjectPath)
+        {
+            return Projects.FirstOrDefault(project => SamePath(project.ItemPath, sProjectPath));
         }
 
         public string GetProjectPath(Guid guidProject)
@@ -460,7 +473,7 @@ namespace Solnolia.JVWorkspace
         public bool ChangeDisplayName(string projectFullFileName, string oldName, string newName, out JVWorkspaceItemBase displayItem)
         {
             displayItem = null;
-            JVProjectItem project = Projects.FirstOrDefault(item => SamePath(item.ItemPath, projectFullFileName));
+            JVProjectItem project = FindProjectByPath(projectFullFileName);
             if (project == null || project.HardwareItem == null || project.HardwareItem.DisplayListItem == null)
             {
                 return false;
@@ -482,7 +495,7 @@ namespace Solnolia.JVWorkspace
         public void NewDocumentCreated(string projectFullFileName, string newDocumentFile, out JVWorkspaceItemBase itemWsp)
         {
             itemWsp = null;
-            JVProjectItem project = Projects.FirstOrDefault(item => SamePath(item.ItemPath, projectFullFileName));
+            JVProjectItem project = FindProjectByPath(projectFullFileName);
             if (project == null)
             {
                 return;
