@@ -61,6 +61,8 @@ namespace Solnolia.Tests.Common
       string savedHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
       string home = Path.Combine(Path.GetTempPath(), "sol009_config_" + Guid.NewGuid().ToString("N"));
       Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+      var dialogs = typeof(XmlConfig).GetField("_dialogInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+      dialogs.SetValue(null, null); // a dialog shown by an earlier test may have made it under the old folder
       try
       {
         XmlConfig.Dialogs.Serialize("DlgTest009", new DialogSize { Width = 640, Height = 480 });
@@ -74,6 +76,7 @@ namespace Solnolia.Tests.Common
       }
       finally
       {
+        dialogs.SetValue(null, null);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", savedHome);
       }
     }

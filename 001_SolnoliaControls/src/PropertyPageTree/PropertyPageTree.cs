@@ -68,7 +68,7 @@ namespace Solnolia.Controls.PropertyPageTree
             AddPropertyPage(propertyPage, null);
         }
 
-        public void SavePropertyPages(TreeNode parentTreeNode)
+        public void SavePropertyPages(TreeNode parentTreeNode = null)
         {
             // Prüfen ob Baum-Node angegeben wurde
             TreeNodeCollection nodes;

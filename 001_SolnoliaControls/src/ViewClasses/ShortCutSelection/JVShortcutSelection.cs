@@ -161,7 +161,7 @@ namespace Solnolia.Controls.ViewClasses.ShortCutSelection
                 checkboxShift.Checked = false;
             }
 
-            cbKeySelection.SelectedItem = Enum.GetName(typeof(Keys), keys);
+            cbKeySelection.SelectedItem = JVShortcut.RemoveNumericModifier(keys);
         }
 
         public JVShortcut GetCreatedShortcut()

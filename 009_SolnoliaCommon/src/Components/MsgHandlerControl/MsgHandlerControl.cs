@@ -37,8 +37,8 @@ namespace Solnolia.Common.Components.MsgHandlerControl
         /// <param name="disposing"></param>
         protected override void Dispose( bool disposing )
         {
-            // only if the Gui Thread is running can you dispose
-            if(!IsHandleCreated)
+            // only if the Gui Thread is running can you dispose, and only once
+            if(!IsHandleCreated || _disposed)
             {
                 return;
             }

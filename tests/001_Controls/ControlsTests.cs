@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Solnolia.Common.DataTypes.Properties;
+using Solnolia.Controls.PropertyPageTree;
+using Solnolia.Controls.ViewClasses.ShortCutSelection;
+using Xunit;
+
+namespace Solnolia.Tests.Controls
+{
+  [Collection("GuiThread")]
+  public class ControlsTests
+  {
+    private class Page : PropertyPageBase
+    {
+      private readonly List<string> _log;
+      private readonly string _name;
+
+      public Page(string name, List<string> log) : base(new PropertiesDotNetParameter())
+      {
+        _name = name;
+        _log = log;
+        PropertyPageControl = new UserControl();
+      }
+
+      public override void LoadData() { _log.Add("load " + _name); }
+      public override void SaveData() { _log.Add("save " + _name); }
+      public override void ValidateData() { }
+      public override string PropertyPageName { get { return _name; } }
+    }
+
+    [Fact]
+    public void Job6_property_pages_load_once_show_their_control_when_selected_and_save_parent_first()
+    {
+      var log = new List<string>();
+      var general = new Page("General", log);
+      var compiler = new Page("Compiler", log);
+      general.AddSubPage(new Page("Output", log));
+      Gui.Run(() =>
+      {
+        var tree = new PropertyPageTree();
+        new Form { Controls = { tree } }.Show();
+        tree.AddFirstLevelPropertyPages(new List<PropertyPageBase> { general, compiler });
+        tree.SelectPropertyPage(compiler);
+        Assert.Same(tree, compiler.PropertyPageControl.Parent.Parent);
+        tree.SavePropertyPages();
+      });
+      Assert.Equal(new[] { "load General", "load Output", "load Compiler", "save General", "save Output", "save Compiler" }, log);
+    }
+
+    [Fact]
+    public void Job8_shortcut_text_is_parsed_and_formatted_and_the_picker_returns_the_chosen_keys()
+    {
+      var shortcut = new JVShortcut("ctrl + Shift+D5");
+      Assert.Equal(Keys.Control | Keys.Shift | Keys.D5, shortcut.GetKeys());
+      Assert.Equal("Ctrl+Shift+5", shortcut.ToString());
+      Assert.Equal("Alt+F7", new JVShortcut(Keys.Alt | Keys.F7).ToString());
+      Assert.Equal("No valid Key selected", new JVShortcut("Ctrl+").ToString());
+
+      var chosen = Gui.Run(() =>
+      {
+        using (var picker = new JVShortcutSelection())
+        {
+          picker.SetDefaultShortcut(new JVShortcut("Alt+F7"));
+          picker.Show();
+          ((ComboBox) picker.Controls.Find("cbKeySelection", true)[0]).SelectedItem = "F2";
+          ((CheckBox) picker.Controls.Find("checkboxCtrl", true)[0]).Checked = true;
+          ((Button) picker.Controls.Find("bOK", true)[0]).PerformClick();
+          return picker.GetCreatedShortcut();
+        }
+      });
+      Assert.Equal("Ctrl+Alt+F2", chosen.ToString());
+    }
+
+    [Fact]
+    public void A_digit_default_shortcut_is_preselected_in_the_picker()
+    {
+      var chosen = Gui.Run(() =>
+      {
+        using (var picker = new JVShortcutSelection())
+        {
+          picker.SetDefaultShortcut(new JVShortcut("Ctrl+5"));
+          picker.Show();
+          ((Button) picker.Controls.Find("bReset", true)[0]).PerformClick();
+          ((Button) picker.Controls.Find("bOK", true)[0]).PerformClick();
+          return picker.GetCreatedShortcut();
+        }
+      });
+      Assert.Equal("Ctrl+5", chosen.ToString());
+    }
+  }
+}
