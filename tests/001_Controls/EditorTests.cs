@@ -89,6 +89,40 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
+    public void Job4_colour_mapping_shows_the_mapping_and_returns_it_with_the_colour_set()
+    {
+      var mapping = string.Join("|", Enumerable.Range(0, ISOColorTable.MaxColors).Select(i => "#000000"));
+      var host = EditorHost.ForValue(new JetColorMappingAttribute(JetColorMappingAttribute.ColorMappingType.colorMappingType256To16), control =>
+      {
+        var tree = Gui.Find<TreeViewAdv>(control);
+        Assert.Equal(ISOColorTable.MaxColors, tree.Root.Children.Count);
+        tree.NodeControls.OfType<NodeTextWithDottedButton>().Single().SetValue(tree.Root.Children[20], new JetColor(Color.Red));
+      });
+      var result = (string) Gui.Run(() => new JetColorMappingUITypeEditor().EditValue(host, host, mapping));
+      var colors = result.Split('|');
+      Assert.Equal(ISOColorTable.MaxColors, colors.Length);
+      Assert.Equal(new JetColor(Color.Red).ToHtmlColorString(), colors[20]);
+      Assert.Equal(new JetColor(Color.Black).ToHtmlColorString(), colors[19]);
+    }
+
+    [Fact]
+    public void Job4_DynIO_overview_lists_each_item_with_its_rows()
+    {
+      const string xml = "<Object><DynIOItems><DynIOItem Name='Level' IncludeMask='4'>" +
+        "<Property Name='Tag'><Value>TankLevel</Value></Property><Property Name='TargetProperty'><Value>Value</Value></Property>" +
+        "<Property Name='Factor'><Value>2</Value></Property></DynIOItem></DynIOItems></Object>";
+      var rows = new List<string>();
+      var host = EditorHost.ForValue(new JetDynIOOverviewAttribute(xml), control =>
+      {
+        var item = Gui.Find<TreeViewAdv>(control).Root.Children.Single();
+        rows.AddRange(item.Children.Select(node => node.Tag).Cast<Solnolia.Controls.Dialogs.DlgSelectDynVariable.JVDynIOItemProperty>()
+          .Select(property => property.Name + "=" + property.Value));
+      });
+      Assert.Equal("1 dynamic IO", Gui.Run(() => new JetDynIOOverviewUITypeEditor().EditValue(host, host, "1 dynamic IO")));
+      Assert.Equal(new[] { "Tag Name=TankLevel", "TargetProperty=Value", "Factor=2" }, rows);
+    }
+
+    [Fact]
     public void Job4_line_art_turns_the_bit_string_into_check_boxes_and_back()
     {
       const string dashed = "1100110011001100";
@@ -101,5 +135,48 @@ namespace Solnolia.Tests.Controls
       Assert.Equal("1100110011001101", Gui.Run(() => new JetLineArtEditorUITypeEditor().EditValue(host, host, dashed)));
     }
 
+    [Fact]
+    public void Job4_macro_extern_variables_are_shown_by_name_and_written_back()
+    {
+      var control = new ConfigMacroExternVarsControl();
+      control.SetExtVars("<Macro-ExtVars><vars><var name='speed'>10</var><var name='limit'><![CDATA[a<b]]></var></vars></Macro-ExtVars>");
+      var doc = new System.Xml.XmlDocument();
+      doc.LoadXml(control.GetExtVars());
+      var vars = doc.DocumentElement.SelectNodes("vars/var").Cast<System.Xml.XmlElement>().Select(v => v.GetAttribute("name") + "=" + v.InnerText);
+      Assert.Equal(new[] { "limit=a<b", "speed=10" }, vars);
+    }
+
+    [Fact]
+    public void Job5_polygon_points_are_moved_added_removed_copied_and_pasted()
+    {
+      const string value = "<InParam><PolyPointObject ObjectName='Poly' ObjectID='7' /><Points>" +
+        "<Point x='0' y='0' /><Point x='10' y='0' /><Point x='10' y='10' /><Point x='0' y='10' /></Points></InParam>";
+      var host = EditorHost.ForValue(null, control =>
+      {
+        var editor = (EditPointListUserControl) control;
+        var list = Gui.Find<PointListUserControl>(editor);
+        var tree = Gui.Find<TreeViewAdv>(list);
+        tree.SelectedNode = tree.Root.Children[1];
+        list.MovePointUp();
+        Assert.Equal(new Point(10, 0), editor.Points[0]);
+
+        tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(item => item.Text == "Copy").PerformClick();
+        Assert.Equal("10\t0", Clipboard.GetText());
+        tree.SelectedNode = tree.Root.Children[3];
+        tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(item => item.Text == "Paste").PerformClick();
+        Assert.Equal(new Point(10, 0), editor.Points[3]);
+        Assert.Equal(5, editor.Points.Count);
+
+        tree.SelectedNode = tree.Root.Children[4];
+        list.RemovePoints();
+        list.AddNewPoint();
+        Assert.Equal(5, editor.Points.Count);
+      });
+      var doc = new System.Xml.XmlDocument();
+      doc.LoadXml((string) Gui.Run(() => new JetPointListUITypeEditor().EditValue(host, host, value)));
+      Assert.Equal("Poly", doc.SelectSingleNode("InParam/PolyPointObject/@ObjectName").Value);
+      var points = doc.SelectNodes("InParam/Points/Point").Cast<System.Xml.XmlElement>().Select(p => p.GetAttribute("x") + "," + p.GetAttribute("y")).ToList();
+      Assert.Equal(new[] { "10,0", "0,0", "10,10", "0,0", "10,0" }, points);
+    }
   }
 }

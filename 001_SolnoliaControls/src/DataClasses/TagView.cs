@@ -394,7 +394,7 @@ namespace Solnolia.Controls.DataClasses
                     nodeTag.ToolTipText += "Tag.Source:\t\t" + tag.Source + "\n";
                     nodeTag.ToolTipText += "Tag.Active:\t\t" + tag.Active;
                 }
-                else if (tag.Hardware.ControllerData.InterfaceTypeID == Jet32DotNet.Jet32.JET32INTERFACEDotNet.INTF_SERIAL_COM)
+                else if (tag.Hardware.ControllerData.InterfaceTypeID == Jet32DotNet.Jet32.JET32INTERFACEDotNet.INTERFACE_SERIAL)
                 {
                     nodeTag.ToolTipText += "Hardware.SerialPort:\t" + tag.Hardware.ControllerData.COMPort.ToString() + "\n";
                     nodeTag.ToolTipText += "Hardware.Baudrate:\t" + tag.Hardware.ControllerData.Baudrate + "\n";
@@ -688,7 +688,7 @@ namespace Solnolia.Controls.DataClasses
                     string absPath = Common.Components.FileUtils.JetFileUtils.MakeAbsolutePath(fileItem.ItemPath, node.InnerText, false);
                     JVWorkspace.JVFileItem fileItem2 = m_projectItem.FindByPath(absPath) as JVWorkspace.JVFileItem;
 
-                    if (fileItem2 != null && fileItem2.ItemType == Common.DataTypes.JetViewSystem.WorkspaceItemType.CSFile)
+                    if (fileItem2 != null && fileItem2.ItemType == Common.DataTypes.JetViewSystem.WorkspaceItemType.CommServices)
                         AddTags(fileItem2, listAddedCSFiles);
                 }
             }

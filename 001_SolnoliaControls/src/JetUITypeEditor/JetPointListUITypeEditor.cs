@@ -39,7 +39,7 @@ namespace Solnolia.Controls.JetUITypeEditor
                 points.Add(new Point(node.ReadAttributeAsInt("x"), node.ReadAttributeAsInt("y")));
             }
 
-            using (var editor = new EditPointListUserControl { MinPointCount = 3, Points = points })
+            using (var editor = new EditPointListUserControl { Points = points, MinPointCount = 3 })
             {
                 editorService.DropDownControl(editor);
                 points = editor.Points;

@@ -567,6 +567,7 @@ namespace Solnolia.Controls.Dialogs.DlgEditPoints
             this.treeViewAdvPointList.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.treeViewAdvPointList.Columns.Add(this.treeColumnXKO);
             this.treeViewAdvPointList.Columns.Add(this.treeColumnYKO);
+            this.treeViewAdvPointList.ContextMenuStrip = this.contextMenuStrip;
             this.treeViewAdvPointList.DefaultToolTipProvider = null;
             this.treeViewAdvPointList.Dock = System.Windows.Forms.DockStyle.Fill;
             this.treeViewAdvPointList.DragDropMarkColor = System.Drawing.Color.Black;

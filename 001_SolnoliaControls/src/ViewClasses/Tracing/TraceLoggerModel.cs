@@ -2,8 +2,8 @@
  * Collects trace messages into a flat, one-level list that a tree view shows live. The constructor
  * subscribes OnAddItem to the global trace listener, and to workspace close when a workspace model
  * exists. Each non-system trace item is moved to the GUI thread, appended under _lockObject and
- * announced through NodesInserted at the root path. On workspace close, a snapshot of all items is
- * sent through NodesRemoved. The view reads the list through GetChildren, and every item is a
+ * announced through NodesInserted at the root path. On workspace close, the list is emptied and a
+ * snapshot of its items is sent through NodesRemoved. The view reads the list through GetChildren, and every item is a
  * leaf.
  */
 using System;
@@ -49,6 +49,7 @@ namespace Solnolia.Controls.ViewClasses.Tracing
                 // while the lock is held. TreeView must already be set here, because the root path
                 // is taken from it.
                 deletedItems = TraceLoggerControlItems.ToArray();
+                TraceLoggerControlItems.Clear();
             }
             if (deletedItems != null && _nodesRemoved != null)
             {
