@@ -561,8 +561,8 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
             using (var w = new WindowWrapper(nativeParent))
             {
                 // The overload that takes an owner keeps the message box modal to the native
-                // parent window.
-                return MessageBox.Show(w, text, caption, buttons, icon, defaultButton);
+                // parent window; without a parent window there is no owner (Mono refuses one).
+                return MessageBox.Show(nativeParent == IntPtr.Zero ? null : w, text, caption, buttons, icon, defaultButton);
             }
         }
 

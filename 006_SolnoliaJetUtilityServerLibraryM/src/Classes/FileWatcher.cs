@@ -30,7 +30,6 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
             {
                 if (!IsOwnFile(e.OldFullPath) && !IsOwnFile(e.FullPath) && FileRenamed != null) FileRenamed(this, e);
             };
-            _watcher.Error += (sender, e) => Dispose();
         }
 
         internal event FileSystemEventHandler FileChanged;
@@ -41,8 +40,8 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
 
         internal bool EnableRaisingEvents
         {
-            get { return _watcher.EnableRaisingEvents; }
-            set { _watcher.EnableRaisingEvents = value; }
+            get { return !_disposed && _watcher.EnableRaisingEvents; }
+            set { if (!_disposed) _watcher.EnableRaisingEvents = value; }
         }
 
         /// <summary>

@@ -123,7 +123,8 @@ namespace Solnolia.Common.Components.Generics
                  // allocate a new image with the calculated destination Size
                 Bitmap newImage = new Bitmap(maxImageSize,
                   maxImageSize, PixelFormat.Format24bppRgb);
-                // Keep the source image's resolution
+                // Keep the source image's resolution (a bitmap made in memory under Mono has none)
+                if (image.HorizontalResolution > 0 && image.VerticalResolution > 0)
                 newImage.SetResolution(image.HorizontalResolution,
                   image.VerticalResolution);
                 // Draw the source image into the destination image

@@ -77,9 +77,12 @@ namespace Solnolia.Common.Components.TreePath
             return string.Join(PathDelimiter, FullPath.Select(item => item.Name));
         }
 
+        /// <summary>
+        /// True where there is no path or it has no ancestors: an element that stands alone.
+        /// </summary>
         public static bool IsEmpty(TreePath<T> path)
         {
-            return path == null || !path.FullPath.Any();
+            return path == null || path.Parent == null;
         }
 
         public override bool Equals(object obj)
