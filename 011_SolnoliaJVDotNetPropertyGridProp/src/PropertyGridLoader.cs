@@ -9,9 +9,7 @@ using Solnolia.Controls.GuiThread;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties.PropertyBag;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer;
-using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer.PropertyChange;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer.RowBuffer;
-using Solnolia.JVDotNetPropertyGrid.PropertyGrid.SmartDisplayName;
 
 using System.Reflection;
 

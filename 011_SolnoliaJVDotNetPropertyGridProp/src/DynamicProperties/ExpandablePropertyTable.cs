@@ -36,11 +36,11 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties
 	            {
 	                switch (expAttr.DisplayOption)
 	                {
-	                    case JetExpandablePropertyTableDisplayAttribute.DisplayOptionType.NotEqual:
+	                    case JetExpandablePropertyTableDisplayAttribute.DisplayOptionType.IsNotEqual:
 	                        if (prop.Equals(expAttr.Value))
 	                            continue;
 	                        break;
-	                    case JetExpandablePropertyTableDisplayAttribute.DisplayOptionType.Equal:
+	                    case JetExpandablePropertyTableDisplayAttribute.DisplayOptionType.IsEqual:
 	                        if (!prop.Equals(expAttr.Value))
 	                            continue;
 	                        break;

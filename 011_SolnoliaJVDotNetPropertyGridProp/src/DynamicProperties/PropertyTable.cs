@@ -8,9 +8,13 @@ using Solnolia.Common.Components.ComponentModel;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.Common.Contracts.PropertyGrid;
 
+using Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties.PropertyBag;
+
 namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties
 {
-    public class PropertyTable : PropertyBag, IPropertyTable
+    public delegate void PropertySpecEventHandler(object sender, PropertySpecEventArgs e);
+
+    public class PropertyTable : PropertyBag.PropertyBag, IPropertyTable
 	{
         protected Hashtable propValues;
 

@@ -71,19 +71,19 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
             PropertySpec prop = new PropertySpec(row, row.Name, typeof(JetColor), categoryName, row.Description, row.ObjCurrentValue,
                 typeof(JetCustomColorUITypeEditor).AssemblyQualifiedName, typeof(JetColorConverter).AssemblyQualifiedName);
 
-            JetColorListAttribute.eColorType colorType = JetColorListAttribute.eColorType.JC_COLOR_MIXED;
+            JetColorListAttribute.eColorType colorType = JetColorListAttribute.eColorType.eAllColors;
             if ((row.Flags & ePropertyFlags.FLAG_COLOR_ISO_MONO) == ePropertyFlags.FLAG_COLOR_ISO_MONO)
-                colorType = JetColorListAttribute.eColorType.JC_COLOR_ISO_MONO;
+                colorType = JetColorListAttribute.eColorType.eISOColorsMono;
             else if ((row.Flags & ePropertyFlags.FLAG_COLOR_ISO_16) == ePropertyFlags.FLAG_COLOR_ISO_16)
-                colorType = JetColorListAttribute.eColorType.JC_COLOR_ISO_16;
+                colorType = JetColorListAttribute.eColorType.eISOColors16;
             else if ((row.Flags & ePropertyFlags.FLAG_COLOR_ISO_256) == ePropertyFlags.FLAG_COLOR_ISO_256)
-                colorType = JetColorListAttribute.eColorType.JC_COLOR_ISO_256;
+                colorType = JetColorListAttribute.eColorType.eISOColors256;
             else if ((row.Flags & ePropertyFlags.FLAG_COLOR_CUSTOM) == ePropertyFlags.FLAG_COLOR_CUSTOM)
-                colorType = JetColorListAttribute.eColorType.JC_COLOR_STRING;
+                colorType = JetColorListAttribute.eColorType.eCustomColors;
 
             System.Attribute[] property;
 
-            if (colorType != JetColorListAttribute.eColorType.JC_COLOR_STRING)
+            if (colorType != JetColorListAttribute.eColorType.eCustomColors)
             {
                 property = new System.Attribute[]{
                     new JetColorListAttribute(prop.UniqueID,colorType)

@@ -4,12 +4,10 @@ using System.Windows.Forms.Design;
 
 using Solnolia.Common.Components.ComponentModel;
 using Solnolia.Common.DataTypes.JetViewSystem;
-using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer.PropertyChange;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer.RowBuffer;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.JetUITypeEditor;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.Attributes;
-using Solnolia.JVDotNetPropertyGrid.PropertyGrid.SmartDisplayName;
 
 namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
 {
@@ -103,10 +101,10 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
                     break;
 
                 case ePropertyType.TYPE_COLOR_MAPPING_256TO16:
-                    propSpec = PropertySpecFactory.CreateColorMappingProperty(row, categoryName, JetColorMappingAttribute.ColorMappingType.Mapping_256_to_16);
+                    propSpec = PropertySpecFactory.CreateColorMappingProperty(row, categoryName, JetColorMappingAttribute.ColorMappingType.colorMappingType256To16);
                     break;
                 case ePropertyType.TYPE_COLOR_MAPPING_256TO2:
-                    propSpec = PropertySpecFactory.CreateColorMappingProperty(row, categoryName, JetColorMappingAttribute.ColorMappingType.Mapping_256_to_2);
+                    propSpec = PropertySpecFactory.CreateColorMappingProperty(row, categoryName, JetColorMappingAttribute.ColorMappingType.colorMappingType256To2);
                     break;
                 case ePropertyType.TYPE_EXPANDABLE_BOOL_OBJECT:
                     propSpec = PropertySpecFactory.CreateExpandableBoolProperty(row, categoryName);

@@ -8,6 +8,7 @@ namespace Solnolia.Common.Components.ComponentModel
     {
       IsEqual,
       IsNotEqual,
+      ShowFalseSmallGrayNull,
     }
 
     public JetExpandablePropertyTableDisplayAttribute(DisplayOptionType option, object value)
