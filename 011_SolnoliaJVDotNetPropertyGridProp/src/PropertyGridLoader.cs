@@ -53,7 +53,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid
 
         protected override bool InitApplicationBaseForm(out IJVApplicationBaseForm form, string appText, ApplicationBaseFormTypes type)
         {
-            if (base.InitApplicationBaseForm(out form, "Property Grid", ApplicationBaseFormTypes.DialogBase) == false)
+            if (base.InitApplicationBaseForm(out form, "Property Grid", ApplicationBaseFormTypes.CPPDialogWindowForm) == false)
             {
                 return false;
             }

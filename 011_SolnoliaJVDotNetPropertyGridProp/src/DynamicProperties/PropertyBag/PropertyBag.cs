@@ -76,39 +76,23 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties.PropertyB
 
         #region ICustomTypeDescriptor
 
+        /// <summary>
+        /// Gives every spec; the attribute filter is left to the caller (TypeDescriptor and the grid
+        /// apply it themselves).
+        /// </summary>
         public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
         {
             List<PropertyDescriptor> descriptors = new List<PropertyDescriptor>();
             foreach (PropertySpec spec in properties)
             {
-                PropertySpecDescriptor descriptor = new PropertySpecDescriptor(spec, this);
-                if (Matches(descriptor, attributes))
-                    descriptors.Add(descriptor);
+                descriptors.Add(new PropertySpecDescriptor(spec, this));
             }
             return new PropertyDescriptorCollection(descriptors.ToArray());
         }
 
-        /// <summary>
-        /// A filter attribute passes when the descriptor has a matching attribute of its type, or
-        /// has none and the filter asks for the default (as BrowsableAttribute.Yes does).
-        /// </summary>
-        private static bool Matches(PropertyDescriptor descriptor, Attribute[] filter)
-        {
-            if (filter == null)
-                return true;
-
-            foreach (Attribute wanted in filter)
-            {
-                Attribute own = descriptor.Attributes[wanted.GetType()];
-                if (own == null ? !wanted.IsDefaultAttribute() : !own.Match(wanted))
-                    return false;
-            }
-            return true;
-        }
-
         public PropertyDescriptorCollection GetProperties()
         {
-            return GetProperties(new Attribute[0]);
+            return GetProperties(null);
         }
 
         public AttributeCollection GetAttributes()
