@@ -1,0 +1,151 @@
+/*
+ * Stand-in for the IDE (a native program that is not rebuilt here): its side of the workspace model (002).
+ * The IDE owns the native object pools and the mask documents: this sink creates, fills and saves them
+ * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, and prints
+ * every other call, as far as the jobs need.
+ */
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Security;
+using Solnolia.Common.DataTypes.JetViewSystem;
+using Solnolia.JetComponentFactory;
+using Solnolia.JVWorkspace;
+
+namespace Solnolia.Host
+{
+  public class ModelSink : IJVWorkspaceModelSinkCOM
+  {
+    /// <summary>The native pool of each project, as the IDE keeps them.</summary>
+    public readonly Dictionary<Guid, NativeObjectPool> Pools = new Dictionary<Guid, NativeObjectPool>();
+
+    private static bool Print(string call)
+    {
+      Console.WriteLine("ide: " + call);
+      return true;
+    }
+
+    /// <summary>Loads the pool of a project from its .jop, with the masks the workspace knows.</summary>
+    public NativeObjectPool LoadPool(JVProjectItem project)
+    {
+      var pool = NativeComponentFactory.Instance.ObjectPoolManager.Load(project.Guid, project.ItemPath,
+        project.GetAllMasks().ToDictionary(mask => mask.Guid, mask => mask.ItemPath));
+      Pools[project.Guid] = pool;
+      return pool;
+    }
+
+    private static NativeObject NativeObjectAt(IntPtr objectPtr)
+    {
+      return (NativeObject)GCHandle.FromIntPtr(Marshal.ReadIntPtr(objectPtr)).Target;
+    }
+
+    private bool Rename(Guid guidProject, NativeObject item, string newName, out string errorMessage)
+    {
+      errorMessage = "";
+      if (item == null)
+      {
+        errorMessage = "No such object";
+        return false;
+      }
+
+      item.Element.SetAttribute("ObjectName", newName);
+      Pools[guidProject].Change(item);
+      return Print("renamed object " + item.Id + " to " + newName);
+    }
+
+    public void GetNewMaskInfo(Guid guidProject, MaskType maskType, out string sNewMaskName, out int nNewMaskObjectID)
+    {
+      nNewMaskObjectID = (int)Pools[guidProject].Objects.Select(o => o.Id).DefaultIfEmpty(0u).Max() + 1;
+      sNewMaskName = maskType.ToString() + nNewMaskObjectID;
+    }
+
+    public bool OnCreateNewObjectPool(Guid guidProject)
+    {
+      return LoadPool(Model.Instance.GetProjectFromGuid(guidProject)) != null;
+    }
+
+    public bool OnCreateNewMaskFile(Guid guidProject, string fullFileName, MaskType maskType, string displayName, string objectName, int objectID, Guid newMaskGuid)
+    {
+      File.WriteAllText(fullFileName, "<JetView-Document><PropertySheets><PropertySheet Name=\"General\"><Property Name=\"MaskType\"><Value>"
+        + (int)maskType + "</Value></Property></PropertySheet></PropertySheets><Components /></JetView-Document>");
+      string maskClass = maskType == MaskType.SoftKeyMask ? "CSoftKeyMask" : maskType == MaskType.AlarmMask ? "CAlarmMask" : "CDataMask";
+      Pools[guidProject].AddMask(newMaskGuid, "<Object Class=\"" + maskClass + "\" ObjectName=\"" + SecurityElement.Escape(objectName) + "\" JVS-ID=\"" + objectID
+        + "\"><PropertySheet Name=\"Model\"><Property Name=\"Path\"><Value>" + SecurityElement.Escape(Path.GetFileName(fullFileName)) + "</Value></Property></PropertySheet></Object>");
+      return Print("OnCreateNewMaskFile " + Path.GetFileName(fullFileName));
+    }
+
+    public bool OnSaveObjectPoolAndMasks(Guid guidProject, bool silent)
+    {
+      string project = Model.Instance.GetProjectPath(guidProject);
+      NativeObjectPool pool;
+      if (string.IsNullOrEmpty(project) || !Pools.TryGetValue(guidProject, out pool))
+      {
+        return false;
+      }
+
+      File.WriteAllText(Path.ChangeExtension(project, ".jop"), "<JetView-ObjectPool><Objects>"
+        + string.Concat(pool.Objects.Select(o => o.Element.OuterXml)) + "</Objects></JetView-ObjectPool>");
+      return Print("OnSaveObjectPoolAndMasks " + Path.GetFileName(project));
+    }
+
+    public bool SetObjectName(Guid guidProject, IntPtr objectPtr, string newObjectName, out string errorMessage)
+    {
+      return Rename(guidProject, NativeObjectAt(objectPtr), newObjectName, out errorMessage);
+    }
+
+    public bool SetMaskName(Guid guidProject, Guid guidMask, string newObjectName, out string errorMessage)
+    {
+      string mask = Model.Instance.GetPathFromGuid(guidMask);
+      return Rename(guidProject, Pools[guidProject].Objects.FirstOrDefault(o => o.Type == NativeObjectType.ET_MASK
+        && string.Equals(o.Property("Path"), Path.GetFileName(mask), StringComparison.OrdinalIgnoreCase)), newObjectName, out errorMessage);
+    }
+
+    public bool SetObjectID(Guid guidProject, IntPtr objectPtr, uint newObjectID, out string errorMessage)
+    {
+      errorMessage = "The IDE stand-in keeps object IDs";
+      return false;
+    }
+
+    public bool SetMaskID(Guid guidProject, Guid guidMask, uint newObjectID, out string errorMessage)
+    {
+      return SetObjectID(guidProject, IntPtr.Zero, newObjectID, out errorMessage);
+    }
+
+    public void OnProjectModifiedChanged(Guid guidProject, bool bModifiedFlag) { Print("OnProjectModifiedChanged " + bModifiedFlag); }
+    public void OnAfterOpenWorkspace(string sWorkspaceFile, bool bForceRefreshViews) { Print("OnAfterOpenWorkspace " + sWorkspaceFile); }
+    public void OnAfterCloseWorkspace() { Print("OnAfterCloseWorkspace"); }
+    public void OnCreateNewDocument(Guid guidProject, string documentFile) { Print("OnCreateNewDocument " + documentFile); }
+    public bool OnActiveMaskChanged(Guid guidProject, Guid guidActiveMask) { return Print("OnActiveMaskChanged " + Model.Instance.GetPathFromGuid(guidActiveMask)); }
+    public void OnActiveProjectChanged(Guid guidActiveProject) { Print("OnActiveProjectChanged " + Model.Instance.GetProjectPath(guidActiveProject)); }
+    public virtual void OnCompile(Guid guidProject, bool rebuild) { Print("OnCompile " + Model.Instance.GetProjectPath(guidProject)); }
+    public void OnDeploy(Guid guidProject) { Print("OnDeploy"); }
+    public void OnImportISOObjectPool(Guid guidProject, string ISOOObjectpoolFullFileName) { Print("OnImportISOObjectPool " + ISOOObjectpoolFullFileName); }
+    public bool OnObjectItemCanAddEvents(Guid guidProject, IntPtr objectPointer) { return true; }
+    public bool OnMaskCanAddEvents(Guid guidProject, Guid guidMask) { return true; }
+    public void OnRemoveObjectPool(Guid guidProject, bool removeFromDisk) { Print("OnRemoveObjectPool"); }
+    public void OnCloseDocument(string filePath) { Print("OnCloseDocument " + filePath); }
+    public void OnRemoveMaskFromPool(Guid guidProject, string maskFileName) { Print("OnRemoveMaskFromPool " + maskFileName); }
+    public void OnRemoveEventFromObjectItem(Guid guidProject, IntPtr objectPrt, IntPtr eventPtr) { Print("OnRemoveEventFromObjectItem"); }
+    public void OnRemoveEventFromMaskItem(Guid guidProject, Guid guidMask, IntPtr eventPtr) { Print("OnRemoveEventFromMaskItem"); }
+    public bool OnRemoveMacroFromEvent(Guid guidProject, IntPtr objectPtr, IntPtr eventPtr, int macroIdx) { return Print("OnRemoveMacroFromEvent"); }
+    public bool OnRemoveObjectFromParentItem(IntPtr parentPtr, IntPtr proxyPtr) { return Print("OnRemoveObjectFromParentItem"); }
+
+    public void GetDragDropInfoXML(Guid guidProject, IntPtr objectPtr, out string dragDropXML, out int bitmapHandle)
+    {
+      dragDropXML = string.Empty;
+      bitmapHandle = 0;
+    }
+
+    public string GetResourceLanguageInfoXML(Guid guidProject) { return string.Empty; }
+    public void NewDisplayAdded(Guid guidProject, string serviceID_RelativePath, string newDisplayName) { Print("NewDisplayAdded " + newDisplayName); }
+    public void SetActiveDisplay(Guid guidProject, string activeDisplayName) { Print("SetActiveDisplay " + activeDisplayName); }
+    public void DeleteDisplay(Guid guidProject, string deletedDisplayName) { Print("DeleteDisplay " + deletedDisplayName); }
+    public void SaveDisplays(Guid guidProject) { Print("SaveDisplays"); }
+    public bool SetDisplayName(Guid guidProject, string oldName, string newName, out string errorMessage) { errorMessage = ""; return Print("SetDisplayName " + newName); }
+    public bool ChangeObjectZOrder(Guid guidProject, IntPtr proxyPtr, int newZOrderIdx) { return Print("ChangeObjectZOrder"); }
+    public bool ChangeMacroOrder(Guid guidProject, IntPtr oldEventHolderPtr, IntPtr oldEventPtr, int oldMacroIdx, IntPtr newEventHolderPtr, IntPtr newEventPtr, int newMacroIdx) { return Print("ChangeMacroOrder"); }
+    public void AddLibMgrControl(Guid guidProject, Guid guidMask, string controlXml, int newZOrderIdx) { Print("AddLibMgrControl"); }
+  }
+}
