@@ -6,8 +6,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.JetViewSystem.Display;
+using Solnolia.JVDotNetWindows.MessageLogger;
 using Solnolia.JVERProjectConverterDotNet;
 
 namespace Solnolia.Host
@@ -46,6 +48,7 @@ namespace Solnolia.Host
     {
       var ide = new Ide();
       ide.ShowFrame(Path.GetFileName(file));
+      ide.Dock(new MessageLoggerLoader(), new MessageLoggerSink(), "Messages", DockStyle.Bottom);
       int result = ide.Open(Path.GetFullPath(file)) ? 0 : 1;
       ide.Run();
       return result;
