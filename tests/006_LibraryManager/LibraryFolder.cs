@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Solnolia.Common.Components.Configuration;
 using Xunit;
 
 namespace Solnolia.Tests.LibraryManager
@@ -16,7 +18,8 @@ namespace Solnolia.Tests.LibraryManager
   /// The one library manager of the test run, started on a temp library folder that the
   /// manager's config file (beside its assembly) names as the user library folder; the config
   /// file is restored once the manager has read it. The folder holds a version 1.0 and a
-  /// version 2.0 library when Initialize runs.
+  /// version 2.0 library when Initialize runs. The dialogs keep their bounds in a dialog
+  /// settings file under a temp config home, which is given up again at the end.
   /// </summary>
   public sealed class LibraryFolder : IDisposable
   {
@@ -24,6 +27,8 @@ namespace Solnolia.Tests.LibraryManager
     {
       Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sol006_" + Guid.NewGuid().ToString("N"));
       System.IO.Directory.CreateDirectory(Path);
+      _configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+      Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", System.IO.Path.Combine(Path, "config"));
       System.IO.File.WriteAllText(File("Pumps"), LibraryXml.Version1("Pumps", "Valves", "Ball valve"));
       System.IO.File.WriteAllText(File("Motors"), LibraryXml.Version2("Motors", "Drives", "Servo"));
       string config = typeof(LibraryManager).Assembly.Location + ".config";
@@ -42,6 +47,8 @@ namespace Solnolia.Tests.LibraryManager
       }
     }
 
+    private readonly string _configHome;
+
     public string Path { get; private set; }
 
     public string File(string libraryName)
@@ -51,7 +58,9 @@ namespace Solnolia.Tests.LibraryManager
 
     public void Dispose()
     {
-      LibraryManager.Instance.Dispose();
+      Assert.True(Task.Run(() => LibraryManager.Instance.Dispose()).Wait(TimeSpan.FromSeconds(40)), "the library manager did not end");
+      typeof(XmlConfig).GetField("_dialogInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+      Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _configHome);
       System.IO.Directory.Delete(Path, true);
     }
 

@@ -71,7 +71,8 @@ namespace Solnolia.Tests.LibraryManager
             LibraryFolder.EnterName(dlg, "bar" + Environment.NewLine + "psi", "textBoxKeywords");
             LibraryFolder.Click(dlg, "&OK");
           });
-        if (i == 1) LibraryFolder.Answer("DlgCopy", dlg => LibraryFolder.Click(dlg, "buttonSave"));
+        if (i == 0) LibraryFolder.WaitUntil(() => File.ReadAllText(_folder.File("Sensors")).Contains("Gauge"));
+        else LibraryFolder.Answer("DlgCopy", dlg => LibraryFolder.Click(dlg, "buttonSave"));
       }
       LibraryFolder.WaitUntil(() => pressure.GetEnumerableChildren().Count() == 2);
       Assert.Equal("Copy_of_Gauge,Gauge", string.Join(",", pressure.GetEnumerableChildren().Select(c => c.Name).OrderBy(n => n)));

@@ -63,7 +63,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Xml
         /// <param name="reload">Set true, if the will reload.</param>
         public static bool Load(Library library, bool reload)
         {
-            lock (library)
+            lock (library.Gate)
             {
                 try
                 {
@@ -104,7 +104,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Xml
         /// <param name="library">The library.</param>
         public static void Write(Library library)
         {
-            lock (library)
+            lock (library.Gate)
             {
                 try
                 {
@@ -127,7 +127,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Xml
         /// <param name="library">The library.</param>
         public static void ImportLibrary(Library library)
         {
-            lock (library)
+            lock (library.Gate)
             {
                 try
                 {
