@@ -17,8 +17,8 @@ namespace Solnolia.Tests.LibraryManager
   /// <summary>
   /// The one library manager of the test run, started on a temp library folder that the
   /// manager's config file (beside its assembly) names as the user library folder; the config
-  /// file is restored once the manager has read it. The folder holds a version 1.0 and a
-  /// version 2.0 library when Initialize runs. The dialogs keep their bounds in a dialog
+  /// file is restored once the manager has read it. The folder holds a version 1.0 and two
+  /// version 2.0 libraries when Initialize runs. The dialogs keep their bounds in a dialog
   /// settings file under a temp config home, which is given up again at the end.
   /// </summary>
   public sealed class LibraryFolder : IDisposable
@@ -31,6 +31,7 @@ namespace Solnolia.Tests.LibraryManager
       Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", System.IO.Path.Combine(Path, "config"));
       System.IO.File.WriteAllText(File("Pumps"), LibraryXml.Version1("Pumps", "Valves", "Ball valve"));
       System.IO.File.WriteAllText(File("Motors"), LibraryXml.Version2("Motors", "Drives", "Servo"));
+      System.IO.File.WriteAllText(File("Gears"), LibraryXml.Version2("Gears", "Spur", "Pinion"));
       string config = typeof(LibraryManager).Assembly.Location + ".config";
       string oldConfig = System.IO.File.Exists(config) ? System.IO.File.ReadAllText(config) : null;
       System.IO.File.WriteAllText(config, "<configuration><appSettings>"
@@ -39,6 +40,11 @@ namespace Solnolia.Tests.LibraryManager
       try
       {
         LibraryManager.Instance.Initialize();
+        // The manager's dialog thread makes its file dialogs once its message loop starts; as in
+        // the program, the user acts only after that.
+        object dialogs = typeof(LibraryManager).GetProperty("DlgHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LibraryManager.Instance);
+        FieldInfo exportDialog = dialogs.GetType().GetField("_exportLibDialog", BindingFlags.NonPublic | BindingFlags.Instance);
+        WaitUntil(() => exportDialog.GetValue(dialogs) != null);
       }
       finally
       {
@@ -62,6 +68,35 @@ namespace Solnolia.Tests.LibraryManager
       typeof(XmlConfig).GetField("_dialogInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
       Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _configHome);
       System.IO.Directory.Delete(Path, true);
+    }
+
+    /// <summary>
+    /// The text of the library file, read as another program would: again while the manager holds the file.
+    /// </summary>
+    public string Text(string libraryName)
+    {
+      string text = null;
+      Outside(() => text = System.IO.File.ReadAllText(File(libraryName)));
+      return text;
+    }
+
+    /// <summary>
+    /// Does what another program does to a library file, again while the manager holds the file.
+    /// </summary>
+    public static void Outside(Action action)
+    {
+      WaitUntil(() =>
+      {
+        try
+        {
+          action();
+          return true;
+        }
+        catch (IOException)
+        {
+          return false;
+        }
+      });
     }
 
     public static JvsContext Context
@@ -112,6 +147,25 @@ namespace Solnolia.Tests.LibraryManager
       Answer(formClass, answer);
       Assert.True(task.Wait(TimeSpan.FromSeconds(20)), "the call did not return");
       return task.Result;
+    }
+
+    /// <summary>
+    /// Answers a file dialog with the file path.
+    /// </summary>
+    public static void ChooseFile(Form dialog, string path)
+    {
+      dialog.Controls.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+      Click(dialog, dialog.Controls.OfType<Button>().Any(button => button.Text == "Save") ? "Save" : "Open");
+    }
+
+    public static Library NewLibrary(string name, params Component[] children)
+    {
+      Assert.True(Run(() => LibraryManager.Instance.CreateNewLibrary(Context, children), "DlgSelectNewText", dlg =>
+      {
+        EnterName(dlg, name);
+        Click(dlg, "&OK");
+      }));
+      return Library(name);
     }
 
     public static void Click(Form form, string buttonName)

@@ -295,7 +295,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Xml
                 var oldKwPattern = Regex.Escape(XmlKeywordStartNode + oldLibraryname + XmlKeywordEndNode);
                 NewKwPattern = XmlKeywordStartNode + Library.File.FileNameWithoutExtension + XmlKeywordEndNode;
 
-                var pattern = "(" + oldKwPattern + "|(<JVLibControl ID=\"|<JVLibDirectory ID=\"|<JVLibrary ID=\")\\S{24}\")";
+                var pattern = "(" + oldKwPattern + "|(<JVLibControl[^>]*? ID=\"|<JVLibDirectory ID=\"|<JVLibrary ID=\")\\S{24}\")";
 
                 var result = new StringBuilder(Regex.Replace(doc.ToString(), pattern, MatchFounded));
                 NewKwPattern = null;

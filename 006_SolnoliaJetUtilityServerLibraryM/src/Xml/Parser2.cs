@@ -89,7 +89,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Xml
                     return null;
                 }
 
-                var libType = doc.Root.Element(XmlLibraryElementName);
+                var libType = doc.Root;
                 if (libType == null) return null;
 
                 var libName = libType.Attribute(XmlNameAttribute);
@@ -102,7 +102,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Xml
                 var oldKwPattern = Regex.Escape(XmlKeywordStartNode + oldLibraryname + XmlKeywordEndNode);
                 NewKwPattern = XmlKeywordStartNode + Library.File.FileNameWithoutExtension + XmlKeywordEndNode;
 
-                var pattern = "(" + oldKwPattern + "|(<Control ID=\"|<Directory ID=\"|<Library ID=\")\\S{24}\")";
+                var pattern = "(" + oldKwPattern + "|(<Control[^>]*? ID=\"|<Directory ID=\"|<Library[^>]*? ID=\")\\S{24}\")";
 
                 var result = new StringBuilder(Regex.Replace(doc.ToString(), pattern, MatchFounded));
                 NewKwPattern = null;
