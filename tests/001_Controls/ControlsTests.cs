@@ -8,7 +8,6 @@ using Xunit;
 
 namespace Solnolia.Tests.Controls
 {
-  [Collection("GuiThread")]
   public class ControlsTests
   {
     private class Page : PropertyPageBase
@@ -39,11 +38,14 @@ namespace Solnolia.Tests.Controls
       Gui.Run(() =>
       {
         var tree = new PropertyPageTree();
-        new Form { Controls = { tree } }.Show();
-        tree.AddFirstLevelPropertyPages(new List<PropertyPageBase> { general, compiler });
-        tree.SelectPropertyPage(compiler);
-        Assert.Same(tree, compiler.PropertyPageControl.Parent.Parent);
-        tree.SavePropertyPages();
+        using (var dialog = new Form { Controls = { tree } })
+        {
+          dialog.Show();
+          tree.AddFirstLevelPropertyPages(new List<PropertyPageBase> { general, compiler });
+          tree.SelectPropertyPage(compiler);
+          Assert.Same(tree, compiler.PropertyPageControl.Parent.Parent);
+          tree.SavePropertyPages();
+        }
       });
       Assert.Equal(new[] { "load General", "load Output", "load Compiler", "save General", "save Output", "save Compiler" }, log);
     }

@@ -22,7 +22,6 @@ using Xunit;
 
 namespace Solnolia.Tests.Controls
 {
-  [Collection("GuiThread")]
   public class EditorTests
   {
     private static string TestConnection(string port)

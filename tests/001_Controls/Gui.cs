@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
@@ -6,7 +7,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Solnolia.Controls.GuiThread;
-using Xunit;
 
 namespace Solnolia.Tests.Controls
 {
@@ -15,6 +15,16 @@ namespace Solnolia.Tests.Controls
   /// </summary>
   internal static class Gui
   {
+    /// <summary>
+    /// The GUI thread lasts as long as the tests; it is disposed when their domain unloads, as at
+    /// the program's end. (Under Mono its quit message reaches the first thread that used Windows
+    /// Forms, so the thread itself ends with the domain.)
+    /// </summary>
+    static Gui()
+    {
+      AppDomain.CurrentDomain.DomainUnload += delegate { GuiThread.WaitWhileDispose(TimeSpan.FromSeconds(2)); };
+    }
+
     public static T Run<T>(Func<T> code)
     {
       var stopwatch = Stopwatch.StartNew();
@@ -55,23 +65,25 @@ namespace Solnolia.Tests.Controls
       return condition();
     }
 
+    private static readonly List<Control> Parents = new List<Control>();
+
+    /// <summary>
+    /// A window of the GUI thread in the IDE's place: no form of its own, alive to the end.
+    /// </summary>
+    public static IntPtr NativeParent()
+    {
+      return Run(() =>
+      {
+        var parent = new Control();
+        parent.CreateControl();
+        Parents.Add(parent);
+        return parent.Handle;
+      });
+    }
+
     public static T Find<T>(Control parent) where T : Control
     {
       return parent as T ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(found => found != null);
-    }
-  }
-
-  /// <summary>
-  /// The tests that use the GUI thread share it; it is disposed after them, as at the program's
-  /// end. (Under Mono the thread's quit message goes to the first thread that used Windows Forms,
-  /// so the wait for the thread runs out; the runner ends it with the test domain.)
-  /// </summary>
-  [CollectionDefinition("GuiThread")]
-  public class GuiThreadCollection : ICollectionFixture<GuiThreadCollection>, IDisposable
-  {
-    public void Dispose()
-    {
-      GuiThread.WaitWhileDispose(TimeSpan.FromSeconds(1));
     }
   }
 

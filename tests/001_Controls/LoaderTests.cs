@@ -8,7 +8,6 @@ using Xunit;
 
 namespace Solnolia.Tests.Controls
 {
-  [Collection("GuiThread")]
   public class LoaderTests
   {
     private class Sink : IMessageLoggerSink { }
@@ -16,18 +15,15 @@ namespace Solnolia.Tests.Controls
     [Fact]
     public void Job1_a_loader_shows_its_view_in_a_window_returns_a_dialog_result_and_closes_on_dispose()
     {
-      Form host = Gui.Run(() => { var form = new Form(); form.Show(); return form; });
-      IntPtr hostHandle = Gui.Run(() => host.Handle);
-
+      IntPtr parent = Gui.NativeParent();
       var loader = new MessageLoggerLoader();
       loader.Initialize();
       loader.SetComSink(Marshal.GetIUnknownForObject(new Sink()));
-      IntPtr window = loader.CreateAndShowDotNetWindow(hostHandle);
+      IntPtr window = loader.CreateAndShowDotNetWindow(parent);
       Assert.NotEqual(IntPtr.Zero, window);
       var form = Gui.Run(() => (Form) Control.FromHandle(window));
       Gui.Run(() =>
       {
-        host.Controls.Add(form);
         Assert.Equal(ApplicationBaseFormTypes.CPPChildWindowForm, ((IJVApplicationBaseForm) form).GetType());
         Assert.False(form.TopLevel);
         Assert.True(form.Visible);
@@ -44,18 +40,19 @@ namespace Solnolia.Tests.Controls
           var dialog = Application.OpenForms.OfType<CppChildWindowForm>().FirstOrDefault(f => f.Modal);
           if (dialog != null)
           {
-            timer.Stop();
+            timer.Dispose();
             dialog.DialogResult = DialogResult.OK;
           }
         };
         timer.Start();
       });
-      Assert.Equal((int) DialogResult.OK, dialogLoader.CreateAndShowDotNetDialog(hostHandle));
+      Assert.Equal((int) DialogResult.OK, dialogLoader.CreateAndShowDotNetDialog(parent));
       dialogLoader.Dispose();
 
       loader.Dispose();
       Assert.True(Gui.Run(() => Gui.PumpUntil(() => form.IsDisposed)));
-      Assert.Throws<ObjectDisposedException>(() => loader.CreateAndShowDotNetWindow(hostHandle));
+      Assert.Throws<ObjectDisposedException>(() => loader.CreateAndShowDotNetWindow(parent));
+      Assert.Empty(Gui.Run(() => Application.OpenForms.OfType<DotNetAppForm>().ToList()));
     }
   }
 }

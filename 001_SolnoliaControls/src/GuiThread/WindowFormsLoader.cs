@@ -80,6 +80,7 @@ namespace Solnolia.Controls.GuiThread
           _appContext.GetWindowsForm().Close();
         }
 
+        _appContext.Dispose();
         _appContext = null;
       }
     }

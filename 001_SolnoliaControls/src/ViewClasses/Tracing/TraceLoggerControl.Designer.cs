@@ -18,6 +18,11 @@ namespace Solnolia.Controls.ViewClasses.Tracing
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                model.Detach();
+                Solnolia.Common.Components.Tracing.TraceLoggerListener.Instance.OnAddItemHandler -= Instance_OnAddItemHandler;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -28,9 +28,24 @@ namespace Solnolia.Controls.ViewClasses.Tracing
 
             // This is checked only once, at construction, so a workspace model created later never
             // reaches OnCloseWorkspace.
-            if (JVWorkspace.Model.Instance != null)
+            _workspaceModel = JVWorkspace.Model.Instance;
+            if (_workspaceModel != null)
             {
-                JVWorkspace.Model.Instance.OnCloseWorkspace += new EventHandler(OnCloseWorkspace);
+                _workspaceModel.OnCloseWorkspace += new EventHandler(OnCloseWorkspace);
+            }
+        }
+
+        private readonly JVWorkspace.Model _workspaceModel;
+
+        /// <summary>
+        /// Stops listening to the trace and the workspace, when the view goes away.
+        /// </summary>
+        public void Detach()
+        {
+            Common.Components.Tracing.TraceLoggerListener.Instance.OnAddItemHandler -= OnAddItem;
+            if (_workspaceModel != null)
+            {
+                _workspaceModel.OnCloseWorkspace -= OnCloseWorkspace;
             }
         }
 
