@@ -9,9 +9,7 @@ using Solnolia.Controls.GuiThread;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties.PropertyBag;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer;
-using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer.PropertyChange;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer.RowBuffer;
-using Solnolia.JVDotNetPropertyGrid.PropertyGrid.SmartDisplayName;
 
 using System.Reflection;
 
@@ -55,7 +53,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid
 
         protected override bool InitApplicationBaseForm(out IJVApplicationBaseForm form, string appText, ApplicationBaseFormTypes type)
         {
-            if (base.InitApplicationBaseForm(out form, "Property Grid", ApplicationBaseFormTypes.DialogBase) == false)
+            if (base.InitApplicationBaseForm(out form, "Property Grid", ApplicationBaseFormTypes.CPPDialogWindowForm) == false)
             {
                 return false;
             }
