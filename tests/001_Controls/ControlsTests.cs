@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Solnolia.Tests.Controls
 {
+  [Collection("GuiThread")]
   public class ControlsTests
   {
     private class Page : PropertyPageBase

@@ -22,6 +22,7 @@ using Xunit;
 
 namespace Solnolia.Tests.Controls
 {
+  [Collection("GuiThread")]
   public class EditorTests
   {
     private static string TestConnection(string port)

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Solnolia.Controls.GuiThread;
+using Xunit;
 
 namespace Solnolia.Tests.Controls
 {
@@ -15,16 +16,6 @@ namespace Solnolia.Tests.Controls
   /// </summary>
   internal static class Gui
   {
-    /// <summary>
-    /// The GUI thread lasts as long as the tests; it is disposed when their domain unloads, as at
-    /// the program's end. (Under Mono its quit message reaches the first thread that used Windows
-    /// Forms, so the thread itself ends with the domain.)
-    /// </summary>
-    static Gui()
-    {
-      AppDomain.CurrentDomain.DomainUnload += delegate { GuiThread.WaitWhileDispose(TimeSpan.FromSeconds(2)); };
-    }
-
     public static T Run<T>(Func<T> code)
     {
       var stopwatch = Stopwatch.StartNew();
@@ -84,6 +75,19 @@ namespace Solnolia.Tests.Controls
     public static T Find<T>(Control parent) where T : Control
     {
       return parent as T ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(found => found != null);
+    }
+  }
+
+  /// <summary>
+  /// The tests on the program's GUI thread share it; it ends after them, as at the program's end, so
+  /// that its message loop no longer takes the window events of other threads' tests.
+  /// </summary>
+  [CollectionDefinition("GuiThread")]
+  public class GuiThreadCollection : ICollectionFixture<GuiThreadCollection>, IDisposable
+  {
+    public void Dispose()
+    {
+      GuiThread.WaitWhileDispose(TimeSpan.FromSeconds(30));
     }
   }
 

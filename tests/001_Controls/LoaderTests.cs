@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Solnolia.Tests.Controls
 {
+  [Collection("GuiThread")]
   public class LoaderTests
   {
     private class Sink : IMessageLoggerSink { }
@@ -32,6 +33,7 @@ namespace Solnolia.Tests.Controls
 
       var dialogLoader = new MessageLoggerLoader();
       dialogLoader.Initialize();
+      Form dialogForm = null;
       Gui.Run(() =>
       {
         var timer = new Timer { Interval = 50 };
@@ -41,6 +43,7 @@ namespace Solnolia.Tests.Controls
           if (dialog != null)
           {
             timer.Dispose();
+            dialogForm = dialog;
             dialog.DialogResult = DialogResult.OK;
           }
         };
@@ -50,9 +53,8 @@ namespace Solnolia.Tests.Controls
       dialogLoader.Dispose();
 
       loader.Dispose();
-      Assert.True(Gui.Run(() => Gui.PumpUntil(() => form.IsDisposed)));
+      Assert.True(Gui.Run(() => Gui.PumpUntil(() => form.IsDisposed && dialogForm.IsDisposed)));
       Assert.Throws<ObjectDisposedException>(() => loader.CreateAndShowDotNetWindow(parent));
-      Assert.Empty(Gui.Run(() => Application.OpenForms.OfType<DotNetAppForm>().ToList()));
     }
   }
 }

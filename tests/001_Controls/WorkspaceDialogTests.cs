@@ -20,6 +20,7 @@ using Xunit;
 
 namespace Solnolia.Tests.Controls
 {
+  [Collection("GuiThread")]
   public class WorkspaceDialogTests
   {
     private const string Jop = "<JetView-ObjectPool Version='1'><Objects>" +

@@ -60,6 +60,8 @@ namespace Solnolia.Controls.GuiThread
       get { return Instance.JvsCallbackSink as IJVSCallbackSink; }
     }
 
+    private readonly ApplicationContext _context = new ApplicationContext();
+
     private readonly System.Threading.ManualResetEvent _initialized = new System.Threading.ManualResetEvent(false);
 
     private GuiThread()
@@ -77,6 +79,10 @@ namespace Solnolia.Controls.GuiThread
       _initialized.Reset();
       ControlEventObserver.DetachAllControls();
       ReleaseJvsCallbackSink();
+      // Mono posts the quit message to the thread of the context's main form; without one it goes to
+      // the first thread that used Windows Forms, and this loop would not end.
+      _context.MainForm = new Form();
+      GC.KeepAlive(_context.MainForm.Handle);
       System.Windows.Forms.Application.ExitThread();
     }
 
@@ -217,7 +223,7 @@ namespace Solnolia.Controls.GuiThread
           try
           {
             // ApplicationContext version
-            System.Windows.Forms.Application.Run();
+            System.Windows.Forms.Application.Run(_context);
           }
           catch (Exception e)
           {
