@@ -16,7 +16,7 @@ for dir in tests/[0-9]*/; do
   rc=$?
   set -e
   cat "$log"
-  summary=$(grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' "$log" | tail -1)
+  summary=$(grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' "$log" | tail -1 || true)
   if [ -z "$summary" ]; then echo "$dir: no test summary"; bad=1; continue; fi
   read -r total errors fails skipped <<< "$(echo "$summary" | grep -oE '[0-9]+' | tr '\n' ' ')"
   passed=$((passed + total - fails - skipped)); failed=$((failed + fails))
