@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Solnolia.Tests.PropertyGrid
 {
+  [Collection("GuiThread")]
   public class PropertyGridLoaderTests
   {
     private const ePropertyFlags None = ePropertyFlags.FLAG_NONE;

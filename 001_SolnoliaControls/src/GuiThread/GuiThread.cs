@@ -261,8 +261,10 @@ namespace Solnolia.Controls.GuiThread
         wrap = new NativeWindow();
         wrap.AssignHandle(nativeWnd);
       }
-      else if (NativeWindows.Contains(wrap))
+      else
       {
+        // A window that already has a wrapper (one made here, or a managed control's own) is used
+        // as it is; only the wrappers made here are released at the end.
         return wrap;
       }
 
