@@ -18,7 +18,7 @@ namespace Solnolia.Tests.MessageLogger
     private class Sink : IMessageLoggerSink { }
 
     [Fact]
-    public void The_messages_window_opens_borderless_and_shows_the_trace_events_as_they_arrive_with_their_severity()
+    public void The_messages_window_opens_borderless_shows_the_trace_events_as_they_arrive_with_their_severity_and_empties_when_the_workspace_closes()
     {
       using (var workspace = new WorkspaceFixture())
       {
@@ -45,6 +45,11 @@ namespace Solnolia.Tests.MessageLogger
         Assert.Equal("WorkspaceModel", shown[0].Source);
         Assert.NotNull(shown[0].Image);
         Assert.Null(shown[1].Image);
+
+        workspace.Model.CloseWorkspace();
+        Assert.Empty(rows());
+        workspace.Model.traceSource.TraceEvent(TraceEventType.Error, 0, "after close");
+        Assert.Equal("after close", rows().Single().Description);
 
         loader.Dispose();
         Assert.True(Gui.Run(() => Gui.PumpUntil(() => form.IsDisposed)));
