@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using Solnolia.Controls.GuiThread;
 using Solnolia.JetComponentFactory;
 using Solnolia.JetComponentFactory.Base;
+using Solnolia.JVDotNetWindows.MessageLogger;
 using Solnolia.JVWorkspace;
 
 namespace Solnolia.Host
@@ -22,6 +23,7 @@ namespace Solnolia.Host
     public readonly Model Model = new Model();
     public Frame Frame;
     private readonly List<IWindowFormsLoader> _loaders = new List<IWindowFormsLoader>();
+    private readonly ManualResetEvent _closed = new ManualResetEvent(false);
 
     public unsafe Ide()
     {
@@ -30,11 +32,16 @@ namespace Solnolia.Host
       Model.SetComSink(Marshal.GetIUnknownForObject(ModelSink));
     }
 
-    /// <summary>Starts the GUI thread with the callback sink and creates the frame on it.</summary>
+    /// <summary>Starts the GUI thread with the callback sink and shows the frame on it.</summary>
     public void ShowFrame(string title)
     {
       GuiThread.Instance.SetJvsCallbackSink(Marshal.GetIUnknownForObject(CallbackSink));
       Frame = GuiThread.Instance.WaitForExecuteRequest(() => new Frame(title));
+      GuiThread.Instance.WaitForExecuteRequest(new Action(() =>
+      {
+        Frame.FormClosed += (sender, e) => _closed.Set();
+        Frame.Show();
+      }));
       CallbackSink.WindowHandle = GuiThread.Instance.WaitForExecuteRequest(() => Frame.Handle);
     }
 
@@ -54,7 +61,22 @@ namespace Solnolia.Host
       }
 
       Model.FireOnObjectPoolsLoaded();
+      var active = Model.WorkspaceItem.ActiveProject;
+      if (active != null && active.GetAllMasks().Count > 0)
+      {
+        Guid start = Model.GetStartPage(active.Guid);
+        ModelSink.OnActiveMaskChanged(active.Guid, start == Guid.Empty ? active.GetAllMasks()[0].Guid : start);
+      }
+
       return true;
+    }
+
+    /// <summary>Docks the windows the IDE shows at its start.</summary>
+    public void DockWindows()
+    {
+      Dock(new MessageLoggerLoader(), new MessageLoggerSink(), "Messages", DockStyle.Bottom);
+      ModelSink.Properties = new PropertyGridSink();
+      Dock(ModelSink.Properties.Loader, ModelSink.Properties, "Properties", DockStyle.Right);
     }
 
     /// <summary>Creates a loader's window under the frame and docks it there.</summary>
@@ -74,16 +96,10 @@ namespace Solnolia.Host
       loader.OnWindowDocking();
     }
 
-    /// <summary>Shows the frame until it is closed, then disposes the loaders, the model and the GUI thread.</summary>
+    /// <summary>Waits until the frame is closed, then disposes the loaders, the model and the GUI thread.</summary>
     public void Run()
     {
-      var closed = new ManualResetEvent(false);
-      GuiThread.Instance.WaitForExecuteRequest(new Action(() =>
-      {
-        Frame.FormClosed += (sender, e) => closed.Set();
-        Frame.Show();
-      }));
-      closed.WaitOne();
+      _closed.WaitOne();
       _loaders.ForEach(loader => loader.Dispose());
       Model.CloseWorkspace();
       Model.Dispose();

@@ -1,8 +1,8 @@
 /*
  * Stand-in for the IDE (a native program that is not rebuilt here): its side of the workspace model (002).
  * The IDE owns the native object pools and the mask documents: this sink creates, fills and saves them
- * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, and prints
- * every other call, as far as the jobs need.
+ * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, shows the active
+ * mask in the property grid, and prints every other call, as far as the jobs need.
  */
 using System;
 using System.Collections.Generic;
@@ -20,6 +20,9 @@ namespace Solnolia.Host
   {
     /// <summary>The native pool of each project, as the IDE keeps them.</summary>
     public readonly Dictionary<Guid, NativeObjectPool> Pools = new Dictionary<Guid, NativeObjectPool>();
+
+    /// <summary>The property grid, once it is docked.</summary>
+    public PropertyGridSink Properties;
 
     private static bool Print(string call)
     {
@@ -95,11 +98,30 @@ namespace Solnolia.Host
       return Rename(guidProject, NativeObjectAt(objectPtr), newObjectName, out errorMessage);
     }
 
+    /// <summary>The native object of a mask: the pool's mask whose path names the mask file.</summary>
+    public NativeObject MaskObject(Guid guidProject, Guid guidMask)
+    {
+      string mask = Path.GetFileName(Model.Instance.GetPathFromGuid(guidMask));
+      NativeObjectPool pool;
+      return Pools.TryGetValue(guidProject, out pool) ? pool.Objects.FirstOrDefault(o => o.Type == NativeObjectType.ET_MASK
+        && string.Equals(o.Property("Path"), mask, StringComparison.OrdinalIgnoreCase)) : null;
+    }
+
     public bool SetMaskName(Guid guidProject, Guid guidMask, string newObjectName, out string errorMessage)
     {
-      string mask = Model.Instance.GetPathFromGuid(guidMask);
-      return Rename(guidProject, Pools[guidProject].Objects.FirstOrDefault(o => o.Type == NativeObjectType.ET_MASK
-        && string.Equals(o.Property("Path"), Path.GetFileName(mask), StringComparison.OrdinalIgnoreCase)), newObjectName, out errorMessage);
+      return Rename(guidProject, MaskObject(guidProject, guidMask), newObjectName, out errorMessage);
+    }
+
+    /// <summary>Opens a mask as the IDE's editor does: its native object goes into the property grid.</summary>
+    public bool OnActiveMaskChanged(Guid guidProject, Guid guidActiveMask)
+    {
+      var mask = MaskObject(guidProject, guidActiveMask);
+      if (mask != null && Properties != null)
+      {
+        Properties.Show(mask);
+      }
+
+      return Print("OnActiveMaskChanged " + Model.Instance.GetPathFromGuid(guidActiveMask));
     }
 
     public bool SetObjectID(Guid guidProject, IntPtr objectPtr, uint newObjectID, out string errorMessage)
@@ -117,7 +139,6 @@ namespace Solnolia.Host
     public void OnAfterOpenWorkspace(string sWorkspaceFile, bool bForceRefreshViews) { Print("OnAfterOpenWorkspace " + sWorkspaceFile); }
     public void OnAfterCloseWorkspace() { Print("OnAfterCloseWorkspace"); }
     public void OnCreateNewDocument(Guid guidProject, string documentFile) { Print("OnCreateNewDocument " + documentFile); }
-    public bool OnActiveMaskChanged(Guid guidProject, Guid guidActiveMask) { return Print("OnActiveMaskChanged " + Model.Instance.GetPathFromGuid(guidActiveMask)); }
     public void OnActiveProjectChanged(Guid guidActiveProject) { Print("OnActiveProjectChanged " + Model.Instance.GetProjectPath(guidActiveProject)); }
     public virtual void OnCompile(Guid guidProject, bool rebuild) { Print("OnCompile " + Model.Instance.GetProjectPath(guidProject)); }
     public void OnDeploy(Guid guidProject) { Print("OnDeploy"); }

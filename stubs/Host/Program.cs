@@ -6,10 +6,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.JetViewSystem.Display;
-using Solnolia.JVDotNetWindows.MessageLogger;
 using Solnolia.JVERProjectConverterDotNet;
 
 namespace Solnolia.Host
@@ -48,7 +46,7 @@ namespace Solnolia.Host
     {
       var ide = new Ide();
       ide.ShowFrame(Path.GetFileName(file));
-      ide.Dock(new MessageLoggerLoader(), new MessageLoggerSink(), "Messages", DockStyle.Bottom);
+      ide.DockWindows();
       int result = ide.Open(Path.GetFullPath(file)) ? 0 : 1;
       ide.Run();
       return result;
