@@ -167,7 +167,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 			extendedTb.Text = defaultKey.ToString();
 			extendedTb.ButtonClicked += extendedTb_ButtonClicked;
 
-			tlb.AddRow(SupportedRowControls.ShortCutTextBox, extendedTb, label, tooltip);
+			tlb.AddRow(SupportedRowControls.ExtendedTextBox, extendedTb, label, tooltip);
 		}
 
 		private void CreateAndInitShortcutsTLP(Size tlpSize)
@@ -318,7 +318,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 				openControlConfigCkBox.Checked = Settings.Default.OpenControlConfigAutomatically;
 				openControlConfigCkBox.Name = m_strOpenControlConfigAutomatically;
 				openControlConfigCkBox.Text = "";
-				m_CommonPopertyTLP.AddRow(SupportedRowControls.CheckBox, openControlConfigCkBox,
+				m_CommonPopertyTLP.AddRow(SupportedRowControls.CheckBoxRow, openControlConfigCkBox,
 																	Resources.OpenControlConfigAutomaticallyLabel,
 																	Resources.OpenControlConfigAutomaticallyToolTip);
 			}
@@ -328,7 +328,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 				createSelectionCkBox.Checked = m_ActualClientState.CreateSelection;
 				createSelectionCkBox.Name = m_strCreateSelection;
 				createSelectionCkBox.Text = "";
-				m_CommonPopertyTLP.AddRow(SupportedRowControls.CheckBox, createSelectionCkBox,
+				m_CommonPopertyTLP.AddRow(SupportedRowControls.CheckBoxRow, createSelectionCkBox,
 																	Resources.state_CreateSelectionLabel,
 																	Resources.state_CreateSelectionToolTip);
 			}
@@ -337,7 +337,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 				var pathDelimiterTb = new TextBox();
 				pathDelimiterTb.Name = m_strPathDelimiter;
 				pathDelimiterTb.Text = m_ActualClientState.PathDelimiter;
-				m_CommonPopertyTLP.AddRow(SupportedRowControls.TextBox, pathDelimiterTb,
+				m_CommonPopertyTLP.AddRow(SupportedRowControls.TextBoxRow, pathDelimiterTb,
 																	Resources.state_PathDelimiterLabel,
 																	Resources.state_PathDelimiterToolTip);
 			}
@@ -346,7 +346,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 				var searchForCounter = new TextBox();
 				searchForCounter.Name = m_strSearchForCounter;
 				searchForCounter.Text = Properties.Settings.Default.SearchForComboBoxItemsCounter.ToString();
-				m_CommonPopertyTLP.AddRow(SupportedRowControls.TextBox, searchForCounter,
+				m_CommonPopertyTLP.AddRow(SupportedRowControls.TextBoxRow, searchForCounter,
 																	Resources.SearchForComboBoxItemCounterLabel,
 																	Resources.SearchForComboBoxItemCounterToolTip);
 			}
@@ -359,7 +359,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 				var authorTb = new TextBox();
 				authorTb.Text = Settings.Default.Author;
 				authorTb.Name = m_strAuthor;
-				m_CommonPopertyTLP.AddRow(SupportedRowControls.TextBox, authorTb,
+				m_CommonPopertyTLP.AddRow(SupportedRowControls.TextBoxRow, authorTb,
 																	Resources.AuthorLabel,
 																	Resources.AuthorToolTip);
 			}
@@ -367,7 +367,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 				var companyTb = new TextBox();
 				companyTb.Text = Settings.Default.Company;
 				companyTb.Name = m_strCompany;
-				m_CommonPopertyTLP.AddRow(SupportedRowControls.TextBox, companyTb,
+				m_CommonPopertyTLP.AddRow(SupportedRowControls.TextBoxRow, companyTb,
 																  Resources.CompanyLabel,
 																  Resources.CompanyToolTip);
 			}
@@ -380,7 +380,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 				caseSenstiveSortingCkBox.Checked = m_ActualClientState.SortingOrder.CaseSensitiveSorting;
 				caseSenstiveSortingCkBox.Name = m_strCaseSensitiveSorting;
 				caseSenstiveSortingCkBox.Text = "";
-				m_CommonPopertyTLP.AddRow(SupportedRowControls.CheckBox, caseSenstiveSortingCkBox, 
+				m_CommonPopertyTLP.AddRow(SupportedRowControls.CheckBoxRow, caseSenstiveSortingCkBox, 
 					Resources.state_SortingOrder_CaseSensitiveSortingLabel,
 					Resources.state_SortingOrder_CaseSensitiveSortingToolTip);
 			}
@@ -389,7 +389,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 				controlsInFrontOfFoldersCkBox.Checked = m_ActualClientState.SortingOrder.ControlsInFrontOfFolders;
 				controlsInFrontOfFoldersCkBox.Name = m_strControlsInFrontOfFolders;
 				controlsInFrontOfFoldersCkBox.Text = "";
-				m_CommonPopertyTLP.AddRow(SupportedRowControls.CheckBox, controlsInFrontOfFoldersCkBox, 
+				m_CommonPopertyTLP.AddRow(SupportedRowControls.CheckBoxRow, controlsInFrontOfFoldersCkBox, 
 					Resources.state_SortingOrder_ControlsInFrontOfFoldersLabel,
 					Resources.state_SortingOrder_ControlsInFrontOfFoldersToolTip);
 			}
@@ -398,7 +398,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 				descendingOrderCkBox.Checked = m_ActualClientState.SortingOrder.DescendingOrder;
 				descendingOrderCkBox.Name = m_strDescendingOrder;
 				descendingOrderCkBox.Text = "";
-				m_CommonPopertyTLP.AddRow(SupportedRowControls.CheckBox, descendingOrderCkBox, 
+				m_CommonPopertyTLP.AddRow(SupportedRowControls.CheckBoxRow, descendingOrderCkBox, 
 					Resources.state_SortingOrder_DescendingOrderLabel,
 					Resources.state_SortingOrder_DescendingOrderToolTip);
 			}
@@ -545,7 +545,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 			object[] configValues = null;
 			int iNumConfigurations = -1;
 
-			iNumConfigurations = m_CommonPopertyTLP.ReturnRows(ref configNames, ref configValues);
+			iNumConfigurations = m_CommonPopertyTLP.ReturnRows(out configNames, out configValues);
 
 			if (iNumConfigurations < 0)
 			{//no configurations in common property control
@@ -619,7 +619,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 			object[] configValues = null;
 			int iNumConfigurations = -1;
 
-			iNumConfigurations = m_ShortcutsTLP.ReturnRows(ref configNames, ref configValues);
+			iNumConfigurations = m_ShortcutsTLP.ReturnRows(out configNames, out configValues);
 
 			if (iNumConfigurations < 0)
 			{//no configurations in shortcuts control

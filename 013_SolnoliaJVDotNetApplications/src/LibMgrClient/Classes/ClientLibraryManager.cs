@@ -6,7 +6,6 @@ using System.Linq;
 using Solnolia.Common.COM;
 using Solnolia.Common.Components.CommandTaskHandler;
 using Solnolia.Common.Components.Keywords;
-using Solnolia.Common.Components.Settings;
 using Solnolia.Controls.GuiThread;
 using Solnolia.JetUtilityServer.LibraryManager;
 using Solnolia.JetUtilityServer.LibraryManager.Classes;

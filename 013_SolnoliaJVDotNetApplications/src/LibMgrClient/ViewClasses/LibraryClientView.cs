@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Solnolia.Controls.GuiThread;
 using Solnolia.JVDotNetApplications.LibMgrClient.Classes;
 using Solnolia.JVDotNetApplications.Properties;
-using Solnolia.JVDotNetElements.Dialogs;
 using Solnolia.JetUtilityServer.LibraryManager.DataClasses;
 using Settings = Solnolia.JVDotNetApplications.Properties.Settings;
 // ReSharper disable LocalizableElement

@@ -2,10 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Solnolia.JVDotNetApplications.LibMgrClient.Classes;
-using Solnolia.JVDotNetApplications.LibMgrClient.DialogClasses;
 using Solnolia.JVDotNetApplications.Properties;
-using Solnolia.JVDotNetElements.Dialogs;
-using Solnolia.JetPropertyGrid;
 using Solnolia.JetUtilityServer.LibraryManager.DataClasses;
 // ReSharper disable LocalizableElement
 

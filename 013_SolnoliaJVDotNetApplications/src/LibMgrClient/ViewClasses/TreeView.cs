@@ -12,8 +12,6 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
     using System.Xml.Linq;
     using Classes;
     using Common.Components.Extensions;
-    using Common.Components.JV.XmlTree;
-    using Common.JV.Types;
     using JetUtilityServer.LibraryManager.Classes;
     using JetUtilityServer.LibraryManager.DataClasses;
     using Properties;
