@@ -27,7 +27,7 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
         #region Constructor
 
         public DeviceUpdaterWorker(UpdateDeviceView view, IJVSCallbackSink sink) :
-            base(true, WaitCycle.Normal, "DeviceUpdaterWorker", ApartmentState.STA)
+            base(true, WaitCycle.Long, "DeviceUpdaterWorker", ApartmentState.STA)
         {
             try
             {

@@ -154,7 +154,7 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
 
                 if (m_Worker != null)
                 {
-                    m_Worker.Add(new AsyncServiceRequest(BasicServiceType.StopProcessing, 10));
+                    m_Worker.Add(new AsyncServiceRequest(BasicServiceType.Terminate, 10));
                     m_Worker = null;
                 }
 

@@ -11,7 +11,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes {
     [Serializable,
     ComVisible(false)]
     public sealed class JVIPAdress : IXmlSerializable, IDisposable {
-        private const string m_DefaultKey = "<RSAKeyValue><Modulus>RSA_MODULUS_PLACEHOLDER</Modulus><Exponent>RSA_EXPONENT_PLACEHOLDER</Exponent><P>RSA_P_PLACEHOLDER</P><Q>RSA_Q_PLACEHOLDER</Q><DP>RSA_DP_PLACEHOLDER</DP><DQ>RSA_DQ_PLACEHOLDER</DQ><InverseQ>RSA_INVERSEQ_PLACEHOLDER</InverseQ><D>RSA_D_PLACEHOLDER</D></RSAKeyValue>";
+        private const string m_DefaultKey = "<RSAKeyValue><Modulus>jD+7qa8IVghzESpYztgtQef/riXtj7uHFGbaSbjnD47pgBgJZiTMJLFELM87Q/TEN+KnJGxnA2rmmsJEOrqjF7Msu3DSnwFW9wX3C+0Fb9sn5fa7m/PBTn4l+69QWdjQRecij3RejgtvYU5/dThhgbfp04I05V7rmtV7JXVyQTc=</Modulus><Exponent>AQAB</Exponent><P>r0v49UKE4Q5nedTYPs0mg9IJoNpW4blM3YtxoJXD7QyWb7EF6NWovgA9M/0E4PhXbcvBC/x00E02ttxKHd16/Q==</P><Q>zNEdkpm5bDiEywl1j1KREk64wfsiRGz6wplzggsckRLtWsAOyGbzvjGiZbXRS9a/AJjePck4FFtBW6qb0e6lQw==</Q><DP>D1WhCKtx/lIJQUIaTJwbo2prRzPyZ7qS+8pn/Tk8s27ndgvRTYXrRfu1XufiVl/DHiq1z3udKF+oyqRIo4YtbQ==</DP><DQ>Xp85X1H/lNyjlL2A/z6w4NlXh96CnUQPsTl9YJXLk8Y/u45BBhpx/uslUIHn+HZ0dU0qVzcP3m+uSTAPnrP2yw==</DQ><InverseQ>OFNhm11wSl4LDP+KUnfKFrR0KmTCvi0+ktLy0Xoe+/ubSFSDibr07ejEKK98jJiJaTTvuj4dzwuNxyJaFVejJA==</InverseQ><D>PxHqMsSj2wyxsmZ4yYwtzhWmxYoI6zpJ5MLcJ4sfXb/HAfPNRkIGC/orznrjDAxmsTscLyUQrljEm5QBWufTr4nTXzXkllhjXnK3zcfXRqbELxuzwrLzpILxulJKFyjRlHmS1sIp4Zeo8Ut9OYjar6TAYlt+qMdSqa9CZ86ShwE=</D></RSAKeyValue>";
         private const string strIPAdress = "IPAdress";
         private const string strUser = "User";
         private const string strPassword = "Password";
