@@ -34,7 +34,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs
         /// OnLoad fills the list only for SelectCodeComponents, so this value decides whether the
         /// dialog shows anything.
         /// </summary>
-        private SupportedDlgTypes m_ActDlgType = SupportedDlgTypes.NotInitialised;
+        private SupportedDlgTypes m_ActDlgType = SupportedDlgTypes.None;
         /// <summary>
         /// Both groups are created in OnLoad and reused by the browse handlers to place newly added
         /// rows.
@@ -135,10 +135,10 @@ namespace Solnolia.JVDotNetApplications.Dialogs
                 listViewFiles.Groups.Add(m_HeaderGroup);
 
                 //  Dateien-Optionen in die Gruppe einfügen
-                List<JVFileItem> files = Model.Instance.GetFileItemsByType(m_ProjectItem, WorkspaceItemType.Dll, true);
+                List<JVFileItem> files = Model.Instance.GetFileItemsByType(m_ProjectItem, WorkspaceItemType.CodeComponent, true);
                 AddJVFilesToListViewGroup(files, m_DllGroup);
 
-                List<JVFileItem> headers = Model.Instance.GetFileItemsByType(m_ProjectItem, WorkspaceItemType.Header, true);
+                List<JVFileItem> headers = Model.Instance.GetFileItemsByType(m_ProjectItem, WorkspaceItemType.CodeComponentHeader, true);
                 AddJVFilesToListViewGroup(headers, m_HeaderGroup);
             }
             base.OnLoad(e);

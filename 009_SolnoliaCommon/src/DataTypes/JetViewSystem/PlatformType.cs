@@ -23,5 +23,7 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         pfJVER_STX_PC,
         [EnumDescription("JetView ER-STX (CE)")]
         pfJVER_STX_CE,
+        [EnumDescription("JetView ER-ISO (OEM)")]
+        pfJVER_ISO_OEM,
     }
 }

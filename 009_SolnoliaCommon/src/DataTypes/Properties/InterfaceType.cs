@@ -8,7 +8,10 @@ namespace Solnolia.Common.DataTypes.Properties
         eJetIP,
         eJetSTX,
         eJetIPSOAP,
-        eJetSTXSOAP
+        eJetSTXSOAP,
+        eJet32CAN,
+        eTCP,
+        eUDP
     }
 
 }

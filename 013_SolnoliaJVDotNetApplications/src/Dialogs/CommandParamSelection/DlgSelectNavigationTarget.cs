@@ -8,7 +8,6 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CommandParamSelection
 	using Solnolia.Common.DataTypes.JetViewSystem;
 	using Solnolia.JVWorkspace;
 	using Solnolia.JVDotNetApplications.Dialogs.Base;
-	using Solnolia.JVDotNetApplications.Dialogs.Page;
 	using Solnolia.Common.Components.Conversion;
 
 	/// <summary>
@@ -237,9 +236,9 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CommandParamSelection
             JVFileItem fileItem = item as JVFileItem;
             if (fileItem != null)
             {
-                if (fileItem.ItemType == WorkspaceItemType.File)
+                if (fileItem.ItemType == WorkspaceItemType.Page)
                 {
-                    if (fileItem.MaskType == MaskType.DataEntryMask || fileItem.MaskType == MaskType.VisuMask)
+                    if (fileItem.MaskType == MaskType.DataMask || fileItem.MaskType == MaskType.WindowMask)
                     {
                         return true;
                     }

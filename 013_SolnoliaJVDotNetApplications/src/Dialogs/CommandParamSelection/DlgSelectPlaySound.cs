@@ -9,7 +9,6 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CommandParamSelection
 	using Solnolia.Common.DataTypes.JetViewSystem;
 	using Solnolia.JVWorkspace;
 	using Solnolia.JVDotNetApplications.Dialogs.Base;
-	using Solnolia.JVDotNetApplications.Dialogs.Page;
 	using Solnolia.Common.Components.Conversion;
 
 	/// <summary>
@@ -359,7 +358,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CommandParamSelection
 			JVFileItem fileItem = item as JVFileItem;
 			if (fileItem != null)
 			{
-				if (fileItem.ItemType == WorkspaceItemType.SoundFile)
+				if (fileItem.ItemType == WorkspaceItemType.Other)
 				{
 					string sExt = System.IO.Path.GetExtension(fileItem.ItemPath).ToLower().TrimStart('.');
 					return m_listValidSoundExtensions.Contains(sExt);

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Solnolia.Common.Components.Conversion;
-using Solnolia.Common.Logging;
 using Solnolia.Controls.DataClasses;
 using Solnolia.JVDotNetApplications.Dialogs.Base;
 using Solnolia.JVWorkspace;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace Solnolia.JVDotNetApplications.Dialogs.CreateSTXCommand
 {
-    [System.Runtime.InteropServices.ComVisible(false)]
     public partial class DlgSelectObject
     {
         /// <summary>

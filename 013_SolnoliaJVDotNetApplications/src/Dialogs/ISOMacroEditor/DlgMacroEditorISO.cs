@@ -24,7 +24,6 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
     using Solnolia.JVDotNetPropertyGrid.PropertyGrid;
     using Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties;
     using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer.RowBuffer;
-    using Solnolia.JVDotNetPropertyGrid.PropertyGrid.TypeConverter;
     using Solnolia.JVWorkspace;
     using Drawing = System.Drawing;
 

@@ -6,8 +6,6 @@ using Solnolia.Common.DataTypes.Properties;
 using Solnolia.Common.JetViewSystem.Deployment;
 using Solnolia.Common.Components.Reflection;
 using Solnolia.Common.Components.JetViewSystem;
-using Solnolia.Common.MessageSystem;
-using Solnolia.Common.MessageSystem.MessageBox;
 using Solnolia.Common.JetViewSystem.Platforms;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment;
@@ -81,7 +79,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
     /// </summary>
     public void LoadData()
     {
-      if (!m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_C_CS_FILE))
+      if (!m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.CodeComponent))
       {
         // is user management enabled for this device?
         JVPlatformTemplate oPlatformTemplate = JVPlatformMgr.GetPlatformTemplate(m_sPropertiesDotNetParameter.m_ePlatformID);
@@ -107,9 +105,9 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
     {
       Cursor = Cursors.WaitCursor;
 
-      m_PropertyPageTree.SavePropertyPages();
+      m_PropertyPageTree.SavePropertyPages(null);
 
-      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_EXPLORER))
+      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.Project))
       {
         DeployOptions = m_PropertiesDeployment.DeployOptions;
 
@@ -127,9 +125,9 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
     {
       Cursor = Cursors.WaitCursor;
 
-      m_PropertyPageTree.SavePropertyPages();
+      m_PropertyPageTree.SavePropertyPages(null);
 
-      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_EXPLORER))
+      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.Project))
       {
         DeployOptions = m_PropertiesDeployment.DeployOptions;
 
@@ -188,7 +186,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
     /// </summary>
     private void AddDeploymentPropertyPage()
     {
-      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_EXPLORER))
+      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.Project))
       {
         m_PropertiesDeployment = new PropertiesDeployment(m_sPropertiesDotNetParameter, DeployOptions);
         if (m_PropertiesDeployment != null)
@@ -204,8 +202,8 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
     /// </summary>
     private void AddJVERPropertyPage()
     {
-      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_EXPLORER)
-       || m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.JETVIEWER_EXPLORER_VIEW))
+      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.Project)
+       || m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.VisuFolder))
       {
         if (PlatformIdentification.IsJVERPlatform(m_sPropertiesDotNetParameter.m_ePlatformID, false))
         {
@@ -224,7 +222,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
     /// </summary>
     private void AddUserManagementPropertyPage()
     {
-      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_EXPLORER))
+      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.Project))
       {
         if (m_JetUserManagement != null)
         {
@@ -244,9 +242,9 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
     /// </summary>
     private void AddObjectTemplatesPropertyPage()
     {
-      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_EXPLORER)
-       || m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.JETVIEWER_EXPLORER_VIEW)
-       || m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_EXPLORER_FOLDER))
+      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.Project)
+       || m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.VisuFolder)
+       || m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.Folder))
       {
         PropertiesObjectTemplates oPropertiesObjectTemplates = new PropertiesObjectTemplates(m_sPropertiesDotNetParameter);
         if (oPropertiesObjectTemplates != null)
@@ -262,9 +260,9 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
     /// </summary>
     private void AddPageIDsPropertyPage()
     {
-      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_EXPLORER)
-       || m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.JETVIEWER_EXPLORER_VIEW)
-       || m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_EXPLORER_FOLDER))
+      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.Project)
+       || m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.VisuFolder)
+       || m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.Folder))
       {
         if (PlatformIdentification.IsSTXPlatform(m_sPropertiesDotNetParameter.m_ePlatformID, true) == false
          && PlatformIdentification.IsISOPlatform(m_sPropertiesDotNetParameter.m_ePlatformID, true) == false)
@@ -284,7 +282,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
     /// </summary>
     private void AddCompilerPropertyPage()
     {
-      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_EXPLORER)
+      if (m_sPropertiesDotNetParameter.m_eDocType.Equals(WorkspaceItemType.Project)
        && PlatformIdentification.IsSTXPlatform(m_sPropertiesDotNetParameter.m_ePlatformID, true))
       {
         PropertiesPageCompiler oPropertiesPageCompiler = new PropertiesPageCompiler(m_sPropertiesDotNetParameter);

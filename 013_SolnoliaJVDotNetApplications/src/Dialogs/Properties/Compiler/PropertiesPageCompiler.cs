@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Solnolia.Common.DataTypes.Properties;
 using Solnolia.Controls.PropertyPageTree;
 using Solnolia.JVDotNetApplications.ProjectMgr;
-using Solnolia.Common.Components.Dialogs;
-using Solnolia.Common.DataTypes.UserManagement;
 
 namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Compiler
 {

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Xml;
 using System.IO;
-using JetUtilityServer;
 using System.Collections.Specialized;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -61,22 +60,22 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment
             }
 
             // add choose all option
-            m_ComboBoxDeploymentTarget.Items.Add(new EnumType<DeploymentTargetType>(DeploymentTargetType.FILESYSTEM));
+            m_ComboBoxDeploymentTarget.Items.Add(new EnumType<DeploymentTargetType>(DeploymentTargetType.eFilesystem));
 
             // distinguish between PC and CE platform
-            if ((PlatformIdentification.IsJVERPlatform(ePlatformType, true)) || ePlatformType.Equals(PlatformType.JVER_ISO_OEM))
+            if ((PlatformIdentification.IsJVERPlatform(ePlatformType, true)) || ePlatformType.Equals(PlatformType.pfJVER_ISO_OEM))
             {
-                if (ePlatformType.Equals(PlatformType.JVER_ISO_OEM))
+                if (ePlatformType.Equals(PlatformType.pfJVER_ISO_OEM))
                 {
                     AddPropertyToFilter("JVERWindowPlacement");
                 }
                 else
                 {
-                    m_ComboBoxDeploymentTarget.Items.Add(new EnumType<DeploymentTargetType>(DeploymentTargetType.ACTIVE_SYNC));
+                    m_ComboBoxDeploymentTarget.Items.Add(new EnumType<DeploymentTargetType>(DeploymentTargetType.eActiveSync));
                 }
 
 
-                m_ComboBoxDeploymentTarget.Items.Add(new EnumType<DeploymentTargetType>(DeploymentTargetType.FTP));
+                m_ComboBoxDeploymentTarget.Items.Add(new EnumType<DeploymentTargetType>(DeploymentTargetType.eFTP));
             }
             else
             {
@@ -153,7 +152,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment
             m_InputDialogSettingsData = new InputDialogSettingsData();
             m_InputDialogSettingsData.PropertyChangedNotifier = this.PropertyChangedNotifier;
 
-            _userManagmentDialogSize = Solnolia.Common.DataTypes.Properties.UserManagmentDialogSize.NORMAL_DLG;
+            _userManagmentDialogSize = Solnolia.Common.DataTypes.Properties.UserManagmentDialogSize.Size8;
             _userManagementDlgSizeColl = new System.ComponentModel.TypeConverter.StandardValuesCollection(_userManagmentDialogSize.GetDescriptionValues());
 
         }
@@ -188,13 +187,13 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment
         {
             switch (eDeploymentTargetType)
             {
-                case DeploymentTargetType.ACTIVE_SYNC:
+                case DeploymentTargetType.eActiveSync:
                     ActiveDeploymentTarget = m_ActiveSyncData;
                     break;
-                case DeploymentTargetType.FILESYSTEM:
+                case DeploymentTargetType.eFilesystem:
                     ActiveDeploymentTarget = _FilesystemData;
                     break;
-                case DeploymentTargetType.FTP:
+                case DeploymentTargetType.eFTP:
                     ActiveDeploymentTarget = m_FTPData;
                     break;
                 default:
@@ -363,7 +362,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment
         }
         public bool ShouldSerializeUserManagmentDialogSize()
         {
-            return !(_userManagmentDialogSize == Solnolia.Common.DataTypes.Properties.UserManagmentDialogSize.NORMAL_DLG);
+            return !(_userManagmentDialogSize == Solnolia.Common.DataTypes.Properties.UserManagmentDialogSize.Size8);
         }
 
         public void LoadUserManagementDialogSize()

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment {
-    [System.Runtime.InteropServices.ComVisible(false)]
     partial class UCPropertyPageDeployment {
         /// <summary> 
         /// Erforderliche Designervariable.

@@ -41,7 +41,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.General
     public override void LoadData()
     {     
       // text lines
-      if (DocType.Equals(WorkspaceItemType.SOLNOLIA_PROJECT_C_CS_FILE))
+      if (DocType.Equals(WorkspaceItemType.CodeComponent))
       {
         m_PropertyPageGeneral.TargetPlatform = "-";
       }

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 namespace Solnolia.JVDotNetApplications.Dialogs.Properties.General {
-    [System.Runtime.InteropServices.ComVisible(false)]
     partial class UCPropertyPageGeneral {
         /// <summary> 
         /// Required designer variable.

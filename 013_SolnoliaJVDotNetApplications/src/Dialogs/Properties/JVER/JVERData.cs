@@ -1009,24 +1009,24 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
 
       switch (m_ControllerData.m_eInterface)
       {
-        case InterfaceType.RS232:
+        case InterfaceType.eSerial:
           AddPropertyToFilter("IP_Address");
           AddPropertyToFilter("PortSend");
           AddPropertyToFilter("PortReceive");
           break;
-        case InterfaceType.JetLAN:
+        case InterfaceType.eJetWay:
           AddPropertyToFilter("IP_Address");
           RemovePropertyFromFilter("InterfaceNo");
           AddPropertyToFilter("PortSend");
           AddPropertyToFilter("PortReceive");
           AddPropertyToFilter("ForceOldProtocol");
           break;
-        case InterfaceType.Ethernet:
+        case InterfaceType.eJetSTX:
           AddPropertyToFilter("InterfaceNo");
           AddPropertyToFilter("Baudrate");
           AddPropertyToFilter("ForceOldProtocol");
           break;
-        case InterfaceType.JetIP:
+        case InterfaceType.eJetIP:
           RemovePropertyFromFilter("InterfaceNo");
           AddPropertyToFilter("PortReceive");
           AddPropertyToFilter("Baudrate");
@@ -1066,9 +1066,9 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
       {
         switch ((InterfaceType)Jetinterface.InterfaceID)
         {
-          case InterfaceType.Jet32CAN:
-          case InterfaceType.TCP:
-          case InterfaceType.UDP:
+          case InterfaceType.eJet32CAN:
+          case InterfaceType.eTCP:
+          case InterfaceType.eUDP:
             ItemsToRemove.Add(Jetinterface);
             break;
 
@@ -1115,19 +1115,19 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
     {
       List<EnumType<BaudrateType>> BaudrateList = new List<EnumType<BaudrateType>>();
 
-      EnumType<BaudrateType> sBaudrate = new EnumType<BaudrateType>(BaudrateType.s9600);
+      EnumType<BaudrateType> sBaudrate = new EnumType<BaudrateType>(BaudrateType.e9600);
       BaudrateList.Add(sBaudrate);
       m_BaudrateValuesMap.Add(sBaudrate.Description, sBaudrate);
 
-      sBaudrate = new EnumType<BaudrateType>(BaudrateType.s19200);
+      sBaudrate = new EnumType<BaudrateType>(BaudrateType.e19200);
       BaudrateList.Add(sBaudrate);
       m_BaudrateValuesMap.Add(sBaudrate.Description, sBaudrate);
 
-      sBaudrate = new EnumType<BaudrateType>(BaudrateType.s38400);
+      sBaudrate = new EnumType<BaudrateType>(BaudrateType.e38400);
       BaudrateList.Add(sBaudrate);
       m_BaudrateValuesMap.Add(sBaudrate.Description, sBaudrate);
 
-      sBaudrate = new EnumType<BaudrateType>(BaudrateType.s115200);
+      sBaudrate = new EnumType<BaudrateType>(BaudrateType.e115200);
       BaudrateList.Add(sBaudrate);
       m_BaudrateValuesMap.Add(sBaudrate.Description, sBaudrate);
 
@@ -1138,19 +1138,19 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
     {
       List<EnumType<COMPortType>> COMPortList = new List<EnumType<COMPortType>>();
 
-      EnumType<COMPortType> sCOMPort = new EnumType<COMPortType>(COMPortType.COM1);
+      EnumType<COMPortType> sCOMPort = new EnumType<COMPortType>(COMPortType.eCOM1);
       COMPortList.Add(sCOMPort);
       m_COMPortValuesMap.Add(sCOMPort.Description, sCOMPort);
 
-      sCOMPort = new EnumType<COMPortType>(COMPortType.COM2);
+      sCOMPort = new EnumType<COMPortType>(COMPortType.eCOM2);
       COMPortList.Add(sCOMPort);
       m_COMPortValuesMap.Add(sCOMPort.Description, sCOMPort);
 
-      sCOMPort = new EnumType<COMPortType>(COMPortType.COM3);
+      sCOMPort = new EnumType<COMPortType>(COMPortType.eCOM3);
       COMPortList.Add(sCOMPort);
       m_COMPortValuesMap.Add(sCOMPort.Description, sCOMPort);
 
-      sCOMPort = new EnumType<COMPortType>(COMPortType.COM4);
+      sCOMPort = new EnumType<COMPortType>(COMPortType.eCOM4);
       COMPortList.Add(sCOMPort);
       m_COMPortValuesMap.Add(sCOMPort.Description, sCOMPort);
 
@@ -1207,7 +1207,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
 
     public bool ShouldSerializeInterface()
     {
-      return (m_ControllerData.m_eInterface != InterfaceType.Ethernet);
+      return (m_ControllerData.m_eInterface != InterfaceType.eJetSTX);
     }
 
     [PropertyOrder(3)]
@@ -1301,7 +1301,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
 
     public bool ShouldSerializeInterfaceNo()
     {
-      return (m_ControllerData.m_eInterfaceNo.EnumValue != COMPortType.COM1);
+      return (m_ControllerData.m_eInterfaceNo.EnumValue != COMPortType.eCOM1);
     }
 
 
@@ -2222,7 +2222,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
           {
             LEDData led = new LEDData();
             led.m_nNumber = (uint)LEDS.LEDDataList.Count;
-            led.m_eSource = new EnumType<LEDWriteAccessType>(LEDWriteAccessType.ByDevice);
+            led.m_eSource = new EnumType<LEDWriteAccessType>(LEDWriteAccessType.eController);
             LEDS.LEDDataList.Add(led);
           }
         }
@@ -2732,19 +2732,19 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
     {
       List<EnumType<BorderType>> BorderTypeList = new List<EnumType<BorderType>>();
 
-      EnumType<BorderType> sBorderType = new EnumType<BorderType>(BorderType.Sizeable);
+      EnumType<BorderType> sBorderType = new EnumType<BorderType>(BorderType.eResizeFrame);
       BorderTypeList.Add(sBorderType);
       m_SetBorderTypeValuesMap.Add(sBorderType.Description, sBorderType);
 
-      sBorderType = new EnumType<BorderType>(BorderType.Fixed);
+      sBorderType = new EnumType<BorderType>(BorderType.eThinFrame);
       BorderTypeList.Add(sBorderType);
       m_SetBorderTypeValuesMap.Add(sBorderType.Description, sBorderType);
 
-      sBorderType = new EnumType<BorderType>(BorderType.FixedWithoutSystemMenu);
+      sBorderType = new EnumType<BorderType>(BorderType.eThickFrame);
       BorderTypeList.Add(sBorderType);
       m_SetBorderTypeValuesMap.Add(sBorderType.Description, sBorderType);
 
-      sBorderType = new EnumType<BorderType>(BorderType.Hidden);
+      sBorderType = new EnumType<BorderType>(BorderType.eNone);
       BorderTypeList.Add(sBorderType);
       m_SetBorderTypeValuesMap.Add(sBorderType.Description, sBorderType);
 
@@ -2777,7 +2777,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
 
     public bool ShouldSerializeSetBorderType()
     {
-      return (this.m_WindowLayout.m_eSetBorderType.EnumValue != BorderType.Fixed);
+      return (this.m_WindowLayout.m_eSetBorderType.EnumValue != BorderType.eThinFrame);
     }
 
     [PropertyOrder(2)]

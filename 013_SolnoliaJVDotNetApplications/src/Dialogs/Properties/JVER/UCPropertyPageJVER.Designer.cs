@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER {
-    [System.Runtime.InteropServices.ComVisible(false)]
     partial class UCPropertyPageJVER {
         /// <summary> 
         /// Required designer variable.

@@ -4,9 +4,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.ObjectTemplates {
     using System.Runtime.InteropServices;
     using System.Xml;
     using Solnolia.Common.Components.Xml;
-    using Solnolia.Common.WorkbenchSystem;
     using Solnolia.Controls.PropertyPageTree;
-    using Solnolia.JVDotNetApplications.Dualys; 
         
     [ComVisible(false)]
     internal class ObjectTemplatesData {

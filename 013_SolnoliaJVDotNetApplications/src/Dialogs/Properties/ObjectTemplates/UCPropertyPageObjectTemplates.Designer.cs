@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 namespace Solnolia.JVDotNetApplications.Dialogs.Properties.ObjectTemplates {
-    [System.Runtime.InteropServices.ComVisible(false)]
     partial class UCPropertyPageObjectTemplates {
         /// <summary> 
         /// Required designer variable.
