@@ -105,7 +105,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Base
             form.GetWindowsForm().StartPosition = FormStartPosition.CenterScreen;
             Point loc = new Point(0, 0);
             Size size = new Size();
-            string xml = Properties.Settings.Default.DialogSettings;
+            string xml = JVDotNetApplications.Properties.Settings.Default.DialogSettings;
             if (xml.Length > 0)
             {
                 try
@@ -191,7 +191,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Base
             if (this._DlgTypeName.Length > 0 && sender != null && sender.GetType().IsSubclassOf(typeof(Form)))
             {
                 string itemName = "DlgPos_" + this._DlgTypeName;
-                string xml = Properties.Settings.Default.DialogSettings;
+                string xml = JVDotNetApplications.Properties.Settings.Default.DialogSettings;
                 try
                 {
                     XmlDocument doc = new XmlDocument();
@@ -212,8 +212,8 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Base
                     elem.SetAttribute("cx", ((Form)sender).Size.Width.ToString());
                     elem.SetAttribute("cy", ((Form)sender).Size.Height.ToString());
 
-                    Properties.Settings.Default.DialogSettings = doc.DocumentElement.OuterXml;
-                    Properties.Settings.Default.Save();
+                    JVDotNetApplications.Properties.Settings.Default.DialogSettings = doc.DocumentElement.OuterXml;
+                    JVDotNetApplications.Properties.Settings.Default.Save();
                 }
                 catch (Exception)
                 {

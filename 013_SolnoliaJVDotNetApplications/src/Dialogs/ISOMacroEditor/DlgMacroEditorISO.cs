@@ -26,6 +26,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
     using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer.RowBuffer;
     using Solnolia.JVWorkspace;
     using Drawing = System.Drawing;
+    using PropertyBag = Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties.PropertyBag;
 
     #endregion
 
@@ -323,7 +324,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
 
                 switch (row.Type)
                 {
-                    case ePropertyType.ProptypeColor:
+                    case ePropertyType.TYPE_COLOR:
                         {
                             if (rowValueVariant.GetType() == typeof(Drawing.Color))
                             {
@@ -337,7 +338,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
                             }
                             break;
                         }
-                    case ePropertyType.ProptypeLineArtType:
+                    case ePropertyType.TYPE_16_BIT_LINESTYLE:
                         {
                             // NOTE: EditLineArt returns a hexadecimal number. That's not what is used here!!
                             // Instead of 0xFFFF the "end of polyline"-parameter should be 280677
@@ -359,7 +360,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
                             rowValueVariant = array[0];
                             break;
                         }
-                    case ePropertyType.ProptypeEnum:
+                    case ePropertyType.TYPE_ENUM:
                         {
                             // listfiller requests the actual combobox entry string from anyedit; no need to fix it here!
                             break;
@@ -389,7 +390,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
                             // therefore, new list items can by read in
                             int toolObjectID = JVCSUtils.GetObjectIDFromTagString(changedEditSpin.Value);
                             int jvcs_type = -1; // at compile time!
-                            bool ok = ISOParamTypeConverter.ConvertToJVSSearchType(param.Type, ref jvcs_type);
+                            bool ok = ISOParamTypeConverter.ConvertToJVSSearchType(param.Type, out jvcs_type);
                             if (ok)
                             {
                                 param.EnumString = "NULL - none\n";

@@ -39,37 +39,37 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
 
             foreach (var param in command.ListCommandParams)
             {
-                PropertyGrid.ePropertyType propType = PropertyGrid.ePropertyType.Text;
+                PropertyGrid.ePropertyType propType = PropertyGrid.ePropertyType.TYPE_TEXT;
                 PropertyGrid.ePropertyFlags propFlags = 0;
 
                 switch (param.Type)
                 {
                     case ISOCommandParam.ParamType.ComponentId:
-                        propType = PropertyGrid.ePropertyType.Enum;
-                        propFlags = PropertyGrid.ePropertyFlags.Read_only;
+                        propType = PropertyGrid.ePropertyType.TYPE_ENUM;
+                        propFlags = PropertyGrid.ePropertyFlags.FLAG_READONLY;
                         break;
                     case ISOCommandParam.ParamType.Byte:
                     case ISOCommandParam.ParamType.BitField:
                         break;
                     case ISOCommandParam.ParamType.Integer:
-                        propType = PropertyGrid.ePropertyType.Integer;
+                        propType = PropertyGrid.ePropertyType.TYPE_INT32;
                         break;
-                    case ISOCommandParam.ParamType.Boolean:
-                        propType = PropertyGrid.ePropertyType.Bool;
+                    case ISOCommandParam.ParamType.Bool:
+                        propType = PropertyGrid.ePropertyType.TYPE_BOOL;
                         break;
                     case ISOCommandParam.ParamType.Text:
                     case ISOCommandParam.ParamType.String:
-                        propType = PropertyGrid.ePropertyType.Text;
-                        propFlags = PropertyGrid.ePropertyFlags.Editable;
+                        propType = PropertyGrid.ePropertyType.TYPE_TEXT;
+                        propFlags = PropertyGrid.ePropertyFlags.FLAG_NONE;
                         break;
                     case ISOCommandParam.ParamType.NullComboBox:
-                        propType = PropertyGrid.ePropertyType.Enum;
+                        propType = PropertyGrid.ePropertyType.TYPE_ENUM;
                         break;
                     case ISOCommandParam.ParamType.NumberSeparator:
-                        propType = PropertyGrid.ePropertyType.NumberSeparator;
+                        propType = PropertyGrid.ePropertyType.TYPE_TEXT;
                         break;
                     case ISOCommandParam.ParamType.LineArt:
-                        propType = PropertyGrid.ePropertyType.LineArt;
+                        propType = PropertyGrid.ePropertyType.TYPE_16_BIT_LINESTYLE;
                         break;
                     default:
                         break;
@@ -117,12 +117,12 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
                             }
                         }
 
-                        propType = PropertyGrid.ePropertyType.Enum;
-                        propFlags = PropertyGrid.ePropertyFlags.Read_only;
+                        propType = PropertyGrid.ePropertyType.TYPE_ENUM;
+                        propFlags = PropertyGrid.ePropertyFlags.FLAG_READONLY;
                     }
 
                     var value = param.Value;
-                    if (propType == PropertyGrid.ePropertyType.LineArt)
+                    if (propType == PropertyGrid.ePropertyType.TYPE_16_BIT_LINESTYLE)
                     {
                         // convert from int to bitarray of 0 and 1
                         var array = new int[] { JVConvert.toInt(param.Value) };
@@ -134,7 +134,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
                         }
                     }
 
-                    buffer.AddRow(new PropertyGrid.PropertyBuffer.RowBuffer.Row(catInfoId, param.Name, propType, param.EnumString, value, row++, propFlags));
+                    buffer.AddRow(new PropertyGrid.PropertyBuffer.RowBuffer.Row(catInfoId, param.Name, propType, param.EnumString, value, row++, propFlags, null, null));
                 }
                 catch (Exception ex)
                 {
@@ -142,7 +142,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
                 }
             }
 
-            return PropertyGrid.PropertyBuffer.PropertyTableBuilder.FromBuffer(buffer, null);
+            return PropertyGrid.PropertyBuffer.PropertyTableBuilder.FromBuffer(buffer, null, 0);
         }
     }
 }

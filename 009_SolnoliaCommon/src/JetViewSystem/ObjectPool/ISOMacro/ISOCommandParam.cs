@@ -39,7 +39,13 @@ namespace Solnolia.Common.JetViewSystem.ObjectPool.ISOMacro
             EnumLineAttributes,
             EnumFillAttributes,
             Float,
-            EnumGraphicsRepresentation
+            EnumGraphicsRepresentation,
+            ComponentId,
+            Byte,
+            BitField,
+            Text,
+            NullComboBox,
+            NumberSeparator
         }
 
         private string _name;
