@@ -1,6 +1,7 @@
 /*
- * An IPv4 address entry of four fields of up to three digits; a dot or a full field moves on to the
- * next field. ToString gives the dotted address, or an empty string while every field is empty.
+ * Entry of an IPv4 address in four fields of up to three digits. A '.' or the third digit cedes the
+ * focus to the next field, a backspace in an empty field to the previous one. ToString gives the
+ * address as dotted text, or an empty string while nothing is entered.
  */
 using System;
 using System.Linq;
@@ -14,60 +15,68 @@ namespace Solnolia.Controls.ViewClasses.JVIPAddressControl
 
         public IPAddressControl()
         {
-            var layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 7, RowCount = 1 };
+            var layout = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, Margin = Padding.Empty };
             for (int i = 0; i < _fields.Length; i++)
             {
                 if (i > 0)
                 {
-                    layout.Controls.Add(new Label { Text = ".", AutoSize = true, Anchor = AnchorStyles.Bottom });
+                    layout.Controls.Add(new Label { Text = ".", AutoSize = true, Margin = Padding.Empty });
                 }
-                var field = new TextBox { MaxLength = 3, Width = 32, Name = "Field" + i, TextAlign = HorizontalAlignment.Center };
-                int index = i;
-                field.KeyPress += (sender, e) => FieldKeyPress(index, e);
-                field.TextChanged += (sender, e) => FieldTextChanged(index);
-                _fields[i] = field;
-                layout.Controls.Add(field);
+                _fields[i] = new TextBox { MaxLength = 3, Width = 26, Margin = Padding.Empty, Tag = i };
+                _fields[i].KeyPress += OnFieldKeyPress;
+                _fields[i].TextChanged += OnFieldTextChanged;
+                layout.Controls.Add(_fields[i]);
             }
             Controls.Add(layout);
-            Height = _fields[0].Height + 6;
         }
 
-        private void FieldKeyPress(int index, KeyPressEventArgs e)
+        private void OnFieldKeyPress(object sender, KeyPressEventArgs e)
         {
+            var field = (TextBox) sender;
+            int index = (int) field.Tag;
             if (e.KeyChar == '.')
             {
-                e.Handled = true;
-                if (index < _fields.Length - 1 && _fields[index].TextLength > 0)
-                {
-                    _fields[index + 1].Focus();
-                    _fields[index + 1].SelectAll();
-                }
+                CedeFocus(new CedeFocusEventArgs { FieldIndex = index, Direction = Direction.Forward, Selection = Selection.All });
             }
-            else if (!char.IsDigit(e.KeyChar) && !char.IsControl(e.KeyChar))
+            else if (e.KeyChar == '\b' && field.TextLength == 0)
             {
-                e.Handled = true;
+                CedeFocus(new CedeFocusEventArgs { FieldIndex = index, Direction = Direction.Reverse, Action = Action.End });
+            }
+            e.Handled = !char.IsDigit(e.KeyChar) && e.KeyChar != '\b';
+        }
+
+        private void OnFieldTextChanged(object sender, EventArgs e)
+        {
+            var field = (TextBox) sender;
+            if (field.Focused && field.TextLength == field.MaxLength)
+            {
+                CedeFocus(new CedeFocusEventArgs { FieldIndex = (int) field.Tag, Direction = Direction.Forward, Selection = Selection.All });
             }
         }
 
-        private void FieldTextChanged(int index)
+        private void CedeFocus(CedeFocusEventArgs e)
         {
-            int value;
-            if (int.TryParse(_fields[index].Text, out value) && value > 255)
+            int next = e.FieldIndex + (e.Direction == Direction.Forward ? 1 : -1);
+            if (next < 0 || next >= _fields.Length)
             {
-                _fields[index].Text = "255";
+                return;
             }
-            if (_fields[index].TextLength == 3 && _fields[index].Focused && index < _fields.Length - 1)
+
+            TextBox field = _fields[next];
+            field.Focus();
+            if (e.Selection == Selection.All)
             {
-                _fields[index + 1].Focus();
-                _fields[index + 1].SelectAll();
+                field.SelectAll();
+            }
+            else if (e.Action == Action.End)
+            {
+                field.Select(field.TextLength, 0);
             }
         }
 
         public override string ToString()
         {
-            return _fields.All(field => field.TextLength == 0)
-                ? string.Empty
-                : string.Join(".", _fields.Select(field => field.Text));
+            return _fields.All(field => field.TextLength == 0) ? string.Empty : string.Join(".", _fields.Select(field => field.Text));
         }
     }
 }

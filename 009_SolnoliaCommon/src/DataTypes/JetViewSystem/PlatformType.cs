@@ -23,6 +23,8 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         pfJVER_STX_PC,
         [EnumDescription("JetView ER-STX (CE)")]
         pfJVER_STX_CE,
+        OPlus,
+        OPlus4,
         [EnumDescription("JetView ER-ISO (OEM)")]
         pfJVER_ISO_OEM,
     }
