@@ -490,6 +490,7 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
 
             // Save the user State
             SaveUserState();
+            ParentForm.DialogResult = DialogResult.OK;
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
@@ -1230,7 +1231,6 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
             // btnInstall
             // 
             this.btnInstall.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnInstall.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnInstall.Enabled = false;
             this.btnInstall.FlatStyle = System.Windows.Forms.FlatStyle.System;
             this.btnInstall.Location = new System.Drawing.Point(283, 350);

@@ -28,6 +28,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
       try
       {
         m_ConfigurationView = new JVLibMgrConfiguration(false);
+        m_ConfigurationView.createHWND(false);
         userdefinedControl = m_ConfigurationView;
       }
       catch (Exception ex)

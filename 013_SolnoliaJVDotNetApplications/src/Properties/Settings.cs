@@ -39,7 +39,7 @@ namespace Solnolia.JVDotNetApplications.Properties {
             set { this["LibMgr_UseLastUsedUserSettings"] = value; }
         }
 
-        [UserScopedSetting]
+        [UserScopedSetting, DefaultSettingValue("<ClientState PathDelimiter=\"\\\" />")]
         public JvClientState LastClientState {
             get { return ((JvClientState)(this["LastClientState"])); }
             set { this["LastClientState"] = value; }

@@ -165,7 +165,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CommandParamSelection
         void treeViewItems_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             TreeNode currentNode = this.treeViewItems.SelectedNode;            
-            if (Controls.DataClasses.TagView.IsTagOrVariable(currentNode))
+            if (Solnolia.Controls.DataClasses.TagView.IsTagOrVariable(currentNode))
             {
                 // if selection is a tag/variable -> simulate "OK" button clicked                
                 this.buttonOk_Click(sender, e);
@@ -180,7 +180,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CommandParamSelection
         void treeViewItems_OnKeyDown(object sender, KeyEventArgs e)
         {
             TreeNode currentNode = this.treeViewItems.SelectedNode;
-            if (Controls.DataClasses.TagView.IsTagOrVariable(currentNode))
+            if (Solnolia.Controls.DataClasses.TagView.IsTagOrVariable(currentNode))
             {
                 // if selection is a tag/variable -> simulate "OK" button clicked                
                 this.buttonOk_Click(sender, e);
