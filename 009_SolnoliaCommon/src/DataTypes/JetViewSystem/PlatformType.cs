@@ -25,5 +25,7 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         pfJVER_STX_CE,
         OPlus,
         OPlus4,
+        [EnumDescription("JetView ER-ISO (OEM)")]
+        pfJVER_ISO_OEM,
     }
 }
