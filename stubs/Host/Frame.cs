@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Solnolia.Host
@@ -22,6 +23,16 @@ namespace Solnolia.Host
         _areas[dock] = new TabControl { Dock = dock, Width = 320, Height = 200 };
         Controls.Add(_areas[dock]);
       }
+    }
+
+    /// <summary>
+    /// Adds a button at the bottom whose action runs off the GUI thread, as the IDE's own commands do.
+    /// </summary>
+    public void AddButton(string text, Action action)
+    {
+      var button = new Button { Text = text, Dock = DockStyle.Bottom };
+      button.Click += (sender, e) => new Thread(() => action()).Start();
+      Controls.Add(button);
     }
 
     /// <summary>Docks the window behind the handle a loader returned (on the GUI thread).</summary>

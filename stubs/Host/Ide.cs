@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using Solnolia.Controls.GuiThread;
 using Solnolia.JetComponentFactory;
 using Solnolia.JetComponentFactory.Base;
+using Solnolia.JVDotNetApplications.LibMgrClient;
 using Solnolia.JVDotNetWindows.MessageLogger;
 using Solnolia.JVWorkspace;
 
@@ -77,6 +78,7 @@ namespace Solnolia.Host
       Dock(new MessageLoggerLoader(), new MessageLoggerSink(), "Messages", DockStyle.Bottom);
       ModelSink.Properties = new PropertyGridSink();
       Dock(ModelSink.Properties.Loader, ModelSink.Properties, "Properties", DockStyle.Right);
+      Dock(new LibMgrClientLoader(), null, "Library Manager", DockStyle.Left);
     }
 
     /// <summary>Creates a loader's window under the frame and docks it there.</summary>
@@ -94,6 +96,21 @@ namespace Solnolia.Host
 
       GuiThread.Instance.WaitForExecuteRequest(new Action(() => Frame.Dock(title, window, area)));
       loader.OnWindowDocking();
+    }
+
+    /// <summary>Opens a loader's dialog over the frame, as the IDE opens it, and returns its result.</summary>
+    public DialogResult ShowDialog(IWindowFormsLoader loader)
+    {
+      loader.Initialize();
+      loader.SetComSink(IntPtr.Zero);
+      _loaders.Add(loader);
+      return (DialogResult)loader.CreateAndShowDotNetDialog(CallbackSink.WindowHandle);
+    }
+
+    /// <summary>Runs an action on the frame's thread.</summary>
+    public void OnFrame(Action action)
+    {
+      GuiThread.Instance.WaitForExecuteRequest(action);
     }
 
     /// <summary>Waits until the frame is closed, then disposes the loaders, the model and the GUI thread.</summary>

@@ -6,8 +6,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.JetViewSystem.Display;
+using Solnolia.JVDotNetApplications.DeviceUpdater;
+using Solnolia.JVDotNetApplications.LibMgrClientConfiguration;
 using Solnolia.JVERProjectConverterDotNet;
 
 namespace Solnolia.Host
@@ -17,6 +20,8 @@ namespace Solnolia.Host
     private const string Usage = @"IDE stand-in: starts the hosted parts as the IDE does.
   Host.exe workspace <file.jvw>               open a workspace in the IDE frame with its windows
   Host.exe sample <file.jvw>                  create a workspace with one JVER (PC) project through the model
+  Host.exe update-device                      the device update dialog
+  Host.exe library-settings                   the library manager's settings page, saved with OK
   Host.exe convert <old.jvp|old.jvw> <folder> convert an old project or workspace into an empty folder";
 
     [STAThread]
@@ -31,6 +36,16 @@ namespace Solnolia.Host
       if (command == "sample" && args.Length == 2)
       {
         return CreateSample(Path.GetFullPath(args[1]));
+      }
+
+      if (command == "update-device" && args.Length == 1)
+      {
+        return UpdateDevice();
+      }
+
+      if (command == "library-settings" && args.Length == 1)
+      {
+        return LibrarySettings();
       }
 
       if (command == "convert" && args.Length == 3)
@@ -50,6 +65,33 @@ namespace Solnolia.Host
       int result = ide.Open(Path.GetFullPath(file)) ? 0 : 1;
       ide.Run();
       return result;
+    }
+
+    private static int UpdateDevice()
+    {
+      var ide = new Ide();
+      ide.ShowFrame("Device update");
+      Console.WriteLine("dialog result: " + ide.ShowDialog(new UpdateDeviceLoader()));
+      ide.OnFrame(ide.Frame.Close);
+      ide.Run();
+      return 0;
+    }
+
+    /// <summary>The settings page in the frame, as in the IDE's options dialog, whose OK saves it.</summary>
+    private static int LibrarySettings()
+    {
+      var ide = new Ide();
+      ide.ShowFrame("Library settings");
+      var loader = new JVLibMgrConfigurationLoader();
+      ide.Dock(loader, null, "Library Manager", DockStyle.Fill);
+      loader.BringWindowToFront();
+      ide.OnFrame(() => ide.Frame.AddButton("OK", () =>
+      {
+        loader.SaveConfiguration();
+        ide.OnFrame(ide.Frame.Close);
+      }));
+      ide.Run();
+      return 0;
     }
 
     /// <summary>
