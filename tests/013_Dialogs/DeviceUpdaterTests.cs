@@ -14,11 +14,13 @@ namespace Solnolia.Tests.Dialogs
   /// The device update dialog as the IDE opens it through UpdateDeviceLoader, on an update folder of
   /// the test (one device, a complete version and one without JVSetup.cab) that the setting names.
   /// </summary>
+  [Collection("GuiThread")]
   public class DeviceUpdaterTests : IDisposable
   {
     /// <summary>One folder for the run: the dialog takes the update folder from the setting once.</summary>
     private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "upd013");
     private readonly HostSink m_Sink = new HostSink();
+    private UpdateDeviceLoader m_Loader;
     private UpdateDeviceView m_View;
     private System.Threading.Tasks.Task<int> m_Shown;
 
@@ -42,6 +44,7 @@ namespace Solnolia.Tests.Dialogs
         Host.On(m_View, () => m_View.ParentForm.Close());
         m_Shown.Wait(TimeSpan.FromSeconds(20));
       }
+      if (m_Loader != null) m_Loader.Dispose();
       Settings.Default.Reset();
       Directory.Delete(m_Folder, true);
     }
@@ -56,7 +59,7 @@ namespace Solnolia.Tests.Dialogs
     /// <summary>Opens the dialog as the IDE does and returns it with the running call.</summary>
     private UpdateDeviceView Open(out System.Threading.Tasks.Task<int> shown)
     {
-      var loader = new UpdateDeviceLoader();
+      var loader = m_Loader = new UpdateDeviceLoader();
       m_Sink.Connect(loader);
       shown = m_Shown = Host.ShowDialog(() => loader.CreateAndShowDotNetDialog(Gui.NativeParent()));
       return m_View = Host.WaitForControl<UpdateDeviceView>();

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Solnolia.Common.COM;
 using Solnolia.Controls.GuiThread;
+using Solnolia.Tests.Controls;
 using Xunit;
 
 namespace Solnolia.Tests.Dialogs
@@ -75,17 +76,7 @@ namespace Solnolia.Tests.Dialogs
     public static T WaitForControl<T>() where T : Control
     {
       T found = null;
-      WaitUntil(() =>
-      {
-        try
-        {
-          found = Application.OpenForms.Cast<Form>().Where(form => form.Visible).Select(Find<T>).FirstOrDefault(control => control != null);
-        }
-        catch (InvalidOperationException)
-        {
-        }
-        return found != null;
-      });
+      WaitUntil(() => (found = Gui.Run(() => Application.OpenForms.Cast<Form>().Where(form => form.Visible).Select(Find<T>).FirstOrDefault(control => control != null))) != null);
       return found;
     }
 
@@ -120,18 +111,8 @@ namespace Solnolia.Tests.Dialogs
     public static string AnswerMessage(DialogResult answer)
     {
       Form box = null;
-      WaitUntil(() =>
-      {
-        try
-        {
-          box = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible && form.GetType().Name == "MessageBoxForm");
-        }
-        catch (InvalidOperationException)
-        {
-        }
-        return box != null;
-      });
-      return On(box, () =>
+      WaitUntil(() => (box = Gui.Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible && form.GetType().Name == "MessageBoxForm"))) != null);
+      return Gui.Run(() =>
       {
         var text = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         string message = text != null ? (string)text.GetValue(box) : box.Text;
@@ -143,10 +124,11 @@ namespace Solnolia.Tests.Dialogs
     /// <summary>Closes the message boxes a failed test left open.</summary>
     public static void CloseMessages()
     {
-      foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form.GetType().Name == "MessageBoxForm").ToList())
+      Gui.Run(() =>
       {
-        On(box, () => box.DialogResult = DialogResult.Cancel);
-      }
+        foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form.GetType().Name == "MessageBoxForm").ToList())
+          box.DialogResult = DialogResult.Cancel;
+      });
     }
 
     /// <summary>The result of a shown loader window once the test has closed it.</summary>

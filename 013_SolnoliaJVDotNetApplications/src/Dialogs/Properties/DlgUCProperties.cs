@@ -88,6 +88,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
           if (oPlatformTemplate.IsUserManagementEnabled())
           {
             m_JetUserManagement = new Solnolia.JetUserManagementDotNet.JetUserManagement(m_sPropertiesDotNetParameter.m_strProjectPath);
+            m_JetUserManagement.LoadData();
           }
         }
       }
