@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -39,11 +40,19 @@ namespace Solnolia.Host
     public void Dock(string title, IntPtr window, DockStyle area)
     {
       var control = FromHandle(window);
+      var withWindow = WithChildren(control).Where(child => child.IsHandleCreated).ToList();
       var page = new TabPage(title);
       control.Dock = DockStyle.Fill;
       page.Controls.Add(control);
       _areas[area].TabPages.Add(page);
       control.Visible = true;
+      // The IDE docks the native window as it is; Mono re-creates it and leaves its hidden children without theirs.
+      withWindow.ForEach(child => child.Handle.ToString());
+    }
+
+    private static IEnumerable<Control> WithChildren(Control control)
+    {
+      return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(WithChildren));
     }
   }
 }
