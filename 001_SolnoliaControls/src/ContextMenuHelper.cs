@@ -91,7 +91,7 @@ namespace Solnolia.Controls
             contextMenu.Popup += onMenuPopup;
          }
 
-         contextMenu.MenuItems.OfType<IDisposable>().Execute(item => item.Dispose());
+         contextMenu.MenuItems.OfType<IDisposable>().ToArray().Execute(item => item.Dispose());
          contextMenu.MenuItems.Clear();
          CreateContexMenuFromStrip(contextMenu, contextMenuStrip.Items, onClick);
       }

@@ -316,7 +316,7 @@ namespace Solnolia.Controls.TreeListView.Tree
         /// </summary>
         private static TreeNodeAdv TakeNode(List<TreeNodeAdv> nodes, object tag, int position)
         {
-            int index = position < nodes.Count && Equals(nodes[position].Tag, tag) ? position : FindIndex(nodes, tag);
+            int index = position >= 0 && position < nodes.Count && Equals(nodes[position].Tag, tag) ? position : FindIndex(nodes, tag);
             if (index < 0)
                 return null;
             TreeNodeAdv node = nodes[index];

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using Solnolia.Common.DataTypes.JetViewSystem;
-using Solnolia.Common.Common;
 
 namespace Solnolia.JVDotNetApplications.CommonUtilities
 {

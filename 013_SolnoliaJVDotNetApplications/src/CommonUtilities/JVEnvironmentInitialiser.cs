@@ -16,7 +16,7 @@ namespace Solnolia.JVDotNetApplications.CommonUtilities
         /// <param name="config">AppConfig</param>
         public void SetAppConfig(AppConfig config)
         {
-            Solnolia.Common.JetViewSystem.JVEnvironment.AppConfig = config;
+            Solnolia.Common.JetViewSystem.JVEnvironment.AppConfig = (Solnolia.Common.DataTypes.JetViewSystem.EnumAppConfig)config;
         }
 
         public void SetEnableFilewatching(bool enable)

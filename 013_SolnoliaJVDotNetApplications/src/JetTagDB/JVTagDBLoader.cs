@@ -3,12 +3,9 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Solnolia.Common.COM;
-using Solnolia.Common.GUI;
 using Solnolia.Controls.GuiThread;
 using Solnolia.JVDotNetApplications.JetTagDB.ViewClasses;
 using Solnolia.JVDotNetApplications.ProjectMgr.GuiInvoker;
-using Solnolia.JVDotNetApplications.ProjectMgr.Plugin;
-using Solnolia.JVDotNetApplications.UserMgr.ViewClasses;
 
 namespace Solnolia.JVDotNetApplications.JetTagDB {
     [Guid("95F720B5-4355-473d-8214-49B350D37563")]

@@ -20,7 +20,7 @@ namespace Solnolia.Common.Components.AsyncService
     /// Enumeration for delay times in milliseconds.
     /// </summary>
     [ComVisible(false)]
-    public enum WaitCycle { NoDelay = 1, Shortest = 100, Shorter = 200, Short = 300, Long = 500, Longer = 700, Longest = 1000 }
+    public enum WaitCycle { Infinite = -1, NoDelay = 1, Shortest = 100, Shorter = 200, Short = 300, Long = 500, Longer = 700, Longest = 1000 }
 
     /// <summary>
     /// Delegat for the pulse handler. This is the method which will be called by the service continuously as per the DelayTime.

@@ -33,6 +33,7 @@ using Solnolia.JVDotNetApplications.ProjectMgr.Base;
 
 using System.Diagnostics;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService.Dialogs;
+using Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog;
 
 namespace Solnolia.JVDotNetApplications.AlarmService.View_Classes
 {
@@ -370,23 +371,7 @@ namespace Solnolia.JVDotNetApplications.AlarmService.View_Classes
       {
          SelectFromList<FillStyleItem> dlg = new SelectFromList<FillStyleItem>
                                                    {
-                                                      Columns = new[]
-                                                                   {
-                                                                      new ColumnHeader
-                                                                         {
-                                                                            Text = "ObjectID",
-                                                                            Width = 75
-                                                                         },
-                                                                      new ColumnHeader
-                                                                         {
-                                                                            Text = "Name",
-                                                                            Width = 150
-                                                                         },
-                                                                      new ColumnHeader
-                                                                         {
-                                                                            Text = "Color"
-                                                                         }
-                                                                   },
+                                                      ColumnNames = new[] { "ObjectID", "Name", "Color" },
                                                       Items = Model.AlarmFile.Project.ObjectPool.GetAllFillStyles().Cast<FillStyleItem>(),
                                                       RetrieveColumnData = item => new object[]
                                                                                       {

@@ -5,20 +5,13 @@ using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Solnolia.Common.GUI.GridView;
 using Solnolia.JVDotNetApplications.CommonViewClasses;
 using Solnolia.JVDotNetApplications.ProjectMgr.Base;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.JDEFile;
-using Solnolia.JVDSharedClasses.CommonClasses;
 using Solnolia.Controls.TreeListView.Tree;
 using Solnolia.JVDotNetApplications.ProjectMgr.GuiInvoker;
 using Solnolia.JVDotNetApplications.ProjectMgr.Templates.STXTemplate.DataTypes;
-using Solnolia.JVDotNetApplications.UserMgr.Files;
-using Solnolia.JVDotNetApplications.UserMgr.ViewClasses;
-using ComponentFactory.Krypton.Ribbon;
-using ComponentFactory.Krypton.Toolkit;
-using ComponentFactory.Krypton.Workspace;
 
 namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses {
     [ComVisible(false)]
@@ -64,7 +57,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses {
                 if (tagDbFile == null)
                     return;
 
-                if (tagDbFile.IsInitialized() && tagDbFile.CanUseJDEItems()) {
+                if (tagDbFile.IsInitialized(0) && tagDbFile.CanUseJDEItems()) {
                     _jdeFileView = new JdeItemView(tagDbFile, JvTagDbView);
                     Controls.Add(_jdeFileView);
                     _jdeFileView.Dock = DockStyle.Fill;
@@ -145,7 +138,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses {
 
         private void _JDEFileInvoker_AfterItemInvalid(BaseItemGuiInvoker obj) {
             SplashScreenControl.CreateSplashScreen(this, "File does not exist",
-                                                         "Cannot load file!");
+                                                         "Cannot load file!", null);
             if(_jdeFileView != null) {
                 _jdeFileView.Dispose();
                 _jdeFileView = null;

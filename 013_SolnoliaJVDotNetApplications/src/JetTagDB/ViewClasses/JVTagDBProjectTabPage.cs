@@ -313,7 +313,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses {
 
                     if (_JDEFileList.Count < 1) {
                         SplashScreenControl.CreateSplashScreen(this, "No JDE-Files available!",
-                                                                     "");
+                                                                     "", null);
                         return;
                     }
                     SplashScreenControl.RemoveSplashScreenCtrl(this);
@@ -366,7 +366,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses {
                     }
                     if (m_tcJDEFiles.TabPages.Count < 1)
                         SplashScreenControl.CreateSplashScreen(this, "No JDE-Files available!",
-                                                                    "");
+                                                                    "", null);
                 }
             }
         }

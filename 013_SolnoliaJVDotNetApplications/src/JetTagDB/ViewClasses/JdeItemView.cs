@@ -186,12 +186,12 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses
 
         private void JvTagDbViewWindowFloating()
         {
-            DockingState = DockingState.WindowFloating;
+            DockingState = DockingState.Floated;
         }
 
         private void JvTagDbViewWindowDocking()
         {
-            DockingState = DockingState.WindowDocking;
+            DockingState = DockingState.Docked;
         }
 
         private void TreeContextMenuClicked(object sender, EventArgs args)
@@ -642,7 +642,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses
             }
             else if (e.MouseArgs.Button == MouseButtons.Right)
             {
-                if (DockingState == DockingState.WindowFloating)
+                if (DockingState == DockingState.Floated)
                 {
                     ColumnsContextMenu.Show(control, e.MouseArgs.Location);
                 }
@@ -665,7 +665,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses
 
             if (e.Button == MouseButtons.Right)
             {
-                if (DockingState == DockingState.WindowFloating)
+                if (DockingState == DockingState.Floated)
                 {
                     TreeContextMenu.Show(tree, e.Location);
                 }
@@ -688,7 +688,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses
 
             if (e.Button == MouseButtons.Right)
             {
-                if (DockingState == DockingState.WindowFloating)
+                if (DockingState == DockingState.Floated)
                 {
                     TreeContextMenu.Show(tree, e.Location);
                 }

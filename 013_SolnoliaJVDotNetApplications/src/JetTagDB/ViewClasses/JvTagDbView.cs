@@ -7,9 +7,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Solnolia.Common.Components.Generics;
-using Solnolia.Common.Components.ExceptionManagements;
 using Solnolia.JVDotNetApplications.CommonViewClasses;
-using Solnolia.JVDotNetApplications.CommonViewClasses.Dialogs;
 using Solnolia.JVDotNetApplications.ProjectMgr.Base;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses;
 using Solnolia.JVDotNetApplications.ProjectMgr.Templates.STXTemplate.DataTypes;
@@ -535,7 +533,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses
 				return;
 
 			bool searchFromIndexOne = false;
-			SearchNextMatchDirection searchDirection = SearchNextMatchDirection.Next;
+			SearchNextMatchDirection searchDirection = SearchNextMatchDirection.Ascending;
 
 			StxBaseItem searchStartItem = null;
 			JdeItemView JdeView = GetSelectedJdeFileView() as JdeItemView;
@@ -555,7 +553,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses
 						break;
 
 					case NextStartIndex.Previous:
-						searchDirection = SearchNextMatchDirection.Previous;
+						searchDirection = SearchNextMatchDirection.Descending;
 						break;
 
 					case NextStartIndex.Selected:

@@ -11,7 +11,6 @@ using Solnolia.Common.Components.FileUtils.FileWatcher;
 using Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader;
 using Solnolia.JVDotNetApplications.ProjectMgr.GuiInvoker;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService;
-using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.DataComponents;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.Hardware;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.JDEFile;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.DllFunctionHeader;
@@ -907,8 +906,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base
                         break;
 
                     case ReadingFileState.None:
-                    case ReadingFileState.Cancled:
-                    case ReadingFileState.Error:
+                    case ReadingFileState.Failed:
                     default:
                         // do not load it or an error occured while opening the file
                         OnItemInvalid();

@@ -380,15 +380,15 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base
             return null;
         }//RemoveChild(BaseItem item)
 
-        public bool ContainsChild(string filePath, bool recursive)
+        public bool ContainsChild(string filePath, bool recursive = true)
         {
             return FindChild(GetSearchItem(filePath), recursive) != null;
         }//ContainsChild(string filePath)
-        public BaseItem FindChild(string filePath, bool recursive)
+        public BaseItem FindChild(string filePath, bool recursive = true)
         {
             return FindChild(GetSearchItem(filePath), recursive);
         }//FindChild(string filePath)
-        public BaseItem FindChild(BaseItem item, bool recursive)
+        public BaseItem FindChild(BaseItem item, bool recursive = true)
         {
             if (item == null)
                 return null;
@@ -416,7 +416,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base
             }
             return null;
         }
-        public TManagedItemType FindChildAs<TManagedItemType>(string filePath, bool recursive) where TManagedItemType : BaseItem, new()
+        public TManagedItemType FindChildAs<TManagedItemType>(string filePath, bool recursive = true) where TManagedItemType : BaseItem, new()
         {
             return FindChildAs<TManagedItemType>(GetSearchItem<TManagedItemType>(filePath), recursive);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Solnolia.Common.PathHelper;
 
 
 namespace Solnolia.JVDotNetApplications.ProjectMgr.Base

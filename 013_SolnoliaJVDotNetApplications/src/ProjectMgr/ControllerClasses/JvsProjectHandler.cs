@@ -32,7 +32,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
 
         #endregion
 
-        internal FileWatcher.IFileEventHandler FileEventHandler
+        internal Solnolia.Common.Components.FileUtils.FileWatcher.IFileEventHandler FileEventHandler
         {
             get { return _worker; }
         }
@@ -196,7 +196,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
                     _workspaceCreatedEventHandler = null;
                 }
                     
-                _worker.Add(new AsyncServiceRequest(BasicServiceType.Dispose, new object[]{0,_disposed}));
+                _worker.Add(new AsyncServiceRequest(BasicServiceType.Terminate, new object[]{0,_disposed}));
                 _worker = null;
             }
 

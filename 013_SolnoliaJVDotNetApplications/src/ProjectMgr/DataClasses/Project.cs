@@ -8,8 +8,6 @@ using System.Xml;
 using System.Xml.XPath;
 using Solnolia.Common.Components.Extensions;
 using Solnolia.Common.Components.FileUtils;
-using Solnolia.Common.Components.LogProvider;
-using Solnolia.Common.Components.LogProvider.LoggerDef;
 using Solnolia.JetComponentFactory;
 using Solnolia.JetComponentFactory.Base;
 using Solnolia.JetComponentFactory.Managed;
@@ -41,7 +39,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses
 
         public List<TagDBFile> TagDbFileList
         {
-            get { return GetDescendantsWithType<TagDBFile>(recursive: false); }
+            get { return GetDescendantsWithType<TagDBFile>(searchOnlyInChildrensCollection: true); }
         }
         public AlarmServiceFile AlarmServiceFile
         {
@@ -235,16 +233,16 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses
                 } // itemInfo != Null
             } // End of while
 
-            if (GetFirstSubItemOfType<HardwareList>(recursive: true) == null)
+            if (GetFirstSubItemOfType<HardwareList>(searchRecursive: true) == null)
                 AddManagedProjectMrgFile<HardwareList>();
 
-            if (GetFirstSubItemOfType<UserManagement>(recursive: true) == null &&
+            if (GetFirstSubItemOfType<UserManagement>(searchRecursive: true) == null &&
                 File.Exists(System.IO.Path.ChangeExtension(FilePath, "jsr")))
             {
                 AddManagedProjectMrgFile<UserManagement>();
             }
 
-            if (GetFirstSubItemOfType<AlarmServiceFile>(recursive: true) == null)
+            if (GetFirstSubItemOfType<AlarmServiceFile>(searchRecursive: true) == null)
                 AddManagedProjectMrgFile<AlarmServiceFile>();
 
             return;

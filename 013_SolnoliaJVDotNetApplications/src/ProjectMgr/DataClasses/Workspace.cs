@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 using Solnolia.Common.Components.FileUtils;
-using Solnolia.Common.Components.LogProvider;
-using Solnolia.Common.Components.LogProvider.LoggerDef;
 using Solnolia.JVDotNetApplications.ProjectMgr.Base;
 using Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader;
 using Solnolia.JVDotNetApplications.ProjectMgr.GuiInvoker;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Solnolia.Common.Common;
 using Solnolia.Common.Components.Reflection;
 using Solnolia.JVDotNetApplications.ProjectMgr.Base;
 using System.Windows.Forms;

@@ -135,7 +135,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems
 
 		internal static DynamicValue CreateActiveEventDynamic(ActiveEventDynamic dynamic)
 			{
-			if (dynamic == ActiveEventDynamic.NONE)
+			if (dynamic == ActiveEventDynamic.None)
 				return null;
 
 			return new DynamicValue { DynValue = dynamic };

@@ -278,6 +278,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems
 				{
 				item.ComputeItem();
 
+				IsTagDbTag = true;
 				Namespace = item.Scope.Name;
 				Name = item.GetFullTreePathName(false);
 				Source = CommServiceTagValidator.FromTagDbSource(Namespace, Name);

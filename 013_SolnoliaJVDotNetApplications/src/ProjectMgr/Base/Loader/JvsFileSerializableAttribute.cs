@@ -107,9 +107,6 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
             }
         }
 
-        [DllImport("msvcrt.dll", EntryPoint = "memcmp", CallingConvention = CallingConvention.Cdecl)]
-        static extern int memcmp(byte[] b1, byte[] b2, UIntPtr count);
-
         public bool IsLoading()
         {
             bool loading;
@@ -209,10 +206,12 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
 
         private static bool ByteArrayCompare(byte[] b1, byte[] b2, uint count)
         {
-            var pcount = new UIntPtr(count);
-            int val = memcmp(b1, b2, pcount);
-            GC.KeepAlive(pcount);
-            return val == 0;
+            for (uint i = 0; i < count; i++)
+            {
+                if (b1[i] != b2[i])
+                    return false;
+            }
+            return true;
         }
 
         #region Reload-File checker thread

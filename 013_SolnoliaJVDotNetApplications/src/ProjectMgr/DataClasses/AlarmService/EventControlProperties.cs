@@ -110,7 +110,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
                 {
                     Name = "Filter",
                     Category = categoryIndex,
-                    Type = JVDotNetPropertyGrid.PropertyGrid.ePropertyType.PROP_TYPE_DLGBTN,
+                    Type = JVDotNetPropertyGrid.PropertyGrid.ePropertyType.TYPE_CALLBACKBUTTON,
                     Description = "Filter alarms",
                     ObjExtraInfo = new Action(ShowFilterDialog),
                     SendNativeChangeEvent = false

@@ -375,13 +375,13 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
                 size = ObjectPoolObject.Dimension;
 
             XmlNode generalSheet = objElem.CreateAndAppendPropertySheet(XmlPropertySheetName);
-            generalSheet.CreateAndAppendProperty(ResXML.WIDTH, size.Width.ToString());
-            generalSheet.CreateAndAppendProperty(ResXML.HEIGHT, size.Height.ToString());
-            generalSheet.CreateAndAppendProperty(ResXML.VISIBLE, "1");
+            generalSheet.CreateAndAppendProperty(ResXML.WIDTH, size.Width.ToString(), false);
+            generalSheet.CreateAndAppendProperty(ResXML.HEIGHT, size.Height.ToString(), false);
+            generalSheet.CreateAndAppendProperty(ResXML.VISIBLE, "1", false);
 
             XmlNode userLevelSheet = objElem.CreateAndAppendPropertySheet(ResXML.USERLEVEL);
-            userLevelSheet.CreateAndAppendProperty(ResXML.ENABLE, "255");
-            userLevelSheet.CreateAndAppendProperty(ResXML.VISIBLE, "255");
+            userLevelSheet.CreateAndAppendProperty(ResXML.ENABLE, "255", false);
+            userLevelSheet.CreateAndAppendProperty(ResXML.VISIBLE, "255", false);
             return objElem;
         }
         #endregion
@@ -493,7 +493,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
             {
                 Name = "Columns",
                 Category = categoryIndex,
-                Type = ePropertyType.PROP_TYPE_DLGBTN,
+                Type = ePropertyType.TYPE_CALLBACKBUTTON,
                 Description = "Select columns",
                 ObjExtraInfo = new Action(ShowColumnsDialog),
                 SendNativeChangeEvent = true

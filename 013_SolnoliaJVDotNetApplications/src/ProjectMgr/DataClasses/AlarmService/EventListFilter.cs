@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Xml;
 using Solnolia.Common.Components;
-using Solnolia.Common.Components.FileNodeProvider;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService.TreeNodeItems;
 
 namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService

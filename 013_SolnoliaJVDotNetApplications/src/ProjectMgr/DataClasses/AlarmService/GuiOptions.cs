@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Solnolia.Common.Common;
 
 using Solnolia.Common.Components.Reflection;
 using System.Runtime.InteropServices;

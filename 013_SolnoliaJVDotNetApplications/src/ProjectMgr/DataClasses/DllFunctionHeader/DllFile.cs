@@ -7,9 +7,6 @@ using System.Runtime.InteropServices;
 
 using Solnolia.JVDotNetApplications.ProjectMgr;
 using Solnolia.JVDotNetApplications.ProjectMgr.Base;
-using Solnolia.JVDotNetApplications.SerializationHelpers;
-using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.TypeDefinitions;
-using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.VariableNameTable;
 #endregion
 
 namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.DllFunctionHeader

@@ -45,14 +45,14 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.Hardware
             var myNav = myDocument.CreateNavigator();
             myNav.MoveToRoot();
 
-            var compareString = Path.GetDirectoryName(FilePath);
+            var compareString = System.IO.Path.GetDirectoryName(FilePath);
             if (String.IsNullOrEmpty(compareString))
             {
                 // should never happen
                 return;
             }
 
-            compareString += "\\" + Path.GetFileNameWithoutExtension(FilePath) + "\\";
+            compareString += "\\" + System.IO.Path.GetFileNameWithoutExtension(FilePath) + "\\";
 
             Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.Hardware.Hardware currentHardware = null;
             var hwIterator = myNav.SelectDescendants("Hardware", myNav.NamespaceURI, true);
@@ -77,13 +77,13 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.Hardware
                 return null;
             }
 
-            var hwItemDir = Path.GetDirectoryName(FilePath);
+            var hwItemDir = System.IO.Path.GetDirectoryName(FilePath);
             if (String.IsNullOrEmpty(hwItemDir))
             {
                 return null;
             }
 
-            return hwItemDir + @"\" + Path.GetFileNameWithoutExtension(FilePath) + "\\" + hwName;
+            return hwItemDir + @"\" + System.IO.Path.GetFileNameWithoutExtension(FilePath) + "\\" + hwName;
         }
 
         #endregion

@@ -16,7 +16,6 @@ using System.Xml;
 using System.Xml.XPath;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.JDEFile;
 using Solnolia.JVDotNetApplications.ProjectMgr.Templates;
-using Solnolia.JVDotNetApplications.ProjectMgr.Templates.AppTemplateMgr.STXTemplate;
 using Solnolia.JVDotNetApplications.ProjectMgr.Templates.STXTemplate;
 using Solnolia.JVDotNetApplications.ProjectMgr.Templates.STXTemplate.DataTypes;
 
@@ -25,6 +24,14 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.JDEFile
   [ComVisible(false)]
   public class JDEXmlParser
   {
+    /// <summary>
+    /// The STX types of the loaded templates.
+    /// </summary>
+    internal static RegisterSTXTypeHandler RegisterSTXTypeHandler
+    {
+      get { return AppTemplateMgr.STXTemplate == null ? null : AppTemplateMgr.STXTemplate.RegisterSTXTypeHandler; }
+    }
+
     //========CLASS-PROPERTIES==============================================================
     #region CLASS-PROPERTIES
     #endregion
@@ -220,6 +227,11 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.JDEFile
   [ComVisible(false)]
   public class OldJDEXmlParser : IDisposable
   {
+    private static RegisterSTXTypeHandler RegisterSTXTypeHandler
+    {
+      get { return JDEXmlParser.RegisterSTXTypeHandler; }
+    }
+
     #region OLD XML PARSING
     /// <summary>
     /// Matches a segment such as Speed[2], capturing Speed as ArrayName and 2 as ArrayIndex.

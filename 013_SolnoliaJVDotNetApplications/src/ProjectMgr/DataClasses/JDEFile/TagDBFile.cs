@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using System.Diagnostics;
 using Solnolia.Common.Components.FileUtils.FileWatcher;
-using Solnolia.JVDotNetApplications.Controls;
 using Solnolia.JVDotNetApplications.JetTagDB.ViewClasses;
 using Solnolia.JVDotNetApplications.ProjectMgr.Base;
 using Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader;
@@ -378,7 +377,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.JDEFile
                 TraceItem(_tracerStr, ref _traceversatz);
                 _tracerStr.AppendLine(("TagItems:".PadLeft(_traceversatz + "TagItems:".Length)));
                 _traceversatz += 2;
-                ScopeRoot.DoForeachChild(true, null, DoForeachItem);
+                ScopeRoot.DoForeachChild<object>(true, null, DoForeachItem);
                 Trace.WriteLine("*****TagDB Items*****");
                 Trace.Write(_tracerStr.ToString());
                 Trace.WriteLine("*****TagDB Items*****");

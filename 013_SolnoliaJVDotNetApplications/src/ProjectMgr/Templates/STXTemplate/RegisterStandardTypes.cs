@@ -1,5 +1,4 @@
 using System;
-using Solnolia.Common.Common;
 using Solnolia.Common.Components.Reflection;
 using System.Runtime.InteropServices;
 

@@ -39,7 +39,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
             if( commTagDlg.ShowDialog( ) != DialogResult.OK )
                 return null;
 
-            return TagValue.Create( tag: commTagDlg.SelectedTag, project: project );
+            return TagValue.Create( jvTag: commTagDlg.SelectedTag, project: project );
         }
 
         public static ResourceValue SelectResource( string selectedValue, ObjectPool objectPool )

@@ -7,14 +7,11 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Xml;
-using Solnolia.Common.Components.Exceptions;
 using Solnolia.Common.Components.Generics;
-using Solnolia.Common.Components.Strings;
 using Solnolia.JetComponentFactory.Managed;
 using Solnolia.JetUserManagementDotNet;
 using Solnolia.JVDotNetApplications.AlarmService.View_Classes;
 using Solnolia.Common.Components.Extensions;
-using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService.ListItems;
 using Solnolia.JVDotNetApplications.Properties;
 
 #endregion

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Xml;
-using Solnolia.Common.Components.Exceptions;
-using Solnolia.Common.Components.Strings;
 using Solnolia.JetUserManagementDotNet;
 using Solnolia.JVDotNetApplications.AlarmService.View_Classes;
 using Solnolia.JVDotNetApplications.ProjectMgr.ValueItems;

@@ -436,7 +436,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Templates.STXTemplate.DataTyp
             for( StxBaseItem item = this; item != null; item = item.Parent )
             {
                 var typedItem = item as TItemType;
-                if( !typedItem.IsDefaultValue( ) )
+                if( !GenericTypeHelper.IsDefaultValue( typedItem ) )
                     return typedItem;
             }
             return default( TItemType );

@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Solnolia.JVDotNetApplications.AlarmService.View_Classes;
+using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService;
+using Solnolia.Tests.Controls;
+using Xunit;
+
+namespace Solnolia.Tests.ProjectMgr
+{
+  /// <summary>
+  /// The checks of the alarm creator's name and priority dialogs, answered as the user.
+  /// </summary>
+  public class AlarmDialogRuleTests
+  {
+    [Fact]
+    public void New_name_must_be_free_among_the_siblings_but_an_item_keeps_its_own_name()
+    {
+      Gui.Run(() =>
+      {
+        using (var dialog = new DlgNewItem { NewItemName = "Overheat", UsedNames = new[] { "Overheat", "Underrun" } })
+        {
+          dialog.Show();
+          TextBox name = dialog.Controls.OfType<TextBox>().Single();
+          dialog.buttonOk.PerformClick();
+          Assert.Equal(DialogResult.OK, dialog.DialogResult);
+
+          dialog.DialogResult = DialogResult.None;
+          name.Text = "underrun";
+          dialog.buttonOk.PerformClick();
+          Assert.Equal(DialogResult.None, dialog.DialogResult);
+          name.Text = " ";
+          dialog.buttonOk.PerformClick();
+          Assert.Equal(DialogResult.None, dialog.DialogResult);
+          name.Text = " Overflow ";
+          dialog.buttonOk.PerformClick();
+          Assert.Equal(DialogResult.OK, dialog.DialogResult);
+          Assert.Equal("Overflow", dialog.NewItemName);
+        }
+      });
+    }
+
+    [Fact]
+    public void Priority_number_must_be_free_in_the_list_and_is_taken_on_ok_only()
+    {
+      var alarm = new Priority(1) { Name = "Alarm" };
+      var warning = new Priority(128) { Name = "Warning" };
+      Gui.Run(() =>
+      {
+        using (var dialog = new DlgPriority(new List<Priority> { alarm, warning }, warning))
+        {
+          dialog.Show();
+          dialog.numericUpDownPrio.Value = 1;
+          dialog.buttonOk.PerformClick();
+          Assert.Equal(DialogResult.None, dialog.DialogResult);
+          Assert.Equal(128u, warning.Prio);
+
+          dialog.numericUpDownPrio.Value = 64;
+          dialog.textBoxName.Text = "Notice";
+          dialog.buttonOk.PerformClick();
+          Assert.Equal(DialogResult.OK, dialog.DialogResult);
+          Assert.Equal(64u, warning.Prio);
+          Assert.Equal("Notice", warning.Name);
+        }
+      });
+    }
+  }
+}
