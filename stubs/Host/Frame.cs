@@ -40,14 +40,18 @@ namespace Solnolia.Host
     public void Dock(string title, IntPtr window, DockStyle area)
     {
       var control = FromHandle(window);
-      var withWindow = WithChildren(control).Where(child => child.IsHandleCreated).ToList();
+      var withWindow = WithChildren(control).Skip(1).Where(child => child.IsHandleCreated).ToList();
       var page = new TabPage(title);
       control.Dock = DockStyle.Fill;
       page.Controls.Add(control);
       _areas[area].TabPages.Add(page);
+      _areas[area].SelectedTab = page;
       control.Visible = true;
       // The IDE docks the native window as it is; Mono re-creates it and leaves its hidden children without theirs.
-      withWindow.ForEach(child => child.Handle.ToString());
+      foreach (var child in withWindow.Where(child => child.Parent.IsHandleCreated))
+      {
+        child.Handle.ToString();
+      }
     }
 
     private static IEnumerable<Control> WithChildren(Control control)

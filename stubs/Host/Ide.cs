@@ -1,7 +1,8 @@
 /*
  * Stand-in for the IDE (a native program that is not rebuilt here): one session of it. It hands the
- * native object pool stand-in to the component factory, creates the workspace model with its sink, starts
- * the program's own GUI thread with the frame on it, docks the loaders' windows and ends it all in order.
+ * native object pool stand-in to the component factory, creates the workspace model with its sink and the
+ * project manager's singletons with its callback sink, shows the frame on the program's own GUI thread,
+ * docks the loaders' windows and ends it all in order.
  */
 using System;
 using System.Collections.Generic;
@@ -11,7 +12,10 @@ using System.Windows.Forms;
 using Solnolia.Controls.GuiThread;
 using Solnolia.JetComponentFactory;
 using Solnolia.JetComponentFactory.Base;
+using Solnolia.JVDotNetApplications.AlarmService;
+using Solnolia.JVDotNetApplications.JetTagDB;
 using Solnolia.JVDotNetApplications.LibMgrClient;
+using Solnolia.JVDotNetApplications.ProjectMgr;
 using Solnolia.JVDotNetWindows.MessageLogger;
 using Solnolia.JVWorkspace;
 
@@ -22,6 +26,7 @@ namespace Solnolia.Host
     public readonly ModelSink ModelSink = new ModelSink();
     public readonly CallbackSink CallbackSink = new CallbackSink();
     public readonly Model Model = new Model();
+    public readonly CCWProjectMgr ProjectMgr = new CCWProjectMgr();
     public Frame Frame;
     private readonly List<IWindowFormsLoader> _loaders = new List<IWindowFormsLoader>();
     private readonly ManualResetEvent _closed = new ManualResetEvent(false);
@@ -31,12 +36,12 @@ namespace Solnolia.Host
       ComponentFactory.CreateJetComponentFactory(NativeComponentFactory.Instance.Native);
       Model.Initialize();
       Model.SetComSink(Marshal.GetIUnknownForObject(ModelSink));
+      ProjectMgr.CreateDotNetSingletons(Marshal.GetIUnknownForObject(CallbackSink), CallbackSink.IsDemoVersion());
     }
 
-    /// <summary>Starts the GUI thread with the callback sink and shows the frame on it.</summary>
+    /// <summary>Shows the frame on the GUI thread.</summary>
     public void ShowFrame(string title)
     {
-      GuiThread.Instance.SetJvsCallbackSink(Marshal.GetIUnknownForObject(CallbackSink));
       Frame = GuiThread.Instance.WaitForExecuteRequest(() => new Frame(title));
       GuiThread.Instance.WaitForExecuteRequest(new Action(() =>
       {
@@ -79,6 +84,8 @@ namespace Solnolia.Host
       ModelSink.Properties = new PropertyGridSink();
       Dock(ModelSink.Properties.Loader, ModelSink.Properties, "Properties", DockStyle.Right);
       Dock(new LibMgrClientLoader(), null, "Library Manager", DockStyle.Left);
+      Dock(new JvTagDbLoader(), null, "Tag DB Manager", DockStyle.Fill);
+      Dock(new AlarmCreatorLoader(), null, "Alarm Creator", DockStyle.Fill);
     }
 
     /// <summary>Creates a loader's window under the frame and docks it there.</summary>
@@ -113,14 +120,20 @@ namespace Solnolia.Host
       GuiThread.Instance.WaitForExecuteRequest(action);
     }
 
-    /// <summary>Waits until the frame is closed, then disposes the loaders, the model and the GUI thread.</summary>
+    /// <summary>Waits until the frame is closed, then ends the session.</summary>
     public void Run()
     {
       _closed.WaitOne();
+      Close();
+    }
+
+    /// <summary>Disposes the loaders, closes the workspace, then the singletons (with the GUI thread) and the model.</summary>
+    public void Close()
+    {
       _loaders.ForEach(loader => loader.Dispose());
       Model.CloseWorkspace();
+      ProjectMgr.DisposeDotNetSingletons(30000);
       Model.Dispose();
-      GuiThread.WaitWhileDispose(TimeSpan.FromSeconds(30));
     }
   }
 }

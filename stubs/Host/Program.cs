@@ -116,7 +116,7 @@ namespace Solnolia.Host
         pool.Objects.First(o => o.Type == JetComponentFactory.NativeObjectType.ET_MASK));
       project.IsModified = true;
       bool saved = ide.Model.SaveWorkspace(true, true);
-      ide.Model.CloseWorkspace();
+      ide.Close();
       Console.WriteLine(saved ? "created " + file : "could not save " + file);
       return saved ? 0 : 1;
     }
