@@ -24,7 +24,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog
         /// <summary>
         /// Der Dialogtitel oder Group Title.
         /// </summary>
-        public override string Text { get; set; }
+        public override string Text { get; set; } = string.Empty;
 
         /// <summary>
         /// Der Commandname, ohne diesen Parameter aufzurufen.
