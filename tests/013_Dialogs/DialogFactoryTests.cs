@@ -413,5 +413,76 @@ namespace Solnolia.Tests.Dialogs
         Assert.Equal(new[] { "", "TagName:Level", "", "VarName:Counter;ObjectID:6", "", "TagName:Speed;Notify:1" }, m_Sink.Results);
       }
     }
+    [Fact]
+    public void JVER_event_returns_the_event_with_its_key_and_macro_and_an_existing_one_is_refused()
+    {
+      const string input = "<root><ObjectPoolPtr>0</ObjectPoolPtr><ObjectPtr>0</ObjectPtr><Platform><JetView-Configuration>"
+        + "<EventTemplates><EventTemplate ID=\"3\"><ConditionalParameters><ConditionalParameter Name=\"Key\" Type=\"KeyCodes\"/>"
+        + "<ConditionalParameter Name=\"Flag\" Type=\"KeyFlags\"/></ConditionalParameters></EventTemplate></EventTemplates>"
+        + "<KeyCodes><Table1><KeyCode Name=\"F1\" Value=\"112\"/><KeyCode Name=\"F2\" Value=\"113\"/></Table1><Table2><KeyCode Name=\"F1\" Value=\"212\"/></Table2>"
+        + "<KeyFlags><KeyFlag Name=\"none\" Value=\"0\"/><KeyFlag Name=\"Fn\" Value=\"1\"/></KeyFlags></KeyCodes></JetView-Configuration></Platform>"
+        + "<events><Event Name=\"OnClick\" ID=\"1\"><Desc>click</Desc></Event><Event Name=\"OnKey\" ID=\"3\" Default=\"1\"><Desc>key</Desc></Event></events>"
+        + "<Macros><Macro Name=\"Start\" ID=\"7\" EnumText=\"7 - Start\"><Code>Beep()</Code></Macro></Macros></root>";
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        var dialog = Open<DlgAddJVEREvent>("AddJVEREvent", input, project.Guid);
+        Gui.Run(() =>
+        {
+          Assert.True(Find<Panel>(dialog, "panelKeyboard").Visible);
+          Find<ComboBox>(dialog, "comboBoxKeyFlags").SelectedIndex = 1;
+          Assert.Equal(212, ((KeyCode)Find<ComboBox>(dialog, "comboBoxKeyCodes").SelectedItem).Code);
+          Find<ListBox>(dialog, "listBoxMacros").SelectedIndex = 1;
+          Assert.Equal("Start", Find<Label>(dialog, "labelCodePreview").Text);
+        });
+        Assert.Equal(DialogResult.OK, Click("buttonOK"));
+        Assert.Equal(new[] { "<Event Name=\"OnKey\"  ID=\"3\"  MacroID=\"7\" ><Param Name=\"Key\" Code=\"212\">F1</Param><Param Name=\"Flag\" Value=\"1\">Fn</Param></Event>" }, m_Sink.Results);
+
+        m_Loader.Dispose();
+        m_Sink.ExistingEvent = "OnKey[Key=F1,Flag=none]";
+        dialog = Open<DlgAddJVEREvent>("AddJVEREvent", input, project.Guid);
+        Gui.Run(() =>
+        {
+          Button ok = Find<Button>(dialog, "buttonOK");
+          ok.BeginInvoke((Action)ok.PerformClick);
+        });
+        Assert.StartsWith("Cannot add event, because there exists an event", Host.AnswerMessage(DialogResult.OK));
+        Assert.Single(m_Sink.Results);
+      }
+    }
+    [Fact]
+    public void ISO_macro_and_command_editors_return_the_edited_commands()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject("Iso", PlatformType.pfISO_11783_6_L3_2004);
+        unsafe
+        {
+          Solnolia.JetComponentFactory.Base.ComponentFactory.CreateJetComponentFactory(Solnolia.JetComponentFactory.NativeComponentFactory.Instance.Native);
+        }
+        Solnolia.JetComponentFactory.NativeComponentFactory.Instance.ObjectPoolManager.Load(project.Guid, project.ItemPath, null);
+        m_Sink.MacroComponents = "3 - Rect\n5 - Other\n";
+        const string command = "<Command id=\"168\" subid=\"1\"><Params><Param>3</Param><Param>42</Param></Params></Command>";
+
+        var macro = Open<Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor.DlgMacroEditorISO>("MacroEditorISO",
+          "<InParam><WindowTitle>Macro 5</WindowTitle><Macro><Commands>" + command + "</Commands></Macro></InParam>", project.Guid);
+        Gui.Run(() =>
+        {
+          Assert.Equal("Macro 5", macro.Text);
+          object parameters = Gui.Find<System.Windows.Forms.PropertyGrid>(macro).SelectedObject;
+          Assert.Equal(new[] { "Object=3 - Rect", "Value=42" }, System.ComponentModel.TypeDescriptor.GetProperties(parameters).Cast<System.ComponentModel.PropertyDescriptor>().Select(p => p.Name + "=" + p.GetValue(parameters)));
+          Find<Button>(macro, "button_AddCommand").PerformClick();
+        });
+        Assert.Equal(DialogResult.OK, Click("buttonOK"));
+
+        m_Loader.Dispose();
+        var single = Open<Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor.DlgISOCommandEditor>("CommandEditorISO",
+          "<InParam><WindowTitle>Command</WindowTitle>" + command + "</InParam>", project.Guid);
+        Gui.Run(() => ((Button)single.OKButton).PerformClick());
+        Assert.Equal(DialogResult.OK, (DialogResult)Host.Result(m_Shown));
+        const string saved = "<Command id=\"168\" subid=\"1\"><Params><Param Name=\"Object\" Type=\"3\">3 - Rect</Param><Param Name=\"Value\" Type=\"1\">42</Param></Params></Command>";
+        Assert.Equal(new[] { "<Macro><Commands>" + saved + "<Command id=\"-1\" subid=\"-1\"><Params /></Command></Commands></Macro>", saved }, m_Sink.Results);
+      }
+    }
   }
 }

@@ -23,6 +23,8 @@ namespace Solnolia.Tests.Dialogs
     public readonly List<string> Results = new List<string>();
     public readonly List<string> Calls = new List<string>();
     public bool DemoVersion;
+    public string ExistingEvent;
+    public string MacroComponents = string.Empty;
 
     private void Record(string call) { lock (Calls) Calls.Add(call); }
 
@@ -42,9 +44,9 @@ namespace Solnolia.Tests.Dialogs
     public string GetDlgParam() { return DlgParam; }
     public void SetDlgParam(string sValue) { lock (Results) Results.Add(sValue); }
     public string GetVarListFromObjectPool(IntPtr pObjectPool) { return string.Empty; }
-    public bool DoesEventExists(IntPtr pObjectPool, IntPtr pObject, string sEvent) { return false; }
+    public bool DoesEventExists(IntPtr pObjectPool, IntPtr pObject, string sEvent) { return sEvent == ExistingEvent; }
     public string GetJet32Info(string sKey, string sParam) { return string.Empty; }
-    public string GetEnumMacroComponents(string ProjectFullPath, int CmdID, int ParamType, int RefObjectID) { return string.Empty; }
+    public string GetEnumMacroComponents(string ProjectFullPath, int CmdID, int ParamType, int RefObjectID) { return MacroComponents; }
     public void OnManagedControlActive() { }
 
     /// <summary>Makes the sink the IDE's global one and hands it to a loader, as the IDE does.</summary>

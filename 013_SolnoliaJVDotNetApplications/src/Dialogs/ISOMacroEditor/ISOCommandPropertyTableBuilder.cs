@@ -46,7 +46,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
                 {
                     case ISOCommandParam.ParamType.ComponentId:
                         propType = PropertyGrid.ePropertyType.TYPE_ENUM;
-                        propFlags = PropertyGrid.ePropertyFlags.FLAG_READONLY;
+                        propFlags = PropertyGrid.ePropertyFlags.FLAG_READONLY | PropertyGrid.ePropertyFlags.FLAG_ENUM_AS_TEXT;
                         break;
                     case ISOCommandParam.ParamType.Byte:
                     case ISOCommandParam.ParamType.BitField:
@@ -118,7 +118,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.ISOMacroEditor
                         }
 
                         propType = PropertyGrid.ePropertyType.TYPE_ENUM;
-                        propFlags = PropertyGrid.ePropertyFlags.FLAG_READONLY;
+                        propFlags = PropertyGrid.ePropertyFlags.FLAG_READONLY | PropertyGrid.ePropertyFlags.FLAG_ENUM_AS_TEXT;
                     }
 
                     var value = param.Value;
