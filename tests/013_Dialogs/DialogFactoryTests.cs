@@ -484,5 +484,27 @@ namespace Solnolia.Tests.Dialogs
         Assert.Equal(new[] { "<Macro><Commands>" + saved + "<Command id=\"-1\" subid=\"-1\"><Params /></Command></Commands></Macro>", saved }, m_Sink.Results);
       }
     }
+    [Fact]
+    public void Resource_includes_return_the_checked_resource_files_of_the_project()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        ws.Model.AddFile(project.VisuFolderItem, ws.File("Texts.jrc", "<JetView-Resources/>"), true);
+        ws.Model.AddFile(project.VisuFolderItem, ws.File("Images.jrc", "<JetView-Resources/>"), true);
+        var dialog = Open<Solnolia.JVDotNetApplications.Dialogs.Ressources.DlgResourceIncludes>("RessourceIncludes", "Texts.jrc", project.Guid);
+        Gui.Run(() =>
+        {
+          var list = Gui.Find<CheckedListBox>(dialog);
+          Assert.Equal(new[] { "Images.jrc", "Texts.jrc" }, list.Items.Cast<string>());
+          Assert.Equal(new[] { "Texts.jrc" }, list.CheckedItems.Cast<string>());
+          list.SetItemChecked(list.Items.IndexOf("Images.jrc"), true);
+          list.SetItemChecked(list.Items.IndexOf("Texts.jrc"), false);
+          ((Button)dialog.OKButton).PerformClick();
+        });
+        Assert.Equal(DialogResult.OK, (DialogResult)Host.Result(m_Shown));
+        Assert.Equal(new[] { "Images.jrc" }, m_Sink.Results);
+      }
+    }
   }
 }
