@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -42,6 +43,22 @@ namespace Solnolia.JVWorkspace
                     m_Parent = value;
                     OnParentChanged();
                 }
+            }
+        }
+
+        /// <summary>
+        /// The item's ancestors, its parent first.
+        /// </summary>
+        public List<JVItemBase> Parents
+        {
+            get
+            {
+                var parents = new List<JVItemBase>();
+                for (JVItemBase item = m_Parent; item != null; item = item.m_Parent)
+                {
+                    parents.Add(item);
+                }
+                return parents;
             }
         }
 

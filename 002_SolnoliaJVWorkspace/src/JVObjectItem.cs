@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using Solnolia.Common.DataTypes.JetViewSystem;
 using System.Drawing;
 using Solnolia.JetComponentFactory;
 using Solnolia.JetComponentFactory.Managed;
@@ -121,6 +123,58 @@ namespace Solnolia.JVWorkspace
                     }
                 }
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// The mask the object belongs to.
+        /// </summary>
+        public JVFileItem Mask
+        {
+            get
+            {
+                for (JVItemBase item = Parent; item != null; item = item.Parent)
+                {
+                    JVFileItem fileItem = item as JVFileItem;
+                    if (fileItem != null && fileItem.ItemType == WorkspaceItemType.Page)
+                    {
+                        return fileItem;
+                    }
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The object's place below its mask, as the IDE names it: from the outermost object item to
+        /// this one, the proxy of each, or its object where it has no proxy.
+        /// </summary>
+        public ArrayList Context
+        {
+            get
+            {
+                var context = new ArrayList();
+                for (JVObjectItem item = this; item != null; item = item.Parent as JVObjectItem)
+                {
+                    context.Insert(0, item.ProxyPtr != IntPtr.Zero ? item.ProxyPtr : item.RawObjectPtr);
+                }
+                return context;
+            }
+        }
+
+        /// <summary>
+        /// The context with the mask's object in front, where the object belongs to a mask.
+        /// </summary>
+        public ArrayList ContextWithMask
+        {
+            get
+            {
+                ArrayList context = Context;
+                if (Mask != null)
+                {
+                    context.Insert(0, Mask.RawObjectPtr);
+                }
+                return context;
             }
         }
 

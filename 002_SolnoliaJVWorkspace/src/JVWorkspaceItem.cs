@@ -435,6 +435,23 @@ namespace Solnolia.JVWorkspace
                 || (flags == WSPChildFlags.Resource && item.ItemType == WorkspaceItemType.Resource));
         }
 
+        /// <summary>
+        /// Adds the file the IDE has inserted into its tree to the project: under the folder item
+        /// that holds it, else under the project. The parent's tree item identifier is a handle of
+        /// the IDE's own tree, which names no item here.
+        /// </summary>
+        public JVItemBase InsertItem(Guid guidProject, long nParentTreeItemIdentifier, string sChildItemPath)
+        {
+            JVProjectItem project = GetProjectFromGuid(guidProject);
+            if (project == null)
+            {
+                return null;
+            }
+            JVWorkspaceItemBase parent = project.FindByPath(Path.GetDirectoryName(sChildItemPath)) as JVWorkspaceItemBase ?? project;
+            AddFile(project, parent, sChildItemPath);
+            return parent.Items[parent.Items.Count - 1];
+        }
+
         public void AddFile(JVProjectItem projectItem, JVWorkspaceItemBase parentItem, string fileName)
         {
             JVWorkspaceItemBase parent = parentItem ?? projectItem;

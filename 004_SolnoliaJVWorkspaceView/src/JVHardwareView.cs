@@ -213,7 +213,7 @@ namespace Solnolia.JVWorkspaceView
             {
                 var message = string.Empty;
                 var newName = e.Value.ToString();
-                if (JVWorkspace.Model.Instance.SetDisplayName(displays, newName, ref message) == false)
+                if (JVWorkspace.Model.Instance.SetDisplayName(displays, newName, out message) == false)
                 {
                     e.Value = displays.Name;
                     MessageBox.Show(this, message, "Cannot change the display name", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -259,15 +259,15 @@ namespace Solnolia.JVWorkspaceView
             IJVItemBase? selectedItem;
             switch (hint)
             {
-                case ViewUpdateHint.FullUpdateModel:
+                case ViewUpdateHint.WorkspaceLoaded:
                     m_TreeView.Model = new JVHardwareViewTreeModel(m_TreeView);
                     break;
 
-                case ViewUpdateHint.DeleteAll:
+                case ViewUpdateHint.WorkspaceClosed:
                     m_TreeView.Model = null;
                     break;
 
-                case ViewUpdateHint.RestoreStateAfterWorkspaceOpened:
+                case ViewUpdateHint.Refresh:
                     selectedItem = m_TreeView.SelectedNode?.Tag as JVItemBase;
                     m_TreeView.Model = new JVHardwareViewTreeModel(m_TreeView);
                     SelectNode(selectedItem, null);
@@ -583,7 +583,7 @@ namespace Solnolia.JVWorkspaceView
         private void OnSelectionChanged(object? sender, EventArgs e)
         {
             // Adjust context menu depends on docking state.
-            if (JVWorkspaceController.Instance.ComSink.IsViewDocked(ViewType.HardwareView) == true)
+            if (JVWorkspaceController.Instance.ComSink.IsViewDocked(ViewType.Hardware) == true)
             {
                 m_TreeView.ContextMenuStrip = GetContextMenuStrip();
                 m_TreeView.ContextMenu = null;
@@ -634,7 +634,7 @@ namespace Solnolia.JVWorkspaceView
                 }
             }
 
-            if (bFound == false && jetItem.ItemType != WorkspaceItemType.HardwareItem)
+            if (bFound == false && jetItem.ItemType != WorkspaceItemType.Other)
             {
                 jetItem.InitPropFilter();
                 propGridView.PropGridSetObject(jetItem);
@@ -776,7 +776,7 @@ namespace Solnolia.JVWorkspaceView
         /// <returns>Type of this view.</returns>
         public ViewType GetViewType()
         {
-            return ViewType.HardwareView;
+            return ViewType.Hardware;
         }
 
         /// <summary>

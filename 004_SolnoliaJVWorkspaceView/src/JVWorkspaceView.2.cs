@@ -19,21 +19,16 @@ using Solnolia.Controls.TreeListView.Tree;
 using Solnolia.Controls.TreeListView.Tree.NodeControls;
 
 using Solnolia.Common.DataTypes.Properties;
-using Solnolia.Common.DataTypes.Resource;
 using Solnolia.Common.Contracts.Workspace;
 
 using Solnolia.JVWorkspace;
 using Solnolia.JVWorkspaceView.Controller;
 using Solnolia.JVDotNetApplications.Dialogs.Properties;
-using Solnolia.Common.Contracts.Resource;
 
-using Solnolia.Components.PropertyTable.NodeControls;
 
 using Solnolia.Common;
 using Solnolia.JVWorkspaceView;
 
-using Solnolia.Common.DataTypes.JetViewSystem.DeploymentSystem.Deployment;
-using Solnolia.Contracts.DataTypes.DeploymentSystem;
 using Solnolia.Common.JetViewSystem.Deployment;
 
 namespace Solnolia.JVWorkspaceView
@@ -72,15 +67,15 @@ namespace Solnolia.JVWorkspaceView
             {
                 // INVALIDATE_STRUCT and any unlisted hint only break, so the node is found but
                 // nothing is refreshed.
-                case ViewUpdateHint.INVALIDATE_STRUCT:
+                case ViewUpdateHint.RefreshWholeCaption:
                 default:
                     break;
 
-                case ViewUpdateHint.INVALIDATE_OBJECTS:
+                case ViewUpdateHint.RefreshChildren:
                     if (workspaceItem != null)
                     {
-                        if (workspaceItem.ItemType == Common.DataTypes.JetViewSystem.WorkspaceItemType.JV_WS_PROJECT ||
-                            workspaceItem.ItemType == Common.DataTypes.JetViewSystem.WorkspaceItemType.JV_WS_VISUFOLDER)
+                        if (workspaceItem.ItemType == global::Solnolia.Common.DataTypes.JetViewSystem.WorkspaceItemType.Project ||
+                            workspaceItem.ItemType == global::Solnolia.Common.DataTypes.JetViewSystem.WorkspaceItemType.VisuFolder)
                         {
                             // For a project or visu folder, both object item caches of the model
                             // are cleared before the children are reloaded.
@@ -96,12 +91,12 @@ namespace Solnolia.JVWorkspaceView
                     workspaceViewModel.OnNodeChanged(node);
                     break;
 
-                case ViewUpdateHint.INVALIDATE_DATA:
+                case ViewUpdateHint.Refresh:
                     // For a file-reference item the stored Icon is set to null before the repaint.
                     // Other item types are only repainted, with no reload of children.
                     if (
                         workspaceItem != null &&
-                        workspaceItem.ItemType == Common.DataTypes.JetViewSystem.WorkspaceItemType.JV_WS_OBJECT_FILE_REF
+                        workspaceItem.ItemType == global::Solnolia.Common.DataTypes.JetViewSystem.WorkspaceItemType.Folder
                     )
                         (workspaceItem as JVItemBase).Icon = null;
                     workspaceViewModel.OnNodeChanged(node);
@@ -135,12 +130,12 @@ namespace Solnolia.JVWorkspaceView
 
                 switch (hint)
                 {
-                    case ViewUpdateHint.INVALIDATE_OBJECTS:
+                    case ViewUpdateHint.RefreshChildren:
                         // --- refresh UI; not changing any structure here
                         m_TreeView.ReloadChildren(fileitemNode);
                         workspaceViewModel.OnNodeChanged(fileitemNode);
                         break;
-                    case ViewUpdateHint.INVALIDATE_DATA:
+                    case ViewUpdateHint.Refresh:
                         workspaceViewModel.OnNodeChanged(fileitemNode);
                         break;
                     // Any other hint leaves the file node untouched.
@@ -153,7 +148,7 @@ namespace Solnolia.JVWorkspaceView
             // --- try to find objects items corresponding to data (like health lines)
             switch (hint)
             {
-                case ViewUpdateHint.INVALIDATE_OBJECTS:
+                case ViewUpdateHint.RefreshChildren:
                     // A list is collected because FindNodeByRawObjectPtr returns every node that
                     // carries the same raw object, not just the first.
                     List<TreeNodeAdv> nodes = FindNodeByRawObjectPtr(m_TreeView.Root, new IntPtr(ptrObject));
@@ -173,7 +168,7 @@ namespace Solnolia.JVWorkspaceView
                     // finished.
                     workspaceViewModel.OnNodesChanged(nodes);
                     break;
-                case ViewUpdateHint.INVALIDATE_DATA:
+                case ViewUpdateHint.Refresh:
                     // Data-only changes look up the model's object items for the pointer directly
                     // instead of walking the tree. Each item's nodes are repainted without
                     // reloading children.
@@ -274,7 +269,7 @@ namespace Solnolia.JVWorkspaceView
                         {
                             // A file reference is opened like a folder. Every other file item gets
                             // "Open".
-                            if ((itemBase as JVFileItem).ItemType == Common.DataTypes.JetViewSystem.WorkspaceItemType.JV_WS_OBJECT_FILE_REF)
+                            if ((itemBase as JVFileItem).ItemType == global::Solnolia.Common.DataTypes.JetViewSystem.WorkspaceItemType.Folder)
                             {
                                 JVWorkspaceController.Instance.OnCommand(this, itemBase, "OpenFolder");
                             }
@@ -397,7 +392,7 @@ namespace Solnolia.JVWorkspaceView
                         _eatNext_NodeObjectID_ValuePushed = true;
                         MessageBox.Show(this, e.Value.ToString() + " is an invalid object ID", "Cannot change the ObjectID", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
-                    else if (!JVWorkspace.Model.Instance.SetObjectID(tvObj, newID, ref info))
+                    else if (!JVWorkspace.Model.Instance.SetObjectID(tvObj, newID, out info))
                     {
                         _eatNext_NodeObjectID_ValuePushed = true;
                         MessageBox.Show(this, info, "Cannot change the ObjectID", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -437,7 +432,7 @@ namespace Solnolia.JVWorkspaceView
 
                     // The new name is passed as plain text with no local checks. The model alone
                     // decides whether to accept it and fills info when it refuses.
-                    if (!JVWorkspace.Model.Instance.SetObjectName(tvObj, e.Value.ToString(), ref info))
+                    if (!JVWorkspace.Model.Instance.SetObjectName(tvObj, e.Value.ToString(), out info))
                     {
                         _eatNext_NodeName_ValuePushed = true;
                         MessageBox.Show(this, info, "Cannot change the ObjectName", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -463,7 +458,7 @@ namespace Solnolia.JVWorkspaceView
             JVWorkspaceItemBase tvItem = tvObj as JVWorkspaceItemBase;
             // A file reference always shows the open or closed folder bitmap, chosen by whether
             // the node is expanded, and never its own Icon.
-            if (tvItem != null && tvItem.ItemType == Common.DataTypes.JetViewSystem.WorkspaceItemType.JV_WS_OBJECT_FILE_REF)
+            if (tvItem != null && tvItem.ItemType == global::Solnolia.Common.DataTypes.JetViewSystem.WorkspaceItemType.Folder)
             {
                 if ((e.Node).IsExpanded)
                     e.Value = Solnolia.JVWorkspaceView.Properties.Resources.OpenFolder;

@@ -36,7 +36,7 @@ namespace Solnolia.JVWorkspaceView
         {
             // The direction word is used only in the two error messages, for example "Cannot goto
             // next bookmark, nothing selected".
-            string directionStr = (direction == JVFindObjectBase.SearchDirection.Down ? "next" : "previous");
+            string directionStr = (direction == JVFindObjectBase.SearchDirection.Forward ? "next" : "previous");
             TreeNodeAdv selected = m_TreeView.SelectedNode;
             JVItemBase item = null;
             if (selected == null) {
@@ -189,38 +189,30 @@ namespace Solnolia.JVWorkspaceView
                 switch (fileItem.ItemType) {
                     // A file item of type wksItem gets no menu: the break leads to the final
                     // return null.
-                    case WorkspaceItemType.wksItem:
+                    case WorkspaceItemType.Workspace:
                         break;
-                    case WorkspaceItemType.jvmItem:
+                    case WorkspaceItemType.Page:
                         return contextMSMask;
-                    case WorkspaceItemType.jvpItem:
+                    case WorkspaceItemType.Project:
                         return contextMSOtherFile;
-                    case WorkspaceItemType.jpcItem:
+                    case WorkspaceItemType.Image:
                         return contextMSImageFile;
-                    case WorkspaceItemType.jvvItem:
+                    case WorkspaceItemType.Folder:
                         return contextMSFolder;
-                    case WorkspaceItemType.jvgItem:
+                    case WorkspaceItemType.Resource:
                         // Resource items get one of two menus, depending on whether they are
                         // system resources.
                         if (fileItem.IsSystemResource) {
                             return contextMSSystemResource;
                         }
                         return contextMSResource;
-                    case WorkspaceItemType.jvoItem:
+                    case WorkspaceItemType.CommServices:
                         return contextMSCommService;
-                    case WorkspaceItemType.jvmtItem:
+                    case WorkspaceItemType.Other:
                         return contextMSOtherFile;
-                    case WorkspaceItemType.jtgItem:
+                    case WorkspaceItemType.TagDBFile:
                         return contextMSTagDB;
-                    case WorkspaceItemType.jdbItem:
-                    case WorkspaceItemType.jsqItem:
-                    case WorkspaceItemType.jm2Item:
-                    case WorkspaceItemType.j3mItem:
-                    case WorkspaceItemType.jsxDefaultItem:
-                    case WorkspaceItemType.jsxActiveItem:
-                    case WorkspaceItemType.jsxCodeItem:
-                    case WorkspaceItemType.jmpItem:
-                    case WorkspaceItemType.jm2lItem:
+                    case WorkspaceItemType.CodeComponent:
                     // The types listed above default all share the other-file menu, the same as
                     // any type not named in the switch.
                     default:
@@ -609,7 +601,7 @@ namespace Solnolia.JVWorkspaceView
                 return false;
             }
             var item = dropNode.Tag as JVWorkspaceItemBase;
-            if (item.ItemType != WorkspaceItemType.jvmItem) { // drop item must be a mask
+            if (item.ItemType != WorkspaceItemType.Page) { // drop item must be a mask
                 return false;
             }
             dropMask = item;
@@ -633,17 +625,17 @@ namespace Solnolia.JVWorkspaceView
             var item = dropNode.Tag as JVWorkspaceItemBase;
             // jvoItem files are the one type that may also be dropped onto a jvmItem node; this
             // case is checked before the general rule below.
-            if (fileItem.ItemType == WorkspaceItemType.jvoItem &&  // communication config file as extra case
-                item.ItemType == WorkspaceItemType.jvmItem) {
+            if (fileItem.ItemType == WorkspaceItemType.CommServices &&  // communication config file as extra case
+                item.ItemType == WorkspaceItemType.Page) {
                 dropTarget = item;
                 return true;
             }
 
             // Otherwise only prjItem, grpItem and jvvItem nodes are targets; for example a jvmItem
             // file dropped on another jvmItem is refused.
-            if (item.ItemType != WorkspaceItemType.prjItem &&       // valid drop node types, continue and set dropTarget
-                item.ItemType != WorkspaceItemType.grpItem &&
-                item.ItemType != WorkspaceItemType.jvvItem) {
+            if (item.ItemType != WorkspaceItemType.Project &&       // valid drop node types, continue and set dropTarget
+                item.ItemType != WorkspaceItemType.VisuFolder &&
+                item.ItemType != WorkspaceItemType.Folder) {
                 return false;
             }
             dropTarget = item;
@@ -699,7 +691,7 @@ namespace Solnolia.JVWorkspaceView
                 return false;
             }
             switch (fileItem.ItemType) {
-                case WorkspaceItemType.jvmItem: // visualization
+                case WorkspaceItemType.Page: // visualization
                     // For jvmItem files only the mask types named here may be dragged; every other
                     // mask type stays in place.
                     if (fileItem.MaskType == MaskType.PUTerminal450 || // PU terminal 450
@@ -708,7 +700,7 @@ namespace Solnolia.JVWorkspaceView
                         return true;
                     }
                     return false;
-                case WorkspaceItemType.jvgItem: // JVS resource
+                case WorkspaceItemType.Resource: // JVS resource
                     // System resources are never dragged, and an active resource whose parent is a
                     // project item may not be dragged either.
                     if (fileItem.IsSystemResource) { // cannot be moved if JVD
@@ -721,16 +713,12 @@ namespace Solnolia.JVWorkspaceView
                         }
                     }
                     return true;
-                case WorkspaceItemType.jvuItem:
-                case WorkspaceItemType.jvpItem:         // project
-                case WorkspaceItemType.jpcItem:         // jvi or bmp
-                case WorkspaceItemType.jvoItem:         // communication config
-                case WorkspaceItemType.jvmtItem:
-                case WorkspaceItemType.jtgItem:         // alias tag database
-                case WorkspaceItemType.jdbItem:
-                case WorkspaceItemType.jsxCodeItem:     // VBScript code file
-                case WorkspaceItemType.jmpItem:         // jm2lx
-                case WorkspaceItemType.jm2lItem:        // makro algorithm
+                case WorkspaceItemType.Project:         // project
+                case WorkspaceItemType.Image:         // jvi or bmp
+                case WorkspaceItemType.CommServices:         // communication config
+                case WorkspaceItemType.Other:
+                case WorkspaceItemType.TagDBFile:         // alias tag database
+                case WorkspaceItemType.CodeComponent:     // VBScript code file
                     // These types may always be dragged, whatever their state.
                     return true;
                 default:
@@ -794,7 +782,7 @@ namespace Solnolia.JVWorkspaceView
                     if (dropProxy == dropProxy.Parent.ReferencedObjects[index]) {
                         var tag = m_TreeView.DropPosition.Node.Tag as JVObjectItem;
                         dropMask = tag == null ? null : tag.Parent as JVWorkspaceItemBase;
-                        if (dropMask == null || dropMask.ItemType != WorkspaceItemType.jvmItem) {
+                        if (dropMask == null || dropMask.ItemType != WorkspaceItemType.Page) {
                             return false;
                         }
                         // Dropping after the proxy at index 4 gives index 5; dropping before it

@@ -20,7 +20,6 @@ namespace Solnolia.JVWorkspaceView
     using Solnolia.Controls.TreeListView.Tree;
     using Solnolia.JetComponentFactory.Managed;
     using Solnolia.JVWorkspace;
-    using Solnolia.JVWorkspace.Utility;
     using Solnolia.JVWorkspaceView.TreeViewBase;
 
     /// <summary>
@@ -239,7 +238,7 @@ namespace Solnolia.JVWorkspaceView
                                 // Only Mask file items whose native root object exists are
                                 // registered, so GetMaskItemFromObjectPointer can map that object
                                 // back to its file item.
-                                if(fileItem != null && fileItem.ItemType == WorkspaceItemType.Mask)
+                                if(fileItem != null && fileItem.ItemType == WorkspaceItemType.Page)
                                 {
                                     ObjectPoolItem rootNativeItem = Model.Instance.GetNativeMaskObject(fileItem);
                                     if (rootNativeItem != null)
@@ -253,8 +252,8 @@ namespace Solnolia.JVWorkspaceView
                             // sort by their file type
                             children.Sort(
                                 new JVTreeItemComparer(
-                                    new List<WorkspaceItemType>(new []{ WorkspaceItemType.Folder, WorkspaceItemType.Resource, WorkspaceItemType.COMG, WorkspaceItemType.Mask, WorkspaceItemType.Page }),
-                                    new List<MaskType>(new[] { MaskType.DataMask, MaskType.Window, MaskType.Table, MaskType.Widget, MaskType.Key, MaskType.OutputList })));
+                                    new List<WorkspaceItemType>(new []{ WorkspaceItemType.Folder, WorkspaceItemType.Resource, WorkspaceItemType.CommServices, WorkspaceItemType.Page, WorkspaceItemType.Page }),
+                                    new List<MaskType>(new[] { MaskType.DataMask, MaskType.WindowMask, MaskType.Table, MaskType.Widget, MaskType.KeyGroup, MaskType.OutputList })));
                             //child nodes for file item are created later as the underlying objects can be modified
                             var masterNode = parentNode as JVWorkspaceItemBase;
                             // The file items are sorted first, with the comparer given the type
@@ -262,7 +261,7 @@ namespace Solnolia.JVWorkspaceView
                             // starting with DataMask. A mask's object children are appended after
                             // that sort, so they follow the file items in the order the model
                             // returns them.
-                            if (masterNode != null && masterNode.ItemType == WorkspaceItemType.Mask)
+                            if (masterNode != null && masterNode.ItemType == WorkspaceItemType.Page)
                             {
                                 var objects = Model.Instance.GetChildObjects(masterNode);
                                 foreach (var obj in objects)
@@ -317,7 +316,7 @@ namespace Solnolia.JVWorkspaceView
                     // Without child items, only Mask items and object items with a StubOrObject
                     // are checked against the model; every other item counts as a leaf.
                     var masterItem = parentNode as JVWorkspaceItemBase;
-                    if (masterItem != null && masterItem.ItemType == WorkspaceItemType.Mask)
+                    if (masterItem != null && masterItem.ItemType == WorkspaceItemType.Page)
                     {
                         childObjects = Model.Instance.GetChildObjects(masterItem);
                     }

@@ -221,6 +221,8 @@ namespace Solnolia.JetComponentFactory
                         return NativeObjectType.ET_MASK;
                     case "CMacro":
                         return NativeObjectType.ET_MACRO;
+                    case "CEvent":
+                        return NativeObjectType.ET_EVENT;
                     case "CProxy":
                         return NativeObjectType.ET_PROXY;
                     case "CFillStyle":

@@ -28,6 +28,20 @@ namespace Solnolia.JVWorkspaceModel.VersionCompatibility
             get { return Path.GetDirectoryName(m_Project.ProjectPath) + "/CompatibilityInfo.xml"; }
         }
 
+        /// <summary>
+        /// The recorded features: one Key element (ID, Relevance, XPath) each, inside the File
+        /// element that names its file.
+        /// </summary>
+        public List<XmlElement> Items
+        {
+            get { return LoadInfo().DocumentElement.SelectNodes("File/Key").Cast<XmlElement>().ToList(); }
+        }
+
+        public bool HasItems
+        {
+            get { return Items.Count > 0; }
+        }
+
         public void AddKey(string sFileName, int nKey, int nRelevance, string xPath)
         {
             XmlDocument doc = LoadInfo();

@@ -1,13 +1,9 @@
 using System;
 using System.Windows.Forms;
-using Solnolia.Common.JetViewSystem.Project;
 using Solnolia.Common.JetViewSystem.Display;
-using Solnolia.JVWorkspaceModel.Elements;
-using Solnolia.JVWorkspaceModel.Structure;
 using Solnolia.Common.JetViewSystem;
 using System.Drawing;
 using System.IO;
-using Solnolia.NameSpace.Common.JetControls;
 using Solnolia.Common.Components.Generics;
 using System.Text;
 

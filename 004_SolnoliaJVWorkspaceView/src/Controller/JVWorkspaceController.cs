@@ -85,7 +85,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				return;
 			}
 
-			ShowDockWnd(DockWndType.Messages, true);
+			ShowDockWnd(DockWndType.MessageLogger, true);
 			MessageBox.Show("Some file(s) couldn't be loaded! For more details have a look at the Messages window.", JVEnvironment.AppName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
 		}
@@ -97,7 +97,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 
 		protected void OnNeedItemUpdate(object sender, WorkspaceItemEventArgs e)
 		{
-			if( e.Hint == ViewUpdateHint.UpdateCmdStatus)
+			if( e.Hint == ViewUpdateHint.RefreshChildren)
 			{
 				JVWorkspaceItemBase item = e.Item as JVWorkspaceItemBase;
 				if(item != null)
@@ -114,7 +114,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 
 		protected void OnCloseWorkspace(object sender, System.EventArgs e)
 		{
-			UpdateViews(ViewUpdateHint.RemoveAllItems);
+			UpdateViews(ViewUpdateHint.WorkspaceClosed);
 			CloseDialogs();
 		}
 
@@ -189,12 +189,12 @@ namespace Solnolia.JVWorkspaceView.Controller
 			{
 				JVObjectItem objectItem = node.Tag as JVObjectItem;
 				JVWorkspaceItemBase itemBase = objectItem.Parent as JVWorkspaceItemBase;
-				if (itemBase != null && itemBase.ItemType == WorkspaceItemType.ObjectPoolItem)
+				if (itemBase != null && itemBase.ItemType == WorkspaceItemType.Objects)
 				{
 					itemBase = itemBase.Parent as JVWorkspaceItemBase;
 				}
 
-				bool isVisu = itemBase != null && itemBase.ItemType == WorkspaceItemType.Mask;
+				bool isVisu = itemBase != null && itemBase.ItemType == WorkspaceItemType.Page;
 				SetToolStripItemEnabled(menu, "RemoveObject", isVisu);
 			}
 		}
@@ -243,12 +243,12 @@ namespace Solnolia.JVWorkspaceView.Controller
 			{
 				JVObjectItem objectItem = node.Tag as JVObjectItem;
 				JVWorkspaceItemBase itemBase = objectItem.Parent as JVWorkspaceItemBase;
-				if (itemBase != null && itemBase.ItemType == WorkspaceItemType.ObjectPoolItem)
+				if (itemBase != null && itemBase.ItemType == WorkspaceItemType.Objects)
 				{
 					itemBase = itemBase.Parent as JVWorkspaceItemBase;
 				}
 
-				bool isVisu = itemBase != null && itemBase.ItemType == WorkspaceItemType.Mask;
+				bool isVisu = itemBase != null && itemBase.ItemType == WorkspaceItemType.Page;
 				SetToolStripItemEnabled(menu, "RemoveObject", isVisu);
 			}
 		}
@@ -429,7 +429,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 			{
 				switch(item.ItemType)
 				{
-					case WorkspaceItemType.Mask:
+					case WorkspaceItemType.Page:
 						bool isStartPage = item.IsStartPage;
 						foreach(ToolStripItem menuItem in menu.Items)
 						{
@@ -454,7 +454,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 									// MaskTypen im Platform Template mit 'MaskInfo.MustExist' dürfen nicht gelöscht werden
 									JVPlatformTemplate platformTemplate = JVPlatformMgr.GetPlatformTemplate(item.PlatformType);
 									MaskInfo maskInfo = null;
-									if(platformTemplate.TryGetMaskInfo(item.MaskType, ref maskInfo))
+									if(platformTemplate.TryGetMaskInfo(item.MaskType, out maskInfo))
 									{
 										if(maskInfo.MustExist)
 										{
@@ -528,7 +528,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 			{
 				switch(item.ItemType)
 				{
-					case WorkspaceItemType.Mask:
+					case WorkspaceItemType.Page:
 						bool isStartPage = item.IsStartPage;
 						foreach(MenuItem menuItem in menu.MenuItems)
 						{
@@ -553,7 +553,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 									// MaskTypen im Platform Template mit 'MaskInfo.MustExist' dürfen nicht gelöscht werden
 									JVPlatformTemplate platformTemplate = JVPlatformMgr.GetPlatformTemplate(item.PlatformType);
 									MaskInfo maskInfo = null;
-									if(platformTemplate.TryGetMaskInfo(item.MaskType, ref maskInfo))
+									if(platformTemplate.TryGetMaskInfo(item.MaskType, out maskInfo))
 									{
 										if(maskInfo.MustExist)
 										{
@@ -959,7 +959,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 			if( ComSink != null && Model.Instance.IsValidWorkspace() &&
 				Model.Instance.WorkspaceItem.ActiveProject != null)
 			{
-				ComSink.OnLoadObjectPool(Model.Instance.WorkspaceItem.ActiveProject.Guid, ViewUpdateHint.AddAllItems);
+				ComSink.OnLoadObjectPool(Model.Instance.WorkspaceItem.ActiveProject.Guid, ViewUpdateHint.WorkspaceLoaded);
 			}
 		}
 
@@ -1129,7 +1129,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				
 				((JVWorkspaceItemBase)fileItem).ItemPath = targetFileName;
 
-				if (fileItem.ItemType == WorkspaceItemType.Mask)
+				if (fileItem.ItemType == WorkspaceItemType.Page)
 				{
 					Model.Instance.RecalcMaskRelatedObjectPool(fileItem);
 				}
@@ -1146,7 +1146,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 
 			switch(((JVWorkspaceItemBase)fileItem).ItemType)
 			{
-				case WorkspaceItemType.Mask:
+				case WorkspaceItemType.Page:
 					fileItem.Icon = null;
 					if(((JVWorkspaceItemBase)fileItem).CommServiceFile != null)
 					{
@@ -1154,7 +1154,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 						((JVWorkspaceItemBase)fileItem).CommServiceFile.Icon = null;
 					}
 					break;
-				case WorkspaceItemType.CommService:
+				case WorkspaceItemType.CommServices:
 					targetItem.ResetCommServiceIcons();
 					parentItem.ResetCommServiceIcons();
 					break;
@@ -1163,11 +1163,11 @@ namespace Solnolia.JVWorkspaceView.Controller
 					break;
 			}
 
-			GetView(ViewType.Workspace).RefreshObject2(parentItem.Guid, ViewUpdateHint.UpdateCmdStatus);
-			GetView(ViewType.Workspace).RefreshObject2(targetItem.Guid, ViewUpdateHint.UpdateCmdStatus);
+			GetView(ViewType.Workspace).RefreshObject2(parentItem.Guid, ViewUpdateHint.RefreshChildren);
+			GetView(ViewType.Workspace).RefreshObject2(targetItem.Guid, ViewUpdateHint.RefreshChildren);
 			GetView(ViewType.Workspace).SelectItem(fileItem);
 
-			if(fileItem.ItemType == WorkspaceItemType.Mask || fileItem.ItemType == WorkspaceItemType.CommService)
+			if(fileItem.ItemType == WorkspaceItemType.Page || fileItem.ItemType == WorkspaceItemType.CommServices)
 			{
 				fileItem.Project.Save(true, true);
 			}
@@ -1213,7 +1213,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 		{
 			foreach (IJVView view in m_listViews)
 			{
-				if(vt == ViewType.Unknown || view.GetViewType() == vt)
+				if(vt == ViewType.Any || view.GetViewType() == vt)
 				{
 					JVWorkspaceItemBase item = view.GetSelectedItem() as JVWorkspaceItemBase;
 					if(item != null && item.GetType() == typeof(Solnolia.JVWorkspace.JVProjectItem))
@@ -1229,7 +1229,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 		{
 			foreach (IJVView view in m_listViews)
 			{
-				if(vt == ViewType.Unknown || view.GetViewType() == vt)
+				if(vt == ViewType.Any || view.GetViewType() == vt)
 				{
 					JVWorkspaceItemBase item = view.GetSelectedItem() as JVWorkspaceItemBase;
 					if(item != null && item.GetType() == typeof(Solnolia.JVWorkspace.JVProjectItem))
@@ -1245,7 +1245,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 		{
 			foreach (IJVView view in m_listViews)
 			{
-				if (vt == ViewType.Unknown || view.GetViewType() == vt)
+				if (vt == ViewType.Any || view.GetViewType() == vt)
 				{
 					JVObjectItem item = view.GetSelectedItem() as JVObjectItem;
 					if (item != null)
@@ -1268,7 +1268,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 			
 			foreach (IJVView view in m_listViews)
 			{
-				if(vt == ViewType.Unknown || view.GetViewType() == vt)
+				if(vt == ViewType.Any || view.GetViewType() == vt)
 				{
 					JVWorkspaceItemBase item = null;
 					try
@@ -1299,7 +1299,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 					return false;
 				}
 				
-				if(view.GetViewType() == vt || vt == ViewType.Unknown)
+				if(view.GetViewType() == vt || vt == ViewType.Any)
 				{
 					bIsVisible = bIsVisible || view.IsVisible();
 				}
@@ -1484,7 +1484,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 					{
 						CJVERProjectConverter converter = new CJVERProjectConverter();
 
-						bool needConversion = converter.IsConversionNeeded(dlg.ProjectPath, ref conversionType);
+						bool needConversion = converter.IsConversionNeeded(dlg.ProjectPath, out conversionType);
 						if (needConversion)
 						{
 							//Frage den User, das Projekt zu konvertieren
@@ -1523,7 +1523,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 							}
 
 							// do the conversion
-							bool bconvertResult = converter.DoConvert(false, dlg.ProjectPath, ref targetPath, conversionType);
+							bool bconvertResult = converter.DoConvert(false, dlg.ProjectPath, ref targetPath, conversionType | ConversionType.conversionDialog);
 							converter.ShowConversionLog(targetPath, bconvertResult);
 							if(!bconvertResult)
 							{
@@ -1567,19 +1567,19 @@ namespace Solnolia.JVWorkspaceView.Controller
 				if (dlg.AddToCurrentWorkspace && !dlg.AddExisting)
 				{
 					workspaceController.OnItemAdded(projectItem);
-					resourceView.OnItemAdded(projectItem);
+					resourceView?.OnItemAdded(projectItem);
 					if(projectItem.VisuFolderItem != null)
 					{
 						workspaceController.OnItemAdded(projectItem.VisuFolderItem);
 						item = projectItem.VisuFolderItem;
 					}
 					var pListItems = new List<JVWorkspaceItemBase>();
-					projectItem.FindChildItems(WorkspaceItemType.Mask, true, pListItems);
+					projectItem.FindChildItems(WorkspaceItemType.Page, true, pListItems);
 					foreach(var pItem in pListItems)
 					{
 						workspaceController.OnItemAdded(pItem);
 						var fileItem = pItem as JVFileItem;
-						if(fileItem == null || fileItem.MaskType != MaskType.Miscellaneous ||
+						if(fileItem == null || fileItem.MaskType != MaskType.Generics ||
 							  !PlatformIdentification.IsJVERPlatform(projectItem.Platform, false))
 						{
 							Open(workspaceController, pItem);
@@ -1592,19 +1592,19 @@ namespace Solnolia.JVWorkspaceView.Controller
 				{
 					if(ComSink != null)
 					{
-						ComSink.OnLoadObjectPool(projectItem.Guid, ViewUpdateHint.AddAllItems);
+						ComSink.OnLoadObjectPool(projectItem.Guid, ViewUpdateHint.WorkspaceLoaded);
 					}
 				}
 				else	//Only when creating a new project add mask files
 				{
-					UpdateViews( ViewUpdateHint.AddAllItems ); //UpdateViews will crash if view item count differs
+					UpdateViews( ViewUpdateHint.WorkspaceLoaded ); //UpdateViews will crash if view item count differs
 					var pListItems = new List<JVWorkspaceItemBase>();
-					projectItem.FindChildItems(WorkspaceItemType.Mask, true, pListItems);
+					projectItem.FindChildItems(WorkspaceItemType.Page, true, pListItems);
 					foreach(var pItem in pListItems)
 					{
 						workspaceController.OnItemAdded(pItem);
 						var fileItem = pItem as JVFileItem;
-						if(fileItem == null || fileItem.MaskType != MaskType.Miscellaneous ||
+						if(fileItem == null || fileItem.MaskType != MaskType.Generics ||
 							 !PlatformIdentification.IsJVERPlatform(projectItem.Platform, false))
 						{
 							Open(workspaceController, pItem);
@@ -1738,7 +1738,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				return;
 			}
 			
-			if (fileItem.ItemType != WorkspaceItemType.CommService)
+			if (fileItem.ItemType != WorkspaceItemType.CommServices)
 			{
 				MessageBox.Show(view, "Wrong item in SetActiveCommService, it's not a Communication Service");
 				return;
@@ -1958,8 +1958,8 @@ namespace Solnolia.JVWorkspaceView.Controller
 				{
 					return DialogResult.Cancel;
 				}
-				folder = folder.Replace('/', '\\');
-				if(!folder.EndsWith("\\")) { folder += "\\"; }
+				folder = folder.Replace('/', Path.DirectorySeparatorChar);
+				if(!folder.EndsWith(Path.DirectorySeparatorChar.ToString())) { folder += Path.DirectorySeparatorChar; }
 				
 				projItem = baseItem.Project;
 				string newMaskName = folder + dlg.MaskName + ResFile.EXT_JVI;
@@ -2236,8 +2236,8 @@ namespace Solnolia.JVWorkspaceView.Controller
 			OpenFileDialog openFileDialog = new OpenFileDialog ();
 
 			string ext;
-			JVTypes.TryGetExtensionFromWorkspaceItemType (WorkspaceItemType.VirtualDatabase, out ext);
-			openFileDialog.Filter = string.Format ("TagDB Files(*.{0})|*.{0}|All files (*.*)|*.*", ext);
+			JVTypes.TryGetExtensionFromWorkspaceItemType (WorkspaceItemType.TagDBFile, out ext);
+			openFileDialog.Filter = string.Format ("TagDB Files(*{0})|*{0}|All files (*.*)|*.*", ext);
 			openFileDialog.Title = "Open TagDB File";
 			openFileDialog.Multiselect = false;
 			openFileDialog.CheckFileExists = true;
@@ -2296,7 +2296,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				IntPtr ptr = objectItem.RawObjectPtr;
 				ComSink.OnAddEventToObjectItem(objectItem.Project.Guid, objectItem.RawObjectPtr);
 			}
-			else if (fileItem != null && fileItem.ItemType == WorkspaceItemType.Mask && fileItem.Project != null)
+			else if (fileItem != null && fileItem.ItemType == WorkspaceItemType.Page && fileItem.Project != null)
 			{
                 ComSink.OnAddEventToMaskItem(fileItem.Project.Guid, fileItem.Guid);
 			}
@@ -2331,7 +2331,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 						fileItem = objectItem.Parent as JVFileItem;
 					}
 					
-					if (fileItem.ItemType == WorkspaceItemType.Mask)
+					if (fileItem.ItemType == WorkspaceItemType.Page)
 					{
 						Model.Instance.ComSink.OnRemoveEventFromMaskItem(objectItem.Project.Guid, fileItem.Guid, objectItem.RawObjectPtr);
 					}
@@ -2491,7 +2491,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				int pPicture = 0;
 				try
 				{
-					Model.Instance.ComSink.GetDragDropInfoXML(objItem.Project.Guid, objItem.NativeObjectPoolItem.RawObjectPtr, ref sDragInfoXML, ref pPicture);
+					Model.Instance.ComSink.GetDragDropInfoXML(objItem.Project.Guid, objItem.NativeObjectPoolItem.RawObjectPtr, out sDragInfoXML, out pPicture);
 				}
 				catch(Exception exc)
 				{
@@ -2505,8 +2505,12 @@ namespace Solnolia.JVWorkspaceView.Controller
 				dataObject.SetData( formatXML.Name, string.Copy(sDragInfoXML));
 				dataObject.SetText( string.Copy(sDragInfoXML));
 				dataObject.SetData( formatPointer.Name, objItem);	
-				Image image = Image.FromHbitmap((IntPtr)pPicture);
-				dataObject.SetImage( (Image) image.Clone());
+				// a bitmap handle of 64-bit Mono does not fit the int the IDE hands, so it may be none here
+				if (pPicture != 0)
+				{
+					Image image = Image.FromHbitmap((IntPtr)pPicture);
+					dataObject.SetImage( (Image) image.Clone());
+				}
 				
 				return dataObject;
 			}
@@ -2525,7 +2529,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 		private void Edit(IJVView view, JVItemBase item)
 		{
 			JVFileItem fileItem = item as JVFileItem;
-			if(fileItem != null && fileItem.ItemType == WorkspaceItemType.File)
+			if(fileItem != null && fileItem.ItemType == WorkspaceItemType.Other)
 			{
 				ShellExecute(IntPtr.Zero, "edit", fileItem.ItemPath, "", "", ShowCommands.SW_SHOWNOACTIVATE);
 				return;
@@ -2560,7 +2564,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 			JVFileItem fileItem = item as JVFileItem;
 			if (fileItem != null)
 			{
-				if(fileItem.ItemType == WorkspaceItemType.File)
+				if(fileItem.ItemType == WorkspaceItemType.Other)
 				{
 					ShellExecute(IntPtr.Zero, "open", fileItem.ItemPath, "", "", ShowCommands.SW_SHOWNOACTIVATE);
 					return;
@@ -2602,7 +2606,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				JVFileItem fileItem = item as JVFileItem;
 				if(fileItem != null)
 				{
-					if(fileItem.ItemType == WorkspaceItemType.Mask)
+					if(fileItem.ItemType == WorkspaceItemType.Page)
 					{
 						var projectItem = fileItem.Project;
 						if (projectItem == null)
@@ -2974,11 +2978,11 @@ namespace Solnolia.JVWorkspaceView.Controller
 							for(int i = 0; i < 100; ++i)
 							{
 								string cyclicDisplayName = testDisplayName + i.ToString();
-								Model.Instance.AddNewDisplay(project, displayTemplate, cyclicDisplayName, ref newItem);
+								Model.Instance.AddNewDisplay(project, displayTemplate, cyclicDisplayName, out newItem);
 							}
 						}
 						// Das ist unser regulärer Fall	
-						Model.Instance.AddNewDisplay(project, displayTemplate, sName, ref newItem);
+						Model.Instance.AddNewDisplay(project, displayTemplate, sName, out newItem);
 						if(newItem != null)
 						{
 							view.OnItemAdded(newItem);
@@ -3006,7 +3010,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				return;
 			}
 			Model.Instance.DeleteDisplay(displayItem);
-			UpdateViews(ViewUpdateHint.RefreshAllItems);
+			UpdateViews(ViewUpdateHint.Refresh);
 		}
 
 		private void SetActiveDisplay(IJVView view, JVItemBase item)
@@ -3092,15 +3096,25 @@ namespace Solnolia.JVWorkspaceView.Controller
 			SW_MAX = 11
 		}
 
-		[DllImport("shell32.dll", EntryPoint = "ShellExecute")] 
-		private static extern IntPtr ShellExecute(
+		// shell32 is Windows-only: the desktop's opener (xdg-open) opens the file with its program here
+		private static void ShellExecute(
 			IntPtr		hwnd,
 			string	lpOperation,
 			string	lpFile,
 			string	lpParameters,
 			string	lpDirectory,
 		ShowCommands	nShowCmd
-			);
+			)
+		{
+			try
+			{
+				Process.Start(new ProcessStartInfo("xdg-open", "\"" + lpFile + "\"") { UseShellExecute = false });
+			}
+			catch (Win32Exception exc)
+			{
+				Model.Instance.TraceEvent(JVTraceEventType.Error, 0, "Cannot " + lpOperation + " " + lpFile + ": " + exc.Message);
+			}
+		}
 
 		#endregion
 

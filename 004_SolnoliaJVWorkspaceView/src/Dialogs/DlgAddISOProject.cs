@@ -5,7 +5,6 @@ using System.IO;
 using Solnolia.Common.JetViewSystem;
 using Solnolia.Common.JetViewSystem.Platforms;
 using Solnolia.JVWorkspace;
-using Solnolia.Common.JetViewSystem.Common;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.Common.JetViewSystem.Display;
 using Solnolia.Common.DataTypes.JetViewSystem;
@@ -79,7 +78,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             else
             {
                 // Create a new workspace containing a new project.
-                string sParentDir = JetFileUtils.JVGetPath(FolderID.Projects);
+                string sParentDir = JetFileUtils.JVGetPath(FolderID.DEFAULT_PROJECTFOLDER);
 
                 int nIdx = 1;
                 string sPath = sParentDir + "\\" + "MyWorkspace";
@@ -163,7 +162,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             OpenFileDialog dlg = new OpenFileDialog();
             dlg.Title = "Add Project";
             dlg.Filter = "JetView Project Files (*.jvp)|*.jvp|All Files (*.*)|*.*";
-            dlg.InitialDirectory = JetFileUtils.JVGetPath(FolderID.Projects);
+            dlg.InitialDirectory = JetFileUtils.JVGetPath(FolderID.DEFAULT_PROJECTFOLDER);
             dlg.CheckPathExists = true;
             dlg.CheckFileExists = true;
             dlg.AddExtension = true;
@@ -187,7 +186,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
 
             m_sProjectPath = dlg.FileName;
             m_DisplayTemplate = null;
-            m_PlatformType = PlatformType.Unknown;
+            m_PlatformType = PlatformType.pfNone;
             m_AddToCurrentWorkspace = radioButtonCurrentWorkspace.Checked;
             m_AddExisting = true;
             DialogResult = DialogResult.OK;
@@ -278,13 +277,13 @@ namespace Solnolia.JVWorkspaceView.Dialogs
                 return;
             }
 
-            m_PlatformType = PlatformType.Unknown;
+            m_PlatformType = PlatformType.pfNone;
             JVPlatformTemplate platformTemplate = GetSelectedPlatform();
             if (platformTemplate != null)
             {
                 m_PlatformType = platformTemplate.PlatformType;
             }
-            if (m_PlatformType == PlatformType.Unknown)
+            if (m_PlatformType == PlatformType.pfNone)
             {
                 MessageBox.Show("Please select a platform!", JVEnvironment.AppName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
@@ -324,10 +323,10 @@ namespace Solnolia.JVWorkspaceView.Dialogs
                 return;
             }
 
-            string sParentDir = textBoxLocation.Text.Replace("/", "\\");
-            if (!sParentDir.EndsWith("\\"))
+            string sParentDir = textBoxLocation.Text.Replace('/', Path.DirectorySeparatorChar);
+            if (!sParentDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                sParentDir += "\\";
+                sParentDir += Path.DirectorySeparatorChar;
             }
             if (string.IsNullOrEmpty(sParentDir) || sParentDir.IndexOfAny(Path.GetInvalidPathChars()) > -1)
             {
@@ -344,18 +343,18 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             if (AddToCurrentWorkspace)
             {
                 // In opened Workspace
-                m_sProjectPath = sParentDir + sProjectName + "\\" + sProjectName + ".jvp";
+                m_sProjectPath = sParentDir + sProjectName + Path.DirectorySeparatorChar + sProjectName + ".jvp";
                 m_sWorkspacePath = "";
             }
             else if(checkBoxCreateSolutionFolder.Checked)
             {
-                m_sProjectPath = sParentDir + sWorkspaceName + "\\" + sProjectName + "\\" + sProjectName + ".jvp";
-                m_sWorkspacePath = sParentDir + sWorkspaceName + "\\" + sWorkspaceName + ".jvw";
+                m_sProjectPath = sParentDir + sWorkspaceName + Path.DirectorySeparatorChar + sProjectName + Path.DirectorySeparatorChar + sProjectName + ".jvp";
+                m_sWorkspacePath = sParentDir + sWorkspaceName + Path.DirectorySeparatorChar + sWorkspaceName + ".jvw";
             }
             else
             {
-                m_sProjectPath = sParentDir + sProjectName + "\\" + sProjectName + ".jvp";
-                m_sWorkspacePath = sParentDir + sProjectName + "\\" + sWorkspaceName + ".jvw";
+                m_sProjectPath = sParentDir + sProjectName + Path.DirectorySeparatorChar + sProjectName + ".jvp";
+                m_sWorkspacePath = sParentDir + sProjectName + Path.DirectorySeparatorChar + sWorkspaceName + ".jvw";
             }
 
             // And finally check if we have no unwanted override of a solution.

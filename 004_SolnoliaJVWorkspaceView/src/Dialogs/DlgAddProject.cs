@@ -127,7 +127,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
 			else
 			{
 				//No workspace open, so the sugested location is the JV-default path
-				sSugestedLocation = JetFileUtils.JVGetPath(FolderID.DefaultWorkspacesFolder);
+				sSugestedLocation = JetFileUtils.JVGetPath(FolderID.DEFAULT_PROJECTFOLDER);
 
 				//Add "MyWorkspaceN" to the path to make a unique name
 				int index = 1;
@@ -187,7 +187,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
 			{
 				openFileDialog.Title = "Add Project";
 				openFileDialog.Filter = "JetView Project Files (*.jvp)|*.jvp|All Files (*.*)|*.*";
-				openFileDialog.InitialDirectory = JetFileUtils.JVGetPath(FolderID.DefaultWorkspacesFolder);
+				openFileDialog.InitialDirectory = JetFileUtils.JVGetPath(FolderID.DEFAULT_PROJECTFOLDER);
 				openFileDialog.CheckPathExists = true;
 				openFileDialog.CheckFileExists = true;
 				openFileDialog.AddExtension = true;
@@ -332,7 +332,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
 					return platformtemplate.PlatformType;
 				}
            	
-				return PlatformType.None;
+				return PlatformType.pfNone;
 			}
 		}
 

@@ -60,10 +60,10 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             }
 
             // check if path is valid
-            string projectWorkspace = location.Replace("/", "\\");
-            if (!projectWorkspace.EndsWith("\\"))
+            string projectWorkspace = location.Replace('/', Path.DirectorySeparatorChar);
+            if (!projectWorkspace.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                projectWorkspace += "\\";
+                projectWorkspace += Path.DirectorySeparatorChar;
             }
             if (string.IsNullOrEmpty(projectWorkspace) || projectWorkspace.IndexOfAny(Path.GetInvalidPathChars()) > -1)
             {
@@ -81,18 +81,18 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             // construct file paths
             if (addToCurrentWorkspace)
             {
-                newProjectPath = projectWorkspace + projectFileName + "\\" + projectFileName + ResFile.EXT_JVP;
+                newProjectPath = projectWorkspace + projectFileName + Path.DirectorySeparatorChar + projectFileName + ResFile.EXT_JVP;
                 newWorkspacePath = "";
             }
             else if (createWorkspaceFolder)
             {
-                newProjectPath = projectWorkspace + workspaceFileName + "\\" + projectFileName + "\\" + projectFileName + ResFile.EXT_JVP;
-                newWorkspacePath = projectWorkspace + workspaceFileName + "\\" + workspaceFileName + ResFile.EXT_JVW;
+                newProjectPath = projectWorkspace + workspaceFileName + Path.DirectorySeparatorChar + projectFileName + Path.DirectorySeparatorChar + projectFileName + ResFile.EXT_JVP;
+                newWorkspacePath = projectWorkspace + workspaceFileName + Path.DirectorySeparatorChar + workspaceFileName + ResFile.EXT_JVW;
             }
             else
             {
-                newProjectPath = projectWorkspace + projectFileName + "\\" + projectFileName + ResFile.EXT_JVP;
-                newWorkspacePath = projectWorkspace + projectFileName + "\\" + projectFileName + ResFile.EXT_JVW;
+                newProjectPath = projectWorkspace + projectFileName + Path.DirectorySeparatorChar + projectFileName + ResFile.EXT_JVP;
+                newWorkspacePath = projectWorkspace + projectFileName + Path.DirectorySeparatorChar + projectFileName + ResFile.EXT_JVW;
             }
 
             // verify new path (if a folder exists and contains some files)
@@ -108,7 +108,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
                 }
             }
 
-            if (platformType == PlatformType.Undefined)
+            if (platformType == PlatformType.pfNone)
             {
                 MessageBox.Show("Please select a valid platform for the new project!", JVEnvironment.AppName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;

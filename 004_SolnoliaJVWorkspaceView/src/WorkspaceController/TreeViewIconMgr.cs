@@ -63,10 +63,10 @@ namespace Solnolia.JVWorkspaceView.WorkspaceController {
             case WorkspaceItemType.Project:
                 img = Resources.Project;
                 break;
-            case WorkspaceItemType.Screen:
+            case WorkspaceItemType.VisuFolder:
                 img = Resources.Visualisation;
                 break;
-            case WorkspaceItemType.Mask:
+            case WorkspaceItemType.Page:
                 if(fileItem != null) {
                     if (fileItem.MaskType == MaskType.WorkingSet) {
                         img = fileItem.IsLink ? Resources.WorkingsetLnk : Resources.Workingset;
@@ -81,16 +81,16 @@ namespace Solnolia.JVWorkspaceView.WorkspaceController {
                     }
                     else {
                         switch (fileItem.MaskType) {
-                            case MaskType.Alarm:
+                            case MaskType.AlarmMask:
                                 img = fileItem.Project.IsStartPage(fileItem) ? Resources.AlarmMaskActive : Resources.AlarmMask;
                                 break;
-                            case MaskType.Data:
+                            case MaskType.DataMask:
                                 img = fileItem.Project.IsStartPage(fileItem) ? Resources.DataMaskActive : Resources.DataMask;
                                 break;
-                            case MaskType.SoftKey:
+                            case MaskType.SoftKeyMask:
                                 img = Resources.SoftkeyMask;
                                 break;
-                            case MaskType.Window:
+                            case MaskType.WindowMask:
                                 img = Resources.SoftkeyMask;
                                 break;
                             case MaskType.Simulation:
@@ -100,10 +100,10 @@ namespace Solnolia.JVWorkspaceView.WorkspaceController {
                     }                              
                 }
                 break;        
-            case WorkspaceItemType.ObjectFolder:
+            case WorkspaceItemType.Objects:
                 img = Resources.Objects;
                 break;                          
-            case WorkspaceItemType.Html:
+            case WorkspaceItemType.HTML:
                 if(fileItem != null) {
                     img = fileItem.IsLink ? Resources.HtmlLnk : Resources.Html;
                 }
@@ -131,7 +131,7 @@ namespace Solnolia.JVWorkspaceView.WorkspaceController {
                     }
                 }
                 break;                  
-            case WorkspaceItemType.CommunicationService:
+            case WorkspaceItemType.CommServices:
                 JVWorkspaceItemBase commserviceParent = item.Parent as JVWorkspaceItemBase;
                 if (commserviceParent != null) {
                     if (commserviceParent.ItemType == WorkspaceItemType.Folder) {
@@ -140,7 +140,7 @@ namespace Solnolia.JVWorkspaceView.WorkspaceController {
                         foreach (JVItemBase sitem in commserviceParent.Items) {
                             JVFileItem commserviceItem = sitem as JVFileItem;
                             if (commserviceItem != null) {
-                                if (commserviceItem.MaskType != MaskType.CommunicationService) {
+                                if (commserviceItem.MaskType != MaskType.Unknown) {
                                     hasLangRes = true;
                                     break;
                                 }
@@ -171,22 +171,19 @@ namespace Solnolia.JVWorkspaceView.WorkspaceController {
                     img = fileItem.IsLink ? Resources.CommServiceLnk : Resources.CommService;
                 }
                 break;            
-            case WorkspaceItemType.Lib:
+            case WorkspaceItemType.Other:
                 img = Resources.OtherFile;
                 break;           
-            case WorkspaceItemType.CCFile:
+            case WorkspaceItemType.CodeComponent:
                 img = fileItem.IsLink ? Resources.CodeComponentLnk : Resources.CodeComponent;
                 break;           
-            case WorkspaceItemType.TagDB:
+            case WorkspaceItemType.TagDBFile:
                 img = fileItem.IsLink ? Resources.TagDBLnk : Resources.TagDB;
                 break;            
-            case WorkspaceItemType.CCHeader:
+            case WorkspaceItemType.CodeComponentHeader:
                 img = fileItem.IsLink ? Resources.CodeComponentHeaderLnk : Resources.CodeComponentHeader;
                 break;           
-            case WorkspaceItemType.HTML:
-                img = fileItem.IsLink ? Resources.HtmlLnk : Resources.Html;
-                break;           
-            case WorkspaceItemType.JAS:
+            case WorkspaceItemType.JavaScript:
                 img = fileItem.IsLink ? Resources.ScriptLnk : Resources.Script;
                 break;            
             default:

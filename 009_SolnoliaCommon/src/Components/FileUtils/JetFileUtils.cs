@@ -137,14 +137,14 @@ namespace Solnolia.Common.Components.FileUtils
         }
 
         /// <summary>
-        /// Shows the folder (or the folder of the file) in the desktop's file manager.
+        /// Shows the folder (or the folder of the file) in the desktop's file manager, through its opener.
         /// </summary>
         public static void OpenFolder(string path)
         {
             string folder = GetFolder(path, false);
             if (Directory.Exists(folder))
             {
-                Process.Start(folder);
+                Process.Start(new ProcessStartInfo("xdg-open", "\"" + folder + "\"") { UseShellExecute = false });
             }
         }
 

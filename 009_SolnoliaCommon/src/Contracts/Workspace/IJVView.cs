@@ -14,7 +14,9 @@ namespace Solnolia.Common.Contracts.Workspace
         Any = 0,
         Workspace,
         Hardware,
-        All
+        All,
+        LanguageList,
+        Resource
     }
 
     /// <summary>

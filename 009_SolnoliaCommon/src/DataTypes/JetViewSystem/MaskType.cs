@@ -12,6 +12,12 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         WindowMask,
         KeyGroup,
         Generics,
+        Simulation,
+        Table,
+        Widget,
+        OutputList,
+        PU1,
+        PUTerminal450,
         Unknown = 1000,
     }
 }
