@@ -1,7 +1,7 @@
 /*
  * Stand-in for the IDE (a native program that is not rebuilt here): one session of it. It hands the
- * native object pool stand-in to the component factory, creates the workspace model with its sink and the
- * project manager's singletons with its callback sink, shows the frame on the program's own GUI thread,
+ * native object pool stand-in to the component factory, creates the workspace model, the project manager's
+ * singletons and the workspace controller, each with its sink, shows the frame on the program's own GUI thread,
  * docks the loaders' windows and ends it all in order.
  */
 using System;
@@ -17,7 +17,10 @@ using Solnolia.JVDotNetApplications.JetTagDB;
 using Solnolia.JVDotNetApplications.LibMgrClient;
 using Solnolia.JVDotNetApplications.ProjectMgr;
 using Solnolia.JVDotNetWindows.MessageLogger;
+using Solnolia.Common.Contracts.Workspace;
 using Solnolia.JVWorkspace;
+using Solnolia.JVWorkspaceView;
+using Solnolia.JVWorkspaceView.Controller;
 
 namespace Solnolia.Host
 {
@@ -27,6 +30,7 @@ namespace Solnolia.Host
     public readonly CallbackSink CallbackSink = new CallbackSink();
     public readonly Model Model = new Model();
     public readonly CCWProjectMgr ProjectMgr = new CCWProjectMgr();
+    public readonly JVWorkspaceController Controller = new JVWorkspaceController();
     public Frame Frame;
     private readonly List<IWindowFormsLoader> _loaders = new List<IWindowFormsLoader>();
     private readonly ManualResetEvent _closed = new ManualResetEvent(false);
@@ -37,6 +41,8 @@ namespace Solnolia.Host
       Model.Initialize();
       Model.SetComSink(Marshal.GetIUnknownForObject(ModelSink));
       ProjectMgr.CreateDotNetSingletons(Marshal.GetIUnknownForObject(CallbackSink), CallbackSink.IsDemoVersion());
+      Controller.Initialize();
+      Controller.SetComSink(Marshal.GetIUnknownForObject(new ControllerSink(ModelSink)));
     }
 
     /// <summary>Shows the frame on the GUI thread.</summary>
@@ -67,6 +73,7 @@ namespace Solnolia.Host
       }
 
       Model.FireOnObjectPoolsLoaded();
+      Controller.UpdateViews(ViewUpdateHint.WorkspaceLoaded);
       var active = Model.WorkspaceItem.ActiveProject;
       if (active != null && active.GetAllMasks().Count > 0)
       {
@@ -84,6 +91,8 @@ namespace Solnolia.Host
       ModelSink.Properties = new PropertyGridSink();
       Dock(ModelSink.Properties.Loader, ModelSink.Properties, "Properties", DockStyle.Right);
       Dock(new LibMgrClientLoader(), null, "Library Manager", DockStyle.Left);
+      Dock(new JVHardwareViewLoader(), new ViewLoaderSink(), "Hardware", DockStyle.Left);
+      Dock(new JVWorkspaceViewLoader(), new ViewLoaderSink(), "Workspace", DockStyle.Left);
       Dock(new JvTagDbLoader(), null, "Tag DB Manager", DockStyle.Fill);
       Dock(new AlarmCreatorLoader(), null, "Alarm Creator", DockStyle.Fill);
     }
@@ -132,6 +141,7 @@ namespace Solnolia.Host
     {
       _loaders.ForEach(loader => loader.Dispose());
       Model.CloseWorkspace();
+      Controller.Dispose();
       ProjectMgr.DisposeDotNetSingletons(30000);
       Model.Dispose();
     }

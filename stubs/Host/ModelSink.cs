@@ -39,7 +39,7 @@ namespace Solnolia.Host
       return pool;
     }
 
-    private static NativeObject NativeObjectAt(IntPtr objectPtr)
+    public static NativeObject NativeObjectAt(IntPtr objectPtr)
     {
       return (NativeObject)GCHandle.FromIntPtr(Marshal.ReadIntPtr(objectPtr)).Target;
     }
@@ -101,7 +101,12 @@ namespace Solnolia.Host
     /// <summary>The native object of a mask: the pool's mask whose path names the mask file.</summary>
     public NativeObject MaskObject(Guid guidProject, Guid guidMask)
     {
-      string mask = Path.GetFileName(Model.Instance.GetPathFromGuid(guidMask));
+      return MaskObject(guidProject, Model.Instance.GetPathFromGuid(guidMask));
+    }
+
+    public NativeObject MaskObject(Guid guidProject, string maskFile)
+    {
+      string mask = Path.GetFileName(maskFile);
       NativeObjectPool pool;
       return Pools.TryGetValue(guidProject, out pool) ? pool.Objects.FirstOrDefault(o => o.Type == NativeObjectType.ET_MASK
         && string.Equals(o.Property("Path"), mask, StringComparison.OrdinalIgnoreCase)) : null;

@@ -8,10 +8,15 @@ using System.Xml;
 using Solnolia.JetComponentFactory;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid;
 using Solnolia.JVDotNetWindows.MessageLogger;
+using Solnolia.JVWorkspaceView;
 
 namespace Solnolia.Host
 {
   public class MessageLoggerSink : IMessageLoggerSink
+  {
+  }
+
+  public class ViewLoaderSink : IJVWorkspaceViewLoaderSink, IJVHardwareViewLoaderSink
   {
   }
 
