@@ -114,13 +114,13 @@ namespace Solnolia.Host
       loader.OnWindowDocking();
     }
 
-    /// <summary>Opens a loader's dialog over the frame, as the IDE opens it, and returns its result.</summary>
-    public DialogResult ShowDialog(IWindowFormsLoader loader)
+    /// <summary>Opens a loader's dialog over the frame, as the IDE opens it (by default or by the given call), and returns its result.</summary>
+    public DialogResult ShowDialog(IWindowFormsLoader loader, Func<IntPtr, int> show = null)
     {
       loader.Initialize();
       loader.SetComSink(IntPtr.Zero);
       _loaders.Add(loader);
-      return (DialogResult)loader.CreateAndShowDotNetDialog(CallbackSink.WindowHandle);
+      return (DialogResult)(show ?? loader.CreateAndShowDotNetDialog)(CallbackSink.WindowHandle);
     }
 
     /// <summary>Runs an action on the frame's thread.</summary>

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.JetViewSystem.Display;
 using Solnolia.JVDotNetApplications.DeviceUpdater;
+using Solnolia.JVDotNetApplications.Dialogs.Base;
 using Solnolia.JVDotNetApplications.LibMgrClientConfiguration;
 using Solnolia.JVERProjectConverterDotNet;
 
@@ -20,6 +21,9 @@ namespace Solnolia.Host
     private const string Usage = @"IDE stand-in: starts the hosted parts as the IDE does.
   Host.exe workspace <file.jvw>               open a workspace in the IDE frame with its windows
   Host.exe sample <file.jvw>                  create a workspace with one JVER (PC) project through the model
+  Host.exe dialog <TypeName> <param-file> [<file.jvw>]
+                                              a dialog of the dialog loader with the parameter in the file;
+                                              with a workspace, for its active project
   Host.exe update-device                      the device update dialog
   Host.exe library-settings                   the library manager's settings page, saved with OK
   Host.exe convert <old.jvp|old.jvw> <folder> convert an old project or workspace into an empty folder";
@@ -36,6 +40,11 @@ namespace Solnolia.Host
       if (command == "sample" && args.Length == 2)
       {
         return CreateSample(Path.GetFullPath(args[1]));
+      }
+
+      if (command == "dialog" && (args.Length == 3 || args.Length == 4))
+      {
+        return Dialog(args[1], File.ReadAllText(args[2]), args.Length == 4 ? Path.GetFullPath(args[3]) : null);
       }
 
       if (command == "update-device" && args.Length == 1)
@@ -65,6 +74,30 @@ namespace Solnolia.Host
       int result = ide.Open(Path.GetFullPath(file)) ? 0 : 1;
       ide.Run();
       return result;
+    }
+
+    /// <summary>
+    /// Opens a dialog by its type name as the IDE does, for the active project of the workspace where one is
+    /// given; the parameter the dialog returns is printed by the callback sink.
+    /// </summary>
+    private static int Dialog(string typeName, string parameter, string workspace)
+    {
+      var ide = new Ide();
+      ide.ShowFrame(typeName);
+      if (workspace != null && !ide.Open(workspace))
+      {
+        ide.OnFrame(ide.Frame.Close);
+        ide.Run();
+        return 1;
+      }
+
+      var project = workspace == null ? null : ide.Model.WorkspaceItem.ActiveProject;
+      ide.CallbackSink.DlgParam = parameter;
+      var loader = new DlgLoader();
+      Console.WriteLine("dialog result: " + ide.ShowDialog(loader, parent => loader.CreateAndShowDotNetDialogWithItemGUID(typeName, parent, project == null ? Guid.Empty : project.Guid)));
+      ide.OnFrame(ide.Frame.Close);
+      ide.Run();
+      return 0;
     }
 
     private static int UpdateDevice()
