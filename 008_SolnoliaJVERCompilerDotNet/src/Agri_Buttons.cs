@@ -355,7 +355,7 @@ namespace Solnolia.JVERCompilerDotNet
 	{
 		protected List<ISerialize> _listProxies = new List<ISerialize>();
 
-        public JetViewSystem.ButtonType ButtonType { get; private set; }
+        public Solnolia.Common.DataTypes.JetViewSystem.ButtonType ButtonType { get; private set; }
 
 		public ContainerButton( XmlNode xmlNode ) : base(xmlNode)
 		{

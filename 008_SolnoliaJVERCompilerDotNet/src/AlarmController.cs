@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.IO;
 using Solnolia.Common.Components.Conversion;
-using Solnolia.Common.Singletons.DataStorage; // TagMgr
 
 namespace Solnolia.JVERCompilerDotNet
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Solnolia.JVWorkspace.Model;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.Common.Components.Xml;
 using Solnolia.JVERCompilerDotNet.Utils;

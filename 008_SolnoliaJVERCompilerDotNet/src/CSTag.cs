@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Solnolia.Common.Components.Xml;
-using Solnolia.Common.DataTypes.TagMgr;
 using System.Text.RegularExpressions;
 using Solnolia.Common.Components.Conversion;
 using System.IO;

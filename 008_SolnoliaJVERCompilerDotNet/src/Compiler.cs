@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Solnolia.Macros;
 using System.IO;
 using Solnolia.JVERCompilerDotNet.Utils;
 using System.Xml;
@@ -71,7 +70,7 @@ namespace Solnolia.JVERCompilerDotNet
         public void WriteBuildInfo(string sText)
         {
             if (JverCompiler == null || IsMacroCompiling) return;
-            JverCompiler.JvsCallback.LogInfo(LogInfoType.Normal, sText, -1);
+            JverCompiler.JvsCallback.LogInfo(LogInfoType.InfoNormal, sText, -1);
         }
         #endregion
         #region QueryInfo

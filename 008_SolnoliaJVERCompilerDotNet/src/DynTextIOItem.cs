@@ -33,7 +33,7 @@ namespace Solnolia.JVERCompilerDotNet
             m_nRID = nRID;
             m_parent = parent;
             m_Tag = tag;
-            TargetPropertyJVER = DynamicTargetProperty.Unknown;
+            TargetPropertyJVER = DynamicTargetProperty.Default;
 
             m_Range = new Range();
             m_Factor = new DynValue(this, "1.0", m_parent);
@@ -149,7 +149,7 @@ namespace Solnolia.JVERCompilerDotNet
             {
                 if ((TargetPropertyJVER == DynamicTargetProperty.ButtonSubMenu) || (TargetPropertyJVER == DynamicTargetProperty.ButtonSubMenu2))
                 {
-                    if (button.ButtonType != ButtonType.Menu)
+                    if (button.ButtonType != ButtonType.StateButton)
                     {
                         EnumType<DynamicTargetProperty> e = new EnumType<DynamicTargetProperty>(TargetPropertyJVER);
                         WarningLogger.Log(1011, m_parent.RID, e.Description);

@@ -7,7 +7,6 @@ using System.Drawing;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.Common.Components.Xml;
 using Solnolia.JVERCompilerDotNet.Utils;
-using Solnolia.JVERCompilerDotNet.Managers;
 
 namespace Solnolia.JVERCompilerDotNet
 {

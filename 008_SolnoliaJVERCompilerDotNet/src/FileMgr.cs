@@ -134,7 +134,7 @@ namespace Solnolia.JVERCompilerDotNet
 		// VerifyFiles
 		//
 		////////////////////////////////////////////////////////////////////////////////////
-		public void VerifyFiles(List<int> listRID, Singletons.Object parent)
+		public void VerifyFiles(List<int> listRID, Object parent)
 		{
 			foreach (int nRID in listRID)
 			{

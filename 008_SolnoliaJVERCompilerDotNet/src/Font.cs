@@ -6,7 +6,6 @@ using Solnolia.Common.Components.Xml;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.JVERCompilerDotNet.Utils;
 using Solnolia.JVERCompilerDotNet.Singletons;
-using Solnolia.JVERCompilerDotNet.Managers;
 
 using Solnolia.JVERCompilerDotNet.Singletons.ISODeviceMgr;
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Xml;
 using Solnolia.Common.Components.Xml;
-using Solnolia.Common.Components.Message;
 using Solnolia.JVERCompilerDotNet.Singletons;
 using Solnolia.JVERCompilerDotNet.Utils;
 using Solnolia.JVERCompilerDotNet.Events;

@@ -75,7 +75,7 @@ namespace Solnolia.JVERCompilerDotNet
 
 		public void Save(StreamWriter writer)
 		{
-			ObjectWriter obj = new ObjectWriter(writer, ObjectType.Font, m_nRID, 2);
+			ObjectWriter obj = new ObjectWriter(writer, ObjectType.FontStyle, m_nRID, 2);
 
 			int nRID = StringMgr.GetRID(FaceName, 0);
 			writer.Write(nRID);

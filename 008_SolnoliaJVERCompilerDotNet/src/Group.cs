@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Text.RegularExpressions;
 using Solnolia.Common.Components.Xml;
-using Solnolia.Common.Components.Message;
 using Solnolia.JVERCompilerDotNet.Singletons;
 using Solnolia.JVERCompilerDotNet.Utils;
 using Solnolia.JVERCompilerDotNet.Events;
@@ -76,7 +75,7 @@ namespace Solnolia.JVERCompilerDotNet
 				
 				Object proxy = ObjectCompiler.m_This.GetObjectByID(nRID);
 
-				if(proxy != null && proxy.Type == ObjectType.PROXY && proxy.IsValid)
+				if(proxy != null && proxy.Type == ObjectType.Proxy && proxy.IsValid)
 				{					
 					m_listProxies.Add(proxy);
 				}

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Text;
 using Solnolia.Common.Components.Xml;
-using Solnolia.Common.Components.Message;
 using Solnolia.JVERCompilerDotNet.Singletons;
 using Solnolia.JVERCompilerDotNet.Utils;
 using Solnolia.JVERCompilerDotNet.Events;

@@ -99,7 +99,7 @@ namespace Solnolia.JVERCompilerDotNet
                 compiler.CancelToken = this.CancelToken;
                 this.CompilerTask = taskFactory.StartNew(compiler.StartCompiling, this.CancelToken.Token);
             }
-            this.CompilerTask.ContinueWith(HandleCompileResult, this.CancelToken.Token);
+            this.CompilerTask.ContinueWith(HandleCompileResult);
         }
 
         public string GetMacroExternVars(Guid guidProject, string sXmlMacroDocContent)
@@ -142,11 +142,11 @@ namespace Solnolia.JVERCompilerDotNet
 
             if (compilerTask.IsCanceled)
             {
-                this.JvsCallback.LogInfo(LogInfoType.Aborted, "", 0);
+                this.JvsCallback.LogInfo(LogInfoType.InfoAbortion, "", 0);
             }
             else if (!compilerTask.IsFaulted && compilerTask.IsCompleted)
             {
-                this.JvsCallback.LogInfo(LogInfoType.Finished, "", 0);
+                this.JvsCallback.LogInfo(LogInfoType.InfoFinished, "", 0);
             }
 
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Diagnostics;
 using Solnolia.Common.Components.Xml;
-using Solnolia.Common.Components.Message;
 using Solnolia.JVERCompilerDotNet.Singletons;
 using Solnolia.JVERCompilerDotNet.Utils;
 using Solnolia.JVERCompilerDotNet.Events;
@@ -172,7 +171,7 @@ namespace Solnolia.JVERCompilerDotNet
 					continue;
 				}
 
-				if(proxy.ReferencedObject.Type == ObjectType.SOFTKEYMASK)
+				if(proxy.ReferencedObject.Type == ObjectType.SoftKeyMask)
 				{
 					nCountSoftKeyMask ++;
 					if(nCountSoftKeyMask > 1) //only one softkeymask allowed

@@ -6,8 +6,6 @@ using System.Diagnostics;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.Common.Components.Xml;
-using Solnolia.Common.Components.Validation;
-using Solnolia.Common.Singletons.DataStorage;
 using Solnolia.JVERCompilerDotNet.Singletons;
 using Solnolia.JVERCompilerDotNet.Events;
 using Solnolia.JVERCompilerDotNet.Utils;
@@ -137,14 +135,15 @@ namespace Solnolia.JVERCompilerDotNet
             switch (m_Type)
             {
                 case ObjectType.StatusBar:
-                case ObjectType.Page:
+                case ObjectType.DataMask:
                 case ObjectType.LineStyle:
                 case ObjectType.FillStyle:
                 case ObjectType.FontStyle:
                 case ObjectType.Function:
-                case ObjectType.Variable:
+                case ObjectType.NumberVariable:
+                case ObjectType.StringVariable:
                 case ObjectType.Timer:
-                case ObjectType.Alarm:
+                case ObjectType.AlarmMask:
                 case ObjectType.Recipe:
                     // these object types have no visible property
                     break;
@@ -242,7 +241,7 @@ namespace Solnolia.JVERCompilerDotNet
             m_dictReferencedTags[tag.RID] = tag;
             if (bAddToActiveTagList == true)
             {
-                if (tag.State != CSTagState.Const)
+                if (tag.State != CSTag.ActiveState.False)
                 {
                     m_dictActiveTags[tag.RID] = tag;
                 }

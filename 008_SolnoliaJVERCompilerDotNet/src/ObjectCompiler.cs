@@ -335,7 +335,7 @@ namespace Solnolia.JVERCompilerDotNet
 				LoadObject(nRID, node);
 
 				string sClass = XmlUtils.GetXmlNodeAttribute(node, "Class");
-				if (JVConvert.GetTypeFromClass(sClass) == ObjectType.MACRO)
+				if (JVConvert.GetTypeFromClass(sClass) == ObjectType.Macro)
 				{
 					Macro macro = new Macro(this, node);
 					if (macro.IsValid)
@@ -361,7 +361,7 @@ namespace Solnolia.JVERCompilerDotNet
 			switch (JVConvert.GetTypeFromClass(sClass))
 			{
 				// Screen
-			case ObjectType.JV_OBJ_WORKING_SET:
+			case ObjectType.WorkingSet:
 				{
 					// 检查：如果已经存在了就需要报错  !!!
 					if (m_WorkingSet != null)
@@ -381,7 +381,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.JV_OBJ_DATA_MASK:
+			case ObjectType.DataMask:
 				{
 					Mask mask = new Mask(node);
 					if (mask.IsValid)
@@ -394,7 +394,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.JV_OBJ_SOFT_KEY_MASK:
+			case ObjectType.SoftKeyMask:
 				{
 					SoftKeyMask softkeymask = new SoftKeyMask(node);
 					if (softkeymask.IsValid)
@@ -407,7 +407,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.MACRO:
+			case ObjectType.Macro:
 				{
 					Macro macro = new Macro(this, node);
 					if (macro.IsValid)
@@ -421,7 +421,7 @@ namespace Solnolia.JVERCompilerDotNet
 				break;
 
 				// Resource
-			case ObjectType.JV_OBJ_LINE_ATTRIBUTES:
+			case ObjectType.LineStyle:
 				LineStyle lineStyle = new LineStyle(node);
 				if (lineStyle.IsValid)
 				{
@@ -432,7 +432,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.JV_OBJ_FILL_ATTRIBUTES:
+			case ObjectType.FillStyle:
 				FillStyle fillStyle = new FillStyle(node);
 				if (fillStyle.IsValid)
 				{
@@ -443,7 +443,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.JV_OBJ_FONT_ATTRIBUTES:
+			case ObjectType.FontStyle:
 				Font font = new Font(node);
 				if (font.IsValid)
 				{
@@ -455,7 +455,7 @@ namespace Solnolia.JVERCompilerDotNet
 				break;
 
 				// Output Control
-			case ObjectType.JV_OBJ_GRID:
+			case ObjectType.Grid:
 				GridObject gridobject = new GridObject(node);
 				if (gridobject.IsValid)
 				{
@@ -466,7 +466,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.JV_OBJ_OUTPUT_GRAPH_XY:
+			case ObjectType.XYGraph:
 				XYGraph xygraph = new XYGraph(node);
 				if (xygraph.IsValid)
 				{
@@ -478,7 +478,7 @@ namespace Solnolia.JVERCompilerDotNet
 				break;
 
 				// Shape
-			case ObjectType.JV_OBJ_OUTPUT_LINE:
+			case ObjectType.Line:
 				Line line = new Line(node);
 				if (line.IsValid)
 				{
@@ -488,7 +488,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = line;
 				}
 				break;
-			case ObjectType.JV_OBJ_RECTANGLE:
+			case ObjectType.Rectangle:
 				Rectangle rectangle = new Rectangle(node);
 				if (rectangle.IsValid)
 				{
@@ -498,7 +498,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = rectangle;
 				}
 				break;
-			case ObjectType.JV_OBJ_OUTPUT_POLYGON:
+			case ObjectType.Polygon:
 				Polygon polygon = new Polygon(node);
 				if (polygon.IsValid)
 				{
@@ -508,7 +508,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = polygon;
 				}
 				break;
-			case ObjectType.JV_OBJ_ELLIPSE:
+			case ObjectType.Ellipse:
 				Ellipse ellipse = new Ellipse(node);
 				if (ellipse.IsValid)
 				{
@@ -519,7 +519,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.JV_OBJ_ARCHED_BAR_GRAPH:
+			case ObjectType.Arc:
 				Arc arc = new Arc(node);
 				if (arc.IsValid)
 				{
@@ -531,7 +531,7 @@ namespace Solnolia.JVERCompilerDotNet
 				break;
 
 				// TouchButtons
-			case ObjectType.JV_OBJ_BUTTON:
+			case ObjectType.Button:
 				Button button = new Button(node);
 				if (button.IsValid)
 				{
@@ -541,7 +541,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = button;
 				}
 				break;
-			case ObjectType.JV_OBJ_INPUT_STRING :
+			case ObjectType.Text :
 				Text text = new Text(node);
 				if (text.IsValid)
 				{
@@ -551,7 +551,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = text;
 				}
 				break;
-			case ObjectType.JV_OBJ_INPUT_NUMBER:
+			case ObjectType.Edit:
 				Edit edit = new Edit(node);
 				if (edit.IsValid)
 				{
@@ -561,7 +561,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = edit;
 				}
 				break;
-			case ObjectType.JV_OBJ_INPUT_BOOLEAN:
+			case ObjectType.CheckBox:
 				Checkbox checkbox = new Checkbox(node);
 				if (checkbox.IsValid)
 				{
@@ -573,7 +573,7 @@ namespace Solnolia.JVERCompilerDotNet
 				break;
 
 
-			case ObjectType.JV_OBJ_INPUT_LIST:
+			case ObjectType.ListBox:
 				Listbox listbox = new Listbox(node);
 				if (listbox.IsValid)
 				{
@@ -583,7 +583,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = listbox;
 				}
 				break;
-			case ObjectType.JV_OBJ_INPUT_SELECT_STRING:
+			case ObjectType.ComboBox:
 				Combobox combobox = new Combobox(node);
 				if (combobox.IsValid)
 				{
@@ -593,7 +593,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = combobox;
 				}
 				break;
-			case ObjectType.JV_OBJ_OUTPUT_PICTURE_GRAPHIC:
+			case ObjectType.Image:
 				Image image = new Image(node);
 				if (image.IsValid)
 				{
@@ -603,7 +603,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = image;
 				}
 				break;
-			case ObjectType.JV_OBJ_CONTAINER:
+			case ObjectType.Frame:
 				Frame frame = new Frame(node);
 				if (frame.IsValid)
 				{
@@ -613,7 +613,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = frame;
 				}
 				break;
-			case ObjectType.JV_OBJ_OUTPUT_NUMBER:
+			case ObjectType.Meter:
 				Meter meter = new Meter(node);
 				if (meter.IsValid)
 				{
@@ -623,7 +623,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = meter;
 				}
 				break;
-			case ObjectType.JV_OBJ_ANALOG_METER:
+			case ObjectType.MeterEx:
 				MeterEx meterex = new MeterEx(node);
 				if (meterex.IsValid)
 				{
@@ -633,7 +633,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = meterex;
 				}
 				break;
-			case ObjectType.JV_OBJ_OBJECT_POINTER:
+			case ObjectType.Pointer:
 				Pointer pointer = new Pointer(node);
 				if (pointer.IsValid)
 				{
@@ -643,7 +643,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = pointer;
 				}
 				break;
-			case ObjectType.JV_OBJ_AUXILIARY_CONTAINER:
+			case ObjectType.Container:
 				Group group = new Group(node);
 				if (group.IsValid)
 				{
@@ -653,7 +653,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = group;
 				}
 				break;
-			case ObjectType.JV_OBJ_PROXY:
+			case ObjectType.Proxy:
 				Proxy proxy = new Proxy(node);
 				if (proxy.IsValid)
 				{
@@ -665,7 +665,7 @@ namespace Solnolia.JVERCompilerDotNet
 				break;
 
 				// Variables
-			case ObjectType.JV_OBJ_NUMBER_VARIABLE:
+			case ObjectType.NumberVariable:
 				NumberVariable number = new NumberVariable(node);
 				if (number.IsValid)
 				{
@@ -675,7 +675,7 @@ namespace Solnolia.JVERCompilerDotNet
 					obj = number;
 				}
 				break;
-			case ObjectType.JV_OBJ_STRING_VARIABLE:
+			case ObjectType.StringVariable:
 				StringVariable stringvariable = new StringVariable(node);
 				if (stringvariable.IsValid)
 				{
@@ -686,7 +686,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.JV_OBJ_ALARM:
+			case ObjectType.AlarmControl:
 				AlarmControl alarm = new AlarmControl(node);
 				if (alarm.IsValid)
 				{
@@ -697,7 +697,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.JV_OBJ_VIDEO:
+			case ObjectType.VideoControl:
 				VideoControl video = new VideoControl(node);
 				if (video.IsValid)
 				{
@@ -708,7 +708,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.JV_OBJ_SOFT_KEY:
+			case ObjectType.SoftKey:
 				SoftKey softkey = new SoftKey(node);
 				if (softkey.IsValid)
 				{
@@ -719,7 +719,7 @@ namespace Solnolia.JVERCompilerDotNet
 				}
 				break;
 
-			case ObjectType.JV_OBJ_BUTTON_CONTAINER:
+			case ObjectType.ContainerButton:
 				ContainerButton containerbutton = new ContainerButton(node);
 				if (containerbutton.IsValid)
 				{

@@ -271,7 +271,7 @@ namespace Solnolia.JVERCompilerDotNet
 
         static public bool IsDynIOWriteEnabled(Object control, DynamicTargetProperty targetProperty)
         {
-            if (targetProperty == DynamicTargetProperty.Unknown)
+            if (targetProperty == DynamicTargetProperty.Default)
             {
                 targetProperty = GetDefaultDynIOTargetProp(control);
             }
@@ -293,7 +293,7 @@ namespace Solnolia.JVERCompilerDotNet
             var platformTemplate = JVPlatformMgr.GetPlatformTemplate(platformType);
             if (platformTemplate == null)
             {
-                return DynamicTargetProperty.Unknown;
+                return DynamicTargetProperty.Default;
             }
 
             return platformTemplate.GetDefaultDynIOTargetProp(sType);
@@ -381,15 +381,15 @@ namespace Solnolia.JVERCompilerDotNet
                     return "Button";
                 case ObjectType.Edit:
                     return "Edit";
-                case ObjectType.Checkbox:
+                case ObjectType.CheckBox:
                     return "Checkbox";
-                case ObjectType.Listbox:
+                case ObjectType.ListBox:
                     return "Listbox";
-                case ObjectType.Combobox:
+                case ObjectType.ComboBox:
                     return "Combobox";
-                case ObjectType.OptionButton:
+                case ObjectType.RadioButton:
                     return "OptionButton";
-                case ObjectType.Group:
+                case ObjectType.Container:
                     return "Group";
                 case ObjectType.Frame:
                     return "Frame";
@@ -411,7 +411,7 @@ namespace Solnolia.JVERCompilerDotNet
                     return "FontStyle";
                 case ObjectType.Macro:
                     return "Macro";
-                case ObjectType.Document:
+                case ObjectType.WorkingSet:
                     return "Document";
                 default:
                     return "Unknown";

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Xml;
 using Solnolia.Common.Components.Xml;
-using Solnolia.Common.Components.Message;
 using Solnolia.JVERCompilerDotNet.Singletons;
 using Solnolia.JVERCompilerDotNet.Utils;
 using Solnolia.JVERCompilerDotNet.Events;
@@ -46,7 +45,7 @@ namespace Solnolia.JVERCompilerDotNet
 				
 					Object proxy = ObjectCompiler.m_This.GetObjectByID(nRID);
 
-					if(proxy != null && proxy.Type == ObjectType.PROXY && proxy.IsValid)
+					if(proxy != null && proxy.Type == ObjectType.Proxy && proxy.IsValid)
 						return ((Proxy)proxy).ReferencedObject.RID;				
 				}
 

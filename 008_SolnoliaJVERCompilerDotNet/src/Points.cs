@@ -34,7 +34,7 @@ namespace Solnolia.JVERCompilerDotNet
 			}
 		}
 
-		public void Save(System.IO.StreamWriter writer)
+		public void Save(StreamWriter writer)
 		{
 			CollectionWriter coll = new CollectionWriter(writer);
 			coll.WritePoints(m_listPoints);

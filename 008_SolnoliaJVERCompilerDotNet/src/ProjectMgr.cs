@@ -298,7 +298,7 @@ namespace Solnolia.JVERCompilerDotNet
             get
             {
                 var fi = new FileInfo(m_strProjectFile);
-                return fi.DirectoryName + "/Output";
+                return fi.DirectoryName + "/output";
             }
         }
 
@@ -608,8 +608,8 @@ namespace Solnolia.JVERCompilerDotNet
                         {
                             switch (JVConvert.toInt(attr.Value, -1))
                             {
-                                case (int) LEDSourceType.LED_SourceType_Defaut:
-                                case (int) LEDSourceType.LED_SourceType_Visu:
+                                case (int) Solnolia.Common.DataTypes.Properties.LEDWriteAccessType.eBoth:
+                                case (int) Solnolia.Common.DataTypes.Properties.LEDWriteAccessType.eVisualisation:
                                     isEnabled = true;
                                     break;
 
@@ -715,12 +715,12 @@ namespace Solnolia.JVERCompilerDotNet
 
         public void CreateSTXInterface()
         {
-            StreamWriter writer = null;
+            System.IO.StreamWriter writer = null;
             try
             {
                 if (File.Exists(STXInterfaceFile)) File.Delete(STXInterfaceFile);
 
-                writer = new StreamWriter(STXInterfaceFile);
+                writer = new System.IO.StreamWriter(STXInterfaceFile);
             }
             catch
             {
@@ -761,7 +761,7 @@ namespace Solnolia.JVERCompilerDotNet
             var dictNamesOnObjects = new Dictionary<string, Object>();
             foreach (Object obj in aListObjects)
             {
-                if (obj.Type == ObjectType.alarmlist) continue; // Do not append alarmlist objecs
+                if (obj.Type == ObjectType.AlarmControl) continue; // Do not append alarmlist objecs
                 if (obj is AlarmDialogControl) continue;
 
                 string strSafeToken;
@@ -893,7 +893,7 @@ namespace Solnolia.JVERCompilerDotNet
             }
             else
             {
-                CompilerUtils.StxConformTokenString.Build(o.Name, out safeName);
+                StxConformTokenString.Build(o.Name, out safeName);
                 if (o.Name != safeName)
                 {
                     WarningLogger.Log(1041, o.RID, 

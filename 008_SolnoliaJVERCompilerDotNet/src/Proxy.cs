@@ -3,7 +3,6 @@ using System.IO;
 using System.Xml;
 using System.Text.RegularExpressions;
 using Solnolia.Common.Components.Xml;
-using Solnolia.Common.Components.Message;
 using Solnolia.JVERCompilerDotNet.Singletons;
 using Solnolia.JVERCompilerDotNet.Utils;
 using Solnolia.JVERCompilerDotNet.Events;
@@ -30,7 +29,7 @@ namespace Solnolia.JVERCompilerDotNet
 
 		public Proxy(Object parent, XmlNode node)
 		{
-			m_Type = ObjectType.PROXY;
+			m_Type = ObjectType.Proxy;
 
 			if(parent == null)
 			{

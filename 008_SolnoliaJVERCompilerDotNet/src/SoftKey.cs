@@ -7,7 +7,6 @@ using System.IO;
 using Solnolia.Common.Components.Xml;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.Common.Components.FileUtils;
-using Solnolia.Common.DataTypes.Error;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.JVERCompilerDotNet.Singletons;
 using Solnolia.JVERCompilerDotNet.Utils;

@@ -5,7 +5,6 @@ using System.Xml;
 using Solnolia.Common.Components.Xml;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.JVERCompilerDotNet.Utils;
-using Solnolia.JVERCompilerDotNet.Managers;
 using Solnolia.JVERCompilerDotNet.Singletons;
 
 using Solnolia.JVERCompilerDotNet.Singletons.ISODeviceMgr;

@@ -47,7 +47,7 @@ namespace Solnolia.JVERCompilerDotNet
 
         public override bool IsValid
         {
-            get { return this.Type != ObjectType.undefined && RID > -1; }
+            get { return this.Type != ObjectType.Unknown && RID > -1; }
         }
 
 		public void Create()
@@ -122,7 +122,7 @@ namespace Solnolia.JVERCompilerDotNet
 				Proxy proxy = m_listProxies[i] as Proxy;
 				if (proxy == null)
 					continue;
-				if (proxy.ReferencedObject.Type == ObjectType.Controller)
+				if (proxy.ReferencedObject.Type == ObjectType.Frame)
 				{
 					++nControllerCount;
 					if (nControllerCount > 1)

@@ -245,6 +245,14 @@ namespace Solnolia.JVERCompilerDotNet
 			Tag = 4,
 			OPVariable = 5
 	} ;
+
+	/// <summary>
+	/// Event IDs of the compiler's trace output
+	/// </summary>
+	public enum TraceCategory
+	{
+		EventCompile = 1
+	} ;
     #endregion
 
 

@@ -1,14 +1,11 @@
 namespace Solnolia.JVERCompilerDotNet.Events
 {
     using System.Collections.Generic;
-    using System.IO;
     using System.Windows.Forms;
     using System.Xml;
 
     using Common.Components.Conversion;
     using Common.Components.Xml;
-    using JVERCompilerDotNet.Components;
-    using JVERCompilerDotNet.Io;
     using JVERCompilerDotNet.Macros;
     using JVERCompilerDotNet.Singletons;
     using JVERCompilerDotNet.Utils;

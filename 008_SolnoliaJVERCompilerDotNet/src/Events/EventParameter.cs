@@ -4,7 +4,6 @@ using System.IO;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.Components.Conversion;
 using Solnolia.Common.Components.Xml;
-using Solnolia.Common.Singletons.DataStorage;
 using Solnolia.JVERCompilerDotNet.Singletons;
 using Solnolia.JVERCompilerDotNet.Utils;
 

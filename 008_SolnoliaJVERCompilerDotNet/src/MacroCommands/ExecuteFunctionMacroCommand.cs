@@ -48,8 +48,8 @@ namespace Solnolia.JVERCompilerDotNet.MacroCommands
             }
 
             var localsAndTagsMatches = LocalOrTagReplacer.Matches(sFunction);
-            Group localCollectionGroup = null;
-            Group tagCollectionGroup = null;
+            System.Text.RegularExpressions.Group localCollectionGroup = null;
+            System.Text.RegularExpressions.Group tagCollectionGroup = null;
 
             int nIndex = -1;
             var sb = new StringBuilder(sFunction);

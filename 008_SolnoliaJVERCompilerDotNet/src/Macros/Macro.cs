@@ -3,8 +3,6 @@ using System.Xml;
 using System.IO;
 using System.Diagnostics;
 using System.Collections.Generic;
-using JVDotNetApplications.AppBase;
-using Solnolia.Common.Utilities.BIDI;
 using Solnolia.JVERCompilerDotNet.Singletons;
 
 namespace Solnolia.JVERCompilerDotNet.Macros

@@ -237,13 +237,14 @@ namespace Solnolia.JVERCompilerDotNet.Macros
             return isValid;
         }
 
-		public void AddParam(string sParam, ValueType type, bool bCanBeIndirect)
+		public MacroCommandParam AddParam(string sParam, ValueType type, bool bCanBeIndirect)
 		{
 			MacroCommandParam param = new MacroCommandParam(this);
 			param.Name = sParam;
 			param.Type = type;
             param.CanBeIndirect = bCanBeIndirect;
 			m_listParam.Add(param);
+			return param;
 		}
 
 		public MacroCommandParam GetParam(int nIndex)
@@ -313,7 +314,7 @@ namespace Solnolia.JVERCompilerDotNet.Macros
 			}
 		}
 
-		public void Save(System.IO.StreamWriter writer)
+		public void Save(StreamWriter writer)
 		{
 			Utils.ObjectWriter objWriter = new Utils.ObjectWriter(writer,
 				ItemType.MacroCmd,

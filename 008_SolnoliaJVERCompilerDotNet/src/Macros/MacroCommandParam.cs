@@ -4,9 +4,6 @@ using System.Diagnostics;
 using System.IO;
 
 using Solnolia.Common.Components.Conversion;
-using Solnolia.Common.Events;
-using Solnolia.Common.Exceptions;
-using Solnolia.Common.Tasks;
 
 using Solnolia.JVERCompilerDotNet.Utils;
 using Solnolia.JVERCompilerDotNet.Singletons;
@@ -216,7 +213,7 @@ namespace Solnolia.JVERCompilerDotNet.Macros
                     {
                         int rid = -1;
 
-                        if (JVConvert.IsOPVarIdentifier(m_sValue, ref rid))
+                        if (JVConvert.IsOPVarIdentifier(m_sValue, out rid))
                         {
                             m_Type = ValueType.OPVariable;
                             m_Value.intValue = rid;

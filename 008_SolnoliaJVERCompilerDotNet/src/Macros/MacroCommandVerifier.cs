@@ -4,10 +4,6 @@ using System.Security.Permissions;
 using System.Collections.Generic;
 using Solnolia.JVERCompilerDotNet.Macros;
 using Solnolia.JVERCompilerDotNet.Singletons;
-using Solnolia.JVERCompilerDotNet.Localization;
-using Solnolia.JVERCompilerDotNet.Singletons.TagMgr;
-using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.TagDll;
-using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.DataType;
 
 namespace Solnolia.JVERCompilerDotNet.Macros
 {

@@ -4,8 +4,54 @@ using System.Diagnostics;
 
 namespace Solnolia.JVERCompilerDotNet.Singletons
 {
+	/// <summary>Codes of the error texts below, by the names the alarm service compiling uses</summary>
+	public enum ErrorMessage
+	{
+		EventNoValidFilterObjectFound = 3405,
+		EventNoFilterObjectFound = 3406,
+		EventTriggerSameAsSource = 3407,
+		EventTriggerSameAsReset = 3408,
+		EventTriggerMatchsReset = 3409,
+		EventAutoResetWithoutReset = 3410,
+	}
+
+	/// <summary>Codes of the error texts below, by the names the macro commands use</summary>
+	public enum ErrorCode
+	{
+		ValueNotMatchingRegExPattern = 2202,
+		UnknownMacroCommand = 2204,
+		ReservedKeyWord = 2205,
+	}
+
+	/// <summary>Codes of the error and warning texts, by the names the events use</summary>
+	public enum AmErrorState
+	{
+		EventRefuseToMissingMacro = 2001,
+		EventParseFail = 2002,
+	}
+
+	/// <summary>Codes of the error and warning texts, by the names the communication services use</summary>
+	public enum Error
+	{
+		CS_GROUP_HAS_NO_TAGS = 1018,
+		TM_CANNOT_LOAD_HAWW = 2226,
+		CS_UNKNOWN_HARDWARE = 2227,
+		XC_INCLUDE_NOT_EXISTS = 2802,
+		WR_PJ_FILE_WRITE_PROTECTED = 3201,
+		CS_TAG_ALREADY_DEFINED = 3302,
+	}
+
 	public class ErrorLogger
 	{
+		/// <summary>Codes of the error texts below, by the names the dynamics use</summary>
+		public enum JVERError
+		{
+			Unknown = 0,
+			VarObjectNotFound = 1001,
+			RangeMissing = 1007,
+			CellMissing = 1010,
+		}
+
 		private static Dictionary<int, string>			m_dictErrorItems = new Dictionary<int,string>()
 		{
 			#region ErrorState TexteArray
@@ -205,6 +251,15 @@ namespace Solnolia.JVERCompilerDotNet.Singletons
 				InternalLog(nError, GetMessage(nError, paramList));
 			}
 		}
+		public static void Log(Enum code, params object[] paramList)
+		{
+			Log(Convert.ToInt32(code), paramList);
+		}
+
+		public static void Log(Enum code, int nObjectID, params object[] paramList)
+		{
+			Log(Convert.ToInt32(code), nObjectID, paramList);
+		}
 		////////////////////////////////////////////////////////////////////////////////////
 		// GetMessage
 		//
@@ -242,7 +297,7 @@ namespace Solnolia.JVERCompilerDotNet.Singletons
 			}
 			m_listHistory.Add(sEntry + "|" + nObjectID);
 
-			Compiler.This.JverCompiler.JvsCallback.LogInfo(Solnolia.Common.DataTypes.JetViewSystem.LogInfoType.LOG_ERROR, sEntry, nObjectID);
+			Compiler.This.JverCompiler.JvsCallback.LogInfo(Solnolia.Common.DataTypes.JetViewSystem.LogInfoType.InfoError, sEntry, nObjectID);
 			Trace.TraceError("Compiler-Error(" + nError + ") => Object[" + nObjectID + "]: " + sText);
 
 			if (Compiler.This.ProjectMgr != null)
@@ -263,7 +318,7 @@ namespace Solnolia.JVERCompilerDotNet.Singletons
 			}
 			m_listHistory.Add(sEntry + "|-1");
 
-			Compiler.This.JverCompiler.JvsCallback.LogInfo(Solnolia.Common.DataTypes.JetViewSystem.LogInfoType.LOG_ERROR, sEntry, -1);
+			Compiler.This.JverCompiler.JvsCallback.LogInfo(Solnolia.Common.DataTypes.JetViewSystem.LogInfoType.InfoError, sEntry, -1);
 
 			if (Compiler.This.ProjectMgr != null)
 			{

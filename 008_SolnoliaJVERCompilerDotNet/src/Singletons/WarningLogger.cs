@@ -5,8 +5,26 @@ using Solnolia.JVERCompilerDotNet.Macros;
 
 namespace Solnolia.JVERCompilerDotNet.Singletons
 {
+    /// <summary>Codes of the warning texts below, by the names the alarm service compiling uses</summary>
+    public enum WarningMessage
+    {
+        PropNoRID = 1016,
+        EventTagDisabled = 1019,
+        EventTriggerMatchsResetAutoReset = 1021,
+        EventResetSameAsSource = 1022,
+        EventProcessvariableDisabled = 1023,
+    }
+
     public class WarningLogger
     {
+        /// <summary>Codes of the warning texts below, by the names the compiler uses</summary>
+        public enum JVERWarning
+        {
+            UseCurrentIP = 1005,
+            TagParseError = 1012,
+            DynValueEmpty = 1013,
+        }
+
         static Dictionary<int, string> m_dictItems = new Dictionary<int, string>()
         {
             { 0,      "Unknown warning!"},
@@ -78,6 +96,16 @@ namespace Solnolia.JVERCompilerDotNet.Singletons
 			}
 		}
 
+        public static void Log(Enum code, params object[] paramList)
+        {
+            Log(Convert.ToInt32(code), paramList);
+        }
+
+        public static void Log(Enum code, int nObjectID, params object[] paramList)
+        {
+            Log(Convert.ToInt32(code), nObjectID, paramList);
+        }
+
         private static string GetMessage(int warningID, params object[] paramList)
         {
             string format;
@@ -111,7 +139,7 @@ namespace Solnolia.JVERCompilerDotNet.Singletons
 				return;
 			m_listHistory.Add(sEntry);
 
-            Compiler.This.JverCompiler.JvsCallback.LogInfo(LogInfoType.Debug, "Warning(" + nWarning + ") => Object[" + nObjectID + "]: " + sText + "\n", nObjectID);
+            Compiler.This.JverCompiler.JvsCallback.LogInfo(LogInfoType.InfoDebug, "Warning(" + nWarning + ") => Object[" + nObjectID + "]: " + sText + "\n", nObjectID);
 
 			if(Compiler.This.ProjectMgr != null)
 				Compiler.This.ProjectMgr.BuildResultLogger.AddWarning(nWarning, nObjectID, sText);
@@ -130,7 +158,7 @@ namespace Solnolia.JVERCompilerDotNet.Singletons
 				return;
 			m_listHistory.Add(sLogText + "|-1");
 
-            Compiler.This.JverCompiler.JvsCallback.LogInfo(LogInfoType.Warning, sLogText, -1);
+            Compiler.This.JverCompiler.JvsCallback.LogInfo(LogInfoType.InfoWarning, sLogText, -1);
 
 			if(Compiler.This.ProjectMgr != null)
 				Compiler.This.ProjectMgr.BuildResultLogger.AddWarning(nWarning, 0, sText);

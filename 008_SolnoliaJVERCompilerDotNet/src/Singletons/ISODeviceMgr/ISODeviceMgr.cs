@@ -3,7 +3,6 @@ using System.Xml;
 using System.IO;
 using System.Drawing;
 using Solnolia.Common.JetViewSystem.Display;
-using Solnolia.CommonSettings.ISODevice;
 
 namespace Solnolia.JVERCompilerDotNet.Singletons.ISODeviceMgr
 {

@@ -41,5 +41,9 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         LineColorBorder,
         [EnumDescription("unchecked")]
         Unchecked,
+        [EnumDescription("sub menu")]
+        ButtonSubMenu,
+        [EnumDescription("sub menu 2")]
+        ButtonSubMenu2,
     }
 }

@@ -11,5 +11,6 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         InfoError = 3,
         InfoFinished = 4,
         InfoAbortion = 5,
+        InfoDebug = 6,
     }
 }

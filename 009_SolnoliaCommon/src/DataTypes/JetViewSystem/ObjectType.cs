@@ -43,6 +43,12 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         WorkingSet = 70,
         DataMask = 0x47,
         SoftKeyMask = 0x48,
-        AlarmMask = 0x49
+        AlarmMask = 0x49,
+        StatusBar = 0x50,
+        Function = 0x51,
+        Timer = 0x52,
+        Recipe = 0x53,
+        OT_FILE = 0x54,
+        OT_IMAGEFILE = 0x55
     }
 }

@@ -24,7 +24,47 @@ namespace Solnolia.JVManagedComponentsLoader.ERCompilerDotNet
 
         public virtual void WriteBuildInfo(string text)
         {
-            this.LogInfo(LogInfoType.INFO, text, -1);
+            this.LogInfo(LogInfoType.InfoNormal, text, -1);
+        }
+
+        public unsafe void SetPlatform(int platformId)
+        {
+            _pEventsNative->SetPlatform(platformId);
+        }
+
+        public unsafe string QueryInfo(string query)
+        {
+            return _pEventsNative->QueryInfo(query);
+        }
+
+        public unsafe void LogInfo(LogInfoType type, string text, int objectId)
+        {
+            _pEventsNative->LogInfo(type, text, objectId);
+        }
+
+        public unsafe string Base64Decode(string sText)
+        {
+            return _pEventsNative->Base64Decode(sText);
+        }
+
+        public unsafe string GetCommServiceInfo(CallBackInfo info, string data)
+        {
+            return _pEventsNative->GetCommServiceInfo(info, data);
+        }
+
+        public unsafe void SetErrorCount(int errorCount)
+        {
+            _pEventsNative->SetErrorCount(errorCount);
+        }
+
+        public unsafe int FindTransparentColor(string imageFilePath)
+        {
+            return _pEventsNative->FindTransparentColor(imageFilePath);
+        }
+
+        public unsafe string GetCompilerSettings()
+        {
+            return _pEventsNative->GetCompilerSettings();
         }
 
         protected virtual void Dispose(bool p)
