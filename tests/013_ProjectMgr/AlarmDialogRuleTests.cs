@@ -11,6 +11,7 @@ namespace Solnolia.Tests.ProjectMgr
   /// <summary>
   /// The checks of the alarm creator's name and priority dialogs, answered as the user.
   /// </summary>
+  [Collection("GuiThread")]
   public class AlarmDialogRuleTests
   {
     [Fact]
