@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
@@ -55,6 +56,22 @@ namespace Solnolia.Tests.Controls
       return condition();
     }
 
+    private static readonly List<Control> Parents = new List<Control>();
+
+    /// <summary>
+    /// A window of the GUI thread in the IDE's place: no form of its own, alive to the end.
+    /// </summary>
+    public static IntPtr NativeParent()
+    {
+      return Run(() =>
+      {
+        var parent = new Control();
+        parent.CreateControl();
+        Parents.Add(parent);
+        return parent.Handle;
+      });
+    }
+
     public static T Find<T>(Control parent) where T : Control
     {
       return parent as T ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(found => found != null);
@@ -62,16 +79,15 @@ namespace Solnolia.Tests.Controls
   }
 
   /// <summary>
-  /// The tests that use the GUI thread share it; it is disposed after them, as at the program's
-  /// end. (Under Mono the thread's quit message goes to the first thread that used Windows Forms,
-  /// so the wait for the thread runs out; the runner ends it with the test domain.)
+  /// The tests on the program's GUI thread share it; it ends after them, as at the program's end, so
+  /// that its message loop no longer takes the window events of other threads' tests.
   /// </summary>
   [CollectionDefinition("GuiThread")]
   public class GuiThreadCollection : ICollectionFixture<GuiThreadCollection>, IDisposable
   {
     public void Dispose()
     {
-      GuiThread.WaitWhileDispose(TimeSpan.FromSeconds(1));
+      GuiThread.WaitWhileDispose(TimeSpan.FromSeconds(30));
     }
   }
 
