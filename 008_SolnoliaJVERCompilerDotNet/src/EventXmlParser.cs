@@ -290,7 +290,7 @@ namespace Solnolia.JVERCompilerDotNet
                 }
 
                 //Parse NonModal EventListControl
-                if (AlarmService.EventsUsesDialogMode(AlarmServiceConstantValues.DialogMode.NonModal) && AlarmService.NonModalEventList != null)
+                if (AlarmService.EventsUsesDialogMode(AlarmServiceConstantValues.DialogMode.NotModal) && AlarmService.NonModalEventList != null)
                 {
                     AlarmService.NonModalEventList.ObjectPoolId = ++lastUsedObjectId;
                     XmlElement controlElement = AlarmService.NonModalEventList.CreateAlarmControlObjectXml(doc);
@@ -883,7 +883,7 @@ namespace Solnolia.JVERCompilerDotNet
             if (numericValue != null)
             {
                 valueElement.SetAttribute(XmlTypeAttributeName, numericValue.ValueType.ToValueString());
-                if (numericValue.ValueType == ValueType.Boolean)
+                if (numericValue.ValueType == Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.ValueType.Bool)
                 {
                     valueElement.SetAttribute(XmlValueAttributeName, numericValue.Value.ConvertTo<bool>().ToIntegerString());
                 }
