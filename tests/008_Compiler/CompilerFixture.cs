@@ -7,17 +7,17 @@ using Xunit;
 
 namespace Solnolia.Tests.Compiler
 {
-  /// <summary>
-  /// A project "demo" in a workspace of the model, whose files the test writes (a mask Mask1.jvi showing
-  /// a rectangle by default), compiled through the compiler as the IDE joins it: its events object
-  /// connected through 005's wrapper, the platform XML answered from there.
-  /// </summary>
   /// <summary>The tests of the compiler share one program process's host: the IDE's singletons live once.</summary>
   [CollectionDefinition("Compiler")]
   public class CompilerCollection : ICollectionFixture<ProgramHostFixture>
   {
   }
 
+  /// <summary>
+  /// The project "Demo" of a workspace open in the host, whose files the test writes (a mask Mask1.jvi
+  /// showing a rectangle by default), compiled through the compiler as the IDE joins it: its events object
+  /// connected through 005's wrapper, the platform XML answered from there.
+  /// </summary>
   internal sealed class CompilerFixture : IDisposable
   {
     public const string Platform =
@@ -34,16 +34,16 @@ namespace Solnolia.Tests.Compiler
       "<Property Name='Width'><Value>40</Value></Property><Property Name='Height'><Value>20</Value></Property>" +
       "</PropertySheet></Object>";
 
-    private readonly OpenWorkspace _workspace;
+    public readonly OpenWorkspace Workspace;
     public readonly CompilerIde Ide = new CompilerIde { PlatformXml = Platform };
     public readonly Guid Project;
     public readonly string Folder;
 
     /// <summary>The project with the data mask 1000 (Mask1.jvi, showing 3000) and the given objects.</summary>
-    public CompilerFixture(ProgramHost host, string objects = Rectangle, string maskContent = "")
+    public CompilerFixture(ProgramHost host, string objects = Rectangle)
     {
-      _workspace = new OpenWorkspace(host);
-      Project = _workspace.ProjectItem.Guid;
+      Workspace = new OpenWorkspace(host);
+      Project = Workspace.ProjectItem.Guid;
       Folder = Path.GetDirectoryName(Model.Instance.GetPathFromGuid(Project));
       File("Demo.jvp", "<JetView-Project PlatformID='5' StartPage='Mask1.jvi'>" +
                        "<Item NodeName='Visualisation'><Item Path='Mask1.jvi'/></Item></JetView-Project>");
@@ -52,7 +52,7 @@ namespace Solnolia.Tests.Compiler
                        "<Property Name='Path'><Value>Mask1.jvi</Value></Property></PropertySheet></Object>" +
                        objects + "</Objects></JetView-ObjectPool>");
       File("Mask1.jvi", "<JetView-Document><Components><Component Name='Rect'><Objects><Object JVS-ID='3000'/></Objects>" +
-                        "</Component></Components>" + maskContent + "</JetView-Document>");
+                        "</Component></Components></JetView-Document>");
       File("Demo.jvd", "<ISO-Devices><ISO-Device IsActive='1' Name='Display1'><Propertysheet Name='DefaultProperties'>" +
                        "<Propertysheet Name='SoftKeyMaskProperties'>" + Sizes("Mask", 320, 240) + Sizes("Page", 320, 240) +
                        "</Propertysheet></Propertysheet></ISO-Device></ISO-Devices>");
@@ -94,7 +94,7 @@ namespace Solnolia.Tests.Compiler
 
     public void Dispose()
     {
-      _workspace.Dispose();
+      Workspace.Dispose();
     }
   }
 }

@@ -5,6 +5,9 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using Solnolia.Common.DataTypes.JetViewSystem;
+using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService;
+using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService.TreeNodeItems;
+using Solnolia.JVDotNetApplications.ProjectMgr.ValueItems;
 using Solnolia.JVERCompilerDotNet;
 using Solnolia.Tests.ProjectMgr;
 using Xunit;
@@ -118,6 +121,25 @@ namespace Solnolia.Tests.Compiler
         XmlElement error = (XmlElement)results.SelectSingleNode("JVER-Build/Errors/Error");
         Assert.Equal("2001", error.GetAttribute("Nr"));
         Assert.Equal("3000", error.GetAttribute("ObjectID"));
+      }
+    }
+
+    [Fact]
+    public void Job2_an_alarm_trigger_that_is_its_own_source_is_reported_with_its_code()
+    {
+      using (var c = new CompilerFixture(_host))
+      {
+        AlarmServiceFile alarms = c.Workspace.Project.AlarmServiceFile;
+        var category = new CategoryItem(alarms) { Name = "Alarms", Priority = new Priority(1) { Name = "High" } };
+        alarms.Root.InsertChild(category);
+        var overheat = new EventItem(alarms) { Name = "Overheat" };
+        category.InsertChild(overheat);
+        overheat.InsertChild(new TriggerItem(alarms) { Name = "Hot", Source = ValueItem.Create("Int: 5", null), Trigger = ValueItem.Create("Int: 5", null) });
+        c.Build();
+
+        Assert.Contains(c.Ide.Lines, line => line.StartsWith("InfoError -1 Error(3407): Alarmservice - Trigger (Alarms.Overheat.Hot)"));
+        Assert.Equal(1, c.Ide.ErrorCount);
+        Assert.Contains("<SourceValue", c.Text("output/Demo.jas"));
       }
     }
 
