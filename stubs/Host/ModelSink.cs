@@ -2,7 +2,8 @@
  * Stand-in for the IDE (a native program that is not rebuilt here): its side of the workspace model (002).
  * The IDE owns the native object pools and the mask documents: this sink creates, fills and saves them
  * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, shows the active
- * mask in the property grid, and prints every other call, as far as the jobs need.
+ * mask in the property grid, builds a project with the compiler (008), and prints every other call, as far as
+ * the jobs need.
  */
 using System;
 using System.Collections.Generic;
@@ -12,6 +13,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.JetComponentFactory;
+using Solnolia.JVERCompilerDotNet;
 using Solnolia.JVWorkspace;
 
 namespace Solnolia.Host
@@ -20,6 +22,9 @@ namespace Solnolia.Host
   {
     /// <summary>The native pool of each project, as the IDE keeps them.</summary>
     public readonly Dictionary<Guid, NativeObjectPool> Pools = new Dictionary<Guid, NativeObjectPool>();
+
+    /// <summary>The IDE's events object of the compiler.</summary>
+    public readonly CompilerEvents CompilerEvents = new CompilerEvents();
 
     /// <summary>The property grid, once it is docked.</summary>
     public PropertyGridSink Properties;
@@ -140,12 +145,20 @@ namespace Solnolia.Host
       return SetObjectID(guidProject, IntPtr.Zero, newObjectID, out errorMessage);
     }
 
+    /// <summary>Builds the project as the IDE does: its compiler events reach the compiler through 005's wrapper.</summary>
+    public void OnCompile(Guid guidProject, bool rebuild)
+    {
+      Print("OnCompile " + Model.Instance.GetProjectPath(guidProject));
+      CompilerEvents.Ended.Reset();
+      IERCompilerDotNetEventsNative.Connect(CompilerEvents);
+      JverCompiler.Instance.DoExecute(guidProject);
+    }
+
     public void OnProjectModifiedChanged(Guid guidProject, bool bModifiedFlag) { Print("OnProjectModifiedChanged " + bModifiedFlag); }
     public void OnAfterOpenWorkspace(string sWorkspaceFile, bool bForceRefreshViews) { Print("OnAfterOpenWorkspace " + sWorkspaceFile); }
     public void OnAfterCloseWorkspace() { Print("OnAfterCloseWorkspace"); }
     public void OnCreateNewDocument(Guid guidProject, string documentFile) { Print("OnCreateNewDocument " + documentFile); }
     public void OnActiveProjectChanged(Guid guidActiveProject) { Print("OnActiveProjectChanged " + Model.Instance.GetProjectPath(guidActiveProject)); }
-    public virtual void OnCompile(Guid guidProject, bool rebuild) { Print("OnCompile " + Model.Instance.GetProjectPath(guidProject)); }
     public void OnDeploy(Guid guidProject) { Print("OnDeploy"); }
     public void OnImportISOObjectPool(Guid guidProject, string ISOOObjectpoolFullFileName) { Print("OnImportISOObjectPool " + ISOOObjectpoolFullFileName); }
     public bool OnObjectItemCanAddEvents(Guid guidProject, IntPtr objectPointer) { return true; }

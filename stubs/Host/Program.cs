@@ -12,6 +12,7 @@ using Solnolia.Common.JetViewSystem.Display;
 using Solnolia.JVDotNetApplications.DeviceUpdater;
 using Solnolia.JVDotNetApplications.Dialogs.Base;
 using Solnolia.JVDotNetApplications.LibMgrClientConfiguration;
+using Solnolia.JVERCompilerDotNet;
 using Solnolia.JVERProjectConverterDotNet;
 
 namespace Solnolia.Host
@@ -26,6 +27,7 @@ namespace Solnolia.Host
                                               with a workspace, for its active project
   Host.exe update-device                      the device update dialog
   Host.exe library-settings                   the library manager's settings page, saved with OK
+  Host.exe compile <file.jvw>                 build the workspace's active project, its log and error count printed
   Host.exe convert <old.jvp|old.jvw> <folder> convert an old project or workspace into an empty folder";
 
     [STAThread]
@@ -55,6 +57,11 @@ namespace Solnolia.Host
       if (command == "library-settings" && args.Length == 1)
       {
         return LibrarySettings();
+      }
+
+      if (command == "compile" && args.Length == 2)
+      {
+        return Compile(Path.GetFullPath(args[1]));
       }
 
       if (command == "convert" && args.Length == 3)
@@ -129,7 +136,8 @@ namespace Solnolia.Host
 
     /// <summary>
     /// A new workspace with one JVER (PC) project, its display and the masks its platform needs, made as
-    /// the IDE's "new workspace" and "add project" make them; the mask gets a rectangle, as if drawn in it.
+    /// the IDE's "new workspace" and "add project" make them; the mask gets a rectangle, as if drawn in it,
+    /// and is made the start page.
     /// </summary>
     private static int CreateSample(string file)
     {
@@ -147,11 +155,29 @@ namespace Solnolia.Host
       pool.Add("<Object Class=\"CProxy\" ObjectName=\"\" JVS-ID=\"3001\"><PropertySheet Name=\"Proxy\"><Property Name=\"Top\"><Value>20</Value></Property>"
         + "<Property Name=\"Left\"><Value>20</Value></Property></PropertySheet><Objects><Object JVS-ID=\"" + rectangle.Id + "\" /></Objects></Object>",
         pool.Objects.First(o => o.Type == JetComponentFactory.NativeObjectType.ET_MASK));
+      ide.Model.SetActiveMask(project.GetAllMasks()[0]);
       project.IsModified = true;
       bool saved = ide.Model.SaveWorkspace(true, true);
       ide.Close();
       Console.WriteLine(saved ? "created " + file : "could not save " + file);
       return saved ? 0 : 1;
+    }
+
+    /// <summary>
+    /// Opens the workspace and builds its active project as the IDE's build command does; the compiler's log
+    /// and error count are printed.
+    /// </summary>
+    private static int Compile(string workspace)
+    {
+      var ide = new Ide();
+      var events = ide.ModelSink.CompilerEvents;
+      bool built = ide.Open(workspace) && ide.Model.Compile(ide.Model.WorkspaceItem.ActiveProject);
+      while (built && !events.Ended.WaitOne(200) && JverCompiler.Instance.IsRunning())
+      {
+      }
+
+      ide.Close();
+      return built && events.ErrorCount == 0 ? 0 : 1;
     }
 
     /// <summary>Converts as the IDE's "convert into a new folder" does, then prints the converter's counts.</summary>
