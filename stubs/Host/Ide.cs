@@ -1,8 +1,9 @@
 /*
- * Stand-in for the IDE (a native program that is not rebuilt here): one session of it. It hands the
- * native object pool stand-in to the component factory, creates the workspace model, the project manager's
- * singletons and the workspace controller, each with its sink, shows the frame on the program's own GUI thread,
- * docks the loaders' windows and ends it all in order.
+ * Stand-in for the IDE (a native program that is not rebuilt here): one session of it. It sets the
+ * environment up as the visualisation IDE (file watching on), hands the native object pool stand-in to the
+ * component factory, creates the workspace model, the project manager's singletons and the workspace
+ * controller, each with its sink, shows the frame on the program's own GUI thread, docks the loaders'
+ * windows and ends it all in order.
  */
 using System;
 using System.Collections.Generic;
@@ -13,6 +14,7 @@ using Solnolia.Controls.GuiThread;
 using Solnolia.JetComponentFactory;
 using Solnolia.JetComponentFactory.Base;
 using Solnolia.JVDotNetApplications.AlarmService;
+using Solnolia.JVDotNetApplications.CommonUtilities;
 using Solnolia.JVDotNetApplications.JetTagDB;
 using Solnolia.JVDotNetApplications.LibMgrClient;
 using Solnolia.JVDotNetApplications.ProjectMgr;
@@ -37,6 +39,9 @@ namespace Solnolia.Host
 
     public unsafe Ide()
     {
+      var environment = new JVEnvironmentInitialiser();
+      environment.SetAppConfig(AppConfig.JVSRelease);
+      environment.SetEnableFilewatching(true);
       ComponentFactory.CreateJetComponentFactory(NativeComponentFactory.Instance.Native);
       Model.Initialize();
       Model.SetComSink(Marshal.GetIUnknownForObject(ModelSink));
