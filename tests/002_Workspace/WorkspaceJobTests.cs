@@ -137,7 +137,7 @@ namespace Solnolia.Tests.Workspace
         ws.Reload();
         Assert.Equal(new[] { "PLC2" }, Strings(ws.Model.GetControllerNames(project.Guid, false)));
         Assert.Contains("<Property", ws.Model.GetControllerXmlNode(project.Guid, "PLC2"));
-        Assert.Equal(Path.Combine("Jet32", "Jet32STX.xml"), ws.Model.GetControllerServiceID(project.Guid, "PLC2"));
+        Assert.Equal(Path.Combine("Jet32STX", "Jet32STX.xml"), ws.Model.GetControllerServiceID(project.Guid, "PLC2"));
         JVHardwareItem hardware = ws.Model.GetProjectFromGuid(project.Guid).HardwareItem;
         Assert.Equal(new[] { "Display1", "Panel" }, hardware.DisplayListItem.Items.Select(item => item.Name).ToArray());
         Assert.Equal(display.ServiceID_RelativePath, ((JVDisplayItem)hardware.DisplayListItem.Items[1]).ServiceID_RelativePath);

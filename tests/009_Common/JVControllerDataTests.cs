@@ -36,7 +36,7 @@ namespace Solnolia.Tests.Common
       Assert.Equal("Compact controller", loaded.ControllerTypeName);
       Assert.Equal("127.0.0.2", loaded.IP_Address);
       Assert.Equal("5000", loaded.PortSend);
-      Assert.Equal("Jet32" + System.IO.Path.DirectorySeparatorChar + "Jet32STX.xml", loaded.ServiceID_RelativePath);
+      Assert.Equal("Jet32STX" + System.IO.Path.DirectorySeparatorChar + "Jet32STX.xml", loaded.ServiceID_RelativePath);
     }
 
     [Fact]

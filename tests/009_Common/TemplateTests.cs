@@ -41,7 +41,7 @@ namespace Solnolia.Tests.Common
 
       JVCommServiceTemplate service;
       Assert.True(JVCommServiceTemplates.GetCommunicationServiceTemplate(Jet32.JET32INTERFACEDotNet.INTERFACE_ETHERNET, out service));
-      Assert.Equal("Jet32" + System.IO.Path.DirectorySeparatorChar + "Jet32STX.xml", service.RelativeFileName);
+      Assert.Equal("Jet32STX" + System.IO.Path.DirectorySeparatorChar + "Jet32STX.xml", service.RelativeFileName);
       Assert.False(JVCommServiceTemplates.GetCommunicationServiceTemplate(Jet32.JET32INTERFACEDotNet.INTERFACE_SERIAL, out service));
     }
   }

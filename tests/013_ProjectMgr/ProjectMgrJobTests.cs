@@ -37,7 +37,7 @@ namespace Solnolia.Tests.ProjectMgr
     {
       var host = new ProgramHost();
       Assert.True(Solnolia.JetUtilityServer.LibraryManager.LibraryManager.Instance.Initialized.WaitOne(0));
-      Assert.NotNull(JvSingletonHandler.GetDefaultValueMgr());
+      Assert.Equal("127.0.0.1", JvSingletonHandler.GetDefaultValueMgr().TryGetCommServiceTemplateValue(@"Jet32STX\Jet32STX.xml", "IP Address"));
       JvsProjectHandler handler = JvSingletonHandler.GetProjectHandler();
       Assert.True(handler.IsInitialized(5000));
       Assert.False(JvSingletonHandler.IsDemoVersion());

@@ -121,17 +121,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base
 
             public TemplateValueMgr()
             {
-                _ProgrammDirectory             = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+                _ProgrammDirectory             = Solnolia.Common.JetViewSystem.JVSpecialFolder.BinPath; // the program's folder; the process module would be the runtime under Mono
                 _CommServiceTemplateDirectory  = Path.Combine(_ProgrammDirectory, RelativeCommServicesPath);
-                if (_CommServiceTemplateDirectory != null)
-                {
-                    _CommServiceTemplateDirectory = _CommServiceTemplateDirectory.ToLower();
-                }
                 _DisplayTemplateDirectory      = Path.Combine(_ProgrammDirectory, RelativeDisplayTemplatePath);
-                if (_DisplayTemplateDirectory != null)
-                {
-                    _DisplayTemplateDirectory = _DisplayTemplateDirectory.ToLower();
-                }
                 
                 try
                 {
