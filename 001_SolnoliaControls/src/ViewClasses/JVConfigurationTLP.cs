@@ -96,7 +96,7 @@ namespace Solnolia.Controls.ViewClasses
 
         for (int rowNumber = 0; rowNumber < rowCount; rowNumber++)
         {
-            Control control = this.GetControlFromPosition(1, rowNumber);
+            Control control = this.ControlAt(1, rowNumber);
 
             if (null == control)
             {
@@ -130,6 +130,23 @@ namespace Solnolia.Controls.ViewClasses
 
         return listNames.Count;
 
+    }
+
+    /// <summary>
+    /// The control whose laid-out cell covers the position, as GetControlFromPosition gives it on
+    /// Windows; Mono's GetControlFromPosition knows only positions that were set explicitly.
+    /// </summary>
+    private Control ControlAt(int column, int row)
+    {
+      foreach (Control control in this.Controls)
+      {
+        TableLayoutPanelCellPosition position = this.GetPositionFromControl(control);
+        if (position.Row == row && position.Column <= column && column < position.Column + this.GetColumnSpan(control))
+        {
+          return control;
+        }
+      }
+      return null;
     }
 
     public int StartGroupRow(string label, string toolTipDescr, string description = null)
