@@ -97,16 +97,28 @@ namespace Solnolia.Tests.WorkspaceView
     private readonly Form _host;
     private readonly List<WindowFormsLoader> _loaders = new List<WindowFormsLoader>();
 
-    public ViewFixture()
+    public ViewFixture(Solnolia.Common.DataTypes.JetViewSystem.PlatformType platform = Solnolia.Common.DataTypes.JetViewSystem.PlatformType.pfJVER_PC)
     {
       Controller.Initialize();
       Controller.SetComSink(Marshal.GetIUnknownForObject(Sink));
-      Project = Ws.AddProject();
+      Project = Ws.AddProject("Demo", platform);
+      unsafe
+      {
+        Solnolia.JetComponentFactory.Base.ComponentFactory.CreateJetComponentFactory(Solnolia.JetComponentFactory.NativeComponentFactory.Instance.Native);
+      }
+      LoadPool(Project);
       _host = Gui.Run(() => { var form = new Form { Width = 800, Height = 600 }; form.Show(); return form; });
       View = Show<Solnolia.JVWorkspaceView.JVWorkspaceView>(new JVWorkspaceViewLoader());
       Hardware = Show<JVHardwareView>(new JVHardwareViewLoader());
       Controller.UpdateViews(ViewUpdateHint.WorkspaceLoaded);
       Pump();
+    }
+
+    /// <summary>Loads the project's object pool from its .jop file, as the IDE does for each open project.</summary>
+    public void LoadPool(JVProjectItem project)
+    {
+      Solnolia.JetComponentFactory.NativeComponentFactory.Instance.ObjectPoolManager.Load(project.Guid, project.ItemPath, project.GetAllMasks().ToDictionary(mask => mask.Guid, mask => mask.ItemPath));
+      Ws.Model.InitAllProjectMasks(project.Guid);
     }
 
     private T Show<T>(WindowFormsLoader loader) where T : Control

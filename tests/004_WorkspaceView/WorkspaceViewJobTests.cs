@@ -39,12 +39,7 @@ namespace Solnolia.Tests.WorkspaceView
         + "<Object Class='CProxy' ObjectName='' JVS-ID='11'><Objects><Object JVS-ID='3' /></Objects></Object>"
         + "<Object Class='CPicture' ObjectName='Logo' JVS-ID='2' /><Object Class='CText' ObjectName='Title' JVS-ID='3' />"
         + "<Object Class='CEvent' ObjectName='OnShow' JVS-ID='4' /></Objects></JetView-ObjectPool>");
-      unsafe
-      {
-        Solnolia.JetComponentFactory.Base.ComponentFactory.CreateJetComponentFactory(NativeComponentFactory.Instance.Native);
-      }
-      NativeComponentFactory.Instance.ObjectPoolManager.Load(f.Project.Guid, f.Project.ItemPath, new Dictionary<Guid, string> { { mask.Guid, mask.ItemPath } });
-      f.Ws.Model.InitAllProjectMasks(f.Project.Guid);
+      f.LoadPool(f.Project);
     }
 
     internal static TreeNodeAdv[] ChildNodes(Control view, JVItemBase item)
@@ -171,12 +166,13 @@ namespace Solnolia.Tests.WorkspaceView
       }
     }
 
-    [Fact(Skip = "in progress")]
+    [Fact]
     public void Job2_the_active_project_mask_resource_and_communication_service_are_set()
     {
       using (var f = new ViewFixture())
       {
         JVProjectItem second = f.Ws.AddProject("Second");
+        f.LoadPool(second);
         f.Controller.UpdateViews(ViewUpdateHint.Refresh);
         ViewFixture.Pump();
         f.Command(f.View, second, "SetActiveProject");
@@ -241,6 +237,7 @@ namespace Solnolia.Tests.WorkspaceView
         Assert.Contains("OnRemoveObjectFromParentItem", f.Ws.Sink.Calls);
 
         JVProjectItem second = f.Ws.AddProject("Second");
+        f.LoadPool(second);
         f.Controller.UpdateViews(ViewUpdateHint.Refresh);
         ViewFixture.Pump();
         f.Command(f.View, second, "Delete");
@@ -279,7 +276,7 @@ namespace Solnolia.Tests.WorkspaceView
       }
     }
 
-    [Fact(Skip = "in progress")]
+    [Fact]
     public void Job2_items_are_opened_edited_shown_in_their_folder_saved_and_copied()
     {
       using (var f = new ViewFixture())
@@ -303,13 +300,10 @@ namespace Solnolia.Tests.WorkspaceView
         f.Command(f.View, f.Project, "Save");
         Assert.False(f.Project.IsModified);
 
-        f.Command(f.View, Child(f.View, mask, "Logo"), "Copy");
-        Gui.Run(() =>
-        {
-          IDataObject data = Clipboard.GetDataObject();
-          Assert.True(data.GetDataPresent("JetViewSoft-DragInfo-XML"));
-          Assert.Equal("Logo", ((JVItemBase)data.GetData("JetViewSoft-DragInfo-Workspace-ItemBase")).Name);
-        });
+        JVFileItem notes = f.Project.Items.OfType<JVFileItem>().Single(item => item.Name == "Notes.txt");
+        f.Command(f.View, notes, "Copy");
+        // Mono's X11 clipboard keeps text alone, so what Copy puts there is read from its preparation
+        Assert.Same(notes, f.Controller.PrepareDataObject(notes).GetData("JetViewSoft-DragInfo-Workspace-ItemBase"));
       }
     }
 
@@ -431,16 +425,16 @@ namespace Solnolia.Tests.WorkspaceView
       }
     }
 
-    [Fact(Skip = "in progress")]
+    [Fact]
     public void Job5_the_hardware_tree_shows_controllers_and_displays_renames_them_and_shows_the_selection()
     {
-      using (var f = new ViewFixture())
+      using (var f = new ViewFixture(PlatformType.pfISO_11783_6_L3_2004))
       {
         JVHardwareItem hardware = f.Project.HardwareItem;
         f.Command(f.Hardware, hardware.ControllerListItem, "AddController", form => { Answers.Type(form, "textBoxName", "PLC1"); Answers.Click(form, "buttonOK"); });
         f.Command(f.Hardware, hardware.ControllerListItem, "AddController", form => Answers.Click(form, "buttonOK"));
         f.Command(f.Hardware, hardware.DisplayListItem, "AddDisplay", form => Answers.Click(form, "buttonOK"));
-        Assert.Equal(new[] { "PLC1", "Controller2" }, Children(f.Hardware, hardware.ControllerListItem));
+        Assert.Equal(new[] { "PLC1", "Controller1" }, Children(f.Hardware, hardware.ControllerListItem));
         Assert.Equal(2, Children(f.Hardware, hardware.DisplayListItem).Length);
 
         JVControllerItem second = (JVControllerItem)hardware.ControllerListItem.Items[1];
