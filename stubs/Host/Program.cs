@@ -91,20 +91,18 @@ namespace Solnolia.Host
     {
       var ide = new Ide();
       ide.ShowFrame(typeName);
-      if (workspace != null && !ide.Open(workspace))
+      bool opened = workspace == null || ide.Open(workspace);
+      if (opened)
       {
-        ide.OnFrame(ide.Frame.Close);
-        ide.Run();
-        return 1;
+        Guid project = workspace == null ? Guid.Empty : ide.Model.WorkspaceItem.ActiveProject.Guid;
+        ide.CallbackSink.DlgParam = parameter;
+        var loader = new DlgLoader();
+        Console.WriteLine("dialog result: " + ide.ShowDialog(loader, parent => loader.CreateAndShowDotNetDialogWithItemGUID(typeName, parent, project)));
       }
 
-      var project = workspace == null ? null : ide.Model.WorkspaceItem.ActiveProject;
-      ide.CallbackSink.DlgParam = parameter;
-      var loader = new DlgLoader();
-      Console.WriteLine("dialog result: " + ide.ShowDialog(loader, parent => loader.CreateAndShowDotNetDialogWithItemGUID(typeName, parent, project == null ? Guid.Empty : project.Guid)));
       ide.OnFrame(ide.Frame.Close);
       ide.Run();
-      return 0;
+      return opened ? 0 : 1;
     }
 
     private static int UpdateDevice()
