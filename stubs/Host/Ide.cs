@@ -35,7 +35,8 @@ namespace Solnolia.Host
     public readonly JVWorkspaceController Controller = new JVWorkspaceController();
     public Frame Frame;
     private readonly List<IWindowFormsLoader> _loaders = new List<IWindowFormsLoader>();
-    private readonly ManualResetEvent _closed = new ManualResetEvent(false);
+    private readonly ManualResetEvent _closing = new ManualResetEvent(false);
+    private bool _ending;
 
     public unsafe Ide()
     {
@@ -56,7 +57,12 @@ namespace Solnolia.Host
       Frame = GuiThread.Instance.WaitForExecuteRequest(() => new Frame(title));
       GuiThread.Instance.WaitForExecuteRequest(new Action(() =>
       {
-        Frame.FormClosed += (sender, e) => _closed.Set();
+        // The IDE closes its workspace before its windows go: the first close only asks Run to end the session.
+        Frame.FormClosing += (sender, e) =>
+        {
+          e.Cancel = !_ending;
+          _closing.Set();
+        };
         Frame.Show();
       }));
       CallbackSink.WindowHandle = GuiThread.Instance.WaitForExecuteRequest(() => Frame.Handle);
@@ -134,18 +140,27 @@ namespace Solnolia.Host
       GuiThread.Instance.WaitForExecuteRequest(action);
     }
 
-    /// <summary>Waits until the frame is closed, then ends the session.</summary>
+    /// <summary>Waits until the frame is asked to close, then ends the session.</summary>
     public void Run()
     {
-      _closed.WaitOne();
+      _closing.WaitOne();
       Close();
     }
 
-    /// <summary>Disposes the loaders, closes the workspace, then the singletons (with the GUI thread) and the model.</summary>
+    /// <summary>
+    /// Closes the workspace (its views follow), disposes the loaders, closes the frame, then disposes the
+    /// controller, the singletons (with the GUI thread) and the model.
+    /// </summary>
     public void Close()
     {
-      _loaders.ForEach(loader => loader.Dispose());
       Model.CloseWorkspace();
+      _loaders.ForEach(loader => loader.Dispose());
+      if (Frame != null)
+      {
+        _ending = true;
+        OnFrame(Frame.Close);
+      }
+
       Controller.Dispose();
       ProjectMgr.DisposeDotNetSingletons(30000);
       Model.Dispose();
