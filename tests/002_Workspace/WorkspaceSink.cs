@@ -58,7 +58,7 @@ namespace Solnolia.Tests.Workspace
 
     public void GetDragDropInfoXML(Guid guidProject, IntPtr objectPtr, out string dragDropXML, out int bitmapHandle)
     {
-      dragDropXML = string.Empty;
+      dragDropXML = "<DragInfo />";
       bitmapHandle = 0;
     }
 

@@ -27,7 +27,7 @@ namespace Solnolia.Tests.WorkspaceView
   public class WorkspaceViewJobTests
   {
     /// <summary>
-    /// Gives the project an object pool, loaded as the IDE loads it: its mask holds a picture and a
+    /// Gives the project an object pool, loaded as the IDE loads it: its mask holds a window and a
     /// text, each placed by a proxy, and an event.
     /// </summary>
     internal static void LoadObjectPool(ViewFixture f, JVFileItem mask)
@@ -37,7 +37,7 @@ namespace Solnolia.Tests.WorkspaceView
         + "<Objects><Object JVS-ID='10' /><Object JVS-ID='11' /><Object JVS-ID='4' /></Objects></Object>"
         + "<Object Class='CProxy' ObjectName='' JVS-ID='10'><Objects><Object JVS-ID='2' /></Objects></Object>"
         + "<Object Class='CProxy' ObjectName='' JVS-ID='11'><Objects><Object JVS-ID='3' /></Objects></Object>"
-        + "<Object Class='CPicture' ObjectName='Logo' JVS-ID='2' /><Object Class='CText' ObjectName='Title' JVS-ID='3' />"
+        + "<Object Class='CWindow' ObjectName='Logo' JVS-ID='2' /><Object Class='CText' ObjectName='Title' JVS-ID='3' />"
         + "<Object Class='CEvent' ObjectName='OnShow' JVS-ID='4' /></Objects></JetView-ObjectPool>");
       f.LoadPool(f.Project);
     }
@@ -199,7 +199,7 @@ namespace Solnolia.Tests.WorkspaceView
       }
     }
 
-    [Fact(Skip = "in progress")]
+    [Fact]
     public void Job2_files_masks_folders_objects_events_and_projects_are_removed_or_deleted()
     {
       using (var f = new ViewFixture())
@@ -226,6 +226,7 @@ namespace Solnolia.Tests.WorkspaceView
         f.Command(f.View, f.Project.Items.OfType<JVFileItem>().Single(item => item.Name == "Empty"), "Delete");
         Assert.False(Directory.Exists(Path.Combine(f.Project.ProjectPath, "Empty")));
 
+        SaveProject(f);
         f.Command(f.View, start, "Delete");
         Assert.DoesNotContain(start, f.Project.GetAllMasks());
         Assert.Contains("OnRemoveMaskFromPool Start.jvi", f.Ws.Sink.Calls);
@@ -397,7 +398,7 @@ namespace Solnolia.Tests.WorkspaceView
       ViewFixture.Pump();
     }
 
-    [Fact(Skip = "in progress")]
+    [Fact]
     public void Job4_a_file_dragged_to_a_folder_moves_there_on_disk_and_objects_are_reordered()
     {
       using (var f = new ViewFixture())
