@@ -38,7 +38,12 @@ namespace Solnolia.Tests.Workspace
     public void OnProjectModifiedChanged(Guid guidProject, bool bModifiedFlag) { Record("OnProjectModifiedChanged " + bModifiedFlag); }
     public void OnAfterOpenWorkspace(string sWorkspaceFile, bool bForceRefreshViews) { Record("OnAfterOpenWorkspace"); }
     public void OnAfterCloseWorkspace() { Record("OnAfterCloseWorkspace"); }
-    public bool OnCreateNewObjectPool(Guid guidProject) { return Record("OnCreateNewObjectPool"); }
+    /// <summary>The IDE gives a new project an empty object pool (no .jop file yet).</summary>
+    public bool OnCreateNewObjectPool(Guid guidProject)
+    {
+      Solnolia.JetComponentFactory.NativeComponentFactory.Instance.ObjectPoolManager.Load(guidProject, guidProject + ".jvp", null);
+      return Record("OnCreateNewObjectPool");
+    }
     public void OnCreateNewDocument(Guid guidProject, string documentFile) { Record("OnCreateNewDocument " + Path.GetFileName(documentFile)); }
     public bool OnSaveObjectPoolAndMasks(Guid guidProject, bool silent) { return Record("OnSaveObjectPoolAndMasks"); }
     public bool OnActiveMaskChanged(Guid guidProject, Guid guidActiveMask) { return Record("OnActiveMaskChanged " + guidActiveMask); }

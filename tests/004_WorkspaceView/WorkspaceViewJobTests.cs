@@ -172,7 +172,6 @@ namespace Solnolia.Tests.WorkspaceView
       using (var f = new ViewFixture())
       {
         JVProjectItem second = f.Ws.AddProject("Second");
-        f.LoadPool(second);
         f.Controller.UpdateViews(ViewUpdateHint.Refresh);
         ViewFixture.Pump();
         f.Command(f.View, second, "SetActiveProject");
@@ -238,7 +237,6 @@ namespace Solnolia.Tests.WorkspaceView
         Assert.Contains("OnRemoveObjectFromParentItem", f.Ws.Sink.Calls);
 
         JVProjectItem second = f.Ws.AddProject("Second");
-        f.LoadPool(second);
         f.Controller.UpdateViews(ViewUpdateHint.Refresh);
         ViewFixture.Pump();
         f.Command(f.View, second, "Delete");
@@ -486,7 +484,7 @@ namespace Solnolia.Tests.WorkspaceView
       return captions;
     }
 
-    [Fact(Skip = "in progress")]
+    [Fact]
     public void Job6_the_IDE_creates_a_workspace_and_adds_a_new_project_and_an_old_one_converted()
     {
       using (var f = new ViewFixture())
@@ -496,6 +494,7 @@ namespace Solnolia.Tests.WorkspaceView
         string oldProject = Path.Combine(old.Path, "Old.jvp");
         Solnolia.Tests.Converter.ConverterJobTests.WriteOldProject(old.Path);
         Assert.True(f.Controller.CanAddNewProject());
+        int conversionAsked = 0;
         Ide(f.Controller.AddNewProject, form =>
         {
           var addProject = form as Solnolia.JVWorkspaceView.Dialogs.DlgAddProject;
@@ -508,7 +507,8 @@ namespace Solnolia.Tests.WorkspaceView
           }
           else if (Answers.IsMessageBox(form))
           {
-            form.DialogResult = form.Text == "Project Converter" ? DialogResult.No : DialogResult.OK;
+            // the converter first asks to convert (OK), then whether to show its log (No)
+            form.DialogResult = form.Text == "Project Converter" && conversionAsked++ > 0 ? DialogResult.No : DialogResult.OK;
           }
           else
           {
