@@ -95,6 +95,13 @@ namespace Solnolia.Host
       return true;
     }
 
+    /// <summary>Opens a project on its own, as the IDE does when the shell hands it one; the controller has its pool loaded.</summary>
+    public bool ShellOpen(string project)
+    {
+      Controller.ShellOpenProject(project);
+      return Model.WorkspaceItem != null && Model.WorkspaceItem.ActiveProject != null;
+    }
+
     /// <summary>Docks the windows the IDE shows at its start.</summary>
     public void DockWindows()
     {

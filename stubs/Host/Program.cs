@@ -27,7 +27,7 @@ namespace Solnolia.Host
                                               with a workspace, for its active project
   Host.exe update-device                      the device update dialog
   Host.exe library-settings                   the library manager's settings page, saved with OK
-  Host.exe compile <file.jvw>                 build the workspace's active project, its log and error count printed
+  Host.exe compile <project.jvp|file.jvw>     build a project (or the workspace's active one), log and error count printed
   Host.exe convert <old.jvp|old.jvw> <folder> convert an old project or workspace into an empty folder";
 
     [STAThread]
@@ -162,14 +162,15 @@ namespace Solnolia.Host
     }
 
     /// <summary>
-    /// Opens the workspace and builds its active project as the IDE's build command does; the compiler's log
-    /// and error count are printed.
+    /// Opens the project as the IDE does from the shell (or the workspace) and builds its active project as the
+    /// IDE's build command does; the compiler's log and error count are printed.
     /// </summary>
-    private static int Compile(string workspace)
+    private static int Compile(string file)
     {
       var ide = new Ide();
       var events = ide.ModelSink.CompilerEvents;
-      bool built = ide.Open(workspace) && ide.Model.Compile(ide.Model.WorkspaceItem.ActiveProject);
+      bool opened = file.EndsWith(".jvw", StringComparison.OrdinalIgnoreCase) ? ide.Open(file) : ide.ShellOpen(file);
+      bool built = opened && ide.Model.Compile(ide.Model.WorkspaceItem.ActiveProject);
       while (built && !events.Ended.WaitOne(200) && JverCompiler.Instance.IsRunning())
       {
       }
