@@ -99,7 +99,13 @@ namespace Solnolia.Host
     public bool ShellOpen(string project)
     {
       Controller.ShellOpenProject(project);
-      return Model.WorkspaceItem != null && Model.WorkspaceItem.ActiveProject != null;
+      if (Model.WorkspaceItem == null || Model.WorkspaceItem.ActiveProject == null)
+      {
+        Console.WriteLine("cannot open " + project);
+        return false;
+      }
+
+      return true;
     }
 
     /// <summary>Docks the windows the IDE shows at its start.</summary>
