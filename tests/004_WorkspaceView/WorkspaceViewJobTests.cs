@@ -276,7 +276,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job2_items_are_opened_edited_shown_in_their_folder_saved_and_copied()
+    public void Job2_items_are_opened_edited_shown_in_their_folder_saved_shown_in_properties_and_copied()
     {
       using (var f = new ViewFixture())
       using (var opener = new Opener())
@@ -298,6 +298,15 @@ namespace Solnolia.Tests.WorkspaceView
         f.Project.IsModified = true;
         f.Command(f.View, f.Project, "Save");
         Assert.False(f.Project.IsModified);
+
+        File.WriteAllText(Path.Combine(f.Project.ProjectPath, "JVER.xml"), "<JVER><Controller UseThisController='1' IP-Address='10.0.0.1' Interface='4'/><General ShowInvalidNavigation='0'/></JVER>");
+        string location = null;
+        f.Command(f.View, f.Project, "Properties", form =>
+        {
+          location = form.Controls.Find("m_TextBoxLocation", true).Single().Text;
+          form.DialogResult = DialogResult.Cancel;
+        });
+        Assert.Equal(f.Project.ItemPath, location);
 
         JVFileItem notes = f.Project.Items.OfType<JVFileItem>().Single(item => item.Name == "Notes.txt");
         f.Command(f.View, notes, "Copy");
