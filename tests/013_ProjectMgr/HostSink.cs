@@ -5,8 +5,8 @@ using Solnolia.Common.COM;
 namespace Solnolia.Tests.ProjectMgr
 {
   /// <summary>
-  /// The IDE's callback sink as the project manager gets it: records the calls; asks answer as a
-  /// full version with no window and no controller.
+  /// The IDE's callback sink as the project manager gets it: records the calls; asks answer as the
+  /// demo version, as the IDE without a licence, with no window and no controller.
   /// </summary>
   public class HostSink : IJVSCallbackSink
   {
@@ -14,7 +14,7 @@ namespace Solnolia.Tests.ProjectMgr
 
     public IntPtr GetJVSWindowHandle() { return IntPtr.Zero; }
     public int GetProcessID() { return System.Diagnostics.Process.GetCurrentProcess().Id; }
-    public bool IsDemoVersion() { return false; }
+    public bool IsDemoVersion() { return true; }
     public int GetMaxNumberOfObjects() { return int.MaxValue; }
     public ulong GetAvailableStorageSpace(string ip, string directoryPath) { return 0; }
     public bool ExecuteApp(string ip, string appPath, string appParams) { return false; }

@@ -43,7 +43,7 @@ namespace Solnolia.Tests.ProjectMgr
       }
       Model.Initialize();
       Model.SetComSink(Marshal.GetIUnknownForObject(new WorkspaceSink()));
-      ProjectMgr.CreateDotNetSingletons(Marshal.GetIUnknownForObject(Sink), false);
+      ProjectMgr.CreateDotNetSingletons(Marshal.GetIUnknownForObject(Sink), Sink.IsDemoVersion());
     }
 
     public void Dispose()

@@ -40,7 +40,7 @@ namespace Solnolia.Tests.ProjectMgr
       Assert.Equal("127.0.0.1", JvSingletonHandler.GetDefaultValueMgr().TryGetCommServiceTemplateValue(@"Jet32STX\Jet32STX.xml", "IP Address"));
       JvsProjectHandler handler = JvSingletonHandler.GetProjectHandler();
       Assert.True(handler.IsInitialized(5000));
-      Assert.False(JvSingletonHandler.IsDemoVersion());
+      Assert.True(JvSingletonHandler.IsDemoVersion());
 
       string workspaceFile;
       string projectFile;
