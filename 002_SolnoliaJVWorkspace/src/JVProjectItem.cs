@@ -281,15 +281,15 @@ namespace Solnolia.JVWorkspace {
         } else {
           string sItemPath = JVConvert.PathCanonicalize(ProjectPath + element.GetAttribute("Path"));
           if (!string.IsNullOrEmpty(sItemPath)) {
-            sItemPath = sItemPath.ToLower().Replace("\\", "/");
+            sItemPath = sItemPath.Replace("\\", "/");
             WorkspaceItemType itemType = JVTypes.GetFileTypeFromPath(sItemPath);
             if (itemType == WorkspaceItemType.Resource) {
               JVResourceItem rscItem = new JVResourceItem(this, sItemPath, element);
               m_dictItems[sItemPath.ToLower()] = rscItem;
               Items.Add(rscItem);
-              if (sItemPath.Equals(resourceFileName)) {
+              if (sItemPath.ToLower().Equals(resourceFileName)) {
                 m_SystemResource = rscItem;
-              } else if (sItemPath.Equals(projectResourceFileName)) {
+              } else if (sItemPath.ToLower().Equals(projectResourceFileName)) {
                 m_ResourceFile = rscItem;
               }
             } else {

@@ -100,8 +100,12 @@ namespace Solnolia.Tests.Workspace
         Assert.Equal(project.Guid, ws.Model.GetActiveProjectGuid());
         Assert.Contains("OnActiveProjectChanged " + project.Guid, ws.Sink.Calls);
 
+        File.WriteAllText(Path.Combine(folder, "Api.h"), "");
+        ws.Model.AddFile(project, null, Path.Combine(folder, "Api.h"));
+        Assert.True(ws.Model.SaveProject(project.Guid, true, true));
         ws.Reload();
         JVProjectItem loaded = ws.Model.GetProjectFromGuid(project.Guid);
+        Assert.Contains(loaded.Items.OfType<JVFileItem>(), item => item.ItemPath.EndsWith("/Api.h"));
         Assert.Equal(PlatformType.pfJVER_PC, loaded.Platform);
         Assert.Equal(MaskType.WindowMask, loaded.GetAllMasks().Single().MaskType);
         Assert.Equal("Display1", loaded.HardwareItem.DisplayListItem.Items.Single().Name);
