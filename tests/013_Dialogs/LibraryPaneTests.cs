@@ -1,0 +1,170 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Library = Solnolia.JetUtilityServer.LibraryManager.DataClasses.Library;
+using Solnolia.JVDotNetApplications.LibMgrClient;
+using Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses;
+using Solnolia.Tests.Controls;
+using Solnolia.Tests.LibraryManager;
+using Solnolia.Tests.ProjectMgr;
+using Xunit;
+
+namespace Solnolia.Tests.Dialogs
+{
+  /// <summary>
+  /// The library pane as the IDE docks it through LibMgrClientLoader, on 006's test library folder.
+  /// The library manager lives once per process, so these tests run in a program process of their own.
+  /// </summary>
+  [Collection("GuiThread")]
+  public class LibraryPaneTests : IClassFixture<LibraryFolder>
+  {
+    private readonly HostSink m_Sink = new HostSink();
+
+    private static TreeNode[] Nodes(TreeNodeCollection nodes)
+    {
+      return nodes.Cast<TreeNode>().SelectMany(node => new[] { node }.Concat(Nodes(node.Nodes))).ToArray();
+    }
+
+    /// <summary>Runs a command of the pane on the GUI thread and answers the library manager's dialog it opens.</summary>
+    private static void Act(Action command, string dialogClass, Action<Form> answer)
+    {
+      var running = Task.Run(() => Gui.Run(command));
+      LibraryFolder.Answer(dialogClass, answer);
+      Assert.True(running.Wait(TimeSpan.FromSeconds(20)), "the command did not return");
+    }
+
+    private static Action<Form> Name(string name)
+    {
+      return dialog =>
+      {
+        LibraryFolder.EnterName(dialog, name);
+        LibraryFolder.Click(dialog, "&OK");
+      };
+    }
+
+    [ProgramFact]
+    public void Libraries_are_shown_searched_by_keyword_and_changed_through_the_pane_commands()
+    {
+      foreach (string library in new[] { "Pumps", "Motors", "Gears" })
+      {
+        Library loaded = LibraryFolder.Library(library);
+        LibraryFolder.WaitUntil(() => loaded.HasChildren);
+      }
+      Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset(); // no client state of an earlier run
+      var loader = new LibMgrClientLoader();
+      m_Sink.Connect(loader);
+      IntPtr window = loader.CreateAndShowDotNetWindow(Gui.NativeParent());
+      Assert.NotEqual(IntPtr.Zero, window);
+      // the IDE embeds the returned window in its frame
+      LibraryClientView view = Gui.Run(() =>
+      {
+        Control pane = Control.FromHandle(window);
+        var frame = new Form { Size = new System.Drawing.Size(420, 640) };
+        frame.Controls.Add(pane);
+        pane.Dock = DockStyle.Fill;
+        frame.Show();
+        var found = Gui.Find<LibraryClientView>(pane);
+        found.ComboboxTree.ToggleTreeView(null, EventArgs.Empty); // the tree drops down from the scope box
+        // the tree is not painted during the test: Mono's X11 driver waits forever for the expose
+        // of a scrolled tree whose drop-down is hidden
+        found.TreeView.tree.BeginUpdate();
+        return found;
+      });
+      var tree = view.TreeView;
+      Func<string, TreeNode> node = path => Nodes(tree.tree.Nodes).FirstOrDefault(candidate => candidate.FullPath == path);
+      // finds a node as the user does, opening the folders above it; the tree is built anew when the libraries change
+      Func<string, TreeNode> reveal = path =>
+      {
+        string[] names = path.Split('\\');
+        for (int depth = 1; depth < names.Length; depth++)
+        {
+          TreeNode parent = node(string.Join("\\", names.Take(depth)));
+          if (parent != null) parent.Expand();
+        }
+        return node(path);
+      };
+      Func<string, bool> shown = path => Gui.Run(() => reveal(path) != null);
+      Action<string> select = path => tree.tree.SelectedNode = reveal(path);
+      Host.WaitUntil(() => shown("Pumps\\Valves") && shown("Motors\\Drives"));
+      Assert.Equal(new[] { "Gears", "Motors", "Pumps" }, Gui.Run(() => tree.tree.Nodes.Cast<TreeNode>().Select(library => library.Text).ToArray()));
+
+      // components found by keyword under the selected library
+      Func<string[]> found = () => Gui.Run(() => view.ImageView.list.Items.Cast<ListViewItem>().Select(item => item.Text).ToArray());
+      Action<string, string> search = (path, keyword) => Gui.Run(() =>
+      {
+        select(path);
+        view.SearchView.Controls.Find("ComboBoxSearchFor", true).Single().Text = keyword;
+        view.SearchView.OK.PerformClick();
+      });
+      search("Motors", "Servo keyword");
+      Host.WaitUntil(() => found().SequenceEqual(new[] { "Servo" }));
+      search("Pumps", "Servo keyword");
+      Host.WaitUntil(() => found().Length == 0);
+
+      Act(() => tree.NewLibraryClick(null, EventArgs.Empty), "DlgSelectNewText", Name("Sensors"));
+      Host.WaitUntil(() => shown("Sensors"));
+      Act(() => { select("Sensors"); tree.NewDirectoryClick(null, EventArgs.Empty); }, "DlgSelectNewText", Name("Filters"));
+      Host.WaitUntil(() => shown("Sensors\\Filters"));
+
+      // the libraries as the manager holds them after each command of the pane
+      Func<string, string> content = library => string.Join(",", LibraryFolder.Library(library).GetEnumerableDescendants().Select(component => component.ToString()));
+
+      // renamed as the tree's label edit does
+      Gui.Run(() => tree.GetType().GetMethod("TreeAfterLabelEdit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+        .Invoke(tree, new object[] { tree.tree, new NodeLabelEditEventArgs(node("Sensors\\Filters"), "Strainers") }));
+      Host.WaitUntil(() => content("Sensors") == "Sensors\\Strainers" && shown("Sensors\\Strainers"));
+
+      Gui.Run(() => { select("Motors\\Drives"); tree.CopyClick(null, EventArgs.Empty); select("Sensors\\Strainers"); tree.PasteClick(null, EventArgs.Empty); });
+      Host.WaitUntil(() => content("Sensors") == "Sensors\\Strainers,Sensors\\Strainers\\Drives,Sensors\\Strainers\\Drives\\Servo");
+      Assert.Equal("Motors\\Drives,Motors\\Drives\\Servo", content("Motors"));
+
+      Gui.Run(() => { select("Sensors\\Strainers"); tree.CutClick(null, EventArgs.Empty); select("Gears"); tree.PasteClick(null, EventArgs.Empty); });
+      Host.WaitUntil(() => content("Sensors") == string.Empty);
+      Host.WaitUntil(() => content("Gears") == "Gears\\Spur,Gears\\Spur\\Pinion,Gears\\Strainers,Gears\\Strainers\\Drives,Gears\\Strainers\\Drives\\Servo");
+
+      Act(() => { select("Gears\\Strainers"); tree.DeleteClick(null, EventArgs.Empty); }, "MessageBoxForm", dialog => LibraryFolder.Click(dialog, "Yes"));
+      Host.WaitUntil(() => content("Gears") == "Gears\\Spur,Gears\\Spur\\Pinion");
+
+      loader.Dispose();
+      Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset();
+    }
+  }
+
+  /// <summary>Runs the library pane tests in a runner process of their own.</summary>
+  public class LibraryPaneProcessTests
+  {
+    [Fact]
+    public void Library_pane_tests_pass_in_a_process_of_their_own()
+    {
+      var start = new ProcessStartInfo("mono")
+      {
+        Arguments = string.Format("\"{0}\" \"{1}\" -noshadow -parallel none -class {2}",
+          Environment.GetCommandLineArgs()[0], typeof(LibraryPaneTests).Assembly.Location, typeof(LibraryPaneTests).FullName),
+        UseShellExecute = false,
+        RedirectStandardOutput = true
+      };
+      start.EnvironmentVariables[ProgramFactAttribute.Variable] = "1";
+      var output = new StringBuilder();
+      using (Process process = Process.Start(start))
+      {
+        string line;
+        do
+        {
+          line = process.StandardOutput.ReadLine();
+          output.AppendLine(line);
+        }
+        while (line != null && !line.Contains("Total:"));
+        if (!process.WaitForExit(20000))
+        {
+          process.Kill();
+        }
+      }
+      string result = output.ToString();
+      Console.WriteLine(result);
+      Assert.True(result.Contains("Errors: 0, Failed: 0, Skipped: 0") && !result.Contains("Total: 0,"), result);
+    }
+  }
+}
