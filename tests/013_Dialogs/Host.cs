@@ -22,7 +22,7 @@ namespace Solnolia.Tests.Dialogs
     public string DlgParam = string.Empty;
     public readonly List<string> Results = new List<string>();
     public readonly List<string> Calls = new List<string>();
-    public bool DemoVersion;
+    public bool DemoVersion = true; // the IDE without a licence; a test that needs the full version says so
     public string ExistingEvent;
     public string MacroComponents = string.Empty;
 

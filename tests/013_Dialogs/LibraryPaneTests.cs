@@ -21,7 +21,7 @@ namespace Solnolia.Tests.Dialogs
   [Collection("GuiThread")]
   public class LibraryPaneTests : IClassFixture<LibraryFolder>
   {
-    private readonly HostSink m_Sink = new HostSink();
+    private readonly HostSink m_Sink = new HostSink { DemoVersion = false }; // the full version: every library, not only the default one
 
     private static TreeNode[] Nodes(TreeNodeCollection nodes)
     {
