@@ -45,21 +45,14 @@ namespace Solnolia.Tests.Dialogs
       };
     }
 
-    [ProgramFact]
-    public void Libraries_are_shown_searched_by_keyword_and_changed_through_the_pane_commands()
+    /// <summary>Opens the pane as the IDE does: the returned window embedded in its frame.</summary>
+    private static LibraryClientView Open(LibMgrClientLoader loader, HostSink sink)
     {
-      foreach (string library in new[] { "Pumps", "Motors", "Gears" })
-      {
-        Library loaded = LibraryFolder.Library(library);
-        LibraryFolder.WaitUntil(() => loaded.HasChildren);
-      }
-      Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset(); // no client state of an earlier run
-      var loader = new LibMgrClientLoader();
-      m_Sink.Connect(loader);
+      sink.Connect(loader);
       IntPtr window = loader.CreateAndShowDotNetWindow(Gui.NativeParent());
       Assert.NotEqual(IntPtr.Zero, window);
       // the IDE embeds the returned window in its frame
-      LibraryClientView view = Gui.Run(() =>
+      return Gui.Run(() =>
       {
         Control pane = Control.FromHandle(window);
         var frame = new Form { Size = new System.Drawing.Size(420, 640) };
@@ -73,6 +66,19 @@ namespace Solnolia.Tests.Dialogs
         found.TreeView.tree.BeginUpdate();
         return found;
       });
+    }
+
+    [ProgramFact]
+    public void Libraries_are_shown_searched_by_keyword_and_changed_through_the_pane_commands()
+    {
+      foreach (string library in new[] { "Pumps", "Motors", "Gears" })
+      {
+        Library loaded = LibraryFolder.Library(library);
+        LibraryFolder.WaitUntil(() => loaded.HasChildren);
+      }
+      Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset(); // no client state of an earlier run
+      var loader = new LibMgrClientLoader();
+      LibraryClientView view = Open(loader, m_Sink);
       var tree = view.TreeView;
       Func<string, TreeNode> node = path => Nodes(tree.tree.Nodes).FirstOrDefault(candidate => candidate.FullPath == path);
       // finds a node as the user does, opening the folders above it; the tree is built anew when the libraries change
