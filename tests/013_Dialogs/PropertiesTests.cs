@@ -119,5 +119,43 @@ namespace Solnolia.Tests.Dialogs
         Gui.Run(() => dialog.Dispose());
       }
     }
+    [Fact]
+    public void The_compiler_page_of_an_STX_project_saves_its_options_to_the_project_user_options()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject("Stx", PlatformType.pfJVER_STX_PC);
+        File.WriteAllText(Path.Combine(Path.GetDirectoryName(project.ItemPath), "JVER.xml"), "<JVER/>"); // the project folder's JVER settings, which the JVER page reads
+        var parameter = new PropertiesDotNetParameter
+        {
+          m_eDocType = project.ItemType,
+          m_ePlatformID = project.Platform,
+          m_strItemID = project.ShortFileName,
+          m_strItemPath = project.ItemPath,
+          m_strProjectPath = project.ItemPath
+        };
+        var dialog = Gui.Run(() => new DlgUCProperties(parameter, project.ProjectUserOptions.DeploymentOptions));
+        var shown = ShowModal(dialog);
+        Host.WaitUntil(() => Gui.Run(() => dialog.Visible));
+        Gui.Run(() =>
+        {
+          var tree = Gui.Find<PropertyPageTree>(dialog);
+          var compiler = Gui.Find<TreeView>(tree).Nodes.Cast<TreeNode>().Select(node => (PropertyPageBase)node.Tag).Single(page => page.PropertyPageName == "Compiler");
+          tree.SelectPropertyPage(compiler);
+          object data = Gui.Find<System.Windows.Forms.PropertyGrid>(compiler.PropertyPageControl).SelectedObject;
+          PropertyDescriptor hide = TypeDescriptor.GetProperties(data)["HideSoftKeyMasksInRuntime"];
+          Assert.Equal(true, hide.GetValue(data));
+          hide.SetValue(data, false);
+          dialog.Controls.Find("m_ButtonOK", true).OfType<Button>().Single().PerformClick();
+        });
+        Assert.Equal(DialogResult.OK, Result(shown));
+        var options = new XmlDocument();
+        options.Load(Path.ChangeExtension(project.ItemPath, ".jpuo"));
+        XmlNode stx = options.SelectSingleNode("//PropertySheet[@Name='Compiler']/PropertySheet[@Name='STX']");
+        Assert.Equal("False", stx.SelectSingleNode("Property[@Name='HideSoftKeyMasksInRuntime']/Value").InnerText);
+        Assert.Equal("STX", stx.SelectSingleNode("Property[@Name='VisualInterface']/Value").InnerText);
+        Gui.Run(() => dialog.Dispose());
+      }
+    }
   }
 }
