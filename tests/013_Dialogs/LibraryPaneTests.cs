@@ -169,7 +169,6 @@ namespace Solnolia.Tests.Dialogs
         }
       }
       string result = output.ToString();
-      Console.WriteLine(result);
       Assert.True(result.Contains("Errors: 0, Failed: 0, Skipped: 0") && !result.Contains("Total: 0,"), result);
     }
   }
