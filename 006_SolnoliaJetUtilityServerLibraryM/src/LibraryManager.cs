@@ -237,10 +237,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager
                         Task.Factory.CreateTransaction(library,
                             CommandHandler.Load(library, false));
                     }
-                    else LibTracer.TraceEvent(TraceEventType.Error, 0,
-                                 "LibraryManager.Watcher: New library already found in Librarylist!"
-                                 + Environment.NewLine +
-                                 "Path: " + e.FullPath);
+                    else FileWatcherFileChanged(sender, e);
                 }
                 catch (Exception exc) { LibTracer.TraceEvent(TraceEventType.Error, 0, exc.ToString()); }
             }
@@ -259,10 +256,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager
                         Task.Factory.CreateTransaction(library,
                             CommandHandler.Load(library, true));
                     }
-                    else LibTracer.TraceEvent(TraceEventType.Error, 0,
-                                 "LibraryManager.Watcher: Reload failed! Library not found in Librarylist!" + Environment.NewLine
-                                 + "Path: " + e.FullPath
-                                 );
+                    else if (File.Exists(e.FullPath)) FileWatcherFileCreated(sender, e);
                 }
                 catch (Exception exc) { LibTracer.TraceEvent(TraceEventType.Error, 0, exc.ToString()); }
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -97,6 +98,21 @@ namespace Solnolia.Tests.LibraryManager
           return false;
         }
       });
+    }
+
+    /// <summary>
+    /// Writes the library file from another process, as another program does: a writer in this
+    /// process would hold the file against the manager's reads, which Mono checks in-process only.
+    /// </summary>
+    public void WriteOutside(string libraryName, string text)
+    {
+      string temp = System.IO.Path.GetTempFileName();
+      System.IO.File.WriteAllText(temp, text);
+      using (Process copy = Process.Start(new ProcessStartInfo("cp", "\"" + temp + "\" \"" + File(libraryName) + "\"") { UseShellExecute = false }))
+      {
+        Assert.True(copy.WaitForExit(20000) && copy.ExitCode == 0, "the file was not written");
+      }
+      System.IO.File.Delete(temp);
     }
 
     public static JvsContext Context

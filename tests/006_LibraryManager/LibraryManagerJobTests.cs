@@ -199,11 +199,11 @@ namespace Solnolia.Tests.LibraryManager
     [Fact]
     public void A_library_file_added_changed_or_deleted_outside_is_loaded_reloaded_or_dropped()
     {
-      LibraryFolder.Outside(() => File.WriteAllText(_folder.File("Filters"), LibraryXml.Version1("Filters", "Oil", "Cartridge")));
+      _folder.WriteOutside("Filters", LibraryXml.Version1("Filters", "Oil", "Cartridge"));
       Library filters = LibraryFolder.Library("Filters");
       LibraryFolder.WaitUntil(() => filters.GetEnumerableDescendants().Any(c => c.Name == "Cartridge"));
 
-      LibraryFolder.Outside(() => File.WriteAllText(_folder.File("Filters"), LibraryXml.Version1("Filters", "Oil", "Mesh")));
+      _folder.WriteOutside("Filters", LibraryXml.Version1("Filters", "Oil", "Mesh"));
       LibraryFolder.WaitUntil(() => filters.GetEnumerableDescendants().Any(c => c.Name == "Mesh"));
       Assert.Equal("Filters\\Oil\\Mesh", filters.GetEnumerableDescendants().Last().ToString());
 
