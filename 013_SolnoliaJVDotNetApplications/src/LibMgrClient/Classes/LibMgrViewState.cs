@@ -309,7 +309,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
 
       // Allow demo version has only the default library.
 
-      if (!LibraryManager.Instance.DefaultLibrary.Name.Equals(parent.Library))
+      if (!LibraryManager.Instance.DefaultLibrary.Name.Equals(parent.Library.Name))
       {
         GuiThread.Instance.WaitForExecuteRequest<string>(ShowDemoMessageBox(),
           new object[] { "It is not allowed to save objects in another library then " + LibraryManager.Instance.DefaultLibrary.Name });
@@ -343,7 +343,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
       if (!DemoVersion)
         return true;
 
-      if (!LibraryManager.Instance.DefaultLibrary.Name.Equals(newParent.Library))
+      if (!LibraryManager.Instance.DefaultLibrary.Name.Equals(newParent.Library.Name))
       {
         GuiThread.Instance.WaitForExecuteRequest<string>(ShowDemoMessageBox(),
           new object[] { "It is not allowed to save objects in another library then " + LibraryManager.Instance.DefaultLibrary.Name });
