@@ -4,6 +4,7 @@
 set -eo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+export MONO_WINFORMS_XIM_STYLE=disabled # no X input method: its contexts, made by two GUI threads at once (014's splash screen), crash libX11
 dotnet build Solnolia.sln -nologo -clp:ErrorsOnly -v q
 packages="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')"
 runner="$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"

@@ -22,7 +22,8 @@ namespace Solnolia.Tests.Dialogs
     public string DlgParam = string.Empty;
     public readonly List<string> Results = new List<string>();
     public readonly List<string> Calls = new List<string>();
-    public bool DemoVersion = true; // the IDE without a licence; a test that needs the full version says so
+    public bool DemoVersion = true; // the IDE without a licence
+    public int MaxNumberOfObjects = 20; // the objects the demo version may keep in its library
     public string ExistingEvent;
     public string MacroComponents = string.Empty;
 
@@ -31,7 +32,7 @@ namespace Solnolia.Tests.Dialogs
     public IntPtr GetJVSWindowHandle() { return IntPtr.Zero; }
     public int GetProcessID() { return Process.GetCurrentProcess().Id; }
     public bool IsDemoVersion() { return DemoVersion; }
-    public int GetMaxNumberOfObjects() { return 20; }
+    public int GetMaxNumberOfObjects() { return MaxNumberOfObjects; }
     public ulong GetAvailableStorageSpace(string ip, string directoryPath) { return ip == "127.0.0.1" ? 1UL << 30 : 0; }
     public bool ExecuteApp(string ip, string appPath, string appParams) { Record("ExecuteApp " + ip + " " + appPath + appParams); return true; }
     public bool IsJVERAvailable(string ip) { return ip == "127.0.0.1"; }

@@ -15,20 +15,27 @@ using Xunit;
 namespace Solnolia.Tests.Dialogs
 {
   /// <summary>
-  /// The library pane as the IDE docks it through LibMgrClientLoader, on 006's test library folder.
-  /// The library manager lives once per process, so these tests run in a program process of their own.
+  /// The library pane as the IDE docks it through LibMgrClientLoader, on 006's test library folder, in the
+  /// demo version, which shows and fills only the default library. The library manager lives once per
+  /// process, so these tests run in a program process of their own.
   /// </summary>
   [Collection("GuiThread")]
   public class LibraryPaneTests : IClassFixture<LibraryFolder>
   {
-    private readonly HostSink m_Sink = new HostSink { DemoVersion = false }; // the full version: every library, not only the default one
+    private readonly LibraryFolder m_Folder;
+    private readonly HostSink m_Sink = new HostSink { MaxNumberOfObjects = 5 }; // a control of the test libraries holds three objects
+
+    public LibraryPaneTests(LibraryFolder folder)
+    {
+      m_Folder = folder;
+    }
 
     private static TreeNode[] Nodes(TreeNodeCollection nodes)
     {
       return nodes.Cast<TreeNode>().SelectMany(node => new[] { node }.Concat(Nodes(node.Nodes))).ToArray();
     }
 
-    /// <summary>Runs a command of the pane on the GUI thread and answers the library manager's dialog it opens.</summary>
+    /// <summary>Runs a command of the pane on the GUI thread and answers the dialog it opens.</summary>
     private static void Act(Action command, string dialogClass, Action<Form> answer)
     {
       var running = Task.Run(() => Gui.Run(command));
@@ -69,9 +76,10 @@ namespace Solnolia.Tests.Dialogs
     }
 
     [ProgramFact]
-    public void Libraries_are_shown_searched_by_keyword_and_changed_through_the_pane_commands()
+    public void The_default_library_is_shown_searched_by_keyword_and_changed_through_the_pane_commands()
     {
-      foreach (string library in new[] { "Pumps", "Motors", "Gears" })
+      m_Folder.WriteOutside("JetStdLibrary", LibraryXml.Version2("JetStdLibrary", "Drives", "Servo"));
+      foreach (string library in new[] { "Pumps", "JetStdLibrary" })
       {
         Library loaded = LibraryFolder.Library(library);
         LibraryFolder.WaitUntil(() => loaded.HasChildren);
@@ -94,10 +102,10 @@ namespace Solnolia.Tests.Dialogs
       };
       Func<string, bool> shown = path => Gui.Run(() => reveal(path) != null);
       Action<string> select = path => tree.tree.SelectedNode = reveal(path);
-      Host.WaitUntil(() => shown("Pumps\\Valves") && shown("Motors\\Drives"));
-      Assert.Equal(new[] { "Gears", "Motors", "Pumps" }, Gui.Run(() => tree.tree.Nodes.Cast<TreeNode>().Select(library => library.Text).ToArray()));
+      Host.WaitUntil(() => shown("JetStdLibrary\\Drives"));
+      Assert.Equal(new[] { "JetStdLibrary" }, Gui.Run(() => tree.tree.Nodes.Cast<TreeNode>().Select(library => library.Text).ToArray()));
 
-      // components found by keyword under the selected library
+      // components found by keyword under the selected folder
       Func<string[]> found = () => Gui.Run(() => view.ImageView.list.Items.Cast<ListViewItem>().Select(item => item.Text).ToArray());
       Action<string, string> search = (path, keyword) => Gui.Run(() =>
       {
@@ -105,35 +113,48 @@ namespace Solnolia.Tests.Dialogs
         view.SearchView.Controls.Find("ComboBoxSearchFor", true).Single().Text = keyword;
         view.SearchView.OK.PerformClick();
       });
-      search("Motors", "Servo keyword");
+      search("JetStdLibrary", "Servo keyword");
       Host.WaitUntil(() => found().SequenceEqual(new[] { "Servo" }));
-      search("Pumps", "Servo keyword");
+      search("JetStdLibrary", "Ball valve keyword");
       Host.WaitUntil(() => found().Length == 0);
 
       Act(() => tree.NewLibraryClick(null, EventArgs.Empty), "DlgSelectNewText", Name("Sensors"));
-      Host.WaitUntil(() => shown("Sensors"));
-      Act(() => { select("Sensors"); tree.NewDirectoryClick(null, EventArgs.Empty); }, "DlgSelectNewText", Name("Filters"));
-      Host.WaitUntil(() => shown("Sensors\\Filters"));
+      LibraryFolder.Library("Sensors");
+      Act(() => { select("JetStdLibrary"); tree.NewDirectoryClick(null, EventArgs.Empty); }, "DlgSelectNewText", Name("Filters"));
+      Host.WaitUntil(() => shown("JetStdLibrary\\Filters"));
 
-      // the libraries as the manager holds them after each command of the pane
-      Func<string, string> content = library => string.Join(",", LibraryFolder.Library(library).GetEnumerableDescendants().Select(component => component.ToString()));
+      // the default library as the manager holds it after each command of the pane
+      Func<Library, string[]> content = library => library.GetEnumerableDescendants().Select(component => component.ToString().Substring(library.Name.Length + 1)).OrderBy(path => path, StringComparer.Ordinal).ToArray();
+      Func<string, bool> holds = paths => content(LibraryFolder.Library("JetStdLibrary")).SequenceEqual(paths.Split(','));
 
       // renamed as the tree's label edit does
       Gui.Run(() => tree.GetType().GetMethod("TreeAfterLabelEdit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-        .Invoke(tree, new object[] { tree.tree, new NodeLabelEditEventArgs(node("Sensors\\Filters"), "Strainers") }));
-      Host.WaitUntil(() => content("Sensors") == "Sensors\\Strainers" && shown("Sensors\\Strainers"));
+        .Invoke(tree, new object[] { tree.tree, new NodeLabelEditEventArgs(node("JetStdLibrary\\Filters"), "Strainers") }));
+      Host.WaitUntil(() => holds("Drives,Drives\\Servo,Strainers") && shown("JetStdLibrary\\Strainers"));
 
-      Gui.Run(() => { select("Motors\\Drives"); tree.CopyClick(null, EventArgs.Empty); select("Sensors\\Strainers"); tree.PasteClick(null, EventArgs.Empty); });
-      Host.WaitUntil(() => content("Sensors") == "Sensors\\Strainers,Sensors\\Strainers\\Drives,Sensors\\Strainers\\Drives\\Servo");
-      Assert.Equal("Motors\\Drives,Motors\\Drives\\Servo", content("Motors"));
+      // a copy within the demo version's object limit is pasted, one past it refused
+      Gui.Run(() => { select("JetStdLibrary\\Drives"); tree.CopyClick(null, EventArgs.Empty); select("JetStdLibrary\\Strainers"); tree.PasteClick(null, EventArgs.Empty); });
+      Host.WaitUntil(() => holds("Drives,Drives\\Servo,Strainers,Strainers\\Drives,Strainers\\Drives\\Servo"));
+      Act(() => { select("JetStdLibrary\\Strainers"); tree.PasteClick(null, EventArgs.Empty); }, "MessageBoxForm", dialog => LibraryFolder.Click(dialog, "OK"));
+      Assert.True(holds("Drives,Drives\\Servo,Strainers,Strainers\\Drives,Strainers\\Drives\\Servo"));
 
-      Gui.Run(() => { select("Sensors\\Strainers"); tree.CutClick(null, EventArgs.Empty); select("Gears"); tree.PasteClick(null, EventArgs.Empty); });
-      Host.WaitUntil(() => content("Sensors") == string.Empty);
-      Host.WaitUntil(() => content("Gears") == "Gears\\Spur,Gears\\Spur\\Pinion,Gears\\Strainers,Gears\\Strainers\\Drives,Gears\\Strainers\\Drives\\Servo");
+      Gui.Run(() => { select("JetStdLibrary\\Strainers\\Drives"); tree.CutClick(null, EventArgs.Empty); select("JetStdLibrary\\Drives"); tree.PasteClick(null, EventArgs.Empty); });
+      Host.WaitUntil(() => holds("Drives,Drives\\Drives,Drives\\Drives\\Servo,Drives\\Servo,Strainers"));
 
-      Act(() => { select("Gears\\Strainers"); tree.DeleteClick(null, EventArgs.Empty); }, "MessageBoxForm", dialog => LibraryFolder.Click(dialog, "Yes"));
-      Host.WaitUntil(() => content("Gears") == "Gears\\Spur,Gears\\Spur\\Pinion");
+      Act(() => { select("JetStdLibrary\\Strainers"); tree.DeleteClick(null, EventArgs.Empty); }, "MessageBoxForm", dialog => LibraryFolder.Click(dialog, "Yes"));
+      Host.WaitUntil(() => holds("Drives,Drives\\Drives,Drives\\Drives\\Servo,Drives\\Servo"));
 
+      // exported to a .jlib file and imported back as a library of its own
+      string exported = System.IO.Path.Combine(m_Folder.Path, "export", "Standard.jlib");
+      System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(exported));
+      Act(() => { select("JetStdLibrary"); tree.ExportLibClick(null, EventArgs.Empty); }, "DialogForm", dialog => LibraryFolder.ChooseFile(dialog, exported));
+      LibraryFolder.WaitUntil(() => System.IO.File.Exists(exported));
+      Act(() => tree.ImportLibClick(null, EventArgs.Empty), "DialogForm", dialog => LibraryFolder.ChooseFile(dialog, exported));
+      Library imported = LibraryFolder.Library("Standard"); // named as its file
+      LibraryFolder.WaitUntil(() => imported.HasChildren);
+      Assert.Equal(content(LibraryFolder.Library("JetStdLibrary")), content(imported));
+
+      Assert.Equal(new[] { "JetStdLibrary" }, Gui.Run(() => tree.tree.Nodes.Cast<TreeNode>().Select(library => library.Text).ToArray()));
       loader.Dispose();
       Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset();
     }

@@ -81,10 +81,10 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
       }
     }
 
-    bool _isDemoVersion = true;
+    bool? _isDemoVersion; // unknown until the first check, and counted as the demo version
     public bool DemoVersion
     {
-      get { lock (_syncObj)return _isDemoVersion; }
+      get { lock (_syncObj)return _isDemoVersion != false; }
       set
       {
         lock (_syncObj)

@@ -218,7 +218,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
                     LibraryManager.ComSink != null)
                 {
                     bool demoVersion = LibraryManager.ComSink.IsDemoVersion();
-                    if (LibraryManager.ClientState.DemoVersion != demoVersion)
+                    if (LibraryManager.ClientState.DemoVersion != demoVersion || LibraryManager.ClientState.MaxNumberOfObjectInDemoMode < 0)
                     {
                         LibraryManager.ClientState.MaxNumberOfObjectInDemoMode =
                             LibraryManager.ComSink.GetMaxNumberOfObjects();
