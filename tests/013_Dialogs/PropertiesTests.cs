@@ -62,8 +62,6 @@ namespace Solnolia.Tests.Dialogs
       {
         JVProjectItem project = ws.AddProject();
         string folder = Path.GetDirectoryName(project.ItemPath);
-        File.WriteAllText(Path.Combine(folder, "JVER.xml"), "<JVER><Controller UseThisController=\"1\" IP-Address=\"10.0.0.1\" Interface=\"4\"/>"
-          + "<General ShowInvalidNavigation=\"0\"/></JVER>");
         File.WriteAllText(Path.ChangeExtension(project.ItemPath, ".jot"), "<ObjectTemplates><Template TypeName=\"Button\" StartID=\"100\" MaxID=\"999\" FmtStr=\"Button%d\"/>"
           + "<Template TypeName=\"Hidden\" StartID=\"1\" MaxID=\"9\" FmtStr=\"H%d\" Hidden=\"1\"/></ObjectTemplates>");
         var parameter = new PropertiesDotNetParameter
@@ -88,7 +86,7 @@ namespace Solnolia.Tests.Dialogs
           Func<string, PropertyPageBase> page = name => pages.Single(candidate => candidate.PropertyPageName == name);
           object jver = Gui.Find<System.Windows.Forms.PropertyGrid>(page("JVER").PropertyPageControl).SelectedObject;
           PropertyDescriptor address = TypeDescriptor.GetProperties(jver)["IP_Address"];
-          Assert.Equal("10.0.0.1", address.GetValue(jver));
+          Assert.Equal("127.0.0.1", address.GetValue(jver)); // the template copied into the project
           address.SetValue(jver, "192.168.1.5");
 
           tree.SelectPropertyPage(page("User Management"));
@@ -125,7 +123,6 @@ namespace Solnolia.Tests.Dialogs
       using (var ws = new WorkspaceFixture())
       {
         JVProjectItem project = ws.AddProject("Stx", PlatformType.pfJVER_STX_PC);
-        File.WriteAllText(Path.Combine(Path.GetDirectoryName(project.ItemPath), "JVER.xml"), "<JVER/>"); // the project folder's JVER settings, which the JVER page reads
         var parameter = new PropertiesDotNetParameter
         {
           m_eDocType = project.ItemType,
