@@ -139,7 +139,8 @@ namespace Solnolia.Tests.Dialogs
       Assert.True(holds("Drives,Drives\\Servo,Strainers,Strainers\\Drives,Strainers\\Drives\\Servo"));
 
       Gui.Run(() => { select("JetStdLibrary\\Strainers\\Drives"); tree.CutClick(null, EventArgs.Empty); select("JetStdLibrary\\Drives"); tree.PasteClick(null, EventArgs.Empty); });
-      Host.WaitUntil(() => holds("Drives,Drives\\Drives,Drives\\Drives\\Servo,Drives\\Servo,Strainers"));
+      Host.WaitUntil(() => holds("Drives,Drives\\Drives,Drives\\Drives\\Servo,Drives\\Servo,Strainers") && shown("JetStdLibrary\\Drives\\Drives"));
+      Assert.False(shown("JetStdLibrary\\Strainers\\Drives")); // the tree follows the move
 
       Act(() => { select("JetStdLibrary\\Strainers"); tree.DeleteClick(null, EventArgs.Empty); }, "MessageBoxForm", dialog => LibraryFolder.Click(dialog, "Yes"));
       Host.WaitUntil(() => holds("Drives,Drives\\Drives,Drives\\Drives\\Servo,Drives\\Servo"));

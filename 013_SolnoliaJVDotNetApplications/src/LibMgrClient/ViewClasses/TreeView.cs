@@ -669,6 +669,22 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
 
         //---------------------------------------------------------------------------
 
+        private static TreeNode FindNodeByTag (TreeNodeCollection nodeList, Component comp)
+        {
+            foreach (TreeNode node in nodeList)
+            {
+                TreeNode found = comp.Equals (node.Tag as Component) ? node : FindNodeByTag (node.Nodes, comp);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+
+            return null;
+        }
+
+        //---------------------------------------------------------------------------
+
         private TreeNode FindNode (Composite composite)
         {
             if (composite == null)
@@ -1375,7 +1391,8 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
                 return;
             }
 
-            TreeNode node = FindNode (composite);
+            // a moved composite already has its new path when its removal arrives: its old node is found by its tag
+            TreeNode node = FindNode (composite) ?? FindNodeByTag (tree.Nodes, composite);
 
             if (node == null)
             {
