@@ -34,6 +34,23 @@ namespace Solnolia.Tests.Dialogs
       return shown.Result;
     }
 
+    /// <summary>Opens the project's properties dialog as 004 does and waits until it shows.</summary>
+    private static DlgUCProperties ShowProperties(JVProjectItem project, out Task<DialogResult> shown)
+    {
+      var parameter = new PropertiesDotNetParameter
+      {
+        m_eDocType = project.ItemType,
+        m_ePlatformID = project.Platform,
+        m_strItemID = project.ShortFileName,
+        m_strItemPath = project.ItemPath,
+        m_strProjectPath = project.ItemPath
+      };
+      var dialog = Gui.Run(() => new DlgUCProperties(parameter, project.ProjectUserOptions.DeploymentOptions));
+      shown = ShowModal(dialog);
+      Host.WaitUntil(() => Gui.Run(() => dialog.Visible));
+      return dialog;
+    }
+
     [Fact]
     public void Languages_to_deploy_returns_the_unchecked_languages_and_keeps_the_default_one()
     {
@@ -64,18 +81,8 @@ namespace Solnolia.Tests.Dialogs
         string folder = Path.GetDirectoryName(project.ItemPath);
         File.WriteAllText(Path.ChangeExtension(project.ItemPath, ".jot"), "<ObjectTemplates><Template TypeName=\"Button\" StartID=\"100\" MaxID=\"999\" FmtStr=\"Button%d\"/>"
           + "<Template TypeName=\"Hidden\" StartID=\"1\" MaxID=\"9\" FmtStr=\"H%d\" Hidden=\"1\"/></ObjectTemplates>");
-        var parameter = new PropertiesDotNetParameter
-        {
-          m_eDocType = project.ItemType,
-          m_ePlatformID = project.Platform,
-          m_strItemID = project.ShortFileName,
-          m_strItemPath = project.ItemPath,
-          m_strProjectPath = project.ItemPath
-        };
-
-        var dialog = Gui.Run(() => new DlgUCProperties(parameter, project.ProjectUserOptions.DeploymentOptions));
-        var shown = ShowModal(dialog);
-        Host.WaitUntil(() => Gui.Run(() => dialog.Visible));
+        Task<DialogResult> shown;
+        var dialog = ShowProperties(project, out shown);
         Gui.Run(() =>
         {
           var tree = Gui.Find<PropertyPageTree>(dialog);
@@ -117,23 +124,15 @@ namespace Solnolia.Tests.Dialogs
         Gui.Run(() => dialog.Dispose());
       }
     }
+
     [Fact]
     public void The_compiler_page_of_an_STX_project_saves_its_options_to_the_project_user_options()
     {
       using (var ws = new WorkspaceFixture())
       {
         JVProjectItem project = ws.AddProject("Stx", PlatformType.pfJVER_STX_PC);
-        var parameter = new PropertiesDotNetParameter
-        {
-          m_eDocType = project.ItemType,
-          m_ePlatformID = project.Platform,
-          m_strItemID = project.ShortFileName,
-          m_strItemPath = project.ItemPath,
-          m_strProjectPath = project.ItemPath
-        };
-        var dialog = Gui.Run(() => new DlgUCProperties(parameter, project.ProjectUserOptions.DeploymentOptions));
-        var shown = ShowModal(dialog);
-        Host.WaitUntil(() => Gui.Run(() => dialog.Visible));
+        Task<DialogResult> shown;
+        var dialog = ShowProperties(project, out shown);
         Gui.Run(() =>
         {
           var tree = Gui.Find<PropertyPageTree>(dialog);
