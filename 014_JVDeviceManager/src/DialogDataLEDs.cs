@@ -465,7 +465,7 @@ namespace JVDeviceManager
 			set
 			{
 				base.IsModified = value;
-				MustReboot = value;
+				MustReboot |= value;
 			}
 		}
 	}

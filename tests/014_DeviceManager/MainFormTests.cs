@@ -66,6 +66,29 @@ namespace Solnolia.Tests.DeviceManager
     }
 
     [Fact]
+    public void OK_reboots_after_a_change_on_the_LEDs_screen()
+    {
+      Device.Reset();
+      Ui.Run(() =>
+      {
+        MainForm main = new MainForm();
+        using (new Answer<FormLEDs>(form =>
+        {
+          Ui.Find<JVNumericUpDown>(form, "edTimeout").Value = 3000;
+          Ui.Find<Button>(form, "buttonOK").PerformClick();
+        }))
+          ((FormBase)MainForm.m_forms[9]).ShowDialog();
+        using (var boxes = new Answer<JVMessageBoxForm>(box => box.DialogResult = DialogResult.OK))
+        {
+          Ui.Find<Button>(main, "buttonOK").PerformClick();
+          Assert.Equal(new[] { "Do you realy want to save your changes and reboot the device?" }, boxes.Texts);
+        }
+      });
+      Assert.Contains("TimeOut=\"3000\"", Device.Read(@"\Flash\Solnolia\USB\BLKConf.xml"));
+      Assert.Contains("KernelIoControl IOCTL_HAL_REBOOT", Device.Read(@"\coredll.log"));
+    }
+
+    [Fact]
     public void SaveRestore_exports_the_device_imports_it_back_and_resets_to_the_defaults()
     {
       Device.Reset();
