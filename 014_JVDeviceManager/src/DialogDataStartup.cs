@@ -331,7 +331,7 @@ namespace JVDeviceManager
                     while ((line = srJVRStart.ReadLine()) != null)
                     {
                         // Each input line is copied before it is examined, so the matched line
-                        // itself survives; the lines consumed afterwards by ReadLine inside the
+                        // itself survives; the SET lines consumed afterwards by ReadLine inside the
                         // block are dropped and replaced by the new commands.
                         swMemoryStream.WriteLine(line);
                         // if ($1 statement exists)
@@ -344,6 +344,9 @@ namespace JVDeviceManager
                                     line = srJVRStart.ReadLine();
                                     if (line == null)
                                         break;
+                                    // a $1 line after the marker is kept as well
+                                    if (line.Substring(4, 2) == "$1")
+                                        swMemoryStream.WriteLine(line);
                                 }
                                 // readonly = false
                                 if (line.Substring(4, 2) == "$1")

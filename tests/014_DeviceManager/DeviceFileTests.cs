@@ -41,6 +41,28 @@ namespace Solnolia.Tests.DeviceManager
     }
 
     [Fact]
+    public void Startup_keeps_the_marker_lines_of_the_start_file_so_the_external_application_is_read_back()
+    {
+      Device.Reset();
+      string[] start = { "@echo off", "rem  Add your application and needed files here", "rem $1 (don't delete this line)",
+        "rem SET USER_APPL_EXE=\"\\Flash\\Solnolia\\JetViewRuntime\\JetViewCERT.exe\"", "rem SET USER_APPL_EXE=\"\\Flash\\Solnolia\\JVER\\JVERCE.exe\"",
+        "SET USER_APPL_EXE=\"\\Flash\\Projects\\MyProgram.exe\"", "START %USER_APPL_EXE%", "" };
+      Device.Write(@"\Flash\JVRStart.bat", string.Join("\n", start));
+      for (int save = 1; save <= 2; save++)
+      {
+        DialogDataStartup data = new DialogDataStartup();
+        data.LoadConfigFromDevice();
+        Assert.True(data.m_hasStartExternalApplication);
+        Assert.StartsWith(@"\Flash\Projects\MyProgram.exe", data.m_startApplication);
+        Assert.True(data.SaveConfigToDevice());
+      }
+      string[] saved = Device.Read(@"\Flash\JVRStart.bat").Split('\n');
+      Assert.Equal(start.Take(5), saved.Take(5));
+      Assert.StartsWith(start[5].TrimEnd('"'), saved[5]);
+      Assert.Equal(start.Skip(6), saved.Skip(6));
+    }
+
+    [Fact]
     public void USB_keyboard_saves_its_key_registers_to_the_driver_configuration()
     {
       Device.Reset();
