@@ -126,6 +126,7 @@ namespace JVDeviceManager
             this.lvFiles.Size = new System.Drawing.Size(309, 112);
             this.lvFiles.TabIndex = 2;
             this.lvFiles.View = System.Windows.Forms.View.Details;
+            this.lvFiles.Columns.Add("Name", 285, System.Windows.Forms.HorizontalAlignment.Left);
             this.lvFiles.ItemActivate += new System.EventHandler(this.lvFiles_ItemActivate);
             this.lvFiles.SelectedIndexChanged += new System.EventHandler(this.lvFiles_SelectedIndexChanged);
             // 
