@@ -382,7 +382,8 @@ namespace JVDeviceManager
             set { if (value != null)
                 {
                     m_InitialDirectory = value;
-                    CurrentDirectory = value;
+                    // Mono's path functions give a device folder with forward slashes (/Flash/Projects)
+                    CurrentDirectory = value.Replace('/', '\\');
                 }
             }
         }
