@@ -99,6 +99,7 @@ namespace Solnolia.Jet32DotNet
             { 1, "Compact controller" },
             { 2, "Modular controller" },
             { 3, "Display controller" },
+            { 9, "Embedded controller" },
             { 253, "Any controller (UDP)" },
             { (int)JET32CONTROLLERTYPEDotNet.ANY_CONTROLLER_TCP, "Any controller (TCP)" }
         };
