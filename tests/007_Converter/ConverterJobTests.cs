@@ -63,7 +63,7 @@ namespace Solnolia.Tests.Converter
         "</PropertySheet></PropertySheets><Components><Component Class=\"CRectangle\" Name=\"Rect\"><PropertySheets><PropertySheet Name=\"General\">" +
         P("Top", "10") + P("Left", "20") + P("Width", "30") + P("Height", "40") + "</PropertySheet></PropertySheets></Component></Components></JetView-Document>");
       File.WriteAllText(Path.Combine(folder, "Texts.jrc"),
-        "<JetView-Resource><Languages Default=\"0\"><Language Name=\"German\" LocaleID=\"1031\" /></Languages>" +
+        "<JetView-Resource><Languages Default=\"0\"><Language Name=\"German\" LocaleId=\"1031\" /><Language Name=\"English\" LocaleId=\"1033\" /></Languages>" +
         "<Resources><Resource ID=\"GRÜN\" /></Resources></JetView-Resource>");
       File.WriteAllText(Path.Combine(folder, "Old.jhw"), "<JetView-Hardware ProductVersion=\"2.5.0.1000\"><HardwareList /></JetView-Hardware>");
     }
@@ -97,7 +97,7 @@ namespace Solnolia.Tests.Converter
 
         XmlElement main = Load(converted, "Main.jrc").DocumentElement;
         Assert.Equal("Texts.jrc", main.SelectSingleNode("Includes/Include/Path").InnerText);
-        Assert.Equal("1031", main.SelectSingleNode("Languages/Language/@LocaleID").Value);
+        Assert.Equal("1031", main.SelectSingleNode("Languages/Language/@LocaleId").Value);
         Assert.NotNull(Load(converted, "Texts.jrc").SelectSingleNode("//Resource[@ID='GRUEN']"));
 
         XmlElement options = Load(converted, "Old.jpuo").DocumentElement;

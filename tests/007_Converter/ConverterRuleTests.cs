@@ -173,7 +173,7 @@ namespace Solnolia.Tests.Converter
           "<Component Class=\"CText\"><PropertySheets>" + general + "<PropertySheet Name=\"Resources\">" + P("R", "Text&#13;&#10;0&#13;&#10;HELLO&#13;&#10;Text") +
           "</PropertySheet></PropertySheets></Component></Components></JetView-Document>");
         oldFolder.File("Mask2.jvi", "<JetView-Document><PropertySheets>" + general + "</PropertySheets><Components /></JetView-Document>");
-        string resources = "<JetView-Resource><Languages Default=\"0\"><Language Name=\"German\" LocaleID=\"1031\" /></Languages><Resources><Resource ID=\"HELLO\" /></Resources></JetView-Resource>";
+        string resources = "<JetView-Resource><Languages Default=\"0\"><Language Name=\"German\" LocaleId=\"1031\" /></Languages><Resources><Resource ID=\"HELLO\" /></Resources></JetView-Resource>";
         oldFolder.File("Texts.jrc", resources);
         oldFolder.File("Other.jrc", resources);
 

@@ -9,6 +9,9 @@ using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService.TreeNodeItems;
 using Solnolia.JVDotNetApplications.ProjectMgr.ValueItems;
 using Solnolia.JVERCompilerDotNet;
+using Solnolia.JVERProjectConverterDotNet;
+using Solnolia.Tests.Common;
+using Solnolia.Tests.Converter;
 using Solnolia.Tests.ProjectMgr;
 using Xunit;
 
@@ -81,6 +84,29 @@ namespace Solnolia.Tests.Compiler
         var results = new XmlDocument();
         results.Load(c.PathOf("obj/BuildResults.xml"));
         Assert.Equal(0, results.SelectNodes("JVER-Build/Errors/Error").Count);
+      }
+    }
+
+    [Fact]
+    public void Job1_the_languages_of_a_converted_project_reach_its_resource_files()
+    {
+      using (var old = new TempFolder())
+      using (var converted = new TempFolder())
+      using (var c = new CompilerFixture(_host))
+      {
+        ConverterJobTests.WriteOldProject(old.Path);
+        string target = converted.Path;
+        Assert.True(new CJVERProjectConverter().DoConvert(false, Path.Combine(old.Path, "Old.jvp"), ref target,
+          ConversionType.noneOOProjectsToOOProjects | ConversionType.conversionDialog));
+        File.Copy(Path.Combine(converted.Path, "Main.jrc"), c.PathOf("Main.jrc"));
+        File.Copy(Path.Combine(converted.Path, "Texts.jrc"), c.PathOf("Texts.jrc"));
+        c.File("Demo.jvp", "<JetView-Project PlatformID='5' StartPage='Mask1.jvi' ResourcePath='" +
+                           ConverterJobTests.Load(target).DocumentElement.GetAttribute("ResourcePath") +
+                           "'><Item NodeName='Visualisation'><Item Path='Mask1.jvi'/></Item></JetView-Project>");
+        c.Build();
+
+        Assert.True(File.Exists(c.PathOf("output/resource_1031.jrt")));
+        Assert.True(File.Exists(c.PathOf("output/resource_1033.jrt")));
       }
     }
 
