@@ -40,6 +40,24 @@ namespace Solnolia.Tests.Common
     }
 
     [Fact]
+    public void A_new_controller_starts_with_the_template_values_after_another_is_saved()
+    {
+      JVCommServiceTemplate service;
+      JVCommServiceTemplates.GetCommunicationServiceTemplate("Jet32STX", out service);
+      var saved = new JVControllerData();
+      saved.InitNew(service, "PLC 1");
+      string templatePort = saved.PortSend;
+      saved.PortSend = "52001";
+      var doc = new XmlDocument();
+      doc.LoadXml("<Properties />");
+      saved.Save(doc.DocumentElement);
+
+      var added = new JVControllerData();
+      added.InitNew(service, "PLC 2");
+      Assert.Equal(templatePort, added.PortSend);
+    }
+
+    [Fact]
     public void With_any_controller_allowed_the_controller_type_is_fixed_and_hidden_with_the_fields_ethernet_does_not_use()
     {
       JVCommServiceTemplate service;

@@ -753,7 +753,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
             {
                 if (dispIDs.Contains(dispId))
                 {
-                    jvHardwareProperty = dictDispID2HwProp[dispId];
+                    jvHardwareProperty = new JVHardwareProperty(dictDispID2HwProp[dispId]);
 
                     if (dispId != "ID_TYPE")
                         jvHardwareProperty.Value = GetHWPropValueString(dispId, "", false);
