@@ -52,7 +52,8 @@ namespace Solnolia.Controls.GuiThread
 
     /// <summary>
     /// A managed parent gets the key through the parent chain; a native parent, which the host set
-    /// with SetParent, gets it posted.
+    /// with SetParent, gets it posted. Off Windows (Mono) there is no user32 and no native parent:
+    /// the host's windows are managed, so nothing is forwarded.
     /// </summary>
     protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
     {
@@ -61,7 +62,8 @@ namespace Solnolia.Controls.GuiThread
         return true;
       }
 
-      if (!SendUnhandledShortcutsToParent || Parent != null || (keyData & (Keys.Control | Keys.Alt)) == Keys.None)
+      if (!SendUnhandledShortcutsToParent || Parent != null || (keyData & (Keys.Control | Keys.Alt)) == Keys.None ||
+          Environment.OSVersion.Platform != PlatformID.Win32NT)
       {
         return false;
       }
