@@ -108,6 +108,8 @@ namespace Solnolia.JVDotNetApplications.Dialogs
                 _ShorcutSelection.SetDefaultShortcut(new JVShortcut(param));
             }
             base.OnLoad(e);
+            // Mono's ShowDialog disables every open form before the dialog shows, the embedded one too
+            _ShorcutSelection.Enabled = true;
         }
         private System.ComponentModel.IContainer components;
 
