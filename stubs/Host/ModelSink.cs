@@ -1,9 +1,9 @@
 /*
  * Stand-in for the IDE (a native program that is not rebuilt here): its side of the workspace model (002).
  * The IDE owns the native object pools and the mask documents: this sink creates, fills and saves them
- * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, shows the active
- * mask in the property grid, builds a project with the compiler (008), and prints every other call, as far as
- * the jobs need.
+ * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, marks the project
+ * modified when its pool changes, shows the active mask in the property grid, builds a project with the compiler
+ * (008), and prints every other call, as far as the jobs need.
  */
 using System;
 using System.Collections.Generic;
@@ -44,6 +44,13 @@ namespace Solnolia.Host
       return pool;
     }
 
+    /// <summary>Reports an edited object to its pool; a change to the pool marks its project modified, as in the IDE.</summary>
+    public static void Change(NativeObject item)
+    {
+      item.Pool.Change(item);
+      Model.Instance.SetProjectModified(new Guid(item.Pool.ProjectGuid), true);
+    }
+
     public static NativeObject NativeObjectAt(IntPtr objectPtr)
     {
       return (NativeObject)GCHandle.FromIntPtr(Marshal.ReadIntPtr(objectPtr)).Target;
@@ -59,7 +66,7 @@ namespace Solnolia.Host
       }
 
       item.Element.SetAttribute("ObjectName", newName);
-      Pools[guidProject].Change(item);
+      Change(item);
       return Print("renamed object " + item.Id + " to " + newName);
     }
 
@@ -81,6 +88,7 @@ namespace Solnolia.Host
       string maskClass = maskType == MaskType.SoftKeyMask ? "CSoftKeyMask" : maskType == MaskType.AlarmMask ? "CAlarmMask" : "CDataMask";
       Pools[guidProject].AddMask(newMaskGuid, "<Object Class=\"" + maskClass + "\" ObjectName=\"" + SecurityElement.Escape(objectName) + "\" JVS-ID=\"" + objectID
         + "\"><PropertySheet Name=\"Model\"><Property Name=\"Path\"><Value>" + SecurityElement.Escape(Path.GetFileName(fullFileName)) + "</Value></Property></PropertySheet></Object>");
+      Model.Instance.SetProjectModified(guidProject, true);
       return Print("OnCreateNewMaskFile " + Path.GetFileName(fullFileName));
     }
 

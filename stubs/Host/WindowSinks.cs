@@ -1,7 +1,7 @@
 /*
  * Stand-in for the IDE (a native program that is not rebuilt here): the sinks it hands to the loaders of
  * its docked windows. The property grid shows the native object the IDE's editor has open, as the IDE
- * fills it, and each edit is written back into that object.
+ * fills it, and each edit is written back into that object and marks its project modified.
  */
 using System;
 using System.Xml;
@@ -61,7 +61,7 @@ namespace Solnolia.Host
         _object.Element.SelectSingleNode("PropertySheet[@Name='" + category + "']/Property[@Name='" + sPropertyName + "']/Value").InnerText = Convert.ToString(NewValue);
       }
 
-      _object.Pool.Change(_object);
+      ModelSink.Change(_object);
     }
 
     public void OnShowCustom(int nCategory, int nCompID, int nDispID, string sPropName, string sValue) { Console.WriteLine("ide: OnShowCustom " + sPropName); }

@@ -8,7 +8,7 @@ namespace Solnolia.Tests.Workspace
 {
   /// <summary>
   /// The IDE's side of the model for the tests: records each call, names new masks and writes the
-  /// mask files the IDE would write; every request succeeds.
+  /// mask files the IDE would write (marking the project modified); every request succeeds.
   /// </summary>
   public class WorkspaceSink : IJVWorkspaceModelSinkCOM
   {
@@ -32,6 +32,8 @@ namespace Solnolia.Tests.Workspace
       File.WriteAllText(fullFileName, "<JetView-Mask><PropertySheets><PropertySheet Name='General'>"
         + "<Property Name='MaskType'><Value>" + (int)maskType + "</Value></Property>"
         + "<Property Name='RelatedObjectPool'><Value /></Property></PropertySheet></PropertySheets></JetView-Mask>");
+      // the IDE adds the mask to the project's object pool, and a change to the pool marks the project modified
+      Model.Instance.SetProjectModified(guidProject, true);
       return Record("OnCreateNewMaskFile " + Path.GetFileName(fullFileName));
     }
 

@@ -167,6 +167,20 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
+    public void Job2_a_mask_added_from_the_tree_is_in_the_project_after_save_and_reopen()
+    {
+      using (var f = new ViewFixture())
+      {
+        f.Command(f.View, f.Project.VisuFolderItem, "AddMask", form => Answers.Click(form, "buttonOK"));
+        string added = f.Project.GetAllMasks().Last().ItemPath;
+        Assert.True(f.Project.IsModified);
+        f.Command(f.View, f.Project, "Save", form => form.DialogResult = DialogResult.Yes);
+        f.Ws.Reload();
+        Assert.Contains(added, f.Ws.Model.WorkspaceItem.Projects.Single().GetAllMasks().Select(mask => mask.ItemPath));
+      }
+    }
+
+    [Fact]
     public void Job2_the_active_project_mask_resource_and_communication_service_are_set()
     {
       using (var f = new ViewFixture())
