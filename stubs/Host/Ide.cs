@@ -118,7 +118,8 @@ namespace Solnolia.Host
       Dock(new JVHardwareViewLoader(), new ViewLoaderSink(), "Hardware", DockStyle.Left);
       Dock(new JVWorkspaceViewLoader(), new ViewLoaderSink(), "Workspace", DockStyle.Left);
       Dock(new JvTagDbLoader(), null, "Tag DB Manager", DockStyle.Fill);
-      Dock(new AlarmCreatorLoader(), null, "Alarm Creator", DockStyle.Fill);
+      ModelSink.Alarms = new AlarmCreatorLoader();
+      Dock(ModelSink.Alarms, null, "Alarm Creator", DockStyle.Fill);
     }
 
     /// <summary>Creates a loader's window under the frame and docks it there.</summary>
@@ -161,11 +162,12 @@ namespace Solnolia.Host
     }
 
     /// <summary>
-    /// Closes the workspace (its views follow), disposes the loaders, closes the frame, then disposes the
-    /// controller, the singletons (with the GUI thread) and the model.
+    /// Saves the active project's alarm file and closes the workspace (its views follow), disposes the loaders,
+    /// closes the frame, then disposes the controller, the singletons (with the GUI thread) and the model.
     /// </summary>
     public void Close()
     {
+      ModelSink.SaveAlarms(Model.GetActiveProjectGuid());
       Model.CloseWorkspace();
       _loaders.ForEach(loader => loader.Dispose());
       if (Frame != null)

@@ -2,8 +2,8 @@
  * Stand-in for the IDE (a native program that is not rebuilt here): its side of the workspace model (002).
  * The IDE owns the native object pools and the mask documents: this sink creates, fills and saves them
  * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, marks the project
- * modified when its pool changes, shows the active mask in the property grid, builds a project with the compiler
- * (008), and prints every other call, as far as the jobs need.
+ * modified when its pool changes, saves the alarm file with the project, shows the active mask in the property
+ * grid, builds a project with the compiler (008), and prints every other call, as far as the jobs need.
  */
 using System;
 using System.Collections.Generic;
@@ -13,6 +13,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.JetComponentFactory;
+using Solnolia.JVDotNetApplications.AlarmService;
 using Solnolia.JVERCompilerDotNet;
 using Solnolia.JVWorkspace;
 
@@ -28,6 +29,9 @@ namespace Solnolia.Host
 
     /// <summary>The property grid, once it is docked.</summary>
     public PropertyGridSink Properties;
+
+    /// <summary>The alarm creator, once it is docked.</summary>
+    public AlarmCreatorLoader Alarms;
 
     private static bool Print(string call)
     {
@@ -103,7 +107,17 @@ namespace Solnolia.Host
 
       File.WriteAllText(Path.ChangeExtension(project, ".jop"), "<JetView-ObjectPool><Objects>"
         + string.Concat(pool.Objects.Select(o => o.Element.OuterXml)) + "</Objects></JetView-ObjectPool>");
+      SaveAlarms(guidProject);
       return Print("OnSaveObjectPoolAndMasks " + Path.GetFileName(project));
+    }
+
+    /// <summary>Saves the alarm creator's file (the active project's) when that project is saved, as the IDE does.</summary>
+    public void SaveAlarms(Guid guidProject)
+    {
+      if (Alarms != null && guidProject != Guid.Empty && guidProject == Model.Instance.GetActiveProjectGuid())
+      {
+        Alarms.SaveAlarmXmlFile();
+      }
     }
 
     public bool SetObjectName(Guid guidProject, IntPtr objectPtr, string newObjectName, out string errorMessage)
