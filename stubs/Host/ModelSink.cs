@@ -2,8 +2,9 @@
  * Stand-in for the IDE (a native program that is not rebuilt here): its side of the workspace model (002).
  * The IDE owns the native object pools and the mask documents: this sink creates, fills and saves them
  * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, marks the project
- * modified when its pool changes, saves the alarm file with the project, shows the active mask in the property
- * grid, builds a project with the compiler (008), and prints every other call, as far as the jobs need.
+ * modified when its pool changes, saves the alarm file with the project, lists the languages of the project's
+ * resource file, shows the active mask in the property grid, builds a project with the compiler (008), and
+ * prints every other call, as far as the jobs need.
  */
 using System;
 using System.Collections.Generic;
@@ -11,6 +12,8 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security;
+using System.Xml;
+using System.Xml.Linq;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.JetComponentFactory;
 using Solnolia.JVDotNetApplications.AlarmService;
@@ -199,7 +202,33 @@ namespace Solnolia.Host
       bitmapHandle = 0;
     }
 
-    public string GetResourceLanguageInfoXML(Guid guidProject) { return string.Empty; }
+    /// <summary>
+    /// The languages of the project's resource file (else of its system resource file), as the IDE's resource
+    /// manager lists them: the file's Languages@Default is the index of the default language.
+    /// </summary>
+    public string GetResourceLanguageInfoXML(Guid guidProject)
+    {
+      var project = Model.Instance.GetProjectFromGuid(guidProject);
+      var resource = project == null ? null : project.ResourceFile ?? project.SystemResource;
+      var answer = new XElement("Languages");
+      if (resource == null || !File.Exists(resource.ItemPath))
+      {
+        return answer.ToString();
+      }
+
+      var document = new XmlDocument { XmlResolver = null };
+      document.Load(resource.ItemPath);
+      var languages = (XmlElement)document.DocumentElement.SelectSingleNode("Languages");
+      int index = 0;
+      foreach (XmlElement language in document.DocumentElement.SelectNodes("Languages/Language"))
+      {
+        answer.Add(new XElement("Language", new XAttribute("Name", language.GetAttribute("Name")), new XAttribute("LocaleID", language.GetAttribute("LocaleId")),
+          new XAttribute("IsDefault", languages.GetAttribute("Default") == (index++).ToString() ? "1" : "0")));
+      }
+
+      return answer.ToString();
+    }
+
     public void NewDisplayAdded(Guid guidProject, string serviceID_RelativePath, string newDisplayName) { Print("NewDisplayAdded " + newDisplayName); }
     public void SetActiveDisplay(Guid guidProject, string activeDisplayName) { Print("SetActiveDisplay " + activeDisplayName); }
     public void DeleteDisplay(Guid guidProject, string deletedDisplayName) { Print("DeleteDisplay " + deletedDisplayName); }

@@ -13,6 +13,9 @@ namespace Solnolia.Tests.Workspace
   public class WorkspaceSink : IJVWorkspaceModelSinkCOM
   {
     public readonly List<string> Calls = new List<string>();
+
+    /// <summary>The IDE's answer for the languages of a project's resource file.</summary>
+    public string ResourceLanguages = string.Empty;
     private int _maskCount;
 
     private bool Record(string call)
@@ -69,7 +72,7 @@ namespace Solnolia.Tests.Workspace
       bitmapHandle = 0;
     }
 
-    public string GetResourceLanguageInfoXML(Guid guidProject) { return string.Empty; }
+    public string GetResourceLanguageInfoXML(Guid guidProject) { return ResourceLanguages; }
 
     public bool SetObjectName(Guid guidProject, IntPtr objectPtr, string newObjectName, out string errorMessage) { errorMessage = ""; return Record("SetObjectName"); }
     public bool SetObjectID(Guid guidProject, IntPtr objectPtr, uint newObjectID, out string errorMessage) { errorMessage = ""; return Record("SetObjectID"); }

@@ -181,6 +181,25 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
+    public void Job2_the_languages_to_deploy_are_chosen_from_those_the_IDE_lists_for_the_resource_file()
+    {
+      using (var f = new ViewFixture())
+      {
+        f.Ws.Sink.ResourceLanguages = "<Languages><Language Name='English' LocaleID='1033' IsDefault='1' /><Language Name='Deutsch' LocaleID='1031' IsDefault='0' /></Languages>";
+        var rows = new List<string>();
+        f.Command(f.View, f.Project.SystemResource, "SelectDeployLanguages", form =>
+        {
+          DataGridView grid = Gui.Find<DataGridView>(form);
+          rows.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[1].Value + " " + row.Cells[3].Value));
+          grid.Rows[1].Cells[0].Value = false;
+          form.DialogResult = DialogResult.OK;
+        });
+        Assert.Equal(new[] { "English *", "Deutsch " }, rows);
+        Assert.Equal("1031", f.Project.ProjectUserOptions.DeploymentOptions.GetLanguagesNotToDeploy());
+      }
+    }
+
+    [Fact]
     public void Job2_the_active_project_mask_resource_and_communication_service_are_set()
     {
       using (var f = new ViewFixture())
