@@ -1,9 +1,10 @@
 /*
  * Stand-in for the IDE (a native program that is not rebuilt here): its side of the workspace model (002).
  * The IDE owns the native object pools and the mask documents: this sink creates, fills and saves them
- * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, shows the active
- * mask in the property grid, builds a project with the compiler (008), and prints every other call, as far as
- * the jobs need.
+ * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, marks the project
+ * modified when its pool changes, saves the alarm file with the project, lists the languages of the project's
+ * resource file, shows the active mask in the property grid, builds a project with the compiler (008), and
+ * prints every other call, as far as the jobs need.
  */
 using System;
 using System.Collections.Generic;
@@ -11,8 +12,11 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security;
+using System.Xml;
+using System.Xml.Linq;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.JetComponentFactory;
+using Solnolia.JVDotNetApplications.AlarmService;
 using Solnolia.JVERCompilerDotNet;
 using Solnolia.JVWorkspace;
 
@@ -29,6 +33,9 @@ namespace Solnolia.Host
     /// <summary>The property grid, once it is docked.</summary>
     public PropertyGridSink Properties;
 
+    /// <summary>The alarm creator, once it is docked.</summary>
+    public AlarmCreatorLoader Alarms;
+
     private static bool Print(string call)
     {
       Console.WriteLine("ide: " + call);
@@ -42,6 +49,13 @@ namespace Solnolia.Host
         project.GetAllMasks().ToDictionary(mask => mask.Guid, mask => mask.ItemPath));
       Pools[project.Guid] = pool;
       return pool;
+    }
+
+    /// <summary>Reports an edited object to its pool; a change to the pool marks its project modified, as in the IDE.</summary>
+    public static void Change(NativeObject item)
+    {
+      item.Pool.Change(item);
+      Model.Instance.SetProjectModified(new Guid(item.Pool.ProjectGuid), true);
     }
 
     public static NativeObject NativeObjectAt(IntPtr objectPtr)
@@ -59,7 +73,7 @@ namespace Solnolia.Host
       }
 
       item.Element.SetAttribute("ObjectName", newName);
-      Pools[guidProject].Change(item);
+      Change(item);
       return Print("renamed object " + item.Id + " to " + newName);
     }
 
@@ -81,6 +95,7 @@ namespace Solnolia.Host
       string maskClass = maskType == MaskType.SoftKeyMask ? "CSoftKeyMask" : maskType == MaskType.AlarmMask ? "CAlarmMask" : "CDataMask";
       Pools[guidProject].AddMask(newMaskGuid, "<Object Class=\"" + maskClass + "\" ObjectName=\"" + SecurityElement.Escape(objectName) + "\" JVS-ID=\"" + objectID
         + "\"><PropertySheet Name=\"Model\"><Property Name=\"Path\"><Value>" + SecurityElement.Escape(Path.GetFileName(fullFileName)) + "</Value></Property></PropertySheet></Object>");
+      Model.Instance.SetProjectModified(guidProject, true);
       return Print("OnCreateNewMaskFile " + Path.GetFileName(fullFileName));
     }
 
@@ -95,7 +110,17 @@ namespace Solnolia.Host
 
       File.WriteAllText(Path.ChangeExtension(project, ".jop"), "<JetView-ObjectPool><Objects>"
         + string.Concat(pool.Objects.Select(o => o.Element.OuterXml)) + "</Objects></JetView-ObjectPool>");
+      SaveAlarms(guidProject);
       return Print("OnSaveObjectPoolAndMasks " + Path.GetFileName(project));
+    }
+
+    /// <summary>Saves the alarm creator's file (the active project's) when that project is saved, as the IDE does.</summary>
+    public void SaveAlarms(Guid guidProject)
+    {
+      if (Alarms != null && guidProject != Guid.Empty && guidProject == Model.Instance.GetActiveProjectGuid())
+      {
+        Alarms.SaveAlarmXmlFile();
+      }
     }
 
     public bool SetObjectName(Guid guidProject, IntPtr objectPtr, string newObjectName, out string errorMessage)
@@ -177,7 +202,33 @@ namespace Solnolia.Host
       bitmapHandle = 0;
     }
 
-    public string GetResourceLanguageInfoXML(Guid guidProject) { return string.Empty; }
+    /// <summary>
+    /// The languages of the project's resource file (else of its system resource file), as the IDE's resource
+    /// manager lists them: the file's Languages@Default is the index of the default language.
+    /// </summary>
+    public string GetResourceLanguageInfoXML(Guid guidProject)
+    {
+      var project = Model.Instance.GetProjectFromGuid(guidProject);
+      var resource = project == null ? null : project.ResourceFile ?? project.SystemResource;
+      var answer = new XElement("Languages");
+      if (resource == null || !File.Exists(resource.ItemPath))
+      {
+        return answer.ToString();
+      }
+
+      var document = new XmlDocument { XmlResolver = null };
+      document.Load(resource.ItemPath);
+      var languages = (XmlElement)document.DocumentElement.SelectSingleNode("Languages");
+      int index = 0;
+      foreach (XmlElement language in document.DocumentElement.SelectNodes("Languages/Language"))
+      {
+        answer.Add(new XElement("Language", new XAttribute("Name", language.GetAttribute("Name")), new XAttribute("LocaleID", language.GetAttribute("LocaleId")),
+          new XAttribute("IsDefault", languages.GetAttribute("Default") == (index++).ToString() ? "1" : "0")));
+      }
+
+      return answer.ToString();
+    }
+
     public void NewDisplayAdded(Guid guidProject, string serviceID_RelativePath, string newDisplayName) { Print("NewDisplayAdded " + newDisplayName); }
     public void SetActiveDisplay(Guid guidProject, string activeDisplayName) { Print("SetActiveDisplay " + activeDisplayName); }
     public void DeleteDisplay(Guid guidProject, string deletedDisplayName) { Print("DeleteDisplay " + deletedDisplayName); }

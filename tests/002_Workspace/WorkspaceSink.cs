@@ -8,11 +8,14 @@ namespace Solnolia.Tests.Workspace
 {
   /// <summary>
   /// The IDE's side of the model for the tests: records each call, names new masks and writes the
-  /// mask files the IDE would write; every request succeeds.
+  /// mask files the IDE would write (marking the project modified); every request succeeds.
   /// </summary>
   public class WorkspaceSink : IJVWorkspaceModelSinkCOM
   {
     public readonly List<string> Calls = new List<string>();
+
+    /// <summary>The IDE's answer for the languages of a project's resource file.</summary>
+    public string ResourceLanguages = string.Empty;
     private int _maskCount;
 
     private bool Record(string call)
@@ -32,6 +35,8 @@ namespace Solnolia.Tests.Workspace
       File.WriteAllText(fullFileName, "<JetView-Mask><PropertySheets><PropertySheet Name='General'>"
         + "<Property Name='MaskType'><Value>" + (int)maskType + "</Value></Property>"
         + "<Property Name='RelatedObjectPool'><Value /></Property></PropertySheet></PropertySheets></JetView-Mask>");
+      // the IDE adds the mask to the project's object pool, and a change to the pool marks the project modified
+      Model.Instance.SetProjectModified(guidProject, true);
       return Record("OnCreateNewMaskFile " + Path.GetFileName(fullFileName));
     }
 
@@ -67,7 +72,7 @@ namespace Solnolia.Tests.Workspace
       bitmapHandle = 0;
     }
 
-    public string GetResourceLanguageInfoXML(Guid guidProject) { return string.Empty; }
+    public string GetResourceLanguageInfoXML(Guid guidProject) { return ResourceLanguages; }
 
     public bool SetObjectName(Guid guidProject, IntPtr objectPtr, string newObjectName, out string errorMessage) { errorMessage = ""; return Record("SetObjectName"); }
     public bool SetObjectID(Guid guidProject, IntPtr objectPtr, uint newObjectID, out string errorMessage) { errorMessage = ""; return Record("SetObjectID"); }
