@@ -120,6 +120,13 @@ namespace Solnolia.Host
       Dock(new JvTagDbLoader(), null, "Tag DB Manager", DockStyle.Fill);
       ModelSink.Alarms = new AlarmCreatorLoader();
       Dock(ModelSink.Alarms, null, "Alarm Creator", DockStyle.Fill);
+      // The IDE's idle update marks the active project modified while the alarm creator holds unsaved changes.
+      GuiThread.Instance.WaitForExecuteRequest(new Action(() =>
+      {
+        var timer = new System.Windows.Forms.Timer { Interval = 500, Enabled = true };
+        timer.Tick += (sender, e) => ModelSink.MarkAlarmsModified();
+        Frame.Disposed += (sender, e) => timer.Dispose();
+      }));
     }
 
     /// <summary>Creates a loader's window under the frame and docks it there.</summary>

@@ -123,6 +123,16 @@ namespace Solnolia.Host
       }
     }
 
+    /// <summary>Marks the active project modified when its alarm file has unsaved changes, so that saving the project saves them.</summary>
+    public void MarkAlarmsModified()
+    {
+      var project = Model.Instance.WorkspaceItem == null ? null : Model.Instance.WorkspaceItem.ActiveProject;
+      if (Alarms != null && project != null && !project.IsModified && Alarms.IsModified())
+      {
+        Model.Instance.SetProjectModified(project.Guid, true);
+      }
+    }
+
     public bool SetObjectName(Guid guidProject, IntPtr objectPtr, string newObjectName, out string errorMessage)
     {
       return Rename(guidProject, NativeObjectAt(objectPtr), newObjectName, out errorMessage);
