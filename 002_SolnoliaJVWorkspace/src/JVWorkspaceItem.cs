@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Solnolia.Common.Components.FileUtils;
+using Solnolia.Common.Contracts.Workspace;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.JetViewSystem.Display;
 
@@ -219,6 +220,10 @@ namespace Solnolia.JVWorkspace
                 ActiveProject = project;
             }
             Save(false, true);
+            if (!addExisting)
+            {
+                m_Model.OnItemLoaded(project);
+            }
             return project;
         }
 
@@ -233,6 +238,7 @@ namespace Solnolia.JVWorkspace
                 ActiveProject = Projects.FirstOrDefault();
             }
             Save(false, true);
+            m_Model.UpdateItemView(this, this, ViewUpdateHint.RefreshChildren);
             return true;
         }
 

@@ -247,6 +247,38 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
+    public void Job2_a_new_project_and_folder_reach_the_views_and_a_deleted_project_leaves_them()
+    {
+      using (var f = new ViewFixture())
+      {
+        var loaded = new List<JVItemBase>();
+        f.Ws.Model.ItemLoaded += loaded.Add;
+        Ide(f.Controller.AddNewProject, form =>
+        {
+          if (form is Solnolia.JVWorkspaceView.Dialogs.DlgAddProject)
+          {
+            Gui.Find<ListView>(form).Items[0].Selected = true;
+            Answers.Type(form, "textBoxProjectName", "Second");
+            Answers.Click(form, "btnAdd");
+          }
+          else
+          {
+            form.DialogResult = DialogResult.Cancel;
+          }
+        });
+        JVProjectItem second = f.Ws.Model.WorkspaceItem.Projects.Single(project => project.Name == "Second");
+        Assert.Contains(second, loaded);
+        Assert.NotNull(Gui.Run(() => ViewFixture.Tree(f.Hardware).FindNodeByTag(second)));
+
+        f.Command(f.View, second, "AddFolder", form => { Answers.Type(form, "textBoxName", "Docs"); Answers.Click(form, "buttonOK"); });
+        Assert.Equal("Docs", ((JVItemBase)Selected(f.View)).Name);
+
+        f.Command(f.View, second, "Delete");
+        Assert.Null(Gui.Run(() => ViewFixture.Tree(f.View).FindNodeByTag(second)));
+      }
+    }
+
+    [Fact]
     public void Job2_a_mask_is_renamed_and_given_another_object_ID_in_place_and_a_wrong_ID_is_refused()
     {
       using (var f = new ViewFixture())

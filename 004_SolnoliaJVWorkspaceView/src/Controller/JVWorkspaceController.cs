@@ -999,6 +999,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 			}
 
 			Model.Instance.AddFolder(parentItem, dlg.FolderName);
+			(view ?? GetView(ViewType.Workspace))?.OnItemAdded(parentItem.Items[parentItem.Items.Count - 1]);
 		}
 
 		public void AddFolder(Guid guidParent)
@@ -1568,6 +1569,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				{
 					workspaceController.OnItemAdded(projectItem);
 					resourceView?.OnItemAdded(projectItem);
+					GetView(ViewType.Hardware)?.OnItemAdded(projectItem);
 					if(projectItem.VisuFolderItem != null)
 					{
 						workspaceController.OnItemAdded(projectItem.VisuFolderItem);
