@@ -287,6 +287,8 @@ namespace Solnolia.Controls.TreeListView.Tree
         {
             if (node == null)
                 return;
+            if (node != _root && _model != null)
+                node.IsLeaf = _model.IsLeaf(GetPath(node));
             List<TreeNodeAdv> old = new List<TreeNodeAdv>(node.Nodes);
             node.Nodes.Clear();
             System.Collections.IEnumerable items = _model == null ? null : _model.GetChildren(GetPath(node));
@@ -595,7 +597,8 @@ namespace Solnolia.Controls.TreeListView.Tree
                     value.Selected = true;
                     _selection.Add(value);
                 }
-                _currentNode = value;
+                if (value != null)
+                    _currentNode = value;
                 _selectionAnchor = value;
                 OnSelectionChanged();
             }

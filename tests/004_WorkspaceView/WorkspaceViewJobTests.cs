@@ -474,6 +474,7 @@ namespace Solnolia.Tests.WorkspaceView
         f.Command(f.Hardware, hardware.ControllerListItem, "AddController", form => { Answers.Type(form, "textBoxName", "PLC1"); Answers.Click(form, "buttonOK"); });
         f.Command(f.Hardware, hardware.ControllerListItem, "AddController", form => Answers.Click(form, "buttonOK"));
         f.Command(f.Hardware, hardware.DisplayListItem, "AddDisplay", form => Answers.Click(form, "buttonOK"));
+        Assert.False(Gui.Run(() => ViewFixture.Node(f.Hardware, hardware.ControllerListItem).IsLeaf));
         Assert.Equal(new[] { "PLC1", "Controller1" }, Children(f.Hardware, hardware.ControllerListItem));
         Assert.Equal(2, Children(f.Hardware, hardware.DisplayListItem).Length);
 

@@ -472,6 +472,9 @@ namespace Solnolia.Tests.Dialogs
           object parameters = Gui.Find<System.Windows.Forms.PropertyGrid>(macro).SelectedObject;
           Assert.Equal(new[] { "Object=3 - Rect", "Value=42" }, System.ComponentModel.TypeDescriptor.GetProperties(parameters).Cast<System.ComponentModel.PropertyDescriptor>().Select(p => p.Name + "=" + p.GetValue(parameters)));
           Find<Button>(macro, "button_AddCommand").PerformClick();
+          var commands = Find<Solnolia.Controls.TreeListView.Tree.TreeViewAdv>(macro, "_treeViewAdvCommands");
+          commands.SelectedNode = commands.Root.Children[0];
+          Find<Button>(macro, "button_RemoveRow").PerformClick();
         });
         Assert.Equal(DialogResult.OK, Click("buttonOK"));
 
@@ -481,7 +484,7 @@ namespace Solnolia.Tests.Dialogs
         Gui.Run(() => ((Button)single.OKButton).PerformClick());
         Assert.Equal(DialogResult.OK, (DialogResult)Host.Result(m_Shown));
         const string saved = "<Command id=\"168\" subid=\"1\"><Params><Param Name=\"Object\" Type=\"3\">3 - Rect</Param><Param Name=\"Value\" Type=\"1\">42</Param></Params></Command>";
-        Assert.Equal(new[] { "<Macro><Commands>" + saved + "<Command id=\"-1\" subid=\"-1\"><Params /></Command></Commands></Macro>", saved }, m_Sink.Results);
+        Assert.Equal(new[] { "<Macro><Commands><Command id=\"-1\" subid=\"-1\"><Params /></Command></Commands></Macro>", saved }, m_Sink.Results);
       }
     }
     [Fact]
