@@ -760,7 +760,7 @@ namespace Solnolia.JVWorkspace {
           }
         }
         if (m_sOutputFolder == null) {
-          m_sOutputFolder = ProjectPath + "Output";
+          m_sOutputFolder = ProjectPath + "output";
         }
         return m_sOutputFolder;
       } // getter

@@ -275,7 +275,7 @@ namespace Solnolia.Tests.Workspace
         Assert.Equal("JetView ER (PC)", ws.Model.GetProjectPlatformName(project.Guid));
         Assert.StartsWith("<Hardware Name=\"PLC1\"", ws.Model.GetControllerXmlNode(project.Guid, "PLC1"));
         Assert.NotNull(ws.Model.GetDeploymentSettings(project.Guid));
-        Assert.Equal(project.ProjectPath + "Output", ws.Model.GetProjectOutputFolder(project.Guid));
+        Assert.Equal(project.ProjectPath + "output", ws.Model.GetProjectOutputFolder(project.Guid));
       }
     }
 

@@ -85,6 +85,18 @@ namespace Solnolia.Tests.Compiler
     }
 
     [Fact]
+    public void Job1_clean_output_empties_the_folder_the_build_wrote()
+    {
+      using (var c = new CompilerFixture(_host))
+      {
+        c.Build();
+        Assert.True(File.Exists(c.PathOf("output/Demo.jor")));
+        Solnolia.JVWorkspace.Model.Instance.CleanOutput(c.Workspace.ProjectItem);
+        Assert.Empty(Directory.GetFileSystemEntries(c.PathOf("output")));
+      }
+    }
+
+    [Fact]
     public void Job1_a_running_build_is_aborted_and_the_ide_told()
     {
       using (var c = new CompilerFixture(_host))
