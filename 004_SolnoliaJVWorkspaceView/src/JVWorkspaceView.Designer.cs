@@ -2434,7 +2434,7 @@ namespace Solnolia.JVWorkspaceView
 			toolStripMenuItem120.Size = new Size(235, 22);
 			toolStripMenuItem120.Tag = "GotoObject";
 			toolStripMenuItem120.Text = "Goto Object";
-			toolStripMenuItem120.DisplayStyleChanged += OnContextMenu_Click;
+			toolStripMenuItem120.Click += OnContextMenu_Click;
 			// 
 			// toolStripSeparator64
 			// 
@@ -2468,7 +2468,7 @@ namespace Solnolia.JVWorkspaceView
 			toolStripMenuItem122.Size = new Size(235, 22);
 			toolStripMenuItem122.Tag = "CollapseAll";
 			toolStripMenuItem122.Text = "Collapse all";
-			toolStripMenuItem122.DisplayStyleChanged += OnContextMenu_Click;
+			toolStripMenuItem122.Click += OnContextMenu_Click;
 			// 
 			// toolStripMenuItem123
 			// 
@@ -2476,7 +2476,7 @@ namespace Solnolia.JVWorkspaceView
 			toolStripMenuItem123.Size = new Size(235, 22);
 			toolStripMenuItem123.Tag = "CollapseAllButThis";
 			toolStripMenuItem123.Text = "Collapse all but this";
-			toolStripMenuItem123.DisplayStyleChanged += OnContextMenu_Click;
+			toolStripMenuItem123.Click += OnContextMenu_Click;
 			// 
 			// _toolTipNativeObject
 			// 
