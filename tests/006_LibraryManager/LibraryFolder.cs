@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Solnolia.Common.Components.Configuration;
+using Solnolia.Controls.GuiThread;
 using Xunit;
 
 namespace Solnolia.Tests.LibraryManager
@@ -41,11 +42,6 @@ namespace Solnolia.Tests.LibraryManager
       try
       {
         LibraryManager.Instance.Initialize();
-        // The manager's dialog thread makes its file dialogs once its message loop starts; as in
-        // the program, the user acts only after that.
-        object dialogs = typeof(LibraryManager).GetProperty("DlgHandler", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LibraryManager.Instance);
-        FieldInfo exportDialog = dialogs.GetType().GetField("_exportLibDialog", BindingFlags.NonPublic | BindingFlags.Instance);
-        WaitUntil(() => exportDialog.GetValue(dialogs) != null);
       }
       finally
       {
@@ -195,8 +191,17 @@ namespace Solnolia.Tests.LibraryManager
     }
   }
 
+  /// <summary>
+  /// The library manager's dialogs run on the program's GUI thread: after the tests the manager ends,
+  /// then that thread, as at the program's end (whichever fixture ends first).
+  /// </summary>
   [CollectionDefinition("LibraryManager")]
-  public class LibraryManagerCollection : ICollectionFixture<LibraryFolder>
+  public class LibraryManagerCollection : ICollectionFixture<LibraryFolder>, ICollectionFixture<LibraryManagerCollection>, IDisposable
   {
+    public void Dispose()
+    {
+      LibraryManager.Instance.Dispose();
+      GuiThread.WaitWhileDispose(TimeSpan.FromSeconds(30));
+    }
   }
 }

@@ -34,7 +34,7 @@ namespace Solnolia.Controls.GuiThread
       }
     }
 
-    internal static bool WaitWhileInit(TimeSpan time)
+    public static bool WaitWhileInit(TimeSpan time)
     {
       return Instance.WaitWhileInitialization(time);
     }

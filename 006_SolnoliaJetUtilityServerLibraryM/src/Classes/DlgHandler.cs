@@ -1,10 +1,12 @@
 /*
- * Runs every dialog of the library manager on one dedicated STA thread with its own Windows Forms
- * message loop, which the constructor starts. The public Show methods do not build forms
- * themselves. Each one packs a private worker method and its arguments into an object array and
+ * Runs every dialog of the library manager on the program's one GUI thread (001's GuiThread), where
+ * the constructor creates the control and the file dialogs; a second message loop in the process
+ * would keep Mono's X11 driver from handing a window that scrolls its expose event, and the frame
+ * would freeze. The owner ends the manager before that thread. The public Show methods do not build
+ * forms themselves. Each one packs a private worker method and its arguments into an object array and
  * hands them to WaitForExecuteRequest, then reads the typed result. The workers create the form,
  * make the native parent handle its owner through WindowWrapper and dispose the form afterwards.
- * The import and export file dialogs are created once on the dialog thread and reused, and both
+ * The import and export file dialogs are created once on the GUI thread and reused, and both
  * read and update JVEnvironment.ActualFolder, so the next file dialog opens where the last one
  * ended.
  */
@@ -19,6 +21,7 @@ using Solnolia.Common.Components;
 using Solnolia.Common.Components.Keywords;
 using Solnolia.Common.Components.MsgHandlerControl;
 using Solnolia.Common.JetViewSystem;
+using Solnolia.Controls.GuiThread;
 using Solnolia.JetUtilityServer.LibraryManager.DataClasses;
 using Solnolia.JetUtilityServer.LibraryManager.ViewClasses;
 
@@ -26,7 +29,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
 {
     /// <summary>
     /// Relies on members inherited from MsgHandlerControl: CreateControl, HandleDisposed,
-    /// WaitForExecuteRequest and the _disposed flag that ends the loop in RunMessageLoop.
+    /// WaitForExecuteRequest and the _disposed flag.
     /// </summary>
     internal class DlgHandler : MsgHandlerControl
     {
@@ -47,11 +50,6 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
         #region Private Fields
 
         /// <summary>
-        /// The thread to display the Library dialog to
-        /// </summary>
-        private Thread _guiThread;
-
-        /// <summary>
         /// The library export dialog
         /// </summary>
         private SaveFileDialog _exportLibDialog;
@@ -69,17 +67,9 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
         /// </summary>
         internal DlgHandler()
         {
-            // RunMessageLoop assigns both file dialog fields on this thread after it has started;
-            // the constructor does not create them.
-            _guiThread  = new Thread(RunMessageLoop);
-            // Windows Forms common dialogs and OLE need a single-threaded apartment, and the
-            // apartment state must be set before Start.
-            _guiThread.SetApartmentState(ApartmentState.STA);
-            // As a background thread it does not keep the process alive if the loop is still
-            // running at shutdown.
-            _guiThread.IsBackground = true;
-            _guiThread.Name = "LibraryDialogHandler";
-            _guiThread.Start();
+            // The control and both file dialog fields are made on the GUI thread, once it runs.
+            GuiThread.WaitWhileInit(TimeSpan.FromSeconds(30));
+            GuiThread.Instance.WaitForExecuteRequest(new Action(CreateDialogs));
         }
 
         /// <summary>
@@ -87,9 +77,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
         /// </summary>
         protected override void OnDisposing()
         {
-            // Application.ExitThread stops the message loop of the calling thread. The file
-            // dialogs are then disposed and set to null, so a second dispose skips them.
-            Application.ExitThread();
+            // The file dialogs are disposed and set to null, so a second dispose skips them.
             if (_importLibDialog != null)
             {
                 _importLibDialog.Dispose();
@@ -134,67 +122,36 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
         #region Private Methods
 
         /// <summary>
-        /// Message Loop for Win Forms Dialogs
+        /// Creates the control and the file dialogs on the GUI thread
         /// </summary>
-        private void RunMessageLoop()
+        private void CreateDialogs()
         {
-            // Initialises OLE on this thread, which the common file dialogs need.
-            Application.OleRequired();
-            Application.EnableVisualStyles();
-            // Must run before this thread creates any window, so it comes ahead of CreateControl;
-            // true makes GDI+ text rendering the default.
-            Application.SetCompatibleTextRenderingDefault(true);
             // The handler is registered for the whole AppDomain, so unhandled exceptions from any
             // thread are traced.
             AppDomain.CurrentDomain.UnhandledException += CurrentDomainUnhandledException;
-            // The filter object stays alive for the whole loop and is disposed when the thread
-            // leaves it.
-            using (new ComMessageFilterImpl(true))
+            CreateControl();
+
+            // Both file dialogs filter on .jlib and are reused by every import and
+            // export request.
+            _importLibDialog = new OpenFileDialog()
             {
-                // Each pass rebuilds the control and both file dialogs and starts the message loop
-                // again. After Application.Run returns or an exception is caught, the thread
-                // therefore keeps serving requests until _disposed is set.
-                while (!_disposed)
-                {
-                    try
-                    {
-                        CreateControl();
+                Title = "Select a new Library!",
+                DefaultExt = "jlib",
+                Filter = "Solnolia Library File (*.jlib)|*.jlib",
+                FilterIndex = 1
+            };
 
-                        // Both file dialogs filter on .jlib and are reused by every import and
-                        // export request.
-                        _importLibDialog = new OpenFileDialog()
-                        {
-                            Title = "Select a new Library!",
-                            DefaultExt = "jlib",
-                            Filter = "Solnolia Library File (*.jlib)|*.jlib",
-                            FilterIndex = 1
-                        };
-
-                        // CheckFileExists and CheckPathExists are off, so a destination that does
-                        // not exist yet can be entered.
-                        _exportLibDialog = new SaveFileDialog()
-                        {
-                            Title = "Select a Destination!",
-                            DefaultExt = "jlib",
-                            Filter = "Solnolia Library File (*.jlib)|*.jlib",
-                            FilterIndex = 1,
-                            CheckFileExists = false,
-                            CheckPathExists = false
-                        };
-
-                        // Start the messageloop
-                        Application.Run();
-                    }
-
-                    catch (Exception ex)
-                    {
-                        LibraryManager.LibTracer.TraceEvent(TraceEventType.Error, 0, ex.ToString());
-                        // Leaves any message loop still running on this thread before the while
-                        // loop starts its next pass.
-                        Application.ExitThread();
-                    }
-                }
-            }
+            // CheckFileExists and CheckPathExists are off, so a destination that does
+            // not exist yet can be entered.
+            _exportLibDialog = new SaveFileDialog()
+            {
+                Title = "Select a Destination!",
+                DefaultExt = "jlib",
+                Filter = "Solnolia Library File (*.jlib)|*.jlib",
+                FilterIndex = 1,
+                CheckFileExists = false,
+                CheckPathExists = false
+            };
         }
 
         #endregion

@@ -70,6 +70,8 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
                     _projectHandlerSingleton = null;
                 }
 
+                // the library manager's dialogs live on the GUI thread, so it ends first
+                LibraryManager.Instance.Dispose();
                 GuiThread.WaitWhileDispose(TimeSpan.FromSeconds(30));
                 _defaultValueMgr = null;
                 _callbackSinkPtr = IntPtr.Zero;
@@ -78,7 +80,6 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
                     _loadedEvent.Close();
                     _loadedEvent = null;
                 }
-                LibraryManager.Instance.Dispose();
             }
         }
 
