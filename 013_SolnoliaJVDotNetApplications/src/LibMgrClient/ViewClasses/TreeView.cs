@@ -367,7 +367,8 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
 
             lock (comp.Gate)
             {
-                foreach (var compChild in comp.GetEnumerableChildren ().OfType<Composite> ().Where (compChild => !e.Node.Nodes.ContainsKey (compChild.Name)))
+                // a child whose node still has its old name (its rename not shown yet) is not added twice
+                foreach (var compChild in comp.GetEnumerableChildren ().OfType<Composite> ().Where (compChild => !e.Node.Nodes.ContainsKey (compChild.Name) && FindNodeInList (e.Node.Nodes, compChild) == null))
                 {
                     e.Node.Nodes.Add (CreateTreeNode (compChild));
                 }
@@ -1391,26 +1392,24 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
                 return;
             }
 
-            // a moved composite already has its new path when its removal arrives: its old node is found by its tag
-            TreeNode node = FindNode (composite) ?? FindNodeByTag (tree.Nodes, composite);
-
-            if (node == null)
+            // a moved composite already has its new path when its removal arrives, and opening the folders of that
+            // path may show it there already: each of its nodes goes (the old one found by its tag), and its
+            // insertion, which follows, shows it anew
+            for (TreeNode node = FindNode (composite) ?? FindNodeByTag (tree.Nodes, composite); node != null; node = FindNodeByTag (tree.Nodes, composite))
             {
-                return;
-            }
+                TreeNode parent = node.Parent;
+                TreeNodeCollection nodes = (parent == null) ? tree.Nodes : node.Parent.Nodes;
 
-            TreeNode parent = node.Parent;
-            TreeNodeCollection nodes = (parent == null) ? tree.Nodes : node.Parent.Nodes;
+                nodes.Remove (node);
 
-            nodes.Remove (node);
-
-            if (parent == null)
-            {
-                tree.CollapseAll ();
-            }
-            else
-            {
-                parent.Collapse ();
+                if (parent == null)
+                {
+                    tree.CollapseAll ();
+                }
+                else
+                {
+                    parent.Collapse ();
+                }
             }
         }
 
