@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Library = Solnolia.JetUtilityServer.LibraryManager.DataClasses.Library;
@@ -68,9 +69,6 @@ namespace Solnolia.Tests.Dialogs
         frame.Show();
         var found = Gui.Find<LibraryClientView>(pane);
         found.ComboboxTree.ToggleTreeView(null, EventArgs.Empty); // the tree drops down from the scope box
-        // the tree is not painted during the test: Mono's X11 driver waits forever for the expose
-        // of a scrolled tree whose drop-down is hidden
-        found.TreeView.tree.BeginUpdate();
         return found;
       });
     }
@@ -84,7 +82,8 @@ namespace Solnolia.Tests.Dialogs
         Library loaded = LibraryFolder.Library(library);
         LibraryFolder.WaitUntil(() => loaded.HasChildren);
       }
-      Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset(); // no client state of an earlier run
+      // no client state of an earlier run; the settings file is written on the GUI thread, as the pane writes it
+      Gui.Run(Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset);
       var loader = new LibMgrClientLoader();
       LibraryClientView view = Open(loader, m_Sink);
       var tree = view.TreeView;
@@ -139,8 +138,8 @@ namespace Solnolia.Tests.Dialogs
       Assert.True(holds("Drives,Drives\\Servo,Strainers,Strainers\\Drives,Strainers\\Drives\\Servo"));
 
       Gui.Run(() => { select("JetStdLibrary\\Strainers\\Drives"); tree.CutClick(null, EventArgs.Empty); select("JetStdLibrary\\Drives"); tree.PasteClick(null, EventArgs.Empty); });
-      Host.WaitUntil(() => holds("Drives,Drives\\Drives,Drives\\Drives\\Servo,Drives\\Servo,Strainers") && shown("JetStdLibrary\\Drives\\Drives"));
-      Assert.False(shown("JetStdLibrary\\Strainers\\Drives")); // the tree follows the move
+      // the tree follows the move
+      Host.WaitUntil(() => holds("Drives,Drives\\Drives,Drives\\Drives\\Servo,Drives\\Servo,Strainers") && shown("JetStdLibrary\\Drives\\Drives") && !shown("JetStdLibrary\\Strainers\\Drives"));
 
       Act(() => { select("JetStdLibrary\\Strainers"); tree.DeleteClick(null, EventArgs.Empty); }, "MessageBoxForm", dialog => LibraryFolder.Click(dialog, "Yes"));
       Host.WaitUntil(() => holds("Drives,Drives\\Drives,Drives\\Drives\\Servo,Drives\\Servo"));
@@ -149,7 +148,7 @@ namespace Solnolia.Tests.Dialogs
       string exported = System.IO.Path.Combine(m_Folder.Path, "export", "Standard.jlib");
       System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(exported));
       Act(() => { select("JetStdLibrary"); tree.ExportLibClick(null, EventArgs.Empty); }, "DialogForm", dialog => LibraryFolder.ChooseFile(dialog, exported));
-      LibraryFolder.WaitUntil(() => System.IO.File.Exists(exported));
+      LibraryFolder.WaitUntil(() => System.IO.File.Exists(exported) && new System.IO.FileInfo(exported).Length == new System.IO.FileInfo(m_Folder.File("JetStdLibrary")).Length);
       Act(() => tree.ImportLibClick(null, EventArgs.Empty), "DialogForm", dialog => LibraryFolder.ChooseFile(dialog, exported));
       Library imported = LibraryFolder.Library("Standard"); // named as its file
       LibraryFolder.WaitUntil(() => imported.HasChildren);
@@ -157,7 +156,7 @@ namespace Solnolia.Tests.Dialogs
 
       Assert.Equal(new[] { "JetStdLibrary" }, Gui.Run(() => tree.tree.Nodes.Cast<TreeNode>().Select(library => library.Text).ToArray()));
       loader.Dispose();
-      Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset();
+      Gui.Run(Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset);
     }
   }
 
@@ -176,21 +175,27 @@ namespace Solnolia.Tests.Dialogs
       };
       start.EnvironmentVariables[ProgramFactAttribute.Variable] = "1";
       var output = new StringBuilder();
+      var summary = new ManualResetEvent(false);
+      bool ended;
       using (Process process = Process.Start(start))
       {
-        string line;
-        do
+        process.OutputDataReceived += (sender, e) =>
         {
-          line = process.StandardOutput.ReadLine();
-          output.AppendLine(line);
-        }
-        while (line != null && !line.Contains("Total:"));
+          lock (output) output.AppendLine(e.Data);
+          if (e.Data == null || e.Data.Contains("Total:")) summary.Set();
+        };
+        process.BeginOutputReadLine();
+        // the summary ends the run, which a frozen GUI thread never reaches; a process that then
+        // lingers on its GUI thread is ended here
+        ended = summary.WaitOne(TimeSpan.FromMinutes(3));
         if (!process.WaitForExit(20000))
         {
           process.Kill();
         }
       }
-      string result = output.ToString();
+      string result;
+      lock (output) result = output.ToString();
+      Assert.True(ended, "the run did not end, as when its GUI thread freezes: " + result);
       Assert.True(result.Contains("Errors: 0, Failed: 0, Skipped: 0") && !result.Contains("Total: 0,"), result);
     }
   }
