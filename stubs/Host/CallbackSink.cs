@@ -1,12 +1,15 @@
 /*
  * Stand-in for the IDE (a native program that is not rebuilt here): the IDE's global callback sink
  * (IJVSCallbackSink) that the .NET parts call. It answers the dialog parameter from the command line,
- * prints the dialog result, names the frame window and answers as an unlicensed (demo) IDE would.
+ * prints the dialog result, names the frame window, hands the data of an object copied from the
+ * workspace to the component library and answers as an unlicensed (demo) IDE would.
  * Calls that need the native IDE or a device answer "none".
  */
 using System;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 using Solnolia.Common.COM;
+using Solnolia.JetComponentFactory;
 
 namespace Solnolia.Host
 {
@@ -30,7 +33,14 @@ namespace Solnolia.Host
     public bool IsJVERAvailable(string ip) { return false; }
     public void CloseTelnetConnection() { }
     public IntPtr getComponentEMFHandle(IntPtr dragDropStream) { return IntPtr.Zero; }
-    public IntPtr getComponentStream(IntPtr dragDropStream) { return IntPtr.Zero; }
+
+    /// <summary>The data of the objects that the drag-drop info of a copy names, from their pool.</summary>
+    public IntPtr getComponentStream(IntPtr dragDropStream)
+    {
+      string data = NativeComponentFactory.Instance.ObjectPoolManager.ComponentStream(Marshal.PtrToStringBSTR(dragDropStream));
+      return data == null ? IntPtr.Zero : Marshal.StringToBSTR(data);
+    }
+
     public IntPtr getComponentBMPHandle(IntPtr dragDropStream) { return IntPtr.Zero; }
 
     public void OnDlgLoaded() { Console.WriteLine("ide: OnDlgLoaded"); }

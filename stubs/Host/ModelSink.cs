@@ -171,9 +171,10 @@ namespace Solnolia.Host
     public bool OnRemoveMacroFromEvent(Guid guidProject, IntPtr objectPtr, IntPtr eventPtr, int macroIdx) { return Print("OnRemoveMacroFromEvent"); }
     public bool OnRemoveObjectFromParentItem(IntPtr parentPtr, IntPtr proxyPtr) { return Print("OnRemoveObjectFromParentItem"); }
 
+    /// <summary>The drag-drop info of a copied object from its pool; the stand-in draws no picture of it.</summary>
     public void GetDragDropInfoXML(Guid guidProject, IntPtr objectPtr, out string dragDropXML, out int bitmapHandle)
     {
-      dragDropXML = string.Empty;
+      dragDropXML = NativeObjectAt(objectPtr).DragDropInfo();
       bitmapHandle = 0;
     }
 

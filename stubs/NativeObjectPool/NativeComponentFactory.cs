@@ -3,11 +3,14 @@
  * the native component factory, its pool manager and the observers. The host stand-in (or a test)
  * plays the IDE: it hands NativeComponentFactory.Instance to ComponentFactory.CreateJetComponentFactory
  * and loads a project's pool with ObjectPoolManager.Load, which then reports the pool as loaded the
- * way the IDE's managed-components loader does.
+ * way the IDE's managed-components loader does. An object copied from the workspace goes out as
+ * drag-drop info, which the manager turns into the object's data for the component library.
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
+using System.Xml.Linq;
 using Solnolia.JetComponentFactory.Base;
 using Solnolia.JetComponentFactory.Managed;
 
@@ -87,6 +90,17 @@ namespace Solnolia.JetComponentFactory
             }
 
             return pool;
+        }
+
+        /// <summary>
+        /// The objects that drag-drop info names (see NativeObject.DragDropInfo), as the component library
+        /// keeps them; null when it names no loaded pool.
+        /// </summary>
+        public string ComponentStream(string dragDropInfo)
+        {
+            var info = XElement.Parse(dragDropInfo);
+            var pool = Find((string)info.Attribute("Project") ?? "");
+            return pool == null ? null : pool.ComponentXml(info.Elements("Object").Select(o => (uint)o.Attribute("JVS-ID")));
         }
 
         internal void Remove(NativeObjectPool pool)

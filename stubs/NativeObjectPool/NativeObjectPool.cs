@@ -169,6 +169,26 @@ namespace Solnolia.JetComponentFactory
             Notify(pool => pool.OnItemDisposed((INativeBaseObject*)removed.Ptr));
         }
 
+        /// <summary>
+        /// The data of objects copied out of the pool (into the component library): each object with the
+        /// objects it holds, as Object elements of the .jop under JVS_CMP.
+        /// </summary>
+        internal string ComponentXml(IEnumerable<uint> ids)
+        {
+            var copied = new List<NativeObject>();
+            Action<NativeObject> add = null;
+            add = item =>
+            {
+                if (!copied.Contains(item))
+                {
+                    copied.Add(item);
+                    ChildrenOf(item).ForEach(add);
+                }
+            };
+            Objects.Where(o => ids.Contains(o.Id)).ToList().ForEach(add);
+            return "<JVS_CMP>" + string.Concat(copied.Select(o => o.Element.OuterXml)) + "</JVS_CMP>";
+        }
+
         /// <summary>Closes the pool, as when its project is closed.</summary>
         public void Dispose()
         {
@@ -257,6 +277,12 @@ namespace Solnolia.JetComponentFactory
 
                 return ids;
             }
+        }
+
+        /// <summary>The IDE's drag-drop info of the object when it is copied: its project and ID.</summary>
+        public string DragDropInfo()
+        {
+            return "<DragInfo Project=\"" + Pool.ProjectGuid + "\"><Object JVS-ID=\"" + Id + "\" /></DragInfo>";
         }
 
         /// <summary>The value of a property in any property sheet of the object, or null.</summary>

@@ -477,7 +477,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Xml
 
             WriteComponent(control, element);
 
-            element.Add(new XElement(XmlImageElement, new XCData(Convert.ToBase64String(control.PictureData, Base64FormattingOptions.InsertLineBreaks))),
+            element.Add(new XElement(XmlImageElement, new XCData(Convert.ToBase64String(control.PictureData ?? new byte[0], Base64FormattingOptions.InsertLineBreaks))),
                         new XElement(XmlControlDataElement, new XCData(control.ControlData.ToString())));                 
         }
 

@@ -169,13 +169,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
 
                 string componentData = Marshal.PtrToStringBSTR(nativeBstr);
                 Marshal.FreeBSTR(nativeBstr);
-                byte[] imageData;
-                using (var tran = new MemoryStream())
-                {
-                    image.Save(tran, System.Drawing.Imaging.ImageFormat.Png);
-                    imageData = tran.ToArray();
-                }
-                CreateNewControl(parent, componentData, imageData);
+                CreateNewControl(parent, componentData, Control.GetPictureData(image));
             }
             catch (Exception ex)
             {
