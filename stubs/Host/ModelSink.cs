@@ -1,9 +1,10 @@
 /*
  * Stand-in for the IDE (a native program that is not rebuilt here): its side of the workspace model (002).
- * The IDE owns the native object pools and the mask documents: this sink creates, fills and saves them
- * through the native object pool stand-in (stubs/NativeObjectPool), renames native objects, shows the active
- * mask in the property grid, builds a project with the compiler (008), and prints every other call, as far as
- * the jobs need.
+ * The IDE owns the native object pools, the mask documents and the display settings: this sink creates,
+ * fills and saves them through the native object pool stand-in (stubs/NativeObjectPool), writes each mask's
+ * components into its mask file and the active display into the project's .jvd, renames native objects,
+ * shows the active mask in the property grid, builds a project with the compiler (008), and prints every
+ * other call, as far as the jobs need.
  */
 using System;
 using System.Collections.Generic;
@@ -11,7 +12,10 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security;
+using System.Text;
+using System.Xml;
 using Solnolia.Common.DataTypes.JetViewSystem;
+using Solnolia.Common.JetViewSystem.Display;
 using Solnolia.JetComponentFactory;
 using Solnolia.JVERCompilerDotNet;
 using Solnolia.JVWorkspace;
@@ -95,7 +99,47 @@ namespace Solnolia.Host
 
       File.WriteAllText(Path.ChangeExtension(project, ".jop"), "<JetView-ObjectPool><Objects>"
         + string.Concat(pool.Objects.Select(o => o.Element.OuterXml)) + "</Objects></JetView-ObjectPool>");
+      foreach (var mask in pool.Objects.Where(o => o.Type == NativeObjectType.ET_MASK))
+      {
+        SaveMask(pool, mask, Path.Combine(Path.GetDirectoryName(project), mask.Property("Path") ?? ""));
+      }
+
       return Print("OnSaveObjectPoolAndMasks " + Path.GetFileName(project));
+    }
+
+    /// <summary>
+    /// Writes the components of a mask into its mask file, as the IDE's mask editor saves it: for each proxy the
+    /// mask holds, the object it shows, with the proxy's name and property sheets.
+    /// </summary>
+    private static void SaveMask(NativeObjectPool pool, NativeObject mask, string maskFile)
+    {
+      if (!File.Exists(maskFile))
+      {
+        return;
+      }
+
+      var components = new StringBuilder();
+      foreach (XmlElement reference in mask.Element.SelectNodes("Objects/Object"))
+      {
+        var proxy = pool.Objects.Find(o => o.Type == NativeObjectType.ET_PROXY && o.Element.GetAttribute("JVS-ID") == reference.GetAttribute("JVS-ID"));
+        var shown = proxy == null ? null : proxy.Element.SelectSingleNode("Objects");
+        if (shown != null)
+        {
+          components.Append("<Component Name=\"" + SecurityElement.Escape(proxy.Element.GetAttribute("ObjectName")) + "\">" + shown.OuterXml + "<PropertySheets>");
+          foreach (XmlElement sheet in proxy.Element.SelectNodes("PropertySheet"))
+          {
+            components.Append(sheet.OuterXml);
+          }
+
+          components.Append("</PropertySheets></Component>");
+        }
+      }
+
+      var document = new XmlDocument { XmlResolver = null };
+      document.Load(maskFile);
+      var root = document.DocumentElement;
+      (root.SelectSingleNode("Components") ?? root.AppendChild(document.CreateElement("Components"))).InnerXml = components.ToString();
+      document.Save(maskFile);
     }
 
     public bool SetObjectName(Guid guidProject, IntPtr objectPtr, string newObjectName, out string errorMessage)
@@ -179,10 +223,49 @@ namespace Solnolia.Host
     }
 
     public string GetResourceLanguageInfoXML(Guid guidProject) { return string.Empty; }
-    public void NewDisplayAdded(Guid guidProject, string serviceID_RelativePath, string newDisplayName) { Print("NewDisplayAdded " + newDisplayName); }
+
+    /// <summary>
+    /// Writes the project's display settings (&lt;project&gt;.jvd) as the IDE's display manager does, in their
+    /// plainest form: the active display with the default properties (softkey mask sizes) its template gives.
+    /// </summary>
+    private static void SaveDisplaySettings(Guid guidProject)
+    {
+      var project = Model.Instance.GetProjectFromGuid(guidProject);
+      var display = project.HardwareItem.DisplayListItem.ActiveDisplay;
+      if (display == null)
+      {
+        return;
+      }
+
+      JVDisplayTemplate template;
+      XmlNode properties = null;
+      if (JVDisplayTemplates.TryGetTemplateByServiceID_RelativePath(display.ServiceID_RelativePath, out template))
+      {
+        var document = new XmlDocument { XmlResolver = null };
+        document.Load(template.FullFileName);
+        properties = document.DocumentElement.SelectSingleNode("ISO-Device/Propertysheet[@Name='DefaultProperties']");
+      }
+
+      File.WriteAllText(Path.ChangeExtension(project.ItemPath, ".jvd"), "<JVS-ISO-Device-Manager><ISO-Device Name=\""
+        + SecurityElement.Escape(display.Name) + "\" ServiceID=\"" + SecurityElement.Escape(display.ServiceID_RelativePath) + "\" IsActive=\"1\">"
+        + (properties == null ? "<Propertysheet Name=\"DefaultProperties\" />" : properties.OuterXml) + "</ISO-Device></JVS-ISO-Device-Manager>");
+    }
+
+    public void NewDisplayAdded(Guid guidProject, string serviceID_RelativePath, string newDisplayName)
+    {
+      Print("NewDisplayAdded " + newDisplayName);
+      SaveDisplaySettings(guidProject);
+    }
+
     public void SetActiveDisplay(Guid guidProject, string activeDisplayName) { Print("SetActiveDisplay " + activeDisplayName); }
     public void DeleteDisplay(Guid guidProject, string deletedDisplayName) { Print("DeleteDisplay " + deletedDisplayName); }
-    public void SaveDisplays(Guid guidProject) { Print("SaveDisplays"); }
+
+    public void SaveDisplays(Guid guidProject)
+    {
+      Print("SaveDisplays");
+      SaveDisplaySettings(guidProject);
+    }
+
     public bool SetDisplayName(Guid guidProject, string oldName, string newName, out string errorMessage) { errorMessage = ""; return Print("SetDisplayName " + newName); }
     public bool ChangeObjectZOrder(Guid guidProject, IntPtr proxyPtr, int newZOrderIdx) { return Print("ChangeObjectZOrder"); }
     public bool ChangeMacroOrder(Guid guidProject, IntPtr oldEventHolderPtr, IntPtr oldEventPtr, int oldMacroIdx, IntPtr newEventHolderPtr, IntPtr newEventPtr, int newMacroIdx) { return Print("ChangeMacroOrder"); }
