@@ -48,7 +48,6 @@ namespace Solnolia.Tests.WorkspaceView
         {
           var view = Gui.Find<LibraryClientView>(Control.FromHandle(window));
           view.ComboboxTree.ToggleTreeView(null, EventArgs.Empty);
-          view.TreeView.tree.BeginUpdate(); // not painted: see LibraryPaneTests
           return view.TreeView;
         });
         Func<TreeNode> drives = () => tree.tree.Nodes.Cast<TreeNode>().SelectMany(library => { library.Expand(); return library.Nodes.Cast<TreeNode>(); })
