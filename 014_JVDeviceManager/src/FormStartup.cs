@@ -352,7 +352,7 @@ namespace JVDeviceManager
 				openFileDialog.Filter = "All files (*.*)|*.*";
 			}
 
-			openFileDialog.InitialDirectory = System.IO.Path.GetDirectoryName(m_strStartProject);
+			openFileDialog.InitialDirectory = String.IsNullOrEmpty(m_strStartProject) ? null : System.IO.Path.GetDirectoryName(m_strStartProject);
 			openFileDialog.FileName = System.IO.Path.GetFileName(m_strStartProject);
 
 			DialogResult result = openFileDialog.ShowDialog();
@@ -371,7 +371,7 @@ namespace JVDeviceManager
 			openFileDialog.SetParentForm(this);
 			openFileDialog.Filter = "Executable Programs (*.exe)|*.exe|All Files (*.*)|*.*";
 
-			openFileDialog.InitialDirectory = System.IO.Path.GetDirectoryName(m_strExternalApplication);
+			openFileDialog.InitialDirectory = String.IsNullOrEmpty(m_strExternalApplication) ? null : System.IO.Path.GetDirectoryName(m_strExternalApplication);
 			openFileDialog.FileName = System.IO.Path.GetFileName(m_strExternalApplication);
 
 			DialogResult result = openFileDialog.ShowDialog();

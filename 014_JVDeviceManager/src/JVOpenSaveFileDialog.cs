@@ -540,7 +540,7 @@ namespace JVDeviceManager
         #region protected Methods
         protected override void buttonOK_Click(object sender, EventArgs e)
         {
-            string fileChars = FileName.Trim().TrimStart(new char[] { '\\' });
+            string fileChars = (CurrentFileName ?? "").Trim();
             if (fileChars.Length < 1)
             {
                 StringBuilder infoMessage = new StringBuilder("Please enter a valid Filename!");

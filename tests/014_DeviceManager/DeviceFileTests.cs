@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -38,6 +39,38 @@ namespace Solnolia.Tests.DeviceManager
       Assert.Contains("\nSET USER_APPL_EXE=\"\\Flash\\Solnolia\\JVER\\JVERCE.exe\"", start);
       Assert.Contains("\nrem SET USER_APPL_EXE=\"\\Flash\\Solnolia\\JetViewRuntime\\JetViewCERT.exe\"", start);
       Assert.Contains("Path=\"\\Flash\\Projects\\demo.jrp\"", Device.Read(@"\Flash\Solnolia\JVER\JVERDeviceCE.xml"));
+    }
+
+    [Fact]
+    public void Startup_opens_the_file_dialog_at_the_root_without_a_path_and_refuses_an_empty_name()
+    {
+      Device.Reset();
+      Ui.Run(() =>
+      {
+        Ui.Save(Ui.Open<FormStartup>());
+        FormStartup form = Ui.Open<FormStartup>();
+        Ui.Find<CheckBox>(form, "cbStartApplication").CheckState = CheckState.Checked;
+        var folders = new List<string>();
+        using (var boxes = new Answer<JVMessageBoxForm>(box => box.DialogResult = DialogResult.OK))
+        {
+          using (new Answer<JVOpenFileDialog>(dialog =>
+          {
+            folders.Add(Ui.Find<Label>(dialog, "lblPath").Text);
+            dialog.InitialDirectory = @"\Flash\Solnolia";
+            dialog.FileName = "";
+            Ui.Find<Button>(dialog, "buttonOK").PerformClick();
+            Ui.Find<Button>(dialog, "buttonCancel").PerformClick();
+          }))
+          {
+            Ui.Find<Button>(form, "btnStartProject").PerformClick();
+            Ui.Find<RadioButton>(form, "btnExternalApplication").Checked = true;
+            Ui.Find<Button>(form, "btnApplication").PerformClick();
+          }
+          Assert.Equal(new[] { "Please enter a valid Filename!", "Please enter a valid Filename!" }, boxes.Texts);
+        }
+        Assert.Equal(new[] { @"\", @"\" }, folders);
+        Assert.Equal("", Ui.Find<TextBox>(form, "edStartProject").Text);
+      });
     }
 
     [Fact]
