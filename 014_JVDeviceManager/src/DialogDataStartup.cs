@@ -217,9 +217,9 @@ namespace JVDeviceManager
                                     if (tokens.Length > 1)
                                     {
                                         // For the example above, tokens[1] is the quoted path;
-                                        // both quotes become spaces, and TrimStart with an empty
-                                        // character set removes the leading white space.
-                                        this.m_startApplication = tokens[1].Replace('"', ' ').TrimStart(new char[] { });
+                                        // both quotes become spaces, and Trim with an empty
+                                        // character set removes the white space at both ends.
+                                        this.m_startApplication = tokens[1].Replace('"', ' ').Trim(new char[] { });
                                     }
                                 }
                                 // Recomputed from the three flags here, so a stale

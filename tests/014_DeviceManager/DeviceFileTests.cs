@@ -86,13 +86,10 @@ namespace Solnolia.Tests.DeviceManager
         DialogDataStartup data = new DialogDataStartup();
         data.LoadConfigFromDevice();
         Assert.True(data.m_hasStartExternalApplication);
-        Assert.StartsWith(@"\Flash\Projects\MyProgram.exe", data.m_startApplication);
+        Assert.Equal(@"\Flash\Projects\MyProgram.exe", data.m_startApplication);
         Assert.True(data.SaveConfigToDevice());
       }
-      string[] saved = Device.Read(@"\Flash\JVRStart.bat").Split('\n');
-      Assert.Equal(start.Take(5), saved.Take(5));
-      Assert.StartsWith(start[5].TrimEnd('"'), saved[5]);
-      Assert.Equal(start.Skip(6), saved.Skip(6));
+      Assert.Equal(start, Device.Read(@"\Flash\JVRStart.bat").Split('\n'));
     }
 
     [Fact]
