@@ -3,9 +3,9 @@
  * The IDE owns the native object pools, the mask documents and the display settings: this sink creates,
  * fills and saves them through the native object pool stand-in (stubs/NativeObjectPool), writes each mask's
  * components into its mask file and the active display into the project's .jvd, renames native objects,
- * marks the project modified when its pool changes, saves the alarm file with the project, lists the languages
- * of the project's resource file, shows the active mask in the property grid, builds a project with the
- * compiler (008), and prints every other call, as far as the jobs need.
+ * marks the project modified when its pool changes or a display is added, saves the alarm file with the
+ * project, lists the languages of the project's resource file, shows the active mask in the property grid,
+ * builds a project with the compiler (008), and prints every other call, as far as the jobs need.
  */
 using System;
 using System.Collections.Generic;
@@ -16,6 +16,7 @@ using System.Security;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
+using Solnolia.Common.Components.FileUtils;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.JetViewSystem.Display;
 using Solnolia.JetComponentFactory;
@@ -97,7 +98,7 @@ namespace Solnolia.Host
         + (int)maskType + "</Value></Property></PropertySheet></PropertySheets><Components /></JetView-Document>");
       string maskClass = maskType == MaskType.SoftKeyMask ? "CSoftKeyMask" : maskType == MaskType.AlarmMask ? "CAlarmMask" : "CDataMask";
       Pools[guidProject].AddMask(newMaskGuid, "<Object Class=\"" + maskClass + "\" ObjectName=\"" + SecurityElement.Escape(objectName) + "\" JVS-ID=\"" + objectID
-        + "\"><PropertySheet Name=\"Model\"><Property Name=\"Path\"><Value>" + SecurityElement.Escape(Path.GetFileName(fullFileName)) + "</Value></Property></PropertySheet></Object>");
+        + "\"><PropertySheet Name=\"Model\"><Property Name=\"Path\"><Value>" + SecurityElement.Escape(MaskPath(guidProject, fullFileName)) + "</Value></Property></PropertySheet></Object>");
       Model.Instance.SetProjectModified(guidProject, true);
       return Print("OnCreateNewMaskFile " + Path.GetFileName(fullFileName));
     }
@@ -187,12 +188,22 @@ namespace Solnolia.Host
       return MaskObject(guidProject, Model.Instance.GetPathFromGuid(guidMask));
     }
 
+    /// <summary>The path of a mask file as the mask object keeps it: relative to the project, as the model writes the project's items.</summary>
+    private static string MaskPath(Guid guidProject, string maskFile)
+    {
+      return JetFileUtils.RelativePathTo(Model.Instance.GetProjectPath(guidProject), maskFile);
+    }
+
     public NativeObject MaskObject(Guid guidProject, string maskFile)
     {
-      string mask = Path.GetFileName(maskFile);
       NativeObjectPool pool;
-      return Pools.TryGetValue(guidProject, out pool) ? pool.Objects.FirstOrDefault(o => o.Type == NativeObjectType.ET_MASK
-        && string.Equals(o.Property("Path"), mask, StringComparison.OrdinalIgnoreCase)) : null;
+      if (string.IsNullOrEmpty(maskFile) || !Pools.TryGetValue(guidProject, out pool))
+      {
+        return null;
+      }
+
+      string mask = MaskPath(guidProject, maskFile);
+      return pool.Objects.FirstOrDefault(o => o.Type == NativeObjectType.ET_MASK && string.Equals(o.Property("Path"), mask, StringComparison.OrdinalIgnoreCase));
     }
 
     public bool SetMaskName(Guid guidProject, Guid guidMask, string newObjectName, out string errorMessage)
@@ -314,6 +325,7 @@ namespace Solnolia.Host
     {
       Print("NewDisplayAdded " + newDisplayName);
       SaveDisplaySettings(guidProject);
+      Model.Instance.SetProjectModified(guidProject, true);
     }
 
     public void SetActiveDisplay(Guid guidProject, string activeDisplayName) { Print("SetActiveDisplay " + activeDisplayName); }
