@@ -1,7 +1,12 @@
+extern alias IdeHost;
+
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Xml;
 using Solnolia.Common.Components.Tracing;
 using Solnolia.Common.DataTypes.JetViewSystem;
@@ -179,6 +184,90 @@ namespace Solnolia.Tests.Workspace
         string tags = ws.File("Tags.jde", "<?xml version='1.0'?><JetSym-Other />");
         Exception refused = Assert.Throws<Exception>(() => ws.Model.AddTagDBFile(project.VisuFolderItem, tags, false));
         Assert.Contains("not a valid TagDB", refused.Message);
+      }
+    }
+
+    /// <summary>Runs the IDE stand-in (Host.exe) with the given command and returns its exit code and output.</summary>
+    private static Tuple<int, string> RunIde(string arguments)
+    {
+      var start = new ProcessStartInfo("mono", "\"" + typeof(IdeHost::Solnolia.Host.ModelSink).Assembly.Location + "\" " + arguments)
+      {
+        UseShellExecute = false,
+        RedirectStandardOutput = true,
+        RedirectStandardError = true
+      };
+      var output = new StringBuilder();
+      using (Process process = Process.Start(start))
+      {
+        DataReceivedEventHandler read = (sender, e) => { lock (output) output.AppendLine(e.Data); };
+        process.OutputDataReceived += read;
+        process.ErrorDataReceived += read;
+        process.BeginOutputReadLine();
+        process.BeginErrorReadLine();
+        if (!process.WaitForExit(120000))
+        {
+          process.Kill();
+        }
+        process.WaitForExit();
+        lock (output)
+        {
+          return Tuple.Create(process.ExitCode, output.ToString());
+        }
+      }
+    }
+
+    [Fact]
+    public void Job4_a_mask_added_in_a_folder_and_an_added_display_are_saved_reopened_and_built_with_the_IDE_stand_in()
+    {
+      string folder = Path.Combine(Path.GetTempPath(), "sol002_" + Guid.NewGuid().ToString("N"));
+      string workspace = Path.Combine(folder, "Sample.jvw");
+      var sink = new IdeHost::Solnolia.Host.ModelSink();
+      var model = new Model();
+      try
+      {
+        Assert.Equal(0, RunIde("sample \"" + workspace + "\"").Item1);
+        model.Initialize();
+        model.SetComSink(Marshal.GetIUnknownForObject(sink));
+        unsafe
+        {
+          Solnolia.JetComponentFactory.Base.ComponentFactory.CreateJetComponentFactory(Solnolia.JetComponentFactory.NativeComponentFactory.Instance.Native);
+        }
+        Func<JVProjectItem> open = () =>
+        {
+          Assert.True(model.LoadWorkspace(workspace, false));
+          JVProjectItem opened = model.WorkspaceItem.Projects.Single();
+          sink.LoadPool(opened);
+          model.InitAllProjectMasks(opened.Guid);
+          return opened;
+        };
+
+        // as the workspace view adds them: a folder on the project, a mask in it, then a display, each saved
+        JVProjectItem project = open();
+        model.AddFolder(project, "Screens");
+        JVFileItem screens = project.Items.OfType<JVFileItem>().Single(item => item.ItemType == WorkspaceItemType.Folder);
+        string name;
+        int id;
+        sink.GetNewMaskInfo(project.Guid, MaskType.DataMask, out name, out id);
+        string maskFile = Path.Combine(screens.ItemPath, name + ".jvi");
+        model.AddNewMask(project, screens, maskFile, MaskType.DataMask, name, id);
+        Assert.True(model.SaveProject(project.Guid, true, true));
+        JVDisplayItem display;
+        model.AddNewDisplay(project, JVDisplayTemplates.Items.First(), "Display2", out display);
+        Assert.True(model.SaveProject(project.Guid, true, true));
+        model.CloseWorkspace();
+
+        project = open();
+        Assert.Equal(name, project.GetAllMasks().Single(mask => mask.ItemPath == maskFile).ObjectName);
+        Assert.Equal(new[] { "Display1", "Display2" }, project.HardwareItem.DisplayListItem.Items.Select(item => item.Name).ToArray());
+        model.CloseWorkspace();
+
+        Tuple<int, string> build = RunIde("compile \"" + workspace + "\""); // ends with 1 unless the build has 0 errors
+        Assert.True(build.Item1 == 0, build.Item2);
+      }
+      finally
+      {
+        model.Dispose();
+        Directory.Delete(folder, true);
       }
     }
 
