@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Solnolia.Common.DataTypes.JetViewSystem;
+using Solnolia.Common.JetViewSystem.Display;
 using Solnolia.Controls.TreeListView.Tree;
 using Solnolia.Controls.TreeListView.Tree.NodeControls;
 using Solnolia.JVDotNetApplications.JetTagDB.ViewClasses;
@@ -302,6 +304,32 @@ namespace Solnolia.Tests.ProjectMgr
         });
         Assert.Contains("Machine", copied);
         Assert.Contains("Temperature", copied);
+      }
+      loader.Dispose();
+    }
+
+    [ProgramFact]
+    public void Job3_a_deleted_projects_tab_leaves_the_tag_database_window_though_never_shown()
+    {
+      ProgramHost host = _program.Host;
+      var loader = new JvTagDbLoader();
+      loader.Initialize();
+      IntPtr window = loader.CreateAndShowDotNetWindow(Gui.NativeParent());
+      JvTagDbView view = Gui.Run(() => Gui.Find<JvTagDbView>(Control.FromHandle(window)));
+      using (var ws = new OpenWorkspace(host))
+      {
+        JVProjectItem second = host.Model.WorkspaceItem.AddProject(Path.Combine(ws.Folder, "ProjJ", "ProjJ.jvp"), PlatformType.pfJVER_PC,
+          JVDisplayTemplates.Items.First(), "Display1", false, true);
+        Func<string[]> tabs = () => Gui.Run(() =>
+        {
+          JVTagDBProjectTabPage page = Gui.Find<JVTagDBProjectTabPage>(view);
+          return page == null ? new string[0] : ((TabControl)page.Parent).TabPages.Cast<TabPage>().Select(tab => tab.Text).ToArray();
+        });
+        Assert.True(ProgramHost.WaitUntil(() => tabs().SequenceEqual(new[] { "Demo", "ProjJ" })));
+        Assert.Equal("Demo", Gui.Run(() => ((TabControl)Gui.Find<JVTagDBProjectTabPage>(view).Parent).SelectedTab.Text));
+
+        host.Model.RemoveProject(second, false);
+        Assert.True(ProgramHost.WaitUntil(() => tabs().SequenceEqual(new[] { "Demo" })));
       }
       loader.Dispose();
     }

@@ -43,6 +43,8 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses {
             JvTagDbView = jvTagDbView;
             if (!project.IsDisposed())
                 AttachProject(project);
+            // the project's invoker hands its events on through this page's handle, also before the page is shown
+            CreateHandle();
         }
 
         protected override void OnCreateControl() {
