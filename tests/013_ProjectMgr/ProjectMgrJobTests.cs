@@ -249,6 +249,21 @@ namespace Solnolia.Tests.ProjectMgr
       return tree.Root.Children.Single().Children.Select(node => Convert.ToString(control.GetValue(node))).ToArray();
     }
 
+    /// <summary>
+    /// The rows' names, or none while the sorting thread reads the rows again (the tree is briefly empty or half read).
+    /// </summary>
+    private static string[] Rows(TreeViewAdv tree)
+    {
+      try
+      {
+        return Gui.Run(() => Column(tree, "DisplayName"));
+      }
+      catch (Exception)
+      {
+        return new string[0];
+      }
+    }
+
     private static void ClickHeader(TreeViewAdv tree, string header)
     {
       int x = tree.Columns.TakeWhile(column => column.Header != header).Where(column => column.IsVisible).Sum(column => column.Width) + 5;
@@ -283,10 +298,10 @@ namespace Solnolia.Tests.ProjectMgr
           Assert.Equal(new[] { "Struct", "String", "Flag", "Int", "Float" }, Column(tree, "Type"));
           ClickHeader(tree, "Address");
         });
-        Assert.True(ProgramHost.WaitUntil(() => Gui.Run(() => Column(tree, "DisplayName")[0]) == "Ready"));
-        Assert.Equal(new[] { "Ready", "Speed", "Temperature", "Axis", "Label" }, Gui.Run(() => Column(tree, "DisplayName")));
+        string[] byAddress = { "Ready", "Speed", "Temperature", "Axis", "Label" };
+        Assert.True(ProgramHost.WaitUntil(() => Rows(tree).SequenceEqual(byAddress)));
         Gui.Run(() => ClickHeader(tree, "Address"));
-        Assert.True(ProgramHost.WaitUntil(() => Gui.Run(() => Column(tree, "DisplayName")[0]) == "Label"));
+        Assert.True(ProgramHost.WaitUntil(() => Rows(tree).SequenceEqual(new[] { "Label", "Axis", "Temperature", "Speed", "Ready" })));
 
         Gui.Run(() => view.richTextBoxSearchText.Text = "*e");
         Assert.True(ProgramHost.WaitUntil(() => Selected(tree).SequenceEqual(new[] { "Label" })));
