@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Solnolia.Common.DataTypes.JetViewSystem;
+using Solnolia.Common.JetViewSystem.Display;
 using Solnolia.Controls.TreeListView.Tree;
 using Solnolia.Controls.TreeListView.Tree.NodeControls;
 using Solnolia.JVDotNetApplications.JetTagDB.ViewClasses;
@@ -247,6 +249,21 @@ namespace Solnolia.Tests.ProjectMgr
       return tree.Root.Children.Single().Children.Select(node => Convert.ToString(control.GetValue(node))).ToArray();
     }
 
+    /// <summary>
+    /// The rows' names, or none while the sorting thread reads the rows again (the tree is briefly empty or half read).
+    /// </summary>
+    private static string[] Rows(TreeViewAdv tree)
+    {
+      try
+      {
+        return Gui.Run(() => Column(tree, "DisplayName"));
+      }
+      catch (Exception)
+      {
+        return new string[0];
+      }
+    }
+
     private static void ClickHeader(TreeViewAdv tree, string header)
     {
       int x = tree.Columns.TakeWhile(column => column.Header != header).Where(column => column.IsVisible).Sum(column => column.Width) + 5;
@@ -281,10 +298,10 @@ namespace Solnolia.Tests.ProjectMgr
           Assert.Equal(new[] { "Struct", "String", "Flag", "Int", "Float" }, Column(tree, "Type"));
           ClickHeader(tree, "Address");
         });
-        Assert.True(ProgramHost.WaitUntil(() => Gui.Run(() => Column(tree, "DisplayName")[0]) == "Ready"));
-        Assert.Equal(new[] { "Ready", "Speed", "Temperature", "Axis", "Label" }, Gui.Run(() => Column(tree, "DisplayName")));
+        string[] byAddress = { "Ready", "Speed", "Temperature", "Axis", "Label" };
+        Assert.True(ProgramHost.WaitUntil(() => Rows(tree).SequenceEqual(byAddress)));
         Gui.Run(() => ClickHeader(tree, "Address"));
-        Assert.True(ProgramHost.WaitUntil(() => Gui.Run(() => Column(tree, "DisplayName")[0]) == "Label"));
+        Assert.True(ProgramHost.WaitUntil(() => Rows(tree).SequenceEqual(new[] { "Label", "Axis", "Temperature", "Speed", "Ready" })));
 
         Gui.Run(() => view.richTextBoxSearchText.Text = "*e");
         Assert.True(ProgramHost.WaitUntil(() => Selected(tree).SequenceEqual(new[] { "Label" })));
@@ -302,6 +319,32 @@ namespace Solnolia.Tests.ProjectMgr
         });
         Assert.Contains("Machine", copied);
         Assert.Contains("Temperature", copied);
+      }
+      loader.Dispose();
+    }
+
+    [ProgramFact]
+    public void Job3_a_deleted_projects_tab_leaves_the_tag_database_window_though_never_shown()
+    {
+      ProgramHost host = _program.Host;
+      var loader = new JvTagDbLoader();
+      loader.Initialize();
+      IntPtr window = loader.CreateAndShowDotNetWindow(Gui.NativeParent());
+      JvTagDbView view = Gui.Run(() => Gui.Find<JvTagDbView>(Control.FromHandle(window)));
+      using (var ws = new OpenWorkspace(host))
+      {
+        JVProjectItem second = host.Model.WorkspaceItem.AddProject(Path.Combine(ws.Folder, "ProjJ", "ProjJ.jvp"), PlatformType.pfJVER_PC,
+          JVDisplayTemplates.Items.First(), "Display1", false, true);
+        Func<string[]> tabs = () => Gui.Run(() =>
+        {
+          JVTagDBProjectTabPage page = Gui.Find<JVTagDBProjectTabPage>(view);
+          return page == null ? new string[0] : ((TabControl)page.Parent).TabPages.Cast<TabPage>().Select(tab => tab.Text).ToArray();
+        });
+        Assert.True(ProgramHost.WaitUntil(() => tabs().SequenceEqual(new[] { "Demo", "ProjJ" })));
+        Assert.Equal("Demo", Gui.Run(() => ((TabControl)Gui.Find<JVTagDBProjectTabPage>(view).Parent).SelectedTab.Text));
+
+        host.Model.RemoveProject(second, false);
+        Assert.True(ProgramHost.WaitUntil(() => tabs().SequenceEqual(new[] { "Demo" })));
       }
       loader.Dispose();
     }
