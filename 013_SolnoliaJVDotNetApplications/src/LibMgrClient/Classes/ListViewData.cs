@@ -135,16 +135,17 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
         internal void Initialize(KeywordSet keywordSet)
         {
             if (keywordSet == null) return;
+            // the list is worked out before this lock is taken: it takes the library's lock, which a library command
+            // holds while its events wait for this one
+            this.ImageView.UpdateProgressBar(14);
+            this.KeywordSet = keywordSet;
+            this.ImageView.UpdateProgressBar(19);
+            var componentList = this.KeywordSet.GetMatchedDescendants(Root).ToList();
+            this.ImageView.UpdateProgressBar(31);
+            componentList.Sort(this.SortingOrder);
+            this.ImageView.UpdateProgressBar(59);
             lock (this.Gate)
-            {
-                this.ImageView.UpdateProgressBar(14);
-                this.KeywordSet = keywordSet;
-                this.ImageView.UpdateProgressBar(19);
-                this.ComponentList = this.KeywordSet.GetMatchedDescendants(Root).ToList();
-                this.ImageView.UpdateProgressBar(31);
-                this.ComponentList.Sort(this.SortingOrder);
-                this.ImageView.UpdateProgressBar(59);
-            }
+                this.ComponentList = componentList;
         }
     }
 }
