@@ -141,8 +141,24 @@ namespace Solnolia.Tests.Dialogs
       // the tree follows the move
       Host.WaitUntil(() => holds("Drives,Drives\\Drives,Drives\\Drives\\Servo,Drives\\Servo,Strainers") && shown("JetStdLibrary\\Drives\\Drives") && !shown("JetStdLibrary\\Strainers\\Drives"));
 
+      // Ctrl+X and Ctrl+V as the object view receives them act on the view's selection and folder, though the tree's menu
+      // was last opened on its folder and the view's on its empty area; the view is filled again while the move runs
+      Func<Keys, bool> key = keys => (bool)typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+        .Invoke(view.ImageView.list, new object[] { Message.Create(view.ImageView.list.Handle, 0x100, (IntPtr)(int)(keys & Keys.KeyCode), IntPtr.Zero), keys });
+      // a folder shown once the one before is shown (a view filled for an earlier folder would follow)
+      Action<string, string> show = (path, items) => { Gui.Run(() => select(path)); Host.WaitUntil(() => string.Join(",", found().OrderBy(item => item, StringComparer.Ordinal)) == items); };
+      Gui.Run(() => view.SearchView.Controls.Find("ComboBoxSearchFor", true).Single().Text = "");
+      show("JetStdLibrary", "Drives,Strainers");
+      show("JetStdLibrary\\Drives", "..,Drives,Servo");
+      foreach (Control control in new Control[] { tree.tree, view.ImageView.list })
+        Gui.Run(() => { control.ContextMenuStrip.Show(control, System.Drawing.Point.Empty); control.ContextMenuStrip.Close(); });
+      Assert.True(Gui.Run(() => { view.ImageView.list.Items.Cast<ListViewItem>().Single(item => item.Text == "Drives").Selected = true; return key(Keys.Control | Keys.X); }));
+      show("JetStdLibrary\\Strainers", "..");
+      Assert.True(Gui.Run(() => { bool pasted = key(Keys.Control | Keys.V); view.SearchView.OK.PerformClick(); return pasted; }));
+      Host.WaitUntil(() => holds("Drives,Drives\\Servo,Strainers,Strainers\\Drives,Strainers\\Drives\\Servo"));
+
       Act(() => { select("JetStdLibrary\\Strainers"); tree.DeleteClick(null, EventArgs.Empty); }, "MessageBoxForm", dialog => LibraryFolder.Click(dialog, "Yes"));
-      Host.WaitUntil(() => holds("Drives,Drives\\Drives,Drives\\Drives\\Servo,Drives\\Servo"));
+      Host.WaitUntil(() => holds("Drives,Drives\\Servo"));
 
       // exported to a .jlib file and imported back as a library of its own
       string exported = System.IO.Path.Combine(m_Folder.Path, "export", "Standard.jlib");
