@@ -68,12 +68,30 @@ namespace Solnolia.Tests.LibraryManager
     }
 
     /// <summary>
-    /// The text of the library file, read as another program would: again while the manager holds the file.
+    /// The text of the library file, read by another process, as another program would: a reader in this process
+    /// would hold the file against the manager's writes (which Mono checks in-process only), and the write is lost.
+    /// A file read while the manager writes it is read again.
     /// </summary>
     public string Text(string libraryName)
     {
       string text = null;
-      Outside(() => text = System.IO.File.ReadAllText(File(libraryName)));
+      WaitUntil(() =>
+      {
+        using (Process cat = Process.Start(new ProcessStartInfo("cat", "\"" + File(libraryName) + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+        {
+          text = cat.StandardOutput.ReadToEnd();
+          if (!cat.WaitForExit(20000) || cat.ExitCode != 0) return false;
+        }
+        try
+        {
+          System.Xml.Linq.XDocument.Parse(text.TrimStart('\uFEFF'));
+          return true;
+        }
+        catch (System.Xml.XmlException)
+        {
+          return false;
+        }
+      });
       return text;
     }
 
