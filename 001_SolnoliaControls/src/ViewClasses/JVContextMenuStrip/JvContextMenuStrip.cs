@@ -10,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Solnolia.Controls.ViewClasses.JVContextMenuStrip
@@ -279,6 +280,25 @@ namespace Solnolia.Controls.ViewClasses.JVContextMenuStrip
         }
 
         #endregion
+
+
+        /// <summary>
+        /// Clicks the top-level item whose shortcut the key is, once update has worked out the items' state; false
+        /// when no item has it. The control the menu belongs to calls it while it has the focus: Mono hands a
+        /// context menu's shortcut to the first enabled item of any menu in the form, whose state is worked out when
+        /// it opens.
+        /// </summary>
+        public bool PerformShortcut(Keys keyData, Action update)
+        {
+            ToolStripMenuItem item = Items.OfType<ToolStripMenuItem>().FirstOrDefault(candidate => candidate.ShortcutKeys == keyData);
+            if (item == null)
+            {
+                return false;
+            }
+            update();
+            item.PerformClick();
+            return true;
+        }
 
     }
 }

@@ -428,19 +428,11 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
         }
 
         /// <summary>
-        /// A shortcut of the list's menu acts on the list's selection while the list has the focus: Mono hands a context
-        /// menu's shortcut to the first enabled item of any menu in the form, whose state is worked out when it opens.
+        /// A shortcut of the list's menu acts on the list's selection while the list has the focus.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            var item = JvContextMenuStrip.Items.OfType<ToolStripMenuItem>().FirstOrDefault(candidate => candidate.ShortcutKeys == keyData);
-            if (item == null)
-            {
-                return base.ProcessCmdKey(ref msg, keyData);
-            }
-            CalculateContextMenuStrip();
-            item.PerformClick();
-            return true;
+            return JvContextMenuStrip.PerformShortcut(keyData, CalculateContextMenuStrip) || base.ProcessCmdKey(ref msg, keyData);
         }
 
         internal void DeleteToolStripMenuItemClick(object sender, EventArgs e)

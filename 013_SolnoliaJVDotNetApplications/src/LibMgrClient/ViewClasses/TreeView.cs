@@ -960,18 +960,11 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
         //---------------------------------------------------------------------------
 
         /// <summary>
-        /// A shortcut of the tree's menu acts on the selected node while the tree has the focus (see ImageView).
+        /// A shortcut of the tree's menu acts on the selected node while the tree has the focus.
         /// </summary>
         protected override bool ProcessCmdKey (ref Message msg, Keys keyData)
         {
-            var item = JvContextMenuStrip.Items.OfType<ToolStripMenuItem> ().FirstOrDefault (candidate => candidate.ShortcutKeys == keyData);
-            if (item == null)
-            {
-                return base.ProcessCmdKey (ref msg, keyData);
-            }
-            CalculateContextMenuStrip (tree.SelectedNode);
-            item.PerformClick ();
-            return true;
+            return JvContextMenuStrip.PerformShortcut (keyData, () => CalculateContextMenuStrip (tree.SelectedNode)) || base.ProcessCmdKey (ref msg, keyData);
         }
 
         //---------------------------------------------------------------------------
