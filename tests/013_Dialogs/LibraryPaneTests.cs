@@ -143,8 +143,8 @@ namespace Solnolia.Tests.Dialogs
 
       // Ctrl+X and Ctrl+V as the object view receives them act on the view's selection and folder, though the tree's menu
       // was last opened on its folder and the view's on its empty area; the view is filled again while the move runs
-      Func<Keys, bool> key = keys => (bool)typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-        .Invoke(view.ImageView.list, new object[] { Message.Create(view.ImageView.list.Handle, 0x100, (IntPtr)(int)(keys & Keys.KeyCode), IntPtr.Zero), keys });
+      Func<Control, Keys, bool> key = (control, keys) => (bool)typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+        .Invoke(control, new object[] { Message.Create(control.Handle, 0x100, (IntPtr)(int)(keys & Keys.KeyCode), IntPtr.Zero), keys });
       // a folder shown once the one before is shown (a view filled for an earlier folder would follow)
       Action<string, string> show = (path, items) => { Gui.Run(() => select(path)); Host.WaitUntil(() => string.Join(",", found().OrderBy(item => item, StringComparer.Ordinal)) == items); };
       Gui.Run(() => view.SearchView.Controls.Find("ComboBoxSearchFor", true).Single().Text = "");
@@ -152,10 +152,44 @@ namespace Solnolia.Tests.Dialogs
       show("JetStdLibrary\\Drives", "..,Drives,Servo");
       foreach (Control control in new Control[] { tree.tree, view.ImageView.list })
         Gui.Run(() => { control.ContextMenuStrip.Show(control, System.Drawing.Point.Empty); control.ContextMenuStrip.Close(); });
-      Assert.True(Gui.Run(() => { view.ImageView.list.Items.Cast<ListViewItem>().Single(item => item.Text == "Drives").Selected = true; return key(Keys.Control | Keys.X); }));
+      Assert.True(Gui.Run(() => { view.ImageView.list.Items.Cast<ListViewItem>().Single(item => item.Text == "Drives").Selected = true; return key(view.ImageView.list, Keys.Control | Keys.X); }));
       show("JetStdLibrary\\Strainers", "..");
-      Assert.True(Gui.Run(() => { bool pasted = key(Keys.Control | Keys.V); view.SearchView.OK.PerformClick(); return pasted; }));
+      Assert.True(Gui.Run(() => { bool pasted = key(view.ImageView.list, Keys.Control | Keys.V); view.SearchView.OK.PerformClick(); return pasted; }));
       Host.WaitUntil(() => holds("Drives,Drives\\Servo,Strainers,Strainers\\Drives,Strainers\\Drives\\Servo"));
+
+      // Ctrl+C, Ctrl+V and Delete typed into the search box and into a name being renamed in the view and in the tree edit the
+      // text only, while an object is selected in the view and both menus are worked out (Mono handed them to the menus)
+      var wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+      // a key as the message loop hands it to the box that has the focus: offered as a command or dialog key, then to the box
+      Action<Control, Keys> type = (box, keys) =>
+      {
+        Message message = Message.Create(box.Handle, 0x100, (IntPtr)(int)keys, IntPtr.Zero);
+        if (!box.PreProcessMessage(ref message)) wndProc.Invoke(box, new object[] { message });
+      };
+      show("JetStdLibrary\\Strainers\\Drives", "..,Servo");
+      var searchBox = (ComboBox)view.SearchView.Controls.Find("ComboBoxSearchFor", true).Single();
+      ListViewItem servo = Gui.Run(() => view.ImageView.list.Items.Cast<ListViewItem>().Single(item => item.Text == "Servo"));
+      Gui.Run(() => servo.Selected = true);
+      foreach (Control control in new Control[] { tree.tree, view.ImageView.list })
+        Gui.Run(() => { control.ContextMenuStrip.Show(control, System.Drawing.Point.Empty); control.ContextMenuStrip.Close(); });
+      foreach (Func<Control> open in new Func<Control>[]
+      {
+        () => { searchBox.Text = "flu"; searchBox.SelectAll(); return searchBox; },
+        () => { servo.BeginEdit(); return view.ImageView.ActiveControl; },
+        () => { tree.ParentForm.Show(); tree.tree.SelectedNode.BeginEdit(); return tree.ActiveControl; } // the tree dropped down
+      })
+      {
+        Assert.Equal("", Gui.Run(() =>
+        {
+          Control box = open();
+          Assert.False(key(box, Keys.Control | Keys.C) || key(box, Keys.Control | Keys.V));
+          type(box, Keys.Delete); // the selected text goes
+          string text = box.Text;
+          tree.ParentForm.Show(); // a click into the tree's drop-down, which closed as the focus left the tree, ends a rename
+          return text;
+        }));
+        Assert.True(holds("Drives,Drives\\Servo,Strainers,Strainers\\Drives,Strainers\\Drives\\Servo"));
+      }
 
       Act(() => { select("JetStdLibrary\\Strainers"); tree.DeleteClick(null, EventArgs.Empty); }, "MessageBoxForm", dialog => LibraryFolder.Click(dialog, "Yes"));
       Host.WaitUntil(() => holds("Drives,Drives\\Servo"));

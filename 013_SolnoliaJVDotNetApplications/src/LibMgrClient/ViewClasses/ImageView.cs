@@ -428,11 +428,13 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
         }
 
         /// <summary>
-        /// A shortcut of the list's menu acts on the list's selection while the list has the focus.
+        /// A shortcut of the list's menu acts on the list's selection while the list has the focus. A key typed into the
+        /// name being renamed stays the box's: Mono hands a key on to any menu of the form whose shortcut it is.
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            return JvContextMenuStrip.PerformShortcut(keyData, CalculateContextMenuStrip) || base.ProcessCmdKey(ref msg, keyData);
+            return !(FromHandle(msg.HWnd) is TextBoxBase)
+                && (JvContextMenuStrip.PerformShortcut(keyData, CalculateContextMenuStrip) || base.ProcessCmdKey(ref msg, keyData));
         }
 
         internal void DeleteToolStripMenuItemClick(object sender, EventArgs e)

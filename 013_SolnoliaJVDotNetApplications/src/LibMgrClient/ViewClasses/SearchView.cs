@@ -224,6 +224,15 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
             base.OnKeyDown(e);
         }
 
+        /// <summary>
+        /// A key typed into the search panel stays its box's: the panel has no menu, and Mono hands a key on to any menu of
+        /// the form whose shortcut it is (Delete in the search box deleted the object view's selection).
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            return false;
+        }
+
         #endregion
 
         #region Instance Methods

@@ -960,11 +960,13 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
         //---------------------------------------------------------------------------
 
         /// <summary>
-        /// A shortcut of the tree's menu acts on the selected node while the tree has the focus.
+        /// A shortcut of the tree's menu acts on the selected node while the tree has the focus; a key typed into the name
+        /// being renamed stays the box's (see ImageView).
         /// </summary>
         protected override bool ProcessCmdKey (ref Message msg, Keys keyData)
         {
-            return JvContextMenuStrip.PerformShortcut (keyData, () => CalculateContextMenuStrip (tree.SelectedNode)) || base.ProcessCmdKey (ref msg, keyData);
+            return !(FromHandle (msg.HWnd) is TextBoxBase)
+                && (JvContextMenuStrip.PerformShortcut (keyData, () => CalculateContextMenuStrip (tree.SelectedNode)) || base.ProcessCmdKey (ref msg, keyData));
         }
 
         //---------------------------------------------------------------------------
