@@ -41,8 +41,6 @@ namespace Solnolia.Tests.WorkspaceView
 
         var loader = new LibMgrClientLoader();
         new HostSink().Connect(loader);
-        // the pane is left where the loader shows it: under Mono, docking it elsewhere loads it again, with a second
-        // demo-version timer that outlives it
         IntPtr window = loader.CreateAndShowDotNetWindow(Gui.NativeParent());
         var tree = Gui.Run(() =>
         {

@@ -198,6 +198,13 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
                 ParentForm.AcceptButton = SearchView.OK;
             }
 
+            // loaded again (under Mono, when its window is made anew in the frame): the earlier timer would tick on
+            // after the pane is gone
+            if (_checkForDemoVersion != null)
+            {
+                _checkForDemoVersion.Dispose();
+            }
+
             _checkForDemoVersion = new System.Windows.Forms.Timer();
             _checkForDemoVersion.Tick += CheckForDemoVersionTick;
             _checkForDemoVersion.Interval = DemoVersionCheckerIntervalMs;
