@@ -105,11 +105,12 @@ namespace Solnolia.Tests.Dialogs
       Assert.Equal(new[] { "JetStdLibrary" }, Gui.Run(() => tree.tree.Nodes.Cast<TreeNode>().Select(library => library.Text).ToArray()));
 
       // components found by keyword under the selected folder
+      var searchBox = (ComboBox)view.SearchView.Controls.Find("ComboBoxSearchFor", true).Single();
       Func<string[]> found = () => Gui.Run(() => view.ImageView.list.Items.Cast<ListViewItem>().Select(item => item.Text).ToArray());
       Action<string, string> search = (path, keyword) => Gui.Run(() =>
       {
         select(path);
-        view.SearchView.Controls.Find("ComboBoxSearchFor", true).Single().Text = keyword;
+        searchBox.Text = keyword;
         view.SearchView.OK.PerformClick();
       });
       search("JetStdLibrary", "Servo keyword");
@@ -145,13 +146,18 @@ namespace Solnolia.Tests.Dialogs
       // was last opened on its folder and the view's on its empty area; the view is filled again while the move runs
       Func<Control, Keys, bool> key = (control, keys) => (bool)typeof(Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
         .Invoke(control, new object[] { Message.Create(control.Handle, 0x100, (IntPtr)(int)(keys & Keys.KeyCode), IntPtr.Zero), keys });
+      // both menus opened and closed, which works out their items' state
+      Action openMenus = () =>
+      {
+        foreach (Control control in new Control[] { tree.tree, view.ImageView.list })
+          Gui.Run(() => { control.ContextMenuStrip.Show(control, System.Drawing.Point.Empty); control.ContextMenuStrip.Close(); });
+      };
       // a folder shown once the one before is shown (a view filled for an earlier folder would follow)
       Action<string, string> show = (path, items) => { Gui.Run(() => select(path)); Host.WaitUntil(() => string.Join(",", found().OrderBy(item => item, StringComparer.Ordinal)) == items); };
-      Gui.Run(() => view.SearchView.Controls.Find("ComboBoxSearchFor", true).Single().Text = "");
+      Gui.Run(() => searchBox.Text = "");
       show("JetStdLibrary", "Drives,Strainers");
       show("JetStdLibrary\\Drives", "..,Drives,Servo");
-      foreach (Control control in new Control[] { tree.tree, view.ImageView.list })
-        Gui.Run(() => { control.ContextMenuStrip.Show(control, System.Drawing.Point.Empty); control.ContextMenuStrip.Close(); });
+      openMenus();
       Assert.True(Gui.Run(() => { view.ImageView.list.Items.Cast<ListViewItem>().Single(item => item.Text == "Drives").Selected = true; return key(view.ImageView.list, Keys.Control | Keys.X); }));
       show("JetStdLibrary\\Strainers", "..");
       Assert.True(Gui.Run(() => { bool pasted = key(view.ImageView.list, Keys.Control | Keys.V); view.SearchView.OK.PerformClick(); return pasted; }));
@@ -167,11 +173,9 @@ namespace Solnolia.Tests.Dialogs
         if (!box.PreProcessMessage(ref message)) wndProc.Invoke(box, new object[] { message });
       };
       show("JetStdLibrary\\Strainers\\Drives", "..,Servo");
-      var searchBox = (ComboBox)view.SearchView.Controls.Find("ComboBoxSearchFor", true).Single();
       ListViewItem servo = Gui.Run(() => view.ImageView.list.Items.Cast<ListViewItem>().Single(item => item.Text == "Servo"));
       Gui.Run(() => servo.Selected = true);
-      foreach (Control control in new Control[] { tree.tree, view.ImageView.list })
-        Gui.Run(() => { control.ContextMenuStrip.Show(control, System.Drawing.Point.Empty); control.ContextMenuStrip.Close(); });
+      openMenus();
       foreach (Func<Control> open in new Func<Control>[]
       {
         () => { searchBox.Text = "flu"; searchBox.SelectAll(); return searchBox; },
