@@ -10,12 +10,13 @@ using Solnolia.Common.Components.MsgHandlerControl;
 namespace Solnolia.Controls.GuiThread
 {
   [ComVisible(false)]
-  public class GuiThread : MsgHandlerControl
+  public class GuiThread : MsgHandlerControl, System.Windows.Forms.IMessageFilter
   {
     private static readonly object StaticGate = new object();
     private static GuiThread _instance;
     private Thread _thread;
     private NativeWindow _nativeJvsWindow;
+    private Form _withoutMenus;
 
     public static GuiThread Instance
     {
@@ -212,6 +213,12 @@ namespace Solnolia.Controls.GuiThread
       using (new ComMessageFilterImpl(false))
       {
         CreateControl();
+        if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+        {
+          _withoutMenus = new Form();
+          GC.KeepAlive(_withoutMenus.Handle);
+          System.Windows.Forms.Application.AddMessageFilter(this);
+        }
 
         if (_initialized != null)
         {
@@ -231,6 +238,40 @@ namespace Solnolia.Controls.GuiThread
           }
         }
       }
+
+      System.Windows.Forms.Application.RemoveMessageFilter(this);
+    }
+
+    /// <summary>
+    /// Hands a key typed into a control to the shortcut of that control's context menu only, as Windows does. Mono
+    /// offers a key to any menu item whose shortcut was set after its menu was first shown, while the item's control
+    /// shares the focused control's form (off Windows the IDE's panes share one frame), and to no other item. So the
+    /// focused control's item is clicked here, and another key that is a shortcut is pre-processed as typed into a
+    /// form without menus; it still goes to the focused control.
+    /// </summary>
+    public bool PreFilterMessage(ref Message m)
+    {
+      const int keyDown = 0x100, sysKeyDown = 0x104;
+      var control = m.Msg == keyDown || m.Msg == sysKeyDown ? FromHandle(m.HWnd) : null;
+      if (control == null)
+      {
+        return false;
+      }
+
+      var keyData = (Keys)m.WParam.ToInt32() | ModifierKeys;
+      var item = control.ContextMenuStrip?.Items.OfType<ToolStripMenuItem>().FirstOrDefault(candidate => candidate.ShortcutKeys == keyData);
+      if (item != null && item.Enabled)
+      {
+        item.PerformClick();
+        return true;
+      }
+
+      if (ToolStripManager.IsShortcutDefined(keyData))
+      {
+        m.HWnd = _withoutMenus.Handle;
+      }
+
+      return false;
     }
 
     // ReSharper disable once IdentifierTypo
