@@ -249,7 +249,7 @@ namespace Solnolia.Controls.GuiThread
     /// focused control's item is clicked here, and another key that is a shortcut is pre-processed as typed into a
     /// form without menus; it still goes to the focused control.
     /// </summary>
-    public bool PreFilterMessage(ref Message m)
+    bool System.Windows.Forms.IMessageFilter.PreFilterMessage(ref Message m)
     {
       const int keyDown = 0x100, sysKeyDown = 0x104;
       var control = m.Msg == keyDown || m.Msg == sysKeyDown ? FromHandle(m.HWnd) : null;
