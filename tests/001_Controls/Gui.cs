@@ -72,6 +72,20 @@ namespace Solnolia.Tests.Controls
       });
     }
 
+    /// <summary>
+    /// A key as the message loop hands it to the control that has the focus (on the GUI thread): offered to the message
+    /// filters, then as a command or dialog key, then to the control as it came.
+    /// </summary>
+    public static void Type(Control control, Keys key)
+    {
+      Message message = Message.Create(control.Handle, 0x100, (IntPtr)(int)key, IntPtr.Zero);
+      Message typed = message;
+      if (!Application.FilterMessage(ref message) && control.PreProcessControlMessage(ref message) != PreProcessControlState.MessageProcessed)
+      {
+        typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { typed });
+      }
+    }
+
     public static T Find<T>(Control parent) where T : Control
     {
       return parent as T ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(found => found != null);

@@ -115,21 +115,15 @@ namespace Solnolia.Tests.WorkspaceView
           list.ContextMenuStrip.Close();
         });
 
-        // F7 and Delete typed into the workspace tree with the project selected, as the message loop hands a key on
+        // F7 and Delete typed into the workspace tree with the project selected
         var captions = Gui.Run(() =>
         {
           var tree = ViewFixture.Tree(f.View);
           tree.SelectedNode = tree.FindNodeByTag(f.Project);
           using (var answers = new Answers(form => form.DialogResult = DialogResult.Cancel))
           {
-            foreach (Keys key in new[] { Keys.F7, Keys.Delete })
-            {
-              Message message = Message.Create(tree.Handle, 0x100, (IntPtr)(int)key, IntPtr.Zero);
-              if (!Application.FilterMessage(ref message))
-              {
-                tree.PreProcessControlMessage(ref message);
-              }
-            }
+            Gui.Type(tree, Keys.F7);
+            Gui.Type(tree, Keys.Delete);
             return answers.Captions;
           }
         });

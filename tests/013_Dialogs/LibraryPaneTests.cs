@@ -165,13 +165,6 @@ namespace Solnolia.Tests.Dialogs
 
       // Ctrl+C, Ctrl+V and Delete typed into the search box and into a name being renamed in the view and in the tree edit the
       // text only, while an object is selected in the view and both menus are worked out (Mono handed them to the menus)
-      var wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-      // a key as the message loop hands it to the box that has the focus: offered as a command or dialog key, then to the box
-      Action<Control, Keys> type = (box, keys) =>
-      {
-        Message message = Message.Create(box.Handle, 0x100, (IntPtr)(int)keys, IntPtr.Zero);
-        if (!box.PreProcessMessage(ref message)) wndProc.Invoke(box, new object[] { message });
-      };
       show("JetStdLibrary\\Strainers\\Drives", "..,Servo");
       ListViewItem servo = Gui.Run(() => view.ImageView.list.Items.Cast<ListViewItem>().Single(item => item.Text == "Servo"));
       Gui.Run(() => servo.Selected = true);
@@ -187,7 +180,7 @@ namespace Solnolia.Tests.Dialogs
         {
           Control box = open();
           Assert.False(key(box, Keys.Control | Keys.C) || key(box, Keys.Control | Keys.V));
-          type(box, Keys.Delete); // the selected text goes
+          Gui.Type(box, Keys.Delete); // the selected text goes
           string text = box.Text;
           tree.ParentForm.Show(); // a click into the tree's drop-down, which closed as the focus left the tree, ends a rename
           return text;
