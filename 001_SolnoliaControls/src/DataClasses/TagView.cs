@@ -141,7 +141,7 @@ namespace Solnolia.Controls.DataClasses
                             includeTmpPath = includeTmpPath.Replace("/", "\\").ToLower();
                             if (_dictCSFiles.ContainsKey(includeTmpPath) == false)
                             {
-                                listViewCSFiles.Add(new CSFile(includFileItem, selectedCSFileItem, new List<JVWorkspace.JVFileItem>(), true));
+                                listViewCSFiles.Add(new CSFile(includFileItem, selectedCSFileItem, _ProjectItem.GetCSMaskReferences(includFileItem), true));
                                 _dictCSFiles[includeTmpPath] = includFileItem;
                             }
                         }
@@ -190,7 +190,7 @@ namespace Solnolia.Controls.DataClasses
             {
                 string absPath = Common.Components.FileUtils.JetFileUtils.MakeAbsolutePath(fileItem.ItemPath, node.InnerText, false);
                 JVWorkspace.JVFileItem fileItem2 = _ProjectItem.FindByPath(absPath) as JVWorkspace.JVFileItem;
-                if (fileItem2 != null)
+                if (fileItem2 != null && listIncludes.Contains(fileItem2) == false)
                 {
                     listIncludes.Add(fileItem2);
                     GetCSIncludes(fileItem2, listIncludes);
