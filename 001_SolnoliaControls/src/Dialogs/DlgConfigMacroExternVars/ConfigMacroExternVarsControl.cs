@@ -7,6 +7,7 @@
 using System;
 using System.Diagnostics;
 using System.Collections.Generic;
+using System.Security;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -67,7 +68,7 @@ namespace Solnolia.Controls.Dialogs.DlgConfigMacroExternVars
             xml += "    <vars>             ";
             foreach (ExternVar var in _model.Variables)
             {
-                xml += "<var name='" + var.Name + "'><![CDATA[" + var.Value + "]]></var>";
+                xml += "<var name='" + SecurityElement.Escape(var.Name) + "'><![CDATA[" + (var.Value ?? "").Replace("]]>", "]]]]><![CDATA[>") + "]]></var>";
             }
             xml += "    </vars>";
             xml += "</Macro-ExtVars>";
