@@ -156,6 +156,10 @@ namespace Solnolia.Tests.Controls
         var editor = (EditPointListUserControl) control;
         var list = Gui.Find<PointListUserControl>(editor);
         var tree = Gui.Find<TreeViewAdv>(list);
+        list.RemovePoints();
+        list.MovePointUp();
+        list.MovePointDown();
+        Assert.Equal(4, editor.Points.Count);
         tree.SelectedNode = tree.Root.Children[1];
         list.MovePointUp();
         Assert.Equal(new Point(10, 0), editor.Points[0]);

@@ -327,6 +327,10 @@ namespace Solnolia.Controls.Dialogs.DlgEditPoints
 		public void MovePointUp()
 		{
 			TreeNodeAdv node = (TreeNodeAdv)this.treeViewAdvPointList.CurrentNode;
+			if (node == null)
+			{
+				return;
+			}
 			int index = node.Index;
 			if (index > 0)
 			{
@@ -338,6 +342,10 @@ namespace Solnolia.Controls.Dialogs.DlgEditPoints
 		public void MovePointDown()
 		{
 			TreeNodeAdv node = (TreeNodeAdv)this.treeViewAdvPointList.CurrentNode;
+			if (node == null)
+			{
+				return;
+			}
 			int index = node.Index;
 			if (index + 1 < this.Points.Count)
 			{
@@ -369,6 +377,10 @@ namespace Solnolia.Controls.Dialogs.DlgEditPoints
 			}
 			else
 			{	// Single item selected
+				if (treeViewAdvPointList.CurrentNode == null)
+				{
+					return;
+				}
 				selectNodeIndex = treeViewAdvPointList.CurrentNode.Index;
 				nodesToDelete.Add(this.treeViewAdvPointList.CurrentNode);
 			}
