@@ -94,6 +94,7 @@ namespace Solnolia.Controls.Dialogs.DlgSelectDynVariable
             if (disposing)
             {
                 if (components != null) components.Dispose();
+                if (_BoldFont != null) _BoldFont.Dispose();
             }
 
             base.Dispose(disposing);
