@@ -85,8 +85,7 @@ namespace Solnolia.Controls.Dialogs.DlgSelectDynVariable
         }
 
         /// <summary>
-        /// Only an item with no rows counts as a leaf; every other path, including a row, returns
-        /// false.
+        /// An item with no rows and every row count as leaves; every other path returns false.
         /// </summary>
         public bool IsLeaf(TreePath treePath)
         {
@@ -95,6 +94,8 @@ namespace Solnolia.Controls.Dialogs.DlgSelectDynVariable
                 JVDynIOItem item = treePath.LastNode as JVDynIOItem;
                 if (item != null)
                     return !item.HasProperties;
+                if (treePath.LastNode is JVDynIOItemProperty)
+                    return true;
             }
             return false;
         }
