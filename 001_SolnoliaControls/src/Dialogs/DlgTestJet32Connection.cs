@@ -28,9 +28,9 @@ namespace Solnolia.Controls.Dialogs
 
         private string DoConnect(JVControllerData controllerData)
         {
+            bool bOldDefault = controllerData.ShowDefaultValueInProperties;
             try
             {
-                bool bOldDefault = controllerData.ShowDefaultValueInProperties;
                 controllerData.ShowDefaultValueInProperties = true;
                 Solnolia.Jet32DotNet.Jet32.INTERFACEPARAMWDotNet interfaceParam = new Jet32.INTERFACEPARAMWDotNet();
                 interfaceParam.dwStructSize = (uint)Marshal.SizeOf(typeof(Jet32.INTERFACEPARAMWDotNet));
@@ -84,6 +84,7 @@ namespace Solnolia.Controls.Dialogs
             }
             catch (System.Exception ex)
             {
+                controllerData.ShowDefaultValueInProperties = bOldDefault;
                 System.Diagnostics.Trace.WriteLine(ex.ToString());
                 return ex.Message;
             }
