@@ -56,20 +56,24 @@ namespace Solnolia.Controls.Dialogs.EditLineArt {
     #endregion
     #region Private methods...
     private void RefreshPen(bool InvalidatePreview = true) {
+      Pen oldPen = _lineArtPen;
       _lineArtPen = LineArtPen.CreateLineArtPen(_penColor, _penWidth, _bits);
+      if (oldPen != null && oldPen != _lineArtPen)
+        oldPen.Dispose();
       if (InvalidatePreview)
         groupBox_Preview.Invalidate();
     }
     #region Control Events...
     private void groupBox_Preview_Paint(object sender, PaintEventArgs e) {
       ReadCheckBoxes();
-      e.Graphics.FillRectangle(new SolidBrush(BackColor), e.ClipRectangle);  //clear out the preview area
+      using (SolidBrush backBrush = new SolidBrush(BackColor))
+        e.Graphics.FillRectangle(backBrush, e.ClipRectangle);  //clear out the preview area
       if (_lineArtPen != null)
         e.Graphics.DrawLine(_lineArtPen,
-          e.ClipRectangle.Right,
-          e.ClipRectangle.Top + e.ClipRectangle.Height / 2,
-          e.ClipRectangle.Left,
-          e.ClipRectangle.Top + e.ClipRectangle.Height / 2);
+          groupBox_Preview.ClientRectangle.Right,
+          groupBox_Preview.ClientRectangle.Top + groupBox_Preview.ClientRectangle.Height / 2,
+          groupBox_Preview.ClientRectangle.Left,
+          groupBox_Preview.ClientRectangle.Top + groupBox_Preview.ClientRectangle.Height / 2);
     }
     private bool _lockCheckChangeEvent;
     private void checkBox_Bit_CheckedChanged(object sender, EventArgs e){
