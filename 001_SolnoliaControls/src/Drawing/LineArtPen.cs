@@ -63,7 +63,10 @@ namespace Solnolia.Controls.Drawing
 				if (bFirst)
 					pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
 				else
+				{
+					pen.Dispose();
 					pen = null;
+				}
 
 				return;
 			}
