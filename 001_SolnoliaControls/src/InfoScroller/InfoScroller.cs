@@ -107,7 +107,7 @@ namespace Solnolia.Controls.InfoScroller
       if (_Scroll)
       {
         e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
-        e.Graphics.FillRectangle(new SolidBrush(this.BackColor), this.ClientRectangle);
+        using (SolidBrush backBrush = new SolidBrush(this.BackColor)) e.Graphics.FillRectangle(backBrush, this.ClientRectangle);
         GraphicsPath tmpPath = new GraphicsPath();
         int i = 0;
         for (int j = _Text.Length - 1; j >= 0; j--)
@@ -116,7 +116,7 @@ namespace Solnolia.Controls.InfoScroller
           Point _StringPosition = new Point(
              (int)((this.ClientSize.Width - _StringWidth) / 2),
              (int)(_ScrollingOffset + this.ClientSize.Height - (_Text.Length - j) * _Font.Size));
-          if ((_StringPosition.Y + this.Font.Size > 0) && (_StringPosition.Y < this.Height))
+          if ((_StringPosition.Y + _Font.Size > 0) && (_StringPosition.Y < this.Height))
           {
             tmpPath.AddString(_Text[j], _Font.FontFamily, (int)_Font.Style, _Font.Size,
                _StringPosition, StringFormat.GenericTypographic);
@@ -144,7 +144,7 @@ namespace Solnolia.Controls.InfoScroller
 									   new PointF(Width, Height)},
             new RectangleF(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width, ClientRectangle.Height),
             null, WarpMode.Perspective);
-        e.Graphics.FillPath(new SolidBrush(this.ForeColor), tmpPath);
+        using (SolidBrush foreBrush = new SolidBrush(this.ForeColor)) e.Graphics.FillPath(foreBrush, tmpPath);
         tmpPath.Dispose();
       }
       else
@@ -174,6 +174,7 @@ namespace Solnolia.Controls.InfoScroller
 			,new Rectangle((this.ClientSize.Width - _Logo.Width )/2, (this.ClientSize.Height - _Logo.Height)/2, _Logo.Width, _Logo.Height)
 		    ,0, 0, _Logo.Width, _Logo.Height
 			,GraphicsUnit.Pixel,imageAttributes);
+        imageAttributes.Dispose();
       }
       using (Brush b = new LinearGradientBrush(new Point(0, 0), new Point(0, this.Height),
           Color.FromArgb(255, this.BackColor), Color.FromArgb(0, this.BackColor)))
