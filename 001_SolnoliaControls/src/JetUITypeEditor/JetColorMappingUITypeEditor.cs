@@ -37,13 +37,14 @@ namespace Solnolia.Controls.JetUITypeEditor
         var editorService = provider.GetService(
           typeof (IWindowsFormsEditorService)) as IWindowsFormsEditorService;
 
-        var cmlui = new UCColorMapping(attrib.MappingType, JVConvert.toString(value));
-
-        if (editorService != null)
+        using (var cmlui = new UCColorMapping(attrib.MappingType, JVConvert.toString(value)))
         {
-          editorService.DropDownControl(cmlui);
-          value = cmlui.ColorMapping;
-          return value;
+          if (editorService != null)
+          {
+            editorService.DropDownControl(cmlui);
+            value = cmlui.ColorMapping;
+            return value;
+          }
         }
       }
 
