@@ -86,6 +86,10 @@ namespace Solnolia.Tests.Controls
         return (JetColor) new JetCustomColorUITypeEditor().EditValue(host, host, new JetColor(Color.Black));
       });
       Assert.Equal(ISOColorTable.GetISOColorTable(ISOColorTable.ColorType.ISOColors16)[4].GetColor().ToArgb(), picked.GetColor().ToArgb());
+      // Objects with differing colours are painted with no value.
+      using (var bitmap = new Bitmap(16, 16))
+      using (var graphics = Graphics.FromImage(bitmap))
+        new JetCustomColorUITypeEditor().PaintValue(new PaintValueEventArgs(null, null, graphics, new Rectangle(0, 0, 16, 16)));
     }
 
     [Fact]

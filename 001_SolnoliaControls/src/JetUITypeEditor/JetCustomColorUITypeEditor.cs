@@ -23,6 +23,7 @@ namespace Solnolia.Controls.JetUITypeEditor
         public override void PaintValue(PaintValueEventArgs e)
         {
             if (
+                e.Value == null ||
                 e.Value.GetType() != typeof(JetColor) &&
                 e.Value.GetType() != typeof(System.Drawing.Color) && 
                 e.Value.GetType() != typeof(String)
@@ -53,7 +54,10 @@ namespace Solnolia.Controls.JetUITypeEditor
                 return;
             }
             
-            e.Graphics.FillRectangle(new SolidBrush(backgroundColor), e.Bounds);
+            using (SolidBrush brush = new SolidBrush(backgroundColor))
+            {
+                e.Graphics.FillRectangle(brush, e.Bounds);
+            }
         }
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
@@ -91,6 +95,7 @@ namespace Solnolia.Controls.JetUITypeEditor
                     {
                         retColorResult = currentColor;
                     }
+                    clrDlg.Dispose();
 
                     Thread.CurrentThread.CurrentCulture = cur;
                     return retColorResult;
@@ -114,9 +119,13 @@ namespace Solnolia.Controls.JetUITypeEditor
                     jdlg.SelectedColor = currentColor.GetColor();
                 }
 
-                if (jdlg.ShowDialog() == DialogResult.OK)
+                bool accepted = jdlg.ShowDialog() == DialogResult.OK;
+                Color selectedColor = jdlg.SelectedColor;
+                jdlg.Dispose();
+
+                if (accepted)
                 {
-                    return new JetColor(jdlg.SelectedColor);
+                    return new JetColor(selectedColor);
                 }
 
                 return value;
