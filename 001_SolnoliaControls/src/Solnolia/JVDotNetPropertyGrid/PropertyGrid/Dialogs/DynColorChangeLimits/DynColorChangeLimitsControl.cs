@@ -71,6 +71,8 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.Dialogs.DynColorChangeLimit
             catch (Exception)
             {
                 MessageBox.Show(this, "cannot parse ", "Invalid limit", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                nodeNumericUpDownBlinkInterval.SetValue(treeViewDynColorChange.CurrentNode, val.ToString());
+                return;
             }
             if ((val < 50) || (val > 10000))
             {
@@ -79,7 +81,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.Dialogs.DynColorChangeLimit
                     val = 50;
                 if (val > 10000)
                     val = 10000;
-                nodeNumericUpDownBlinkInterval.SetValue(treeViewDynColorChange.CurrentNode, val);
+                nodeNumericUpDownBlinkInterval.SetValue(treeViewDynColorChange.CurrentNode, val.ToString());
             }
             else if (val % 10 != 0)
             {
@@ -103,10 +105,12 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.Dialogs.DynColorChangeLimit
             object value = nodeTextWithDottedButtonLimit.GetValue(treeViewDynColorChange.CurrentNode);
             string strValue = value!=null ? Convert.ToString(value) : "";
             strValue = strValue.TrimStart('@');
-            Solnolia.Controls.Dialogs.DlgSelectDynVariable.SelectDynVariableDialog dlg = new Solnolia.Controls.Dialogs.DlgSelectDynVariable.SelectDynVariableDialog(_Project, _Mask, strValue);
-            if ((dlg.ShowDialog() == DialogResult.OK) && (!string.IsNullOrEmpty(dlg.ReturnValue)))
+            using (Solnolia.Controls.Dialogs.DlgSelectDynVariable.SelectDynVariableDialog dlg = new Solnolia.Controls.Dialogs.DlgSelectDynVariable.SelectDynVariableDialog(_Project, _Mask, strValue))
             {
-                nodeTextWithDottedButtonLimit.SetValue( treeViewDynColorChange.CurrentNode, "@" + dlg.ReturnValue );
+                if ((dlg.ShowDialog() == DialogResult.OK) && (!string.IsNullOrEmpty(dlg.ReturnValue)))
+                {
+                    nodeTextWithDottedButtonLimit.SetValue( treeViewDynColorChange.CurrentNode, "@" + dlg.ReturnValue );
+                }
             }
         }
 
@@ -141,6 +145,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.Dialogs.DynColorChangeLimit
                     treeViewDynColorChange.RedrawNode(treeViewDynColorChange.CurrentNode);
                 }
             }
+            dlg.Dispose();
         }
 
         JVProjectItem _Project;
