@@ -210,16 +210,16 @@ namespace Solnolia.Controls.TreeListView.Tree.NodeControls
 
         public virtual void DrawButton(TreeNodeAdv node, DrawContext context)
         {
-            // Hot takes precedence over pressed when a row is both.
+            // Pressed takes precedence over hot when a row is both.
             PushButtonState state = _ButtonState;
             bool hov = ReferenceEquals(node, _hotNode);
-            if (hov)
-            {
-                state = PushButtonState.Hot;
-            }
-            else if (ReferenceEquals(node, _pressedNode))
+            if (ReferenceEquals(node, _pressedNode) && _ButtonState == PushButtonState.Pressed)
             {
                 state = PushButtonState.Pressed;
+            }
+            else if (hov)
+            {
+                state = PushButtonState.Hot;
             }
             ButtonRenderer.DrawButton(context.Graphics, GetButtonBounds(node, context), GetStringValue(node), context.Font, GetTextFormatFlags(), hov, state);
         }
