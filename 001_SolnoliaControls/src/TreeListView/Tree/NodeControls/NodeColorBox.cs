@@ -3,6 +3,7 @@
  * falls back to white when there is no node, tag or value, or when parsing fails.
  */
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -10,23 +11,30 @@ namespace Solnolia.Controls.TreeListView.Tree.NodeControls
 {
     public class NodeColorBox : BindableControl
     {
+        private readonly HashSet<string> _reportedValues = new HashSet<string>();
+
         public Color GetColor(TreeNodeAdv node)
         {
             Color nodeColor = Color.White;
+            string text = null;
             try
             {
                 if ((node != null) && (node.Tag != null))
                 {
                     Object val = GetValue(node);
                     if(val!=null)
-                        nodeColor = Solnolia.Common.Components.Conversion.JVConvert.toColor(Convert.ToString(val));
+                    {
+                        text = Convert.ToString(val);
+                        nodeColor = Solnolia.Common.Components.Conversion.JVConvert.toColor(text);
+                    }
                 }
             }
             catch (Exception)
             {
-                // On a parse failure an error box is shown and the swatch stays white; this
-                // repeats on every call for that value.
-                MessageBox.Show("Invalid color format", "Error parsing color", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // On a parse failure an error box is shown and the swatch stays white; the box
+                // is shown only once for each value.
+                if (_reportedValues.Add(text ?? string.Empty))
+                    MessageBox.Show("Invalid color format", "Error parsing color", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             return nodeColor;
         }
@@ -46,8 +54,10 @@ namespace Solnolia.Controls.TreeListView.Tree.NodeControls
             Rectangle rect_inner = new Rectangle(rect.X, context.Bounds.Y, rect.Width, context.Bounds.Height);
             rect_inner.Inflate(-2, -2);
             rect_inner.Offset(-1, -1);
-            context.Graphics.FillRectangle(new SolidBrush(GetColor(node)), rect_inner);
-            context.Graphics.DrawRectangle(new Pen(Color.Black), rect_inner);
+            using (SolidBrush brush = new SolidBrush(GetColor(node)))
+                context.Graphics.FillRectangle(brush, rect_inner);
+            using (Pen pen = new Pen(Color.Black))
+                context.Graphics.DrawRectangle(pen, rect_inner);
         }
     }
 }
