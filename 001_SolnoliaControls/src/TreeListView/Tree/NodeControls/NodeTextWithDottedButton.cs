@@ -122,7 +122,10 @@ namespace Solnolia.Controls.TreeListView.Tree.NodeControls
 
             base.Draw(node, context);
 
-            context.Graphics.FillRectangle(new SolidBrush(this.Parent.BackColor), buttonbounds);
+            using (SolidBrush backBrush = new SolidBrush(this.Parent.BackColor))
+            {
+                context.Graphics.FillRectangle(backBrush, buttonbounds);
+            }
 
             ButtonRenderer.DrawButton(context.Graphics, buttonbounds, "", context.Font,
                 GetTextFormatFlags(), false,
@@ -188,6 +191,8 @@ namespace Solnolia.Controls.TreeListView.Tree.NodeControls
             Size containerSize = base.CalculateEditorSize(context);
             containerSize.Width = containerSize.Width -
                                   GetButtonBounds(context.CurrentNode, dc).Width;
+
+            DisposeContext(dc);
 
             return containerSize;
         }
