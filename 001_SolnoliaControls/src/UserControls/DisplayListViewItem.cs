@@ -42,8 +42,12 @@ namespace Solnolia.Controls.UserControls
 
                     if (File.Exists(filePath))
                     {
-                        image = (Bitmap)Bitmap.FromFile(filePath);
-                        image = StaticFunctions.ScaleToFixedSize((Image)image, m_MaxImageSize, m_ControlBackgroundColor);
+                        Bitmap loaded = (Bitmap)Bitmap.FromFile(filePath);
+                        image = StaticFunctions.ScaleToFixedSize((Image)loaded, m_MaxImageSize, m_ControlBackgroundColor);
+                        if (!ReferenceEquals(loaded, image))
+                        {
+                            loaded.Dispose();
+                        }
                         imageindex = m_ImageList.Images.Add(image, Color.Empty);
                     }
 
