@@ -100,6 +100,7 @@ namespace Solnolia.Controls.UserControls
 				colorType = ISOColorTable.ColorType.Colors4;
 				break;
 			default:
+				dlg.Dispose();
 				return;
 			}
 
@@ -121,6 +122,7 @@ namespace Solnolia.Controls.UserControls
 				_nodeMappedColorTextWithDottedButton.SetValue(_treeView.CurrentNode, newValue);
 				_treeView.RedrawNode(_treeView.CurrentNode);
 			}
+			dlg.Dispose();
 		}
 
 		private void _nodeMappedColorTextWithDottedButton_IsEditEnabledValueNeeded(object sender, NodeControlValueEventArgs e)
