@@ -35,6 +35,7 @@ namespace Solnolia.Controls.UserControls
       this.toolTipTimer = new System.Windows.Forms.Timer();
       this.toolTipTimer.Interval = toolTipReshowDelayInterval;
       this.toolTipTimer.Tick += this.OnTooltipTimer_Tick;
+      this.Disposed += (sender, e) => { this.toolTipTimer.Dispose(); this.toolTip.Dispose(); };
 
       this.listViewDisplays.MouseMove += this.listViewDisplays_MouseMove;
       this.listViewDisplays.MouseLeave += this.listViewDisplays_MouseLeave;
