@@ -683,8 +683,7 @@ namespace Solnolia.Controls.Utilities
         public int Index = -1;
 
         /// <summary>
-        /// A single static scratch value that every instance shares and that CompareTo overwrites
-        /// on each call.
+        /// A single static scratch value that every instance shares. CompareTo does not use it.
         /// </summary>
         protected static int m_TmpRetVal = -1;
 
@@ -714,16 +713,16 @@ namespace Solnolia.Controls.Utilities
         {
             if (other != null)
             {
-                m_TmpRetVal = Ticks.CompareTo(other.Ticks);
+                int retVal = Ticks.CompareTo(other.Ticks);
 
                 // A result of zero from the tick comparison means the clock did not advance
                 // between the two entries, so the index decides.
-                if (m_TmpRetVal == 0)
+                if (retVal == 0)
                 {
-                    m_TmpRetVal = Index.CompareTo(other.Index);
+                    retVal = Index.CompareTo(other.Index);
                 }
 
-                return m_TmpRetVal;
+                return retVal;
             }
             else
             {
