@@ -208,6 +208,7 @@ namespace Solnolia.Controls.ViewClasses
                     form.Location.X + 1,
                     form.Location.Y + form.Height - 2);
 
+                this.m_FrmDroppedDownControl.Parent = this.Parent;
                 this.m_FrmDroppedDownControl.Show();
                 this.m_FrmDroppedDownControl.BringToFront();
                 this.m_FrmDroppedDownControl.Focus();
