@@ -52,7 +52,7 @@ namespace Solnolia.Controls.ViewClasses
       this.Size = new Size(size.Width - 1, size.Height - 1);
 
       {
-        float numVisibleRows = this.Size.Height / RowHeigth;
+        float numVisibleRows = (float)this.Size.Height / RowHeigth;
         this.m_VisibleRows = (int)System.Math.Ceiling(numVisibleRows);
       }
       this.RowCount = 1;
