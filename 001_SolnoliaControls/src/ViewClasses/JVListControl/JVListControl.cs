@@ -187,6 +187,7 @@ namespace Solnolia.Controls.ViewClasses.JVListControl
 			}
 			_bInNotify = true;
 			HideVisibleControl();
+			Columns[e.ColumnIndex].Width = e.NewWidth;
 			ResizeLastColumnToFit();
 			_bInNotify = false;
 
@@ -554,7 +555,7 @@ namespace Solnolia.Controls.ViewClasses.JVListControl
 			// Commits the chosen entry as soon as the drop-down closes, without waiting for
 			// Return. The editor stays open.
 			ComboBox cb = sender as ComboBox;
-			if (cb != null && _selectedSubItem != null)
+			if (cb != null && _selectedSubItem != null && cb.SelectedIndex >= 0)
 			{
 				if (cb.SelectedItem == null)
 				{
@@ -722,12 +723,14 @@ namespace Solnolia.Controls.ViewClasses.JVListControl
 
 			if (e.SubItem == _selectedSubItem && _selectedSubItem != null)
 			{
-				e.Graphics.FillRectangle(new SolidBrush(this.BackColor), bounds);
+				using (SolidBrush backBrush = new SolidBrush(this.BackColor))
+					e.Graphics.FillRectangle(backBrush, bounds);
 				e.DrawFocusRectangle(bounds);
 			}
 			else
 			{
-				e.Graphics.FillRectangle(new SolidBrush(this.BackColor), bounds);
+				using (SolidBrush backBrush = new SolidBrush(this.BackColor))
+					e.Graphics.FillRectangle(backBrush, bounds);
 			}
 
 			// Only the bottom and right edges are drawn for each cell, in silver, just inside the
@@ -739,8 +742,10 @@ namespace Solnolia.Controls.ViewClasses.JVListControl
 				Pen borderpen = new Pen(Color.Silver);
 				e.Graphics.DrawLine(borderpen, innerBounds.Left - 1, innerBounds.Bottom, innerBounds.Right, innerBounds.Bottom);
 				e.Graphics.DrawLine(borderpen, innerBounds.Right, innerBounds.Top - 1, innerBounds.Right, innerBounds.Bottom);
+				borderpen.Dispose();
 			}
-			e.Graphics.DrawString(e.SubItem.Text, this.Font, new SolidBrush(SystemColors.ControlText), bounds, percentSF);
+			e.Graphics.DrawString(e.SubItem.Text, this.Font, SystemBrushes.ControlText, bounds, percentSF);
+			percentSF.Dispose();
 		}
 
 		private void JVListCtrl_DrawColumnHeader(object sender, DrawListViewColumnHeaderEventArgs e)
@@ -763,6 +768,7 @@ namespace Solnolia.Controls.ViewClasses.JVListControl
 
 			e.DrawBackground();
 			e.Graphics.DrawString(e.Header.Text, e.Font, Brushes.Black, e.Bounds, stringFormat);
+			stringFormat.Dispose();
 		}
 
 	}
