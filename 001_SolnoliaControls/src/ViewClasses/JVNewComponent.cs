@@ -113,10 +113,14 @@ namespace Solnolia.Controls.ViewClasses
 
 			if (ValidateName != null)
 			{
-				// A false result leaves m_NewName unchanged.
+				// A false result clears m_NewName.
 				if (ValidateName(newName))
 				{
 					m_NewName = newName;
+				}
+				else
+				{
+					m_NewName = string.Empty;
 				}
 			}
 			else
