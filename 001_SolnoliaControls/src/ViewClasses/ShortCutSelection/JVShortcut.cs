@@ -51,6 +51,7 @@ namespace Solnolia.Controls.ViewClasses.ShortCutSelection
         public JVShortcut(string keys)
         {
             SetKeysFromString(keys);
+            GetKeys();
         }
 
         private void SetKeysFromString(string strkeys)
@@ -182,6 +183,11 @@ namespace Solnolia.Controls.ViewClasses.ShortCutSelection
         ///</summary>   
         public JVShortcut Clone()
         {
+            if (string.IsNullOrEmpty(Key))
+            {
+                return new JVShortcut();
+            }
+
             return (new JVShortcut(GetKeys()));
         }
 
@@ -194,6 +200,10 @@ namespace Solnolia.Controls.ViewClasses.ShortCutSelection
         ///<param name="keys">Single Keys value</param> 
         public void SetKeys(Keys keys)
         {
+            CtrlModifier = string.Empty;
+            AltModifier = string.Empty;
+            ShiftModifier = string.Empty;
+
             if ((keys & Keys.Control) == Keys.Control)
             {
                 CtrlModifier = Modifiers.Ctrl.ToString();
@@ -233,7 +243,21 @@ namespace Solnolia.Controls.ViewClasses.ShortCutSelection
             if (!string.IsNullOrEmpty(Key))
             {
                 KeysConverter kc = new KeysConverter();
-                Keys localKeys = (Keys)kc.ConvertFromString(Key);
+                Keys localKeys;
+                try
+                {
+                    localKeys = (Keys)kc.ConvertFromString(Key);
+                }
+                catch (ArgumentException)
+                {
+                    ValidShortcut = false;
+                    return Keys.None;
+                }
+                catch (FormatException)
+                {
+                    ValidShortcut = false;
+                    return Keys.None;
+                }
 
                 if (CtrlModifier.Equals(Modifiers.Ctrl.ToString()))
                 {
