@@ -166,6 +166,7 @@ namespace Solnolia.JVWorkspace
             {
                 String sError = string.Format("Error saving controller '{0}'\nErrorMsg: {1}", _ControllerData.ControllerName, e.Message);
                 Trace.TraceError(sError);
+                throw;
             }
         }
     }
