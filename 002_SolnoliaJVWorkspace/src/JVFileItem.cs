@@ -162,7 +162,13 @@ namespace Solnolia.JVWorkspace
         public bool IsResource
         {
             get { return m_Project.IsResource(this); }
-            set { m_Project.ResourceFile = this as JVResourceItem; }
+            set
+            {
+                if (value)
+                    m_Project.ResourceFile = this as JVResourceItem;
+                else if (m_Project.IsResource(this))
+                    m_Project.ResourceFile = null;
+            }
         }
         public bool IsSystemResource
         {
