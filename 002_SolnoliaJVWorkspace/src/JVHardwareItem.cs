@@ -69,8 +69,8 @@ namespace Solnolia.JVWorkspace
                 Model.Instance.TraceEvent(JVTraceEventType.Warning, 0, "There's already a hardware-resource defined for project " + this.Project.Name);
                 return;
             }
-            m_ResourceFile = new JVResourceItem(this, hwResourceFileInfo.FullName);
-            m_ResourceFile.SetStandardLanguages();
+            _ResourceItem = new JVResourceItem(this, hwResourceFileInfo.FullName);
+            _ResourceItem.SetStandardLanguages();
 
             Model.Instance.ComSink.OnCreateNewDocument(this.Project.Guid, this.ResourceFileName);
         }
@@ -101,6 +101,7 @@ namespace Solnolia.JVWorkspace
                 XmlElement root = XmlDoc.AppendChild(XmlDoc.CreateElement(Solnolia.JVWorkspaceModel.Properties.Resources.XPathHardwareRoot)) as XmlElement;
                 XmlElement hardwareList = root.AppendChild(XmlDoc.CreateElement(Solnolia.JVWorkspaceModel.Properties.Resources.XPathHardwareList)) as XmlElement;
 
+                if (DisplayListItem != null)
                 foreach (JVDisplayItem displayItem in DisplayListItem.Items)
                 {
                     XmlElement xmlHardware = hardwareList.AppendChild(XmlDoc.CreateElement("Hardware")) as XmlElement;
@@ -108,6 +109,7 @@ namespace Solnolia.JVWorkspace
                     XmlUtils.AddNodeAttribute(xmlHardware, "ServiceID", displayItem.ServiceID_RelativePath);
                 }
 
+                if (ControllerListItem != null)
                 foreach (JVControllerItem controllerItem in ControllerListItem.Items)
                 {
                     XmlElement xmlHardware = hardwareList.AppendChild(XmlDoc.CreateElement("Hardware")) as XmlElement;
@@ -249,7 +251,7 @@ namespace Solnolia.JVWorkspace
                 {
                     String activeDeviceName = XmlUtils.ReadAttribute(activeDevice, "Name");
 
-                    JVDisplayItem displayItem = DisplayListItem.FindDisplayByName(activeDeviceName);
+                    JVDisplayItem displayItem = DisplayListItem == null ? null : DisplayListItem.FindDisplayByName(activeDeviceName);
                     if (displayItem != null)
                     {
                         DisplayListItem.ActiveDisplay = displayItem;
