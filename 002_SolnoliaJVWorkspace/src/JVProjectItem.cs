@@ -475,6 +475,8 @@ namespace Solnolia.JVWorkspace {
           Model.Instance.ComSink.OnSaveObjectPoolAndMasks(Guid, bSilent);
         } catch (System.Exception) {
           Model.Instance.TraceEvent(JVTraceEventType.Error, 0,  String.Format("Cannot save project {0}", ItemPath));
+          m_bIsSaving = false;
+          return false;
         }
       }
 
@@ -676,6 +678,7 @@ namespace Solnolia.JVWorkspace {
         }
       } else {
         // Check Version: if template-file is newer then it must be inserted into the project-file!
+        try {
         XmlDocument templateDoc = new XmlDocument();
         templateDoc.Load(templateFile);
 
@@ -706,6 +709,10 @@ namespace Solnolia.JVWorkspace {
               XmlUtils.SaveFormatted(projectDoc, projectFile);
             }
           }
+        }
+        } catch (Exception exc) {
+          Model.Instance.TraceEvent(JVTraceEventType.Error, 0, String.Format("Cannot update system-resource-file '{0}'.", ResFile.JVER_SYSTEM_RESOURCE_FILE));
+          Model.Instance.TraceEvent(JVTraceEventType.Error, 0, exc.Message);
         }
       }
     }
@@ -877,7 +884,7 @@ namespace Solnolia.JVWorkspace {
       if (Project.CommServiceFile == fileItem) {
         Project.CommServiceFile = null;
       }
-      if (VisuFolderItem.CommServiceFile == fileItem) {
+      if (VisuFolderItem != null && VisuFolderItem.CommServiceFile == fileItem) {
         VisuFolderItem.CommServiceFile = null;
       }
       if (fileItem.ItemType == WorkspaceItemType.CommServices) {

@@ -106,6 +106,19 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
+    public void A_project_whose_pool_the_IDE_fails_to_save_reports_the_failure_and_stays_modified()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        project.IsModified = true;
+        ws.Sink.PoolSaveFails = true;
+        Assert.False(ws.Model.SaveProject(project.Guid, true, true));
+        Assert.True(ws.Model.IsProjectModified(project.Guid));
+      }
+    }
+
+    [Fact]
     public void Hardware_resource_of_an_iso_project_is_asked_of_the_ide_and_taken_in_when_it_is_written()
     {
       using (var ws = new WorkspaceFixture())

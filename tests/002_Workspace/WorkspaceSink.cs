@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.InteropServices;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.JVWorkspace;
 
@@ -8,11 +9,15 @@ namespace Solnolia.Tests.Workspace
 {
   /// <summary>
   /// The IDE's side of the model for the tests: records each call, names new masks and writes the
-  /// mask files the IDE would write (marking the project modified); every request succeeds.
+  /// mask files the IDE would write (marking the project modified); every request succeeds unless a
+  /// test makes the pool save fail.
   /// </summary>
   public class WorkspaceSink : IJVWorkspaceModelSinkCOM
   {
     public readonly List<string> Calls = new List<string>();
+
+    /// <summary>Makes the IDE fail to save the object pool and masks.</summary>
+    public bool PoolSaveFails;
 
     /// <summary>The IDE's answer for the languages of a project's resource file.</summary>
     public string ResourceLanguages = string.Empty;
@@ -50,7 +55,7 @@ namespace Solnolia.Tests.Workspace
       return Record("OnCreateNewObjectPool");
     }
     public void OnCreateNewDocument(Guid guidProject, string documentFile) { Record("OnCreateNewDocument " + Path.GetFileName(documentFile)); }
-    public bool OnSaveObjectPoolAndMasks(Guid guidProject, bool silent) { return Record("OnSaveObjectPoolAndMasks"); }
+    public bool OnSaveObjectPoolAndMasks(Guid guidProject, bool silent) { if (PoolSaveFails) throw new COMException("Save failed"); return Record("OnSaveObjectPoolAndMasks"); }
     public bool OnActiveMaskChanged(Guid guidProject, Guid guidActiveMask) { return Record("OnActiveMaskChanged " + guidActiveMask); }
     public void OnActiveProjectChanged(Guid guidActiveProject) { Record("OnActiveProjectChanged " + guidActiveProject); }
     public void OnCompile(Guid guidProject, bool rebuild) { Record("OnCompile"); }
