@@ -207,6 +207,7 @@ namespace Solnolia.JVWorkspace
                 if (m_Path != value)
                 {
                     m_Path = value;
+                    m_FileExtension = null;
                     RaisePropertyChanged("ItemPath");
                 }
             }
@@ -658,7 +659,7 @@ namespace Solnolia.JVWorkspace
         public override int CompareTo(object other)
         {
             JVWorkspaceItemBase item = other as JVWorkspaceItemBase;
-            if (other is null)
+            if (item is null)
             {
                 return -1;
             }
