@@ -153,8 +153,8 @@ namespace Solnolia.JetComponentFactory.Managed
 
         /// <summary>
         /// A null handle fails at once, and the same handle as last time returns true without
-        /// copying. An empty table is accepted: its handle is stored, but the dictionary keeps its
-        /// earlier contents.
+        /// copying. An empty table is accepted: its handle is stored and the dictionary is
+        /// emptied.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool LoadAcceleratorsW(HACCEL__* hAccel)
@@ -175,6 +175,7 @@ namespace Solnolia.JetComponentFactory.Managed
             var numEntries = CopyAcceleratorTableW(hAccel, null, 0);
             if (numEntries < 1)
             {
+                _accelerators.Clear();
                 _hAccel = hAccel;
                 return true;
             }
