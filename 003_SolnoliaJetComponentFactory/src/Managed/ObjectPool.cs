@@ -327,7 +327,7 @@ namespace Solnolia.JetComponentFactory.Managed
                     {
                         objectPoolItem = GetObjectPoolItem(new global::System.IntPtr((void*)pObject));
                     }
-                    else if (objectPoolItem != null)
+                    if (objectPoolItem != null)
                     {
                         objectPoolItem.LoadReferencedObjects();
                         objectPoolItem.OnChange();
