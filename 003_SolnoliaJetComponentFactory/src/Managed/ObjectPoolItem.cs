@@ -29,14 +29,15 @@ namespace Solnolia.JetComponentFactory.Managed
             }
             else
             {
-                result = GetHashCode() == other.GetHashCode() ? true : false;
+                IntPtr ptr = ObjectPtr;
+                result = ptr != IntPtr.Zero && ptr == other.ObjectPtr;
             }
             return result;
         }
 
         public override unsafe int GetHashCode()
         {
-            var result = ((IntPtr)_pNativeBaseObjectPtr).ToInt32();
+            var result = ((IntPtr)_pNativeBaseObjectPtr).GetHashCode();
             return result;
         }
 
@@ -54,7 +55,7 @@ namespace Solnolia.JetComponentFactory.Managed
             }
             else
             {
-                result = obj.GetType().Equals(typeof (ObjectPoolItem)) ? Equals((ObjectPoolItem) obj) : false;
+                result = obj is ObjectPoolItem ? Equals((ObjectPoolItem) obj) : false;
             }
             return result;
         }
