@@ -61,8 +61,8 @@ namespace Solnolia.JVWorkspaceView.Common
 
 					if (File.Exists(path))
 					{
-                        image = (Bitmap) Image.FromFile(path);
-                        image = StaticFunctions.ScaleToFixedSize(image, m_MaxImageSize, m_ControlBackgroundColor);
+                        using (Bitmap loaded = (Bitmap) Image.FromFile(path))
+                            image = StaticFunctions.ScaleToFixedSize(loaded, m_MaxImageSize, m_ControlBackgroundColor);
                         index = m_ImageList.Images.Add(image, Color.Empty);
                     }
                     if (index < 0)
