@@ -856,7 +856,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 		#region "Publically callable methods - NOT Marshalled to Host applications"
 		public bool CanCreateNewWorkspace()
 		{
-			return Model.Instance != null || !Model.Instance.IsValidWorkspace();
+			return Model.Instance != null;
 		}
 
 		public void CreateNewWorkspace()
@@ -2307,7 +2307,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 		private void RemoveEvent(IJVView view, JVItemBase item)
 		{
 			JVObjectItem objectItem = item as JVObjectItem;
-			if (objectItem.ObjectType != JVObjectItem.NativeObjectType.Event)
+			if (objectItem == null || objectItem.ObjectType != JVObjectItem.NativeObjectType.Event)
 			{ // nur Events dürfen entfernt werden
 				return;
 			}
