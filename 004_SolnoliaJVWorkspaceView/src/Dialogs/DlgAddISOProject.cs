@@ -155,6 +155,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             {
                 textBoxLocation.Text = browseDlg.SelectedPath;
             }
+            browseDlg.Dispose();
         }
 
         private void btnAddExisting_Click(object sender, EventArgs e)
@@ -169,6 +170,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             dlg.DefaultExt = ".jvp";
 
             DialogResult eResult = dlg.ShowDialog(this);
+            dlg.Dispose();
             if (eResult != DialogResult.OK)
             {
                 return;
@@ -309,7 +311,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             if (!AddToCurrentWorkspace)
             {
                 // Workspace name and new folder is only necessary if we create a new workspace.
-                if (string.IsNullOrEmpty(sWorkspaceName) || sWorkspaceName.IndexOfAny(Path.GetInvalidPathChars()) > -1)
+                if (string.IsNullOrEmpty(sWorkspaceName) || sWorkspaceName.IndexOfAny(Path.GetInvalidFileNameChars()) > -1)
                 {
                     MessageBox.Show("Please select a valid name for the new workspace!", JVEnvironment.AppName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
@@ -384,9 +386,9 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             string sResult = sPath;
             sExt = sExt.ToLower();
             sPath = sPath.ToLower();
-            if (sPath.IndexOf(sExt) > -1)
+            if (sPath.EndsWith(sExt))
             {
-                sResult = sResult.Substring(0, sPath.IndexOf(sExt));
+                sResult = sResult.Substring(0, sPath.Length - sExt.Length);
             }
             return sResult;
         }
