@@ -146,10 +146,10 @@ namespace Solnolia.JVWorkspaceView.Dialogs
 			}
 
 			//Create the tooltip
-			m_JVItemToolTip = new ToolTip();
+			m_JVItemToolTip = new ToolTip(components);
 			m_JVItemToolTip.Active = true;
 
-			m_TooltipTimer = new Timer();
+			m_TooltipTimer = new Timer(components);
 			m_TooltipTimer.Interval = DlgAddProject.TooltipReshowDelayInterval;
 			m_TooltipTimer.Tick += new EventHandler(OnTooltipTimer_Tick);
 
@@ -383,9 +383,9 @@ namespace Solnolia.JVWorkspaceView.Dialogs
 			string sTempPath = sPath;
 			sExt = sExt.ToLower();
 			sPath = sPath.ToLower();
-			if(sPath.IndexOf(sExt) > -1)
+			if(sPath.EndsWith(sExt))
 			{
-				sTempPath = sTempPath.Substring(0, sPath.IndexOf(sExt));
+				sTempPath = sTempPath.Substring(0, sPath.Length - sExt.Length);
 			}
 
 			return sTempPath;
