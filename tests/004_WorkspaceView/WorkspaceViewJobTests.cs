@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Solnolia.Common.Contracts.Workspace;
 using Solnolia.Common.DataTypes.JetViewSystem;
+using Solnolia.Common.JetViewSystem.Display;
 using Solnolia.Common.JetViewSystem.Hardware;
 using Solnolia.Controls.TreeListView.Tree;
 using Solnolia.Controls.TreeListView.Tree.NodeControls;
@@ -621,6 +622,18 @@ namespace Solnolia.Tests.WorkspaceView
           Answers.Click(form, "buttonOK");
         });
         Assert.Equal(Path.Combine(f.Ws.Folder, "Other", "Other.jvw"), f.Ws.Model.GetWorkspacePath());
+      }
+    }
+
+    [Fact]
+    public void A_new_workspace_named_with_its_extension_gets_the_extension_once()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        string project, workspace;
+        Assert.True(Solnolia.JVWorkspaceView.Dialogs.NewProjectHelper.ValidateSettings("Display1", JVDisplayTemplates.Items.First(), "Cab", ws.Folder,
+          false, true, "Plant.jvw", ws.Folder, PlatformType.pfJVER_PC, out project, out workspace));
+        Assert.Equal(Path.Combine(ws.Folder, "Plant", "Plant.jvw"), workspace);
       }
     }
 

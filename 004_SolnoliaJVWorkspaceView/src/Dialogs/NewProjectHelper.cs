@@ -41,10 +41,10 @@ namespace Solnolia.JVWorkspaceView.Dialogs
                 return false;
             }
 
-            String workspaceFileName = StripExtension(workspaceName.Trim(), ResFile.EXT_JHW);
+            String workspaceFileName = StripExtension(workspaceName.Trim(), ResFile.EXT_JVW);
             if (!addToCurrentWorkspace)
             {
-                if (string.IsNullOrEmpty(workspaceFileName) || workspaceFileName.IndexOfAny(Path.GetInvalidPathChars()) > -1)
+                if (string.IsNullOrEmpty(workspaceFileName) || workspaceFileName.IndexOfAny(Path.GetInvalidFileNameChars()) > -1)
                 {
                     MessageBox.Show("Please select a valid name for the new workspace!", JVEnvironment.AppName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return false;
@@ -135,9 +135,9 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             sExt = sExt.ToLower();
             sPath = sPath.ToLower();
 
-            if (sPath.IndexOf(sExt) > -1)
+            if (sPath.EndsWith(sExt, StringComparison.Ordinal))
             {
-                returnValue = returnValue.Substring(0, sPath.IndexOf(sExt));
+                returnValue = returnValue.Substring(0, sPath.Length - sExt.Length);
             }
 
             return returnValue;
