@@ -155,6 +155,10 @@ namespace Solnolia.JVWorkspaceView
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                _BoldFont?.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -590,7 +594,9 @@ namespace Solnolia.JVWorkspaceView
             }
             else
             {
+                var oldContextMenu = m_TreeView.ContextMenu;
                 m_TreeView.ContextMenu = GetContextMenu();
+                oldContextMenu?.Dispose();
                 m_TreeView.ContextMenuStrip = null;
             }
 

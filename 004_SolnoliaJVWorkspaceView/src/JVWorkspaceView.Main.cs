@@ -211,7 +211,9 @@ namespace Solnolia.JVWorkspaceView
             }
             else
             {
+                var oldContextMenu = m_TreeView.ContextMenu;
                 m_TreeView.ContextMenu = GetContextMenu();
+                oldContextMenu?.Dispose();
                 m_TreeView.ContextMenuStrip = null;
             }
 
