@@ -336,10 +336,11 @@ namespace Solnolia.JVWorkspaceView
 
                 DeploymentOptions deploymentOptions = projectItem != null ? projectItem.ProjectUserOptions.DeploymentOptions : null;
 
-                DlgUCProperties dlgGenericProperties = new DlgUCProperties(parameter, deploymentOptions);
-
-                // ShowDialog blocks until the dialog closes and uses this control as its owner.
-                dlgGenericProperties.ShowDialog(this);
+                using (DlgUCProperties dlgGenericProperties = new DlgUCProperties(parameter, deploymentOptions))
+                {
+                    // ShowDialog blocks until the dialog closes and uses this control as its owner.
+                    dlgGenericProperties.ShowDialog(this);
+                }
 
             }
         }
