@@ -494,9 +494,9 @@ namespace Solnolia.JVWorkspaceView
             // BeginUpdate and EndUpdate wrap the notification so the control handles the change as
             // one update.
             this.TreeView.BeginUpdate();
-            // The path is taken from the node, and the node object itself is passed as the changed
+            // The path is taken from the node, and the node's Tag is passed as the changed
             // child.
-            var e = new TreeModelEventArgs(this.TreeView.GetPath(node), null, new object[] { node });
+            var e = new TreeModelEventArgs(this.TreeView.GetPath(node), null, new object[] { node.Tag });
             if (this.NodesChanged != null)
             {
                 this.NodesChanged(this, e);
@@ -524,7 +524,7 @@ namespace Solnolia.JVWorkspaceView
             {
                 var path = this.TreeView.GetPath(node);
                 // One event is raised per node, and each carries the node's Tag as the changed
-                // child, not the node as OnNodeChanged passes it.
+                // child, as OnNodeChanged does.
                 var e = new TreeModelEventArgs(path, null, new [] { node.Tag });
                 if (this.NodesChanged != null)
                 {
