@@ -376,7 +376,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
             // Pumps.
             var actDisplayname = System.IO.Path.GetFileNameWithoutExtension(selectedFilePathName);
 
-            if (string.IsNullOrWhiteSpace(selectedFilePathName))
+            if (string.IsNullOrWhiteSpace(actDisplayname))
             {
                 return false;
             }
@@ -386,7 +386,10 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
             var newDiplayname = ShowCheckNameDlg(parentWnd, actDisplayname, LibraryManager.Instance.LibraryNames);
 
             // If this happens the operation will be terminated so no library will be added
-            if (newDiplayname == null)
+            if (newDiplayname == null
+                || (newDiplayname.Equals(actDisplayname)
+                    && LibraryManager.Instance.LibraryNames != null
+                    && LibraryManager.Instance.LibraryNames.Contains(actDisplayname)))
             {
                 return false;
             }
