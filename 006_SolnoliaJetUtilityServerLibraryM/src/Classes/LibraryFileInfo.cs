@@ -233,12 +233,19 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
         /// <summary>
         /// Restore backup file if exists.
         /// </summary>
-        /// <returns>True if backup exists.</returns>
+        /// <returns>True if backup exists and was restored.</returns>
         internal bool RestoreBackup()
         {
             if (File.Exists(BackupPathName))
             {
-                CopyFile(BackupPathName, FilePathName);
+                try
+                {
+                    CopyFile(BackupPathName, FilePathName);
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
                 return true;
             }
             return false;
@@ -327,11 +334,23 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
                             mutex.ReleaseMutex();
                         }
                     }
+                    else
+                    {
+                        throw new TimeoutException("Cannot get access to file: " + file.FullName);
+                    }
                 }
                 catch (AbandonedMutexException ex)
                 {
                     // log the fact the mutex was abandoned in another process
                     Trace.WriteLine(ex);
+                    try
+                    {
+                        action(file.FullName);
+                    }
+                    finally
+                    {
+                        mutex.ReleaseMutex();
+                    }
                 }
             }
         }
@@ -469,7 +488,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
                                 {
                                     using (var targetStream = new FileStream(
                                         myTargetFilePath,
-                                        FileMode.OpenOrCreate,
+                                        FileMode.Create,
                                         FileAccess.Write, FileShare.None))
                                     {
                                         action(sourceStream, targetStream);
@@ -483,6 +502,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
                 LibraryManager.LibTracer.TraceEvent(TraceEventType.Error, 1,
                                                     "Failed to read hole library - Inner Exception:" +
                                                     Environment.NewLine + ex);
+                throw;
             }
         }
 

@@ -37,9 +37,15 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Commands
                 {
                     var file = new FileInfo(Library.File.FilePathName);
                     LibraryManager.FileWatcher.SuppressWatchingFile(file);
-                    Library.File.CopyFile(ImportFilePath, file.FullName);
-                    Parser.ImportLibrary(Library);
-                    LibraryManager.FileWatcher.WatchingFile(file);
+                    try
+                    {
+                        Library.File.CopyFile(ImportFilePath, file.FullName);
+                        Parser.ImportLibrary(Library);
+                    }
+                    finally
+                    {
+                        LibraryManager.FileWatcher.WatchingFile(file);
+                    }
                 }
             }
             catch (Exception e)
