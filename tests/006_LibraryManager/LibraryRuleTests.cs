@@ -60,6 +60,23 @@ namespace Solnolia.Tests.LibraryManager
     }
 
     [Fact]
+    public void A_component_moved_into_its_own_folder_stays_there()
+    {
+      Library pumps = LibraryFolder.Library("Pumps");
+      LibraryFolder.WaitUntil(() => pumps.HasChildren);
+      Library moves = LibraryFolder.NewLibrary("Moves", pumps.GetEnumerableChildren().Single());
+      LibraryFolder.WaitUntil(() => moves.HasChildren);
+      var valves = (Directory)moves.GetEnumerableChildren().Single();
+      Component ball = valves.GetEnumerableChildren().Single();
+      bool moved = false;
+      Manager.LibraryMgrObserver.ComponentsChanged += (set, components) => moved |= components.Contains(ball);
+
+      Assert.True(Manager.Move(LibraryFolder.Context, valves, new[] { ball }));
+      LibraryFolder.WaitUntil(() => moved);
+      Assert.Equal("Ball valve", Names(valves));
+    }
+
+    [Fact]
     public void A_library_is_written_in_the_version_1_layout_and_not_reloaded_for_its_own_write()
     {
       Library gears = LibraryFolder.Library("Gears");

@@ -139,7 +139,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Commands
             {
                 Component existingComponent = this.Target.SearchChildWithName(currentComponent.Name, currentComponent.GetType());
 
-                if (existingComponent == null)
+                if (existingComponent == null || (MoveComponents && ReferenceEquals(existingComponent, currentComponent)))
                 {
                     HandleComponent(currentComponent);
                 }
