@@ -36,10 +36,16 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Commands
         {
             if (library.IsModified)
             {
-                library.IsModified = false;
                 LibraryManager.FileWatcher.SuppressWatchingFile(new FileInfo(library.File.FilePathName));
-                Parser.Write(library);
-                LibraryManager.FileWatcher.WatchingFile(new FileInfo(library.File.FilePathName));
+                try
+                {
+                    if (Parser.Write(library))
+                        library.IsModified = false;
+                }
+                finally
+                {
+                    LibraryManager.FileWatcher.WatchingFile(new FileInfo(library.File.FilePathName));
+                }
             }
         }
 

@@ -102,13 +102,13 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Xml
         ///     Writes the library.
         /// </summary>
         /// <param name="library">The library.</param>
-        public static void Write(Library library)
+        public static bool Write(Library library)
         {
             lock (library.Gate)
             {
                 try
                 {
-                    library.File.WriteLibrary(new Parser1 {Library = library}.Write);
+                    return library.File.WriteLibrary(new Parser1 {Library = library}.Write);
                 }
                 catch (Exception ex)
                 {
@@ -117,6 +117,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Xml
                         0,
                         "Failed to write Library: " + library.File.FilePathName + Environment.NewLine + "InnerException:" +
                         Environment.NewLine + ex);
+                    return false;
                 }
             }
         }
