@@ -517,7 +517,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.DataClasses
 				return false;
 			if (ReferenceEquals(this, obj))
 				return true;
-			if (obj.GetType() != typeof(Component))
+			if (obj.GetType() != this.GetType())
 				return false;
 			return Equals((Component)obj);
 		}
