@@ -54,7 +54,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.DataClasses
                 if (!(other is Composite otherComp) || !base.CopyMembersFrom(other))
                     return false;
 
-                NeedSorting = otherComp.NeedSorting;
+                NeedSorting = NeedSorting || otherComp.NeedSorting;
                 return true;
             }
         }
