@@ -130,10 +130,9 @@ namespace Solnolia.JetUtilityServer.LibraryManager.DataClasses
 			if (byteArr == null || byteArr.Length < 1)
 				return null;
 
-			using (var memoryStream = new MemoryStream(byteArr))
-			{
-				return Image.FromStream(memoryStream);
-			}
+			// The stream must stay open for the lifetime of the image.
+			var memoryStream = new MemoryStream(byteArr);
+			return Image.FromStream(memoryStream);
 		}
 
 		public static byte[] GetPictureData(Image image)
