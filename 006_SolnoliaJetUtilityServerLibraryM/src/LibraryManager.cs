@@ -185,6 +185,8 @@ namespace Solnolia.JetUtilityServer.LibraryManager
                     Library library;
                     if (LibraryDict.TryGetValue(e.OldFullPath, out library))
                     {
+                        LibraryDict.Remove(e.OldFullPath);
+                        LibraryDict[e.FullPath] = library;
                         Task.Factory.CreateTransaction(library,
                             CommandHandler.ChangeName(library, e.FullPath))
                             .ContinueWith(CommandHandler.Write(library));
@@ -266,6 +268,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager
         {
             lock (Gate)
             {
+                if (Disposed) return;
                 if (ReferenceEquals(fileWatcher, FileWatcher)) CreateFileWatcher();
             }
         }
@@ -332,8 +335,11 @@ namespace Solnolia.JetUtilityServer.LibraryManager
                 {
                     Disposed = true;
                     #region stop filewatcher
-                    FileWatcher.EnableRaisingEvents = false;
-                    FileWatcher.Dispose();
+                    if (FileWatcher != null)
+                    {
+                        FileWatcher.EnableRaisingEvents = false;
+                        FileWatcher.Dispose();
+                    }
                     #endregion
                     #region dispose library management
                     Libraries.Execute(library => Task.Factory.CreateTransaction(library,
