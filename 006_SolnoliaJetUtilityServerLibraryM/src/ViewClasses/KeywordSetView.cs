@@ -111,6 +111,14 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            lock (this.KeywordSet)
+            {
+                this.KeywordSet.ComponentsAdded += new Action<KeywordSet, IEnumerable<IComponent>>(this.KeywordSetComponentsAdded);
+                this.KeywordSet.ComponentsChanged += new Action<KeywordSet, IEnumerable<IComponent>>(this.KeywordSetComponentsChanged);
+                this.KeywordSet.ComponentsRemoved += new Action<KeywordSet, IEnumerable<IComponent>>(this.KeywordSetComponentsRemoved);
+                this.KeywordSet.ComponentsRenamed += new Action<KeywordSet, IEnumerable<IComponent>>(this.KeywordSetComponentsRenamed);
+            }
+            this.SetVisualStyle();
             this.Components = (IList<Component>)this.KeywordSet.GetMatchedDescendants<Component>((IComposite<Component>)this.Root).ToList<Component>();
             if (this.SelectedComponent == null)
                 return;
@@ -231,7 +239,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
         private void SetSelection(int newindex)
         {
             if (newindex > this.Components.Count - 1)
-                this.SelectedComponentIndex = 0;
+                newindex = 0;
             try
             {
                 this.SelectedComponentIndex = newindex;
@@ -308,7 +316,10 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             if (this.Picture != null)
             {
                 int new_size = this.pictureBoxPreview.ClientSize.Height >= this.pictureBoxPreview.ClientSize.Width ? this.pictureBoxPreview.ClientSize.Width : this.pictureBoxPreview.ClientSize.Height;
+                Image oldImage = this.pictureBoxPreview.Image;
                 this.pictureBoxPreview.Image = (Image)StaticFunctions.ScaleToFixedSize(this.Picture, new_size, Color.WhiteSmoke);
+                if (oldImage != null && oldImage != this.Picture && oldImage != this.pictureBoxPreview.Image)
+                    oldImage.Dispose();
             }
             base.OnSizeChanged(e);
         }
@@ -344,6 +355,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             form.Controls.Add((Control)statusBar);
             form.KeyPress += new KeyPressEventHandler(KeywordSetView.FormKeyPress);
             form.ShowDialog((IWin32Window)this);
+            form.Dispose();
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
