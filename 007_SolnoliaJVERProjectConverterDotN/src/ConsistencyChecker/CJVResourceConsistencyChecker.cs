@@ -154,7 +154,16 @@ namespace Solnolia.JVERProjectConverterDotNet.ConsistencyChecker
             // Check resources for duplicate resource IDs and inconsistent languages
             foreach (string strResourceFile in this.m_ResourceFilesMap.Keys)
             {
-                XPathDocument xPathDocument = new XPathDocument(strResourceFile);
+                XPathDocument xPathDocument = null;
+                try
+                {
+                    xPathDocument = new XPathDocument(strResourceFile);
+                }
+                catch (Exception e)
+                {
+                    // Load error was already logged while collecting includes
+                    Trace.WriteLine(e.ToString());
+                }
                 if (null != xPathDocument)
                 {
                     XPathNavigator navigator = xPathDocument.CreateNavigator();
