@@ -128,6 +128,7 @@ namespace Solnolia.Tests.Converter
 
         int kept = Load(folder.Path, "A.jcs").SelectNodes("//Tag[@Name='Speed']").Count + Load(folder.Path, "B.jcs").SelectNodes("//Tag[@Name='Speed']").Count;
         Assert.Equal(1, kept);
+        Assert.NotNull(Load(folder.Path, "B.jcs").SelectSingleNode("//Tag[@Name='Speed']"));
         Assert.Equal("Tag=Speed", Load(folder.Path, "M2.jvi").SelectSingleNode("//Property[@Name='Conditions']/Value").InnerText);
       }
     }

@@ -201,9 +201,9 @@ namespace Solnolia.JVERProjectConverterDotNet.JVER2STX
             this.Project.SetActivePropertyForTagRow(existingRow, activeState);
 
             string message;
-            if (existingUpdateIntervall <= newUpdateIntervall)
+            if (existingUpdateIntervall >= newUpdateIntervall)
             {
-                // the newRow has a higher updateIntervall
+                // the existingRow has a higher (or equal) updateIntervall
                 // primary key is ResXML.NAME. Therefore we have to delete the accessing row (with the hightest updatIntervall) and add the row with the lower intervall
                 message = string.Format(ResMsg.TAG_DELETED, existingRow.Field<string>(ResXML.NAME), existingRow.Field<string>(ResXML.COMMSERVICESPATH));
                 this._conversionLogger.Log(JVConversionItem.CommService, JVMessagetype.Message, message);
@@ -224,7 +224,7 @@ namespace Solnolia.JVERProjectConverterDotNet.JVER2STX
             }
             else
             {
-                // the existingRow has a higher updateIntervall
+                // the newRow has a higher updateIntervall
                 message = string.Format(ResMsg.TAG_DELETED, commServiceRow.Field<string>(ResXML.NAME), commService.CommServicePath);
                 this._conversionLogger.Log(JVConversionItem.CommService, JVMessagetype.Message, message);
                 this._rowsToDelete.Add(commServiceRow);
