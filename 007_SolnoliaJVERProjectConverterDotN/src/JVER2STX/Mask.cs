@@ -236,9 +236,9 @@ namespace Solnolia.JVERProjectConverterDotNet.JVER2STX
                     foreach (string expression in expressions)
                     {
                         index = expression.IndexOf(ResXML.TAG + "=", System.StringComparison.OrdinalIgnoreCase);
-                        if (index == -1)
+                        if (index == -1 || !expression.Substring(index + 4).Equals(oldTagName))
                         {
-                            // the actual expression contains no tag attribute
+                            // the actual expression contains no tag attribute or another tag
                             // therefore add expression without modification
                             newPropertyValue.Append(expression);
                             newPropertyValue.Append(',');
@@ -246,6 +246,7 @@ namespace Solnolia.JVERProjectConverterDotNet.JVER2STX
                         else
                         {
                             // the actual expression contains the tag that should be renamed
+                            newPropertyValue.Append(expression.Substring(0, index));
                             newPropertyValue.Append(string.Format("{0}={1}", ResXML.TAG, newTagName));
                             newPropertyValue.Append(',');
                         }
@@ -254,8 +255,16 @@ namespace Solnolia.JVERProjectConverterDotNet.JVER2STX
                     item.Element(ResXML.VALUE).ReplaceAll(new XCData(newPropertyValue.ToString().TrimEnd(',')));
                 }
 
-                this._eventTagPropertyXmlNodes.Add(newTagName, this._eventTagPropertyXmlNodes[oldTagName]);
+                List<XElement> renamedNodes = this._eventTagPropertyXmlNodes[oldTagName];
                 this._eventTagPropertyXmlNodes.Remove(oldTagName);
+                if (this._eventTagPropertyXmlNodes.ContainsKey(newTagName))
+                {
+                    this._eventTagPropertyXmlNodes[newTagName].AddRange(renamedNodes);
+                }
+                else
+                {
+                    this._eventTagPropertyXmlNodes.Add(newTagName, renamedNodes);
+                }
             }
 
             objectPool.RenameTagInMaskEvents(oldTagName, newTagName, this.MaskRelativePath);
