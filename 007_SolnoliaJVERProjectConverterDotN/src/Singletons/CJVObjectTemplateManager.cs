@@ -104,6 +104,8 @@ namespace Solnolia.JVERProjectConverterDotNet.Singletons
             if (m_instance == null)
             {
                 m_instance = new CJVObjectTemplateManager();
+                m_instance.ProjectPath = strProjectPath;
+                m_instance.LoadPageIDs();
              }
             else
             {
@@ -518,7 +520,7 @@ namespace Solnolia.JVERProjectConverterDotNet.Singletons
             {
                 SJVClassInfo sJVClassInfo = GetClassInfo(eClassType);
                 int nNextJVSID;
-                if (m_mapObjectTemplates.TryGetValue(sJVClassInfo.m_strTemplateName, out nNextJVSID))
+                if (sJVClassInfo.m_strTemplateName != null && m_mapObjectTemplates.TryGetValue(sJVClassInfo.m_strTemplateName, out nNextJVSID))
                 { 
                     while(m_mapUsedJVSIDs.ContainsKey(nNextJVSID))
                     {
