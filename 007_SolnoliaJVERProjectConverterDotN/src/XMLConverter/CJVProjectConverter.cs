@@ -379,6 +379,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 		private string ResolvePathAndCopyItem(string strRelativePath)
 		{
 			string fullNewItemPath = Path.Combine(NewWorkingDirectory, strRelativePath);
+			m_bIsLastResolvedPathALink = false;
 			if (File.Exists(fullNewItemPath) || Directory.Exists(fullNewItemPath))
 			{
 				// Links are already resolved
@@ -530,7 +531,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 				}
 				else
 				{
-					string newFullPath = Path.Combine(NewWorkingDirectory, fileInfo.DirectoryName);
+					string newFullPath = Path.GetDirectoryName(strFullPath);
 					DirectoryInfo directoryInfo = new DirectoryInfo(newFullPath);
 					if (!directoryInfo.Exists)
 					{
