@@ -232,6 +232,10 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 				Log(JVMessagetype.Exception, e.ToString());
 				Trace.WriteLine(e.ToString());
 			}
+			finally
+			{
+				SaveDocument();
+			}
 
 			return bSucceeded;
 		}
@@ -271,6 +275,10 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 			{
 				Log(JVMessagetype.Exception, e.ToString());
 				Trace.WriteLine(e.ToString());
+			}
+			finally
+			{
+				SaveDocument();
 			}
 
 			return bSucceeded;
@@ -576,7 +584,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 			string strFullPath = Path.Combine(OldWorkingDirectory, strRelativePath);
 			strFullPath = Path.GetFullPath(strFullPath);
 
-			if (!strFullPath.Contains(OldWorkingDirectory))
+			if (!strFullPath.Contains(OldWorkingDirectory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar))
 			{
 				// we have to move this project to our folder
 				string strSourceFolder = Path.GetDirectoryName(strFullPath);
