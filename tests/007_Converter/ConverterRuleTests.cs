@@ -190,5 +190,27 @@ namespace Solnolia.Tests.Converter
         Assert.Equal("INVALIDATED_HELLO", pool.SelectSingleNode("Objects/Object[@Class='COutputText']//Property[@Name='ResourceID']/Value").InnerText);
       }
     }
+
+    [Fact]
+    public void A_group_in_a_group_is_written_with_its_own_components()
+    {
+      using (var oldFolder = new TempFolder())
+      using (var newFolder = new TempFolder())
+      {
+        WriteOldProject(oldFolder.Path);
+        string general = "<PropertySheets><PropertySheet Name=\"General\">" + P("Top", "1") + P("Left", "2") + P("Width", "3") + P("Height", "4") + "</PropertySheet></PropertySheets>";
+        oldFolder.File("Mask1.jvi", "<JetView-Document>" + general + "<Components><Component Class=\"CGroup\">" + general +
+          "<Components><Component Class=\"CGroup\">" + general + "<Components><Component Class=\"CRectangle\">" + general +
+          "</Component></Components></Component></Components></Component></Components></JetView-Document>");
+
+        string target = newFolder.Path;
+        Assert.True(new CJVERProjectConverter().DoConvert(false, Path.Combine(oldFolder.Path, "Old.jvp"), ref target,
+          ConversionType.noneOOProjectsToOOProjects | ConversionType.conversionDialog));
+
+        XmlElement pool = Load(newFolder.Path, "Old.jop").DocumentElement;
+        Assert.Equal(2, pool.SelectNodes("Objects/Object[@Class='CGroup']").Count);
+        Assert.Equal(1, pool.SelectNodes("Objects/Object[@Class='CRectangle']").Count);
+      }
+    }
   }
 }

@@ -109,7 +109,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLWriter
     {
       if (eClassType.Equals(JVClassType.ctGroup))
       {
-        string strXPath = string.Format("/{0}/{1}", ResXML.COMPONENTS, ResXML.COMPONENT);
+        string strXPath = string.Format("{0}/{1}", ResXML.COMPONENTS, ResXML.COMPONENT);
         XmlNodeList xmlListComponents = xmlSourceNode.SelectNodes(strXPath);
         if (xmlListComponents != null && xmlListComponents.Count > 0)
         {
@@ -1098,7 +1098,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLWriter
       sbNavigateRegex.Append(Regex.Escape("\")"));
       Regex regexNavigate = new Regex(sbNavigateRegex.ToString());
       Match matchNavigate = regexNavigate.Match(strMacroCode);
-      if (matchNavigate.Success)
+      for (; matchNavigate.Success; matchNavigate = matchNavigate.NextMatch())
       {
         SJVConverterInitialData data = ConverterInitialData;
         DirectoryInfo project = new DirectoryInfo(data.NewWorkspaceDir);
@@ -1113,7 +1113,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLWriter
               strMaskPathRelative = strMaskPathRelative.Substring(2);
             strMaskPathRelative = strMaskPathRelative.Replace('\\', '/');
             string strNewPath = string.Format("{0}(\"{1}\")", ResMacros.NAVIGATE, strMaskPathRelative);
-            strMacroCode = regexNavigate.Replace(strMacroCode, strNewPath);
+            strMacroCode = strMacroCode.Replace(matchNavigate.Value, strNewPath);
           }
         }
       }
