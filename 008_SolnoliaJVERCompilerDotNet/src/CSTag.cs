@@ -75,7 +75,7 @@ namespace Solnolia.JVERCompilerDotNet
 			m_sMax = XmlUtils.GetXmlProperty(node, "", "Max");
 			if(m_sMin!=string.Empty && m_sMax!=string.Empty)
 			{
-				if(JVConvert.toInt(m_sMin)>JVConvert.toInt(m_sMax))
+				if(JVConvert.toDouble(m_sMin)>JVConvert.toDouble(m_sMax))
 				{
 					ErrorLogger.Log(3403,m_sName,Solnolia.Common.Components.FileUtils.JetFileUtils.GetBaseFilename(parent.Parent.Parent.FileName),m_sMin,m_sMax);
 					return;
@@ -105,7 +105,7 @@ namespace Solnolia.JVERCompilerDotNet
 		{
 			get
 			{
-				return (m_sName.Length > 0);
+				return (m_sName.Length > 0 && m_nRID >= 0);
 			}
 		}
 		/// <summary>
@@ -196,7 +196,7 @@ namespace Solnolia.JVERCompilerDotNet
 
 
 
-            string sType = "INT";
+            string sType = "";
             dataobject = new Regex(@"type\s?=\s?'?""?([a-zA-Z\[\]]*)'?""?");
 			m = dataobject.Match(sDataDef);
 			if(m.Success && m.Groups.Count>1)
