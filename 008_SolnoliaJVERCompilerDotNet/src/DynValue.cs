@@ -30,7 +30,7 @@ namespace Solnolia.JVERCompilerDotNet
 			m_Parent = parent;
 			m_Dynamic = dynamic;
 			InitValue(sValue);
-			if (IsEmpty)
+			if (IsEmpty || m_sValue == "")
 				FloatValue = fEmptyValue;
 		}
 
