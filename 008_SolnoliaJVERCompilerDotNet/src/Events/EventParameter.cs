@@ -124,7 +124,7 @@ namespace Solnolia.JVERCompilerDotNet.Events
                                 int iKeyBitNumber = 0;
                                 if (!PlatformMgr.GetKeyCode(pLastCondition.SourceValue, aryCond[1], ref iKeyBitMask, ref iKeyBitNumber))
                                 {
-                                    ErrorLogger.Log(2003, parent.RID, parent.Name);
+                                    ErrorLogger.Log(2003, parent.Parent.RID, parent.Name);
                                     break;
                                 }
                                 pLastCondition.Value = iKeyBitMask;
