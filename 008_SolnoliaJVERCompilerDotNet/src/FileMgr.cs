@@ -245,7 +245,7 @@ namespace Solnolia.JVERCompilerDotNet
 
             m_sSourcePath = JetFileUtils.MakeAbsolutePath(ProjectMgr.This.ProjectFile, m_sPath, false);
             m_sSourcePath = JetFileUtils.PathCanonicalize(m_sSourcePath);
-			if (m_sSourcePath.ToLower().IndexOf(ProjectMgr.This.ProjectPath.ToLower()) == 0)
+			if (IsUnderFolder(m_sSourcePath, ProjectMgr.This.ProjectPath))
 			{
 				string		sRelPath	= m_sSourcePath.Substring(ProjectMgr.This.ProjectPath.Length);
 				m_sTargetPath	= (ProjectMgr.This.OutputPath + sRelPath).Replace("\\", "/").ToLower();
@@ -272,6 +272,23 @@ namespace Solnolia.JVERCompilerDotNet
 			{
 				m_sRelPath		= m_sTargetPath.Substring(ProjectMgr.This.OutputPath.Length + 1);
 			}
+		}
+		////////////////////////////////////////////////////////////////////////////////////
+		// IsUnderFolder
+		//
+		////////////////////////////////////////////////////////////////////////////////////
+		internal static bool IsUnderFolder(string sPath, string sFolder)
+		{
+			if (sPath.ToLower().IndexOf(sFolder.ToLower()) != 0)
+			{
+				return false;
+			}
+			if (sPath.Length == sFolder.Length || sFolder.Length == 0 || sFolder.EndsWith("\\") || sFolder.EndsWith("/"))
+			{
+				return true;
+			}
+			char	c = sPath[sFolder.Length];
+			return c == '\\' || c == '/';
 		}
 		////////////////////////////////////////////////////////////////////////////////////
 		// CopyToOutput

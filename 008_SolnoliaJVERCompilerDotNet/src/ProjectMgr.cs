@@ -912,7 +912,7 @@ namespace Solnolia.JVERCompilerDotNet
                 string targetPath = "";
 
                 string sPath = file.FilePath.ToLower();
-                if (sPath.IndexOf(sProjPath, StringComparison.Ordinal) == 0)
+                if (FileHolder.IsUnderFolder(sPath, sProjPath))
                 {
                     // File is inside project folder, copy directly
                     targetPath = OutputPath + sPath.Substring(sProjPath.Length);
@@ -931,7 +931,7 @@ namespace Solnolia.JVERCompilerDotNet
                             dir += "\\";
                         }
 
-                        if (dir.IndexOf(sProjPath, StringComparison.Ordinal) == 0)
+                        if (FileHolder.IsUnderFolder(dir, sProjPath))
                         {
                             // File is inside project folder, copy directly
                             targetPath = OutputPath + dir.Substring(sProjPath.Length) + fi.Name;
