@@ -39,17 +39,17 @@ namespace Solnolia.JVERCompilerDotNet
 
 		/////// Attributes
 		public string FaceName
-		{ get { return m_xmlNode.HasXmlNodeAttribute("FaceName") ? m_xmlNode.GetXmlNodeAttribute("FaceName") : m_Parent.DefaultFont.FaceName; } }
+		{ get { return m_xmlNode.HasXmlNodeAttribute("FaceName") ? m_xmlNode.GetXmlNodeAttribute("FaceName") : ((this == m_Parent.DefaultFont) ? "" : m_Parent.DefaultFont.FaceName); } }
 		public int CharSet
-		{ get { return m_xmlNode.HasXmlNodeAttribute("CharSet") ? m_xmlNode.GetXmlNodeAttribute("CharSet").toInt() : m_Parent.DefaultFont.CharSet; } }
+		{ get { return m_xmlNode.HasXmlNodeAttribute("CharSet") ? m_xmlNode.GetXmlNodeAttribute("CharSet").toInt() : ((this == m_Parent.DefaultFont) ? 0 : m_Parent.DefaultFont.CharSet); } }
 		public int ClipPrecision
 		{ get { return m_xmlNode.HasXmlNodeAttribute("ClipPrecision") ? m_xmlNode.GetXmlNodeAttribute("ClipPrecision").toInt() : ((this == m_Parent.DefaultFont) ? 0 : m_Parent.DefaultFont.ClipPrecision); } }
 		public int Escapement	// tenth of a degree
 		{ get { return m_xmlNode.HasXmlNodeAttribute("Escapement") ? m_xmlNode.GetXmlNodeAttribute("Escapement").toInt() : ((this == m_Parent.DefaultFont) ? 0 : m_Parent.DefaultFont.Escapement); } }
 		public int Height
-		{ get { return m_xmlNode.HasXmlNodeAttribute("Height") ? m_xmlNode.GetXmlNodeAttribute("Height").toInt() : m_Parent.DefaultFont.Height; } }
+		{ get { return m_xmlNode.HasXmlNodeAttribute("Height") ? m_xmlNode.GetXmlNodeAttribute("Height").toInt() : ((this == m_Parent.DefaultFont) ? 0 : m_Parent.DefaultFont.Height); } }
 		public int Size
-		{ get { return m_xmlNode.HasXmlNodeAttribute("Size") ? m_xmlNode.GetXmlNodeAttribute("Size").toInt() : m_Parent.DefaultFont.Size; } }
+		{ get { return m_xmlNode.HasXmlNodeAttribute("Size") ? m_xmlNode.GetXmlNodeAttribute("Size").toInt() : ((this == m_Parent.DefaultFont) ? 0 : m_Parent.DefaultFont.Size); } }
 		public int Italic
 		{ get { return m_xmlNode.HasXmlNodeAttribute("Italic") ? m_xmlNode.GetXmlNodeAttribute("Italic").toInt() : ((this == m_Parent.DefaultFont) ? 0 : m_Parent.DefaultFont.Italic); } }
 		public int Orientation
@@ -61,9 +61,9 @@ namespace Solnolia.JVERCompilerDotNet
 		public int Quality
 		{ get { return m_xmlNode.HasXmlNodeAttribute("Quality") ? m_xmlNode.GetXmlNodeAttribute("Quality").toInt() : ((this == m_Parent.DefaultFont) ? 0 : m_Parent.DefaultFont.Quality); } }
 		public int Underline
-		{ get { return m_xmlNode.HasXmlNodeAttribute("Underline") ? m_xmlNode.GetXmlNodeAttribute("Underline").toInt() : m_Parent.DefaultFont.Underline; } }
+		{ get { return m_xmlNode.HasXmlNodeAttribute("Underline") ? m_xmlNode.GetXmlNodeAttribute("Underline").toInt() : ((this == m_Parent.DefaultFont) ? 0 : m_Parent.DefaultFont.Underline); } }
 		public int StrikeOut
-		{ get { return m_xmlNode.HasXmlNodeAttribute("StrikeOut") ? m_xmlNode.GetXmlNodeAttribute("StrikeOut").toInt() : m_Parent.DefaultFont.StrikeOut; } }
+		{ get { return m_xmlNode.HasXmlNodeAttribute("StrikeOut") ? m_xmlNode.GetXmlNodeAttribute("StrikeOut").toInt() : ((this == m_Parent.DefaultFont) ? 0 : m_Parent.DefaultFont.StrikeOut); } }
 		public int Weight
 		{ get { return m_xmlNode.HasXmlNodeAttribute("Weight") ? m_xmlNode.GetXmlNodeAttribute("Weight").toInt() : ((this == m_Parent.DefaultFont) ? 400 : m_Parent.DefaultFont.Weight); } }
 		public int Width

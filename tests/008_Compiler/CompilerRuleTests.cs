@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Solnolia.Tests.ProjectMgr;
 using Xunit;
@@ -88,6 +89,20 @@ namespace Solnolia.Tests.Compiler
                      Errors(c));
         Assert.Equal(10, c.Ide.ErrorCount);
         Assert.Contains("InfoError 3000 Error(1107) => Object[3000]: Invalid Tag Missing for Dynamic Bargraph!", c.Ide.Lines);
+      }
+    }
+
+    [Fact]
+    public void A_grid_whose_default_font_leaves_out_its_flags_is_compiled()
+    {
+      string grid = "<Object Class='CGrid' JVS-ID='3001' ObjectName='Table'><PropertySheet Name='ERTGrid'><Data><General Rows='1' Cols='1'/>" +
+                    "<Fonts><Font FaceName='Arial' CharSet='0' Height='12' Size='9'/></Fonts></Data></PropertySheet></Object>";
+      using (var c = new CompilerFixture(_host, CompilerFixture.Rectangle + grid))
+      {
+        c.Build();
+
+        Assert.Contains("InfoNormal -1 Build finished. 0 Error(s), 0 Warning(s)", c.Ide.Lines);
+        Assert.Matches(new Regex(@"Table\s+= 3001;"), c.Text("STX/VisualInterface.stxp"));
       }
     }
   }
