@@ -15,6 +15,7 @@ namespace Solnolia.JVERCompilerDotNet
 	public class Image : Object
 	{
 		protected int m_TransColor;
+		private bool m_bTransColorSet = false;
 		protected int m_IsTransparent = -1; // cache value
 
 		public Image(XmlNode xmlNode):base(xmlNode)
@@ -47,7 +48,8 @@ namespace Solnolia.JVERCompilerDotNet
 		{
 			get
 			{
-				if(ResourceID > 0)
+				string strRef = XmlUtils.GetXmlProperty(m_xmlNode, "PropertySheet[@Name='Image']/", "ResourceID");
+				if(!ResourceMgr.IsEmptyOrNullID(strRef) && ResourceMgr.GetRID(strRef, false) > 0)
 					return "";
 			
 				return XmlUtils.GetXmlProperty(m_xmlNode, "PropertySheet[@Name='Image']/", "Path");
@@ -92,12 +94,14 @@ namespace Solnolia.JVERCompilerDotNet
 		{
 			get
 			{
-				m_TransColor = JVConvert.toInt(XmlUtils.GetXmlProperty(m_xmlNode, "PropertySheet[@Name='Image']/", "TransColor"));
+				if(!m_bTransColorSet)
+					m_TransColor = JVConvert.toInt(XmlUtils.GetXmlProperty(m_xmlNode, "PropertySheet[@Name='Image']/", "TransColor"));
 				return m_TransColor;
 			}
 			set
 			{
 				m_TransColor = value;
+				m_bTransColorSet = true;
 			}
 		}
 		
