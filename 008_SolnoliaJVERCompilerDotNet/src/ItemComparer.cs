@@ -138,15 +138,15 @@ namespace Solnolia.JVERCompilerDotNet
                 first.InactiveColor == second.InactiveColor &&
                 first.ActiveColor == second.ActiveColor &&
                 first.AckColor == second.AckColor &&
-                first.ActiveMacro.Equals(second.ActiveMacro) &&
-                first.InactiveMacro.Equals(second.InactiveMacro) &&
-                first.AckMacro.Equals(second.AckMacro) &&
+                Equals(first.ActiveMacro, second.ActiveMacro) &&
+                Equals(first.InactiveMacro, second.InactiveMacro) &&
+                Equals(first.AckMacro, second.AckMacro) &&
                 first.MustAck == second.MustAck &&
                 first.AckUserLevel.Equals(second.AckUserLevel) &&
                 first.LogToFile == second.LogToFile &&
                 first.DialogMode == second.DialogMode &&
-                first.CategoryPriority.Equals(second.CategoryPriority) &&
-                first.Description.Equals(second.Description))
+                Equals(first.CategoryPriority, second.CategoryPriority) &&
+                Equals(first.Description, second.Description))
             {
                 return true;
             }
