@@ -105,5 +105,20 @@ namespace Solnolia.Tests.Compiler
         Assert.Matches(new Regex(@"Table\s+= 3001;"), c.Text("STX/VisualInterface.stxp"));
       }
     }
+
+    [Fact]
+    public void A_function_call_in_a_macro_with_a_tag_before_a_local_is_compiled()
+    {
+      string macro = CompilerFixture.Macro(19000, "\nExecuteFunction(1, 'tag.Speed : int a local.NumberOfCycles : int b')");
+      using (var c = new CompilerFixture(_host, CompilerFixture.Rectangle + macro))
+      {
+        c.Ide.PlatformXml = CompilerFixture.Platform.Replace("</Commands>",
+          "<Command Name='ExecuteFunction' ID='9' disabled='0'><RegExPattern>(ExecuteFunction)\\((\\w+),\\s*'([^']*)'\\)</RegExPattern><Parameters>" +
+          "<Parameter Name='Target' Type='Int'/><Parameter Name='Function' Type='String'/></Parameters></Command></Commands>");
+        c.Build();
+
+        Assert.Contains("InfoNormal -1 Build finished. 0 Error(s), 0 Warning(s)", c.Ide.Lines);
+      }
+    }
   }
 }

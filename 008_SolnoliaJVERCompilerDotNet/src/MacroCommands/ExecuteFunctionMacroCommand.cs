@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -54,6 +55,7 @@ namespace Solnolia.JVERCompilerDotNet.MacroCommands
             int nIndex = -1;
             var sb = new StringBuilder(sFunction);
             int nOffset = 0;
+            var replacements = new List<KeyValuePair<int, int>>();
             bool replacementTookPlace = false;
             foreach (Match localOrTagMatch in localsAndTagsMatches)
             {
@@ -70,8 +72,9 @@ namespace Solnolia.JVERCompilerDotNet.MacroCommands
                             {
                                 throw new ApplicationException("Cannot convert local to RID!");
                             }
+                            nOffset = GetOffset(replacements, local.Index);
                             sb.Replace(local.Value, nIndex.ToString(), local.Index - nOffset, local.Length);
-                            nOffset = nOffset + local.Value.Length - nIndex.ToString().Length;
+                            replacements.Add(new KeyValuePair<int, int>(local.Index, local.Value.Length - nIndex.ToString().Length));
                         }
                     }
                     
@@ -86,8 +89,9 @@ namespace Solnolia.JVERCompilerDotNet.MacroCommands
                             {
                                 throw new ApplicationException("Cannot convert tag to RID!");
                             }
+                            nOffset = GetOffset(replacements, tag.Index);
                             sb.Replace(tag.Value, nIndex.ToString(), tag.Index - nOffset, tag.Length);
-                            nOffset = nOffset + tag.Value.Length - nIndex.ToString().Length;
+                            replacements.Add(new KeyValuePair<int, int>(tag.Index, tag.Value.Length - nIndex.ToString().Length));
                         }
                     }
                 }
@@ -99,6 +103,19 @@ namespace Solnolia.JVERCompilerDotNet.MacroCommands
             }
 
             return true;
+        }
+
+        private static int GetOffset(List<KeyValuePair<int, int>> replacements, int index)
+        {
+            int offset = 0;
+            foreach (var replacement in replacements)
+            {
+                if (replacement.Key < index)
+                {
+                    offset += replacement.Value;
+                }
+            }
+            return offset;
         }
 
         private static Regex LocalOrTagReplacer = new Regex("((local\\.(?<Locals>\\w+)|tag\\.(?<Tags>\\w+)|\"\\w+\")\\s*:\\s*\\w+\\s*\\w+\\s*)+", RegexOptions.Singleline | RegexOptions.IgnoreCase);
