@@ -207,9 +207,9 @@ namespace Solnolia.JVERCompilerDotNet.Macros
 
             bool isValid = true;
 
+            int paramCounter = 0;
             for (int i = 1; i < parts.Length; i++)
             {
-                int paramCounter = 0;
 
                 if (parts.Length > i + 1)
                 {
@@ -225,7 +225,7 @@ namespace Solnolia.JVERCompilerDotNet.Macros
                     if (!param.SetValue(varName))
                         isValid = false;
 
-                    AddParam("VarType" + paramCounter.ToString(), ValueType.STXVarType, false);
+                    AddParam("VarType" + (paramCounter++).ToString(), ValueType.STXVarType, false);
                     if (!m_listParam[m_listParam.Count - 1].SetValue(varType) )
                         isValid = false;
                 }
