@@ -158,7 +158,7 @@ namespace Solnolia.JVERCompilerDotNet.Macros
 		internal MacroCommand CreateMacroCommand( string sResultVar, string sCmdLine, Macro parent )
 		{
             string sCmd=null;
-		    bool bSuccess = true;
+		    bool bSuccess = false;
 			foreach (string regexPattern in RegExPatterns)
 			{
 				try
@@ -209,7 +209,7 @@ namespace Solnolia.JVERCompilerDotNet.Macros
 				catch (Exception ex)
 				{
                     ErrorLogger.Log(1, parent.RID, ex.Message);
-                    bSuccess = true;
+                    bSuccess = false;
 				}
                 
             }
