@@ -267,7 +267,7 @@ namespace Solnolia.JVERCompilerDotNet.Macros
                     m_Value.intValue = (int)MyUtil.GetSTXVarType(m_sValue);
                     if (m_Value.intValue <= 0)
                     {
-                        ErrorLogger.Log(2221, Parent.RID, m_sValue, m_parent.CmdLine);
+                        ErrorLogger.Log(2221, m_parent.Parent.RID, m_sValue, m_parent.CmdLine);
                         parameterValid = false;
                         m_sValue = null;
                         showError = false;
