@@ -62,7 +62,7 @@ namespace Solnolia.JVERCompilerDotNet.Macros
 
         public bool HasUndefinedValue
         {
-            get { return m_sValue.Equals("<undefined>", StringComparison.OrdinalIgnoreCase); }
+            get { return string.Equals(m_sValue, "<undefined>", StringComparison.OrdinalIgnoreCase); }
         }
     }
 }
