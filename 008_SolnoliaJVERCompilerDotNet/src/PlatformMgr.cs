@@ -25,6 +25,7 @@ namespace Solnolia.JVERCompilerDotNet
             m_bCommunicationEnabled = true;
             m_listReservedSTXKeyWords.Clear();
             m_dictKeyCodes.Clear(); // force to reload keycodes from platform xml-file
+            m_dictMayStayEmptyDynValues.Clear();
             m_xmlDoc = new XmlDocument();
             m_xmlRoot = null;
             try
