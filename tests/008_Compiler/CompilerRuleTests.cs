@@ -120,5 +120,17 @@ namespace Solnolia.Tests.Compiler
         Assert.Contains("InfoNormal -1 Build finished. 0 Error(s), 0 Warning(s)", c.Ide.Lines);
       }
     }
+
+    [Fact]
+    public void Objects_of_the_same_name_declare_one_constant_in_the_stx_interface()
+    {
+      using (var c = new CompilerFixture(_host, CompilerFixture.Rectangle + CompilerFixture.Rectangle.Replace("3000", "3001")))
+      {
+        c.Build();
+
+        Assert.Single(Regex.Matches(c.Text("STX/VisualInterface.stxp"), @"\bRect\s+= \d+;"));
+        Assert.Contains(c.Ide.Lines, line => line.Contains("Warning(1042)"));
+      }
+    }
   }
 }
