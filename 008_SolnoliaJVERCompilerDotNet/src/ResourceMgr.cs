@@ -45,6 +45,7 @@ namespace Solnolia.JVERCompilerDotNet
             m_nDefaultLanguageCol = -1;
             m_nNextRID = -1;
             m_listFiles.Clear();
+            m_setIncludes.Clear();
             m_dictPersistID.Clear();
             m_dictRIDToResource.Clear();
             m_listResources.Clear();
@@ -72,6 +73,7 @@ namespace Solnolia.JVERCompilerDotNet
                 return;
 
             LoadPersistRID(PMgr);
+            m_setIncludes.Add(m_strResourceFile);
             LoadIncludes(m_strResourceFile);
             m_listFiles.Insert(0, m_strResourceFile);
             foreach (string strFile in m_listFiles)
@@ -101,7 +103,7 @@ namespace Solnolia.JVERCompilerDotNet
             foreach (System.Xml.XmlNode nodeInclude in ndlstInclude)
             {
                 string sResFilePath = JetFileUtils.MakeAbsolutePath(sFile, nodeInclude.InnerText, false);
-                if (File.Exists(sResFilePath) && !m_listFiles.Contains(sResFilePath.ToLower()))
+                if (File.Exists(sResFilePath) && m_setIncludes.Add(sResFilePath))
                 {
                     LoadIncludes(sResFilePath);
                     m_listFiles.Add(sResFilePath);
@@ -117,8 +119,9 @@ namespace Solnolia.JVERCompilerDotNet
             {
                 doc.Load(sFile);
             }
-            catch
+            catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("Cannot load '" + sFile + "': " + ex.Message);
                 return;
             }
             System.Xml.XmlElement elem = doc.DocumentElement;
@@ -297,6 +300,7 @@ namespace Solnolia.JVERCompilerDotNet
 
         protected static string m_strResourceFile = "";
         protected static List<string> m_listFiles = new List<string>();
+        private static readonly HashSet<string> m_setIncludes = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         protected static int m_nDefaultLanguageCol = -1;
         protected static List<int> m_listLocaleID = new List<int>();
         protected static Dictionary<string, int> m_dictPersistID = new Dictionary<string, int>();

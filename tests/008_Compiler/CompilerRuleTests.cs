@@ -132,5 +132,24 @@ namespace Solnolia.Tests.Compiler
         Assert.Contains(c.Ide.Lines, line => line.Contains("Warning(1042)"));
       }
     }
+
+    [Fact]
+    public void Resource_files_that_include_each_other_are_read_once()
+    {
+      using (var c = new CompilerFixture(_host))
+      {
+        c.File("Demo.jvp", "<JetView-Project PlatformID='5' StartPage='Mask1.jvi' ResourcePath='Demo.jrc'>" +
+                           "<Item NodeName='Visualisation'><Item Path='Mask1.jvi'/></Item></JetView-Project>");
+        c.File("Demo.jrc", "<JVResource><Includes><Include><Path>Texts.jrc</Path></Include></Includes><Languages Default='1'><Language Name='English' LocaleId='1033'/>" +
+                           "</Languages><Resources><Resource ID='Greeting' Type='Text'><Value>Hello</Value></Resource></Resources></JVResource>");
+        c.File("Texts.jrc", "<JVResource><Includes><Include><Path>Demo.jrc</Path></Include></Includes><Languages Default='1'><Language Name='English' LocaleId='1033'/>" +
+                            "</Languages><Resources><Resource ID='Farewell' Type='Text'><Value>Bye</Value></Resource></Resources></JVResource>");
+        c.File("Demo.jfi", "<JVER-PAGE-ID Version='2.0'><Resources><Resource ID='1'>Greeting</Resource><Resource ID='2'>Farewell</Resource></Resources></JVER-PAGE-ID>");
+        c.Build();
+
+        Assert.Equal(0, c.Ide.ErrorCount);
+        Assert.Equal(2, CompilerJobTests.Int(File.ReadAllBytes(c.PathOf("output/resource_1033.jrt")), 64));
+      }
+    }
   }
 }
