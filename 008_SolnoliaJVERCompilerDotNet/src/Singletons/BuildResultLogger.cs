@@ -68,9 +68,10 @@ namespace Solnolia.JVERCompilerDotNet.Singletons
                 Trace.TraceError("BuildResultLogger.Save() => " + ex.Message);
             }
 
+            XmlTextWriter writer = null;
             try
             {
-                XmlTextWriter writer = new XmlTextWriter(sBuildResultsPath, System.Text.Encoding.UTF8);
+                writer = new XmlTextWriter(sBuildResultsPath, System.Text.Encoding.UTF8);
                 writer.Formatting = Formatting.Indented;
                 writer.WriteStartDocument();
                 writer.WriteStartElement("JVER-Build");
@@ -95,6 +96,11 @@ namespace Solnolia.JVERCompilerDotNet.Singletons
             catch (Exception ex)
             {
                 Trace.TraceError("BuildResultLogger.Save() => " + ex.Message);
+            }
+            finally
+            {
+                if (writer != null)
+                    writer.Close();
             }
         }
     }
