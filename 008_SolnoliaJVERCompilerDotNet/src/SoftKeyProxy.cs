@@ -31,6 +31,7 @@ namespace Solnolia.JVERCompilerDotNet
             if (proxyChildNode == null)
             {
                 ErrorLogger.Log(2503, parent.RID);
+                m_nRID = 0; // Objekt ungültig
                 return;
             }
 
