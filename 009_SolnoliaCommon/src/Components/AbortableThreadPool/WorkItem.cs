@@ -126,7 +126,7 @@ namespace Solnolia.Common.Components.AbortableThreadPool
                         // Because this sits in a finally, waiters are released even when the
                         // callback throws; the exception still propagates to the caller of
                         // Execute.
-                        _waiterEvents.ForEach(waitEvent => waitEvent.Set());
+                        _waiterEvents.ForEach(waitEvent => { try { waitEvent.Set(); } catch (ObjectDisposedException) { } });
                         _waiterEvents.Clear();
                         _waiterEvents = null;
                     }
