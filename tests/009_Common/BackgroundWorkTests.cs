@@ -112,6 +112,29 @@ namespace Solnolia.Tests.Common
     }
 
     [Fact]
+    public void A_request_added_to_a_paused_or_stopped_queue_is_worked()
+    {
+      var paused = new Service();
+      paused.Pause();
+      paused.Add(new Request("one"));
+
+      var stopped = new Service();
+      var idle = new ManualResetEvent(false);
+      stopped.RunStateChanged += state => { if (state == RunState.Paused) idle.Set(); };
+      stopped.Add(new Request("one"));
+      Assert.True(idle.WaitOne(5000));
+      stopped.Stop();
+      stopped.Add(new Request("two"));
+
+      for (int i = 0; i < 100 && (paused.Done.Count < 1 || stopped.Done.Count < 2); i++)
+      {
+        Thread.Sleep(50);
+      }
+      Assert.Equal(new[] { "one" }, paused.Done);
+      Assert.Equal(new[] { "one", "two" }, stopped.Done);
+    }
+
+    [Fact]
     public void A_continued_work_item_runs_after_the_item_it_waits_for()
     {
       var log = new ConcurrentQueue<string>();

@@ -300,6 +300,7 @@ namespace Solnolia.Common.Components.AsyncService
         /// Drops the queues, the pause event and the worker. It is only reached after m_disposed is
         /// set, so Add no longer touches synchQ.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         protected virtual void OnDisposeThread()
         {
             synchQ = null;
@@ -399,6 +400,7 @@ namespace Solnolia.Common.Components.AsyncService
                 // Releases the infinite wait at the top of MainLoop; the loop resets the event
                 // right after waking.
                 PauseTrigger.Set();
+                if ((t.ThreadState & System.Threading.ThreadState.Unstarted) != 0) t.Start();
                 if (RunStateChanged != null) RunStateChanged((RunState)runstate);
                 return;
             }
@@ -408,7 +410,8 @@ namespace Solnolia.Common.Components.AsyncService
                 runstate = (int)RunState.Started;
                 if (RunStateChanged != null) RunStateChanged((RunState)runstate);
                 // The first Run starts MainLoop on the dedicated thread.
-                t.Start(); // Worker starten
+                if ((t.ThreadState & System.Threading.ThreadState.Unstarted) != 0) t.Start(); // Worker starten
+                else PauseTrigger.Set();
             }
         }
 
@@ -495,7 +498,8 @@ namespace Solnolia.Common.Components.AsyncService
 
                             // bei != 3 ergibt sich ein Fehler bei asynchonem Beenden
                             // using hide PauseTrigger.WaitOne() -> Next cycle push the RunState from Running-->Paused!!!
-                            if (runstate != (int)RunState.Paused)
+                            lock (this)
+                            if (runstate != (int)RunState.Paused && q.Count == 0)
                             {
                                 // Switching to Paused makes the next cycle block on PauseTrigger
                                 // indefinitely instead of polling, until Add calls Run again.
@@ -627,8 +631,10 @@ namespace Solnolia.Common.Components.AsyncService
             catch (Exception e)
             {
                 // Any other exception ends the loop and the thread after being written to standard
-                // error; runstate and the flags keep their last values.
+                // error; the service is then marked as disposed so Add accepts no further requests.
                 Console.Error.WriteLine(e.ToString());
+                m_Initialized = false;
+                m_disposed = true;
             }
         }
 
