@@ -40,7 +40,7 @@ namespace Solnolia.Common.Components.Comparer
       StringComparison stringComparison)
     {
       if (null == firstString) 
-        return SecondBeforeFirst;
+        return null == secondString ? 0 : SecondBeforeFirst;
       if (null == secondString) 
         return FirstBeforeSecond;
       if (string.Equals(firstString, secondString, stringComparison))
