@@ -12,7 +12,7 @@ namespace Solnolia.Common.Components.Comparer
       StringComparison stringComparison)
     {
       if (null == firstString) 
-        return -1;
+        return null == secondString ? 0 : -1;
       if (null == secondString) 
         return 1;
       if (ReferenceEquals(firstString, secondString))
@@ -69,8 +69,7 @@ namespace Solnolia.Common.Components.Comparer
         if (0 != result)
           return result;
 
-        result = Convert.ToInt64(firstMatch.Value)
-          .CompareTo(Convert.ToInt64(secondMatch.Value));
+        result = CompareNumbers(firstMatch.Value, secondMatch.Value);
 
         if (0 != result)
           return result;
@@ -78,6 +77,15 @@ namespace Solnolia.Common.Components.Comparer
         firstIndex = firstNumberIndex + firstMatch.Length;
         secondIndex = secondNumberIndex + secondMatch.Length;
       }
+    }
+
+    private static int CompareNumbers(string firstNumber, string secondNumber)
+    {
+      var first = firstNumber.TrimStart('0');
+      var second = secondNumber.TrimStart('0');
+      if (first.Length != second.Length)
+        return first.Length.CompareTo(second.Length);
+      return Math.Sign(string.CompareOrdinal(first, second));
     }
 
 
