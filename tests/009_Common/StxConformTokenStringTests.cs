@@ -13,6 +13,8 @@ namespace Solnolia.Tests.Common
       Assert.Equal("Groesse_Tuer_1", stx);
       StxConformTokenString.Build("1st", out stx);
       Assert.Equal("_1st", stx);
+      StxConformTokenString.Build("-Tür", out stx);
+      Assert.Equal("_Tuer", stx);
       Assert.False(StxConformTokenString.IsStxConform("a b"));
     }
   }

@@ -54,6 +54,7 @@ namespace Solnolia.Common.Components.CompilerUtils
         else
         {
           characters[0] = '_'; // not a valid leading character, substitute by '_'
+          stxConform = new string(characters);
         }
       }
 
