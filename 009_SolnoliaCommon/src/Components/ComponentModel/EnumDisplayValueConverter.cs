@@ -30,7 +30,7 @@ namespace Solnolia.Common.Components.ComponentModel
 
     public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
     {
-      if (context.PropertyDescriptor == null)
+      if (context == null || context.PropertyDescriptor == null)
       {
         return null;
       }
