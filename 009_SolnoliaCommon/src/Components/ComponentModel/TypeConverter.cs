@@ -123,7 +123,7 @@ namespace Solnolia.Common.Components.ComponentModel
                     {
                         System.Reflection.PropertyInfo info = i.GetType().GetProperty(v.DisplayProperty);
                         if (info != null)
-                            standardValues.Add(info.GetValue(i, null).ToString());
+                            standardValues.Add(Convert.ToString(info.GetValue(i, null)));
                     }
                 }
                 return new StandardValuesCollection(standardValues);
