@@ -171,7 +171,8 @@ namespace Solnolia.Common.Components.Configuration
     /// <returns>Instance of TObjectType</returns>
     public TObjectType Deserialize<TObjectType>(string xmlElementName)
     {
-      XElement element = GetElement(xmlElementName).Element(typeof(TObjectType).Name);
+      XmlTypeMapping mapping = new XmlReflectionImporter().ImportTypeMapping(typeof(TObjectType));
+      XElement element = GetElement(xmlElementName).Element(XName.Get(mapping.ElementName, mapping.Namespace ?? string.Empty));
       if (element != null)
       {
         return XmlDeserialize<TObjectType>(element.ToString());
@@ -186,13 +187,14 @@ namespace Solnolia.Common.Components.Configuration
     /// <param name="obj">Object that will be serialized.</param>
     public void Serialize(string xmlElementName, object obj)
     {
-      XElement existingElement = GetElement(xmlElementName).Element(obj.GetType().Name);
+      XElement newElement = XElement.Parse(XmlSerialize(obj));
+      XElement existingElement = GetElement(xmlElementName).Element(newElement.Name);
       if (existingElement == null)
       {
-        GetElement(xmlElementName).Add(XElement.Parse(XmlSerialize(obj)));
+        GetElement(xmlElementName).Add(newElement);
         return;
       }
-      existingElement.ReplaceWith(XElement.Parse(XmlSerialize(obj)));
+      existingElement.ReplaceWith(newElement);
     }
 
     /// <summary>
