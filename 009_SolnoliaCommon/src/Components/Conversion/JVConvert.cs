@@ -128,7 +128,10 @@ namespace Solnolia.Common.Components.Conversion
             int n = nDefault;
             try
             {
-                n = Convert.ToInt32 (Wert.ToString());
+                if ((Wert is decimal) || (Wert is double) || (Wert is float))
+                    n = Convert.ToInt32 (Wert);
+                else
+                    n = Convert.ToInt32 (Wert.ToString());
             }
             catch
             {
@@ -152,7 +155,7 @@ namespace Solnolia.Common.Components.Conversion
         {
             try
             {
-                return (Int16)JVConvert.toInt(Wert);
+                return checked((Int16)JVConvert.toInt(Wert));
             }
             catch
             {
@@ -554,7 +557,7 @@ namespace Solnolia.Common.Components.Conversion
 
         public static bool IsValidIdentifier(string sIdentifier)
         {
-            var regex = new Regex("[a-zA-Z_]([a-zA-Z0-9_])*");
+            var regex = new Regex("^[a-zA-Z_]([a-zA-Z0-9_])*$");
             Match match = regex.Match(sIdentifier);
             return match.Success;
         }
@@ -781,6 +784,10 @@ namespace Solnolia.Common.Components.Conversion
             {
                 System.Diagnostics.Trace.WriteLine(ex);
             }
+            catch (ArgumentException ex)
+            {
+                System.Diagnostics.Trace.WriteLine(ex);
+            }
 
             typedValue = null;
             return false;
@@ -868,7 +875,7 @@ namespace Solnolia.Common.Components.Conversion
 
         public static T GetEnumFromString<T>(string value)
         {
-            if (Enum.IsDefined(typeof(T), value))
+            if (Array.Exists(Enum.GetNames(typeof(T)), n => string.Equals(n, value, StringComparison.OrdinalIgnoreCase)))
             {
                 return (T)Enum.Parse(typeof(T), value, true);   // CASE INSENSITIVE
             }
