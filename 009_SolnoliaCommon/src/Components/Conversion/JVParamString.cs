@@ -15,7 +15,7 @@ namespace Solnolia.Common.Components.Conversion
       string[] strParamString;
       foreach (string str in strParams)
       {
-        strParamString = str.Split(new char[] { ':' });
+        strParamString = str.Split(new char[] { ':' }, 2);
         if (strParamString.Length >= 2)
         {
           m_dictParams[strParamString[0]] = strParamString[1];
