@@ -100,9 +100,11 @@ namespace Solnolia.Common.Components.Extensions
         /// </remarks>
         static public void Execute<TSource>(this IEnumerable<TSource> source)
         {
-            var enumerator = source.GetEnumerator();
-            while (enumerator.MoveNext())
+            using (var enumerator = source.GetEnumerator())
             {
+                while (enumerator.MoveNext())
+                {
+                }
             }
         }
         static public void Execute<TSource>(this IEnumerable<TSource> source, Action<TSource> action)
