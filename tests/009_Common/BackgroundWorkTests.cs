@@ -65,9 +65,10 @@ namespace Solnolia.Tests.Common
     private sealed class FileEvents : IFileEventHandler
     {
       public readonly ManualResetEvent Changed = new ManualResetEvent(false);
+      public readonly ManualResetEvent Deleted = new ManualResetEvent(false);
 
       public void AfterFileChanged(object sender, FileSystemEventArgs e) { Changed.Set(); }
-      public void AfterFileDeleted(object sender, FileSystemEventArgs e) { }
+      public void AfterFileDeleted(object sender, FileSystemEventArgs e) { Deleted.Set(); }
       public void AfterFileRenamed(object sender, RenamedEventArgs e) { }
       public void OnFileEventHandlerDisposed(object sender, EventArgs e) { }
       public void OnFileEventHandlerError(object sender, ErrorEventArgs e) { }
@@ -187,6 +188,23 @@ namespace Solnolia.Tests.Common
         {
           Assert.True(FileSystemWatcherHandler.RemoveFileWatcherFromSingleton(item));
         }
+      }
+    }
+
+    [Fact]
+    public void A_deleted_and_written_again_file_can_be_watched_again()
+    {
+      using (var folder = new TempFolder())
+      {
+        var item = new WatchedFile { FilePath = folder.File("again.txt", "a") };
+        var events = new FileEvents();
+        Assert.True(FileSystemWatcherHandler.AddFileWatcherToSingleton(item, events));
+        File.Delete(item.FilePath);
+        Assert.True(events.Deleted.WaitOne(10000));
+
+        folder.File("again.txt", "b");
+        Assert.True(FileSystemWatcherHandler.AddFileWatcherToSingleton(item, events));
+        Assert.True(FileSystemWatcherHandler.RemoveFileWatcherFromSingleton(item));
       }
     }
   }

@@ -112,9 +112,12 @@ namespace Solnolia.Common.Components.FileUtils.FileWatcher
         {
             StringBuilder traceOutput = new StringBuilder();
             traceOutput.AppendLine("SystemFileWatcherList starts");
-            foreach (FileSystemWatcherItem sysFileItem in _systemWatcherMap.Values)
+            lock (_syncObj)
             {
-                traceOutput.AppendLine(string.Format("   {0} Watcher: {1}", sysFileItem.FilePath, sysFileItem.Count));
+                foreach (FileSystemWatcherItem sysFileItem in _systemWatcherMap.Values)
+                {
+                    traceOutput.AppendLine(string.Format("   {0} Watcher: {1}", sysFileItem.FilePath, sysFileItem.Count));
+                }
             }
             traceOutput.AppendLine("SystemFileWatcherList ends");
             System.Diagnostics.Trace.WriteLine(traceOutput.ToString());
@@ -174,7 +177,11 @@ namespace Solnolia.Common.Components.FileUtils.FileWatcher
                         {
                             return false; // Vorhandener FileSystemWatcher ist kaputt. 
                         }
-                        return oldWatcherItem.AddItem(fileItem, fileEventHandler);
+                        if (oldWatcherItem.Disposed == false)
+                        {
+                            return oldWatcherItem.AddItem(fileItem, fileEventHandler);
+                        }
+                        _systemWatcherMap.Remove(fileItem.FilePath);
                     }
 
                     //Neues Item anlegen.
@@ -211,6 +218,10 @@ namespace Solnolia.Common.Components.FileUtils.FileWatcher
 
                     if (sysFileWatcher.RemoveItem(fileItem) == false)
                     {
+                        if (sysFileWatcher.Disposed == true)
+                        {
+                            _systemWatcherMap.Remove(fileItem.FilePath);
+                        }
                         return false;
                     }
 
