@@ -164,7 +164,7 @@ namespace Solnolia.Common.Components.FileUtils.FileWatcher
         {
             if (_FileWatcher == null ||
                 _FileWatcher != (FileSystemWatcher)sender ||
-                !e.FullPath.Equals(FilePath, StringComparison.OrdinalIgnoreCase))
+                !e.OldFullPath.Equals(FilePath, StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
@@ -182,7 +182,7 @@ namespace Solnolia.Common.Components.FileUtils.FileWatcher
 
         public bool AddItem(IFilePathItem item, IFileEventHandler fileEventHandler)
         {
-            if (item == null)
+            if (item == null || _Disposed)
             {
                 return false; // Übergeben objekt kaputt
             }
@@ -235,7 +235,7 @@ namespace Solnolia.Common.Components.FileUtils.FileWatcher
         public bool RemoveItem(IFilePathItem item)
         {
             string filePath = null, fileDirectory = null;
-            if (CheckFile(item.FilePath, out filePath, out fileDirectory) == false)
+            if (_Disposed || CheckFile(item.FilePath, out filePath, out fileDirectory) == false)
             {
                 return false;
             }
