@@ -27,7 +27,7 @@ namespace Solnolia.Common.Components.FileUtils
         public void SetActualFolder(string sFolder, bool bCreate)
         {
             string ext = Path.GetExtension(sFolder);
-            if( !string.IsNullOrEmpty(ext))
+            if( !string.IsNullOrEmpty(ext) && !Directory.Exists(sFolder))
             {
                 sFolder = Path.GetDirectoryName(sFolder);
             }
