@@ -122,7 +122,7 @@ namespace Solnolia.Common.Components.Generics
                 Collectiontype newItem = result as Collectiontype;
                 if (newItem == default(Collectiontype) || newItem.Equals(newItem.EmptyElement))
                 {
-                    Items.Remove(newItem);
+                    RemoveAt(Count - 1);
                     return null;
                 }
             }
@@ -192,7 +192,7 @@ namespace Solnolia.Common.Components.Generics
             if (_GuiThreadcontrol != null && _GuiThreadcontrol.IsHandleCreated && _GuiThreadcontrol.InvokeRequired)
             {
 
-                _GuiThreadcontrol.BeginInvoke(new Action<ListChangedEventArgs>(OnListChanged), new object[] { e });
+                _GuiThreadcontrol.Invoke(new Action<ListChangedEventArgs>(OnListChanged), new object[] { e });
                 return;
             }
 
