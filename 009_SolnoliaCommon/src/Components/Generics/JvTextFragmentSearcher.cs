@@ -114,6 +114,7 @@ namespace Solnolia.Common.Components.Generics
                 this._searchString = null;
                 this.SingleTextFragmentSearch = null;
                 this._nextSingleTextFragmentSearch = null;
+                this._searchStringCreated.Close();
                 this._searchStringCreated = null;
             }
         }
@@ -217,6 +218,7 @@ namespace Solnolia.Common.Components.Generics
         public JvTextFragmentSearcherEventArgs<T> SearchNextItemSync(string textFragment, T startItem, SearchNextMatchDirection searchDirection,
             bool includeLastDataSourceIndex, bool isSingleTextFragment)
         {
+            this._nextSearchItemValidator = null;
             if (!string.IsNullOrEmpty(textFragment))
             {
                 if (isSingleTextFragment)
@@ -236,7 +238,16 @@ namespace Solnolia.Common.Components.Generics
             bool isSingleTextFragment, bool includeLastDataSourceIndex, object asyncDataObject, Func<T, T, bool> nextSearchItemValidator)
         {
             this._nextSearchItemValidator = nextSearchItemValidator;
-            return SearchNextItemAsync(textFragment, startItem, searchDirection, isSingleTextFragment, includeLastDataSourceIndex, asyncDataObject);
+            if (!string.IsNullOrEmpty(textFragment))
+            {
+                if (isSingleTextFragment)
+                {
+                    this._nextSingleTextFragmentSearch.BeginInvoke(textFragment, startItem, includeLastDataSourceIndex, searchDirection,
+                        this._asyncSearchCallback, new object[]{this._nextSingleTextFragmentSearch, asyncDataObject});
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <param name="startItem">Item to start search from, while including/excluding this item depends on includeLastDataSourceIndex. If startItem==null we start search from limit boundries accordingly to specified search order</param>
@@ -246,6 +257,7 @@ namespace Solnolia.Common.Components.Generics
         public bool SearchNextItemAsync(string textFragment, T startItem, SearchNextMatchDirection searchDirection,
             bool isSingleTextFragment, bool includeLastDataSourceIndex, object asyncDataObject)
         {
+            this._nextSearchItemValidator = null;
             if (!string.IsNullOrEmpty(textFragment))
             {
                 if (isSingleTextFragment)
@@ -418,7 +430,7 @@ namespace Solnolia.Common.Components.Generics
                     }
 
                     //This is time expensive operation in case it actually collects data source again!
-                    ThreadPool.QueueUserWorkItem(this._collectingSearchData);
+                    this._collectingSearchData(null);
                     if (!this._searchStringCreated.WaitOne(waitForSearchStringCreationTimeoutMS, true))
                     {
                         return false;
@@ -606,6 +618,7 @@ namespace Solnolia.Common.Components.Generics
 
                     //Next time search from previous match index
                     masterMatch = nextMatch;
+                    includeLastDataSourceIndex = false;
                 }
             }
             catch (Exception x)
@@ -683,7 +696,7 @@ namespace Solnolia.Common.Components.Generics
                 case SearchNextMatchDirection.AscendingRepeat:
                     {
                         //We add singleMatchTextLength to skip this item to search only next items!
-                        if (!includeLastDataSourceIndex)
+                        if (!includeLastDataSourceIndex && startIndex >= 0)
                         {
                             startIndex += singleMatchTextLength;
                         }
@@ -706,7 +719,7 @@ namespace Solnolia.Common.Components.Generics
                 case SearchNextMatchDirection.Descending:
                 case SearchNextMatchDirection.DescendingRepeat:
                     {
-                        if ((startIndex <= singleMatchTextLength) || (startIndex > searchLimit))
+                        if ((startIndex < 0) || (startIndex > searchLimit))
                         {
                             startIndex = searchLimit;
                         }
