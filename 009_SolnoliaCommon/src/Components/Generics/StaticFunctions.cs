@@ -65,9 +65,11 @@ namespace Solnolia.Common.Components.Generics
             int newWidth = (int)(icon.Width * diag);
             int newHeight = (int)(icon.Height * diag);
 
-            Icon newIcon = new Icon(icon, new Size(newWidth, newHeight));
-
-            return (ScaleToFixedSize(newIcon.ToBitmap(), maxImageSize,backgroundColor) );
+            using (Icon newIcon = new Icon(icon, new Size(newWidth, newHeight)))
+            using (Bitmap iconBitmap = newIcon.ToBitmap())
+            {
+                return (ScaleToFixedSize(iconBitmap, maxImageSize,backgroundColor) );
+            }
         }
 
 
@@ -274,6 +276,10 @@ namespace Solnolia.Common.Components.Generics
             {
                 list.Add(toAdd);
             }
+            else
+            {
+                return res;
+            }
 
             return (list.Count - 1);
         }
@@ -338,12 +344,12 @@ namespace Solnolia.Common.Components.Generics
 
                 if (sortListABeforeMerge)
                 {
-                    listA.Sort();
+                    listA.Sort(comparer);
                 }
 
                 if (sortListBBeforeMerge)
                 {
-                    listB.Sort();
+                    listB.Sort(comparer);
                 }
 
                 int aLength = listA.Count;
@@ -372,7 +378,7 @@ namespace Solnolia.Common.Components.Generics
                         for (int j = b; j < bLength; j++)
                         {
                             valB = listB[j];
-                            if (!valB.Equals(default(T)))
+                            if (valB != null)
                             {
                                 indexesOfListBElements.Add(res.Count);
                                 res.Add(valB);
@@ -392,7 +398,7 @@ namespace Solnolia.Common.Components.Generics
                         for (int j = a; j < aLength; j++)
                         {
                             valA = listA[j];
-                            if (!valA.Equals(default(T)))
+                            if (valA != null)
                             {
                                 res.Add(valA);
                             }
@@ -401,12 +407,12 @@ namespace Solnolia.Common.Components.Generics
                     }
 
                     //check the nullpointer for the class string
-                    if (valA.Equals(default(T)))
+                    if (valA == null)
                     {
                         a++;
                         continue;
                     }
-                    if (valB.Equals(default(T)))
+                    if (valB == null)
                     {
                         b++;
                         continue;
@@ -523,7 +529,7 @@ namespace Solnolia.Common.Components.Generics
                         for (int j = b; j < bLength; j++)
                         {
                             valB = listB[j];
-                            if (!valB.Equals(default(T)))
+                            if (valB != null)
                             {
                                 if (!removeDuplicates || listA.BinarySearch(valB,comparer) < 0)
                                 {
@@ -545,7 +551,7 @@ namespace Solnolia.Common.Components.Generics
                         for (int j = a; j < aLength; j++)
                         {
                             valA = listA[j];
-                            if (!valA.Equals(default(T)))
+                            if (valA != null)
                             {
                                 if (!removeDuplicates || listB.BinarySearch(valA,comparer) <0)
                                 {
@@ -557,12 +563,12 @@ namespace Solnolia.Common.Components.Generics
                     }
 
                     //check the nullpointer for the class string
-                    if (valA.Equals(default(T)))
+                    if (valA == null)
                     {
                         a++;
                         continue;
                     }
-                    if (valB.Equals(default(T)))
+                    if (valB == null)
                     {
                         b++;
                         continue;
@@ -684,7 +690,7 @@ namespace Solnolia.Common.Components.Generics
                 addElement = iterateOverList[i];
 
                 //add only if its not an null element
-                if (!addElement.Equals(default(T)))
+                if (addElement != null)
                 {
                     int taskInHadToSortList = res.BinarySearch(addElement, comparer);
 
@@ -770,7 +776,7 @@ namespace Solnolia.Common.Components.Generics
                 for (int i = 0; i < limitArr; i++)
                 {
                     curr = arr[i];
-                    if (!curr.Equals(default(T)))
+                    if (curr != null)
                     {
                         int res;
                         if (comparer == null)
@@ -813,7 +819,7 @@ namespace Solnolia.Common.Components.Generics
                 {
                     listB.Sort(comparer);
                 }
-                return listB;
+                return new List<T>();
             }
 
             List<T> a = null;
@@ -852,7 +858,7 @@ namespace Solnolia.Common.Components.Generics
             for (int i = 0; i < count; i++)
             {
                 curr = b[i];
-                if (curr.Equals(default(T)))
+                if (curr == null)
                 {
                     continue;
                 }
@@ -919,7 +925,7 @@ namespace Solnolia.Common.Components.Generics
             for (int i = 0; i < count; i++)
             {
                 curr = listB[i];
-                if (curr.Equals(default(T)))
+                if (curr == null)
                 {
                     continue;
                 }
