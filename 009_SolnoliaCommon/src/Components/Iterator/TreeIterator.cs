@@ -51,7 +51,7 @@ namespace Solnolia.Common.Components.Iterator
 
         public void Reset()
         {
-            Current = RootItem;
+            Current = default(TLeafType);
         }
 
         public virtual bool MoveNext()
