@@ -175,6 +175,10 @@ namespace Solnolia.Common.Components.MsgHandlerControl
         /// </returns>
         int IMessageFilter.RetryRejectedCall( IntPtr threadIdCallee, int dwTickCount, int dwRejectType )
         {
+            if(dwRejectType == ServercallRejected)
+            {
+                return -1;
+            }
             return 99;
         }
 
