@@ -49,14 +49,16 @@ namespace Solnolia.Common.Components.Zip
 		{
 			using (var sourceStream = new FileStream(sourceFilepath, FileMode.Open, FileAccess.Read, FileShare.Read, BufferLength, FileOptions.SequentialScan))
 			using (var destinationStream = new FileStream(destinationFilepath, FileMode.Create, FileAccess.Write, FileShare.None, BufferLength, FileOptions.SequentialScan))
-				Zip(sourceStream, destinationStream);
+				if (!Zip(sourceStream, destinationStream))
+					throw new FileZipException(sourceFilepath, destinationFilepath, CompressionMode.Compress, "Compression failed!");
 		}
 
 		private static void Decompress(ref string sourceFilepath, ref string destinationFilepath)
 		{
 			using (var sourceStream = new FileStream(sourceFilepath, FileMode.Open, FileAccess.Read, FileShare.Read, BufferLength, FileOptions.SequentialScan))
 			using (var destinationStream = new FileStream(destinationFilepath, FileMode.Create, FileAccess.Write, FileShare.None, BufferLength, FileOptions.SequentialScan))
-				Unzip(sourceStream, destinationStream);
+				if (!Unzip(sourceStream, destinationStream))
+					throw new FileZipException(sourceFilepath, destinationFilepath, CompressionMode.Decompress, "Decompression failed!");
 		}
 
 		public static bool Zip(string fileToZipFilePathName, string zippedFilePathName, bool overrideOutFile)
