@@ -56,7 +56,7 @@ namespace Solnolia.Common.DataTypes.JetViewSystem
         /// <returns>Returns the Hashcode of the object</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return EnumValue.GetHashCode();
         }
 
         /// <summary>
