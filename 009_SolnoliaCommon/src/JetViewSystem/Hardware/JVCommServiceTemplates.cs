@@ -32,7 +32,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
                 return;
             }
 
-            _dictServiceName2CSTemplate = new Dictionary<string, JVCommServiceTemplate>();
+            Dictionary<string, JVCommServiceTemplate> dictServiceName2CSTemplate = new Dictionary<string, JVCommServiceTemplate>();
             _dictJet32InterfaceID2ServiceName = new Dictionary<JET32INTERFACEDotNet, string>();
 
             string sCSPath = JVSpecialFolder.CommServicesPath;
@@ -54,7 +54,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
                             JVHardwareProperty csType;
                             if (dictDispID2Prop.TryGetValue("ID_TYPE",out csType))
                             {
-                                _dictServiceName2CSTemplate.Add(csType.Value, cst);
+                                dictServiceName2CSTemplate.Add(csType.Value, cst);
                                 JVHardwareProperty csInterfaceId;
                                 if (dictDispID2Prop.TryGetValue("ID_INTERFACE_TYP", out csInterfaceId))
                                 {
@@ -72,6 +72,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
                     }
                 }
             }//foreach
+            _dictServiceName2CSTemplate = dictServiceName2CSTemplate;
         }
 
         public static bool GetCommunicationServiceTemplate(string serviceName,out JVCommServiceTemplate serviceTemplate)
