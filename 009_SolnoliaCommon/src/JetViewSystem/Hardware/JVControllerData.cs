@@ -744,6 +744,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
                                                      "ID_SERIAL_PORT",
                                                      "ID_BAUDRATE",
                                                      "ID_USE_TCP",
+                                                     "ID_FORCE_OLD_PROTOCOL",
                                                      "ID_TIMEOUT",
                                                      "ID_RECONNECT_INTERVAL"
             };
