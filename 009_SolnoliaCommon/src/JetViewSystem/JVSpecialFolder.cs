@@ -139,6 +139,10 @@ namespace Solnolia.Common.JetViewSystem
         /// <returns></returns>
         static private string TemplateSubFolder(string childFolder)
         {
+            if (string.IsNullOrEmpty(TemplatesPath))
+            {
+                return "";
+            }
             DirectoryInfo templatesDirInfo = new DirectoryInfo(TemplatesPath);
             DirectoryInfo[] dirs = templatesDirInfo.GetDirectories(childFolder);
             if (dirs.Length == 1)
