@@ -183,8 +183,12 @@ namespace Solnolia.Common.JetViewSystem.ObjectPool.ISOMacro
         {
             get
             {
-                ISOCommandTemplate cmdTemplate;
-                JVPlatformMgr.GetPlatformTemplate(_platformType).GetCommandTemplate(_ID, _SubID, out cmdTemplate);
+                ISOCommandTemplate cmdTemplate = null;
+                JVPlatformTemplate platformTemplate = JVPlatformMgr.GetPlatformTemplate(_platformType);
+                if (platformTemplate != null)
+                {
+                    platformTemplate.GetCommandTemplate(_ID, _SubID, out cmdTemplate);
+                }
                 return cmdTemplate;
             }
             set { FillFromCommandTemplate(value); }
