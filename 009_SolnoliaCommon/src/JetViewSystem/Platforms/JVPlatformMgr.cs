@@ -77,8 +77,8 @@ public	class JVPlatformMgr
 			catch(System.Exception) {
       }
 
-			_dicPlatformTemplates = new Dictionary<PlatformType, JVPlatformTemplate>();
-			_listPlatformTemplates = new List<JVPlatformTemplate>();
+			var dicPlatformTemplates = new Dictionary<PlatformType, JVPlatformTemplate>();
+			var listPlatformTemplates = new List<JVPlatformTemplate>();
 	
    				// Retrieve all files in directory Platforms
 			String szDir = JVSpecialFolder.PlatformsPath;
@@ -98,14 +98,16 @@ public	class JVPlatformMgr
 					PlatformType  platformType = (PlatformType)JVConvert.toInt(sPlatformID_Value, -1);
 					JVPlatformTemplate template = new JVPlatformTemplate(platformType, xmlDoc);
 
-					_dicPlatformTemplates.Add(platformType, template);
-					_listPlatformTemplates.Add(template);
+					dicPlatformTemplates.Add(platformType, template);
+					listPlatformTemplates.Add(template);
 					if (template.Name.Equals( sDefaultPlatformName, StringComparison.OrdinalIgnoreCase )) {
 						_DefaultTemplate = template;
 					}
 				}
 			}
-			_listPlatformTemplates.Sort(new JVPlatformComparer());
+			listPlatformTemplates.Sort(new JVPlatformComparer());
+			_listPlatformTemplates = listPlatformTemplates;
+			_dicPlatformTemplates = dicPlatformTemplates;
 			if (_DefaultTemplate == null && _listPlatformTemplates.Count > 0) {
 				_DefaultTemplate = _listPlatformTemplates[0];
 			}
@@ -186,7 +188,7 @@ public	class JVPlatformMgr
 		}
 
 		public static JVPlatformTemplate  DefaultTemplate {
-			get { return _DefaultTemplate; }
+			get { VerifyPlatforms(); return _DefaultTemplate; }
 		}
 
     public static String GetEventParamter(PlatformType platform, int nID)
