@@ -16,7 +16,7 @@ namespace Solnolia.Common.JetViewSystem.Platforms {
 		private XmlDocument			_xmlDoc;
 		private XmlElement			_xmlRoot;
 		private Dictionary<string, bool>	_platformCache = new Dictionary<string, bool>();
-		private Dictionary<DynamicTargetProperty, string> m_dictDynIOTargetProperty2Name = new Dictionary<DynamicTargetProperty, string>();
+		private Dictionary<string, string> m_dictDynIOTargetProperty2Name = new Dictionary<string, string>();
 		private Dictionary<string, DynamicTargetProperty> m_dictDefaultTargetProperties = new Dictionary<string, DynamicTargetProperty>();
 		private List<MaskInfo>      maskInfoList;
     private Dictionary<string, ISOCommandTemplate> _dicCommandID2CmdTemplate;
@@ -179,7 +179,9 @@ namespace Solnolia.Common.JetViewSystem.Platforms {
 		{
 			String resultJVWin;
 
-			if (m_dictDynIOTargetProperty2Name.TryGetValue(TargetPropertyJVER, out resultJVWin)) {
+			String cacheKey = string.Concat(typeName, "|", TargetPropertyJVER);
+
+			if (m_dictDynIOTargetProperty2Name.TryGetValue(cacheKey, out resultJVWin)) {
 				return resultJVWin;
 			}
 
@@ -190,7 +192,7 @@ namespace Solnolia.Common.JetViewSystem.Platforms {
 			if (PropList != null) {
 				resultJVWin = XmlUtils.GetXmlNodeAttribute(PropList, "Name");
 			}
-			m_dictDynIOTargetProperty2Name.Add(TargetPropertyJVER, resultJVWin);
+			m_dictDynIOTargetProperty2Name.Add(cacheKey, resultJVWin);
 			return resultJVWin;
 		}
 
