@@ -116,7 +116,7 @@ namespace Solnolia.Common.ProductVersionInfo
             {
                 return 0;
             }
-            if (Version.Minor < 1)
+            if (Version.Minor < 0)
             {
                 return 0;
             }
@@ -203,7 +203,7 @@ namespace Solnolia.Common.ProductVersionInfo
 
         public override int GetHashCode()
         {
-            return ((Version != null ? Version.GetHashCode() : 0) * 397) ^ (Name != null ? Name.GetHashCode() : 0);
+            return ((Version != null ? Version.GetHashCode() : 0) * 397) ^ (Name != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(Name) : 0);
         }
 
         public int CompareTo(ProductInfo other)
