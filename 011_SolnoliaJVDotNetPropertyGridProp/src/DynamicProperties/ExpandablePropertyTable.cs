@@ -24,6 +24,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties
 
 	            // Only the first display attribute on a spec is used, and a spec without one
 	            // always appears in the summary.
+	            if (ps.Attributes != null)
 	            foreach (System.Attribute attr in ps.Attributes)
 	            {
 	                expAttr = attr as JetExpandablePropertyTableDisplayAttribute;
