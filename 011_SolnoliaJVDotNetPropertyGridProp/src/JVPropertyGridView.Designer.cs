@@ -368,7 +368,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid
                 default:
                     break;
             }
-            ThreadPool.QueueUserWorkItem(this.FirePropChange, new object[] { rowInfo, propDesc, value, args.OldValue });
+            ThreadPool.QueueUserWorkItem(this.FirePropChange, new object[] { rowInfo, propDesc, value, args.OldValue, this.CompId });
         }
 
         private void FirePropChange(object obj)
@@ -383,7 +383,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid
                 return;
             }
 
-            if (arrImp.Length < 4)
+            if (arrImp.Length < 5)
             {
                 return;
             }
@@ -391,7 +391,8 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid
             PropertySpecDescriptor propDesc = arrImp[1] as PropertySpecDescriptor;
             object value = arrImp[2];
             object oldValue = arrImp[3];
-            if (rowInfo == null || propDesc == null || value == null || oldValue == null)
+            int compId = (int)arrImp[4];
+            if (rowInfo == null || propDesc == null || value == null)
             {
                 return;
             }
@@ -421,11 +422,11 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid
                 }
                 for (int i = 0; i < 100; i++)
                 {
-                    this.PropertyGridSink.OnPropertyChange(rowInfo.Category, propDesc.PropertySpec.Category, this.CompId, rowInfo.Name, rowInfo.Dispid, value, null, out Dummy);
-                    this.PropertyGridSink.OnPropertyChange(rowInfo.Category, propDesc.PropertySpec.Category, this.CompId, rowInfo.Name, rowInfo.Dispid, oldValue, null, out Dummy);
+                    this.PropertyGridSink.OnPropertyChange(rowInfo.Category, propDesc.PropertySpec.Category, compId, rowInfo.Name, rowInfo.Dispid, value, null, out Dummy);
+                    this.PropertyGridSink.OnPropertyChange(rowInfo.Category, propDesc.PropertySpec.Category, compId, rowInfo.Name, rowInfo.Dispid, oldValue, null, out Dummy);
                 }
             }
-            this.PropertyGridSink.OnPropertyChange(rowInfo.Category, propDesc.PropertySpec.Category, this.CompId, rowInfo.Name, rowInfo.Dispid, value, null, out Dummy);
+            this.PropertyGridSink.OnPropertyChange(rowInfo.Category, propDesc.PropertySpec.Category, compId, rowInfo.Name, rowInfo.Dispid, value, null, out Dummy);
 
             return;
         }
@@ -457,7 +458,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid
                 Solnolia.Common.Components.Xml.XmlUtils.CreateAndAppendProperty(OXmlElemRoot, "Strikeout", font.Strikeout ? "1" : "0", false);
 
                 object value = OFontXmlDoc.OuterXml;
-                ThreadPool.QueueUserWorkItem(this.FirePropChange, new object[] { rowInfo, propDesc, value, e.OldValue });
+                ThreadPool.QueueUserWorkItem(this.FirePropChange, new object[] { rowInfo, propDesc, value, e.OldValue, this.CompId });
             }
         }
 
