@@ -45,7 +45,8 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.JetUITypeEditor
 
                 GetFontAndColorFromObjectProperties(context, value, out font, out color);
 
-                FontDialog dialog = new FontDialog
+                using (font)
+                using (FontDialog dialog = new FontDialog
                 {
                     AllowScriptChange = false,
                     AllowVerticalFonts = false,
@@ -54,11 +55,12 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.JetUITypeEditor
                     Color = color.GetColor(),    // Set the initial color.
                     Font = font,    // Set the initial font.
 
-                };
-
-                if (dialog.ShowDialog() == DialogResult.OK)
+                })
                 {
-                    SetFontAndColorToObjectProperties(context, dialog.Font, dialog.Color, out value);
+                    if (dialog.ShowDialog() == DialogResult.OK)
+                    {
+                        SetFontAndColorToObjectProperties(context, dialog.Font, dialog.Color, out value);
+                    }
                 }
             }
             return value;
@@ -159,7 +161,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.JetUITypeEditor
             }
 
             String s = Convert.ToString(value);
-            font = new Font(new FontFamily(s), (float)fontPoints, fontStyle);
+            font = new Font(s, (float)fontPoints, fontStyle);
         }
 
         public void GetFontAndColorFromObjectProperties(ITypeDescriptorContext context, object value, out System.Drawing.Font font, out JetColor color)
