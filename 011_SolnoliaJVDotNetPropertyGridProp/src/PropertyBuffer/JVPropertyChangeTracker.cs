@@ -76,7 +76,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
                 return true;
             }
 
-            if (this._value.Equals(other._value) == false)
+            if (object.Equals(this._value, other._value) == false)
             {
                 return false;
             }
