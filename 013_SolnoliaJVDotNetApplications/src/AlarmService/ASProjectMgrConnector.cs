@@ -83,6 +83,7 @@ namespace Solnolia.JVDotNetApplications.AlarmService
             base.DetachFromWorkspaceEvents();
             if (this.ObservedItem != null)
             {
+                this.ObservedItem.ItemDisposed -= this.ObservedItem_ItemDisposed;
                 this.ObservedItem.AfterActiveProjectChanged -= this._JVSWorkspace_AfterActiveProjectChanged;
                 this.ObservedItem.AfterChildUpdated -= this.ObservedItem_AfterChildUpdated;
             }
