@@ -2,8 +2,8 @@
  * Hosts the alarm editor as a borderless child window and reports whether the active alarm file
  * has unsaved changes, or saves it. OnInitialize creates the connector, OnCreateControl builds the
  * view on it, and OnDispose releases it. Every access to the connector happens under the inherited
- * _gate lock, so the interface calls see either a live connector or null. IsModified and
- * SaveAlarmXmlFile swallow any exception and fall back to false or to doing nothing.
+ * _gate lock, so the interface calls see either a live connector or null. IsModified swallows
+ * any exception and falls back to false; SaveAlarmXmlFile passes a failed save on to the caller.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -90,6 +90,7 @@ namespace Solnolia.JVDotNetApplications.AlarmService {
 
 				}
 			} catch (Exception) {
+				throw;
 			}
 			return;
 		}
