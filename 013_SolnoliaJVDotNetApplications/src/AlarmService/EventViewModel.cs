@@ -607,6 +607,7 @@ namespace Solnolia.JVDotNetApplications.AlarmService
                     item.Description = new Description(dlg.String);
                     OnNodeChanged(nodes[0]);
                 }
+                dlg.Dispose();
             }
 
         }
