@@ -65,5 +65,23 @@ namespace Solnolia.Tests.ProjectMgr
         }
       });
     }
+
+    [Fact]
+    public void New_priority_goes_into_an_empty_list_and_the_next_one_takes_the_following_id()
+    {
+      var priorities = new List<Priority>();
+      Gui.Run(() =>
+      {
+        using (var dialog = new ConfigureList<Priority> { Data = priorities })
+        {
+          dialog.Show();
+          var buttonNew = (Button)dialog.Controls.Find("buttonConfigNew", true).Single();
+          buttonNew.PerformClick();
+          buttonNew.PerformClick();
+          Assert.Equal(2, priorities.Count);
+          Assert.Equal(priorities[0].Id + 1, priorities[1].Id);
+        }
+      });
+    }
   }
 }

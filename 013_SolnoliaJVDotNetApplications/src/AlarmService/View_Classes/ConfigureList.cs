@@ -63,9 +63,8 @@ namespace Solnolia.JVDotNetApplications.AlarmService.View_Classes
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
-			// The Name column takes the width left beside the ID column, e.g. 364 - 50 = 314 at
-			// the designed size.
-			this.listViewItems.Columns[1].Width = this.ClientSize.Width - this.listViewItems.Columns[0].Width;
+			// The Name column takes the width left beside the ID column inside the list view.
+			this.listViewItems.Columns[1].Width = this.listViewItems.ClientSize.Width - this.listViewItems.Columns[0].Width;
 		    // SelectedItem is set only by OK, so on a first showing no row is preselected.
 		    this.CreateListItems(this.SelectedItem);
 
@@ -157,10 +156,13 @@ namespace Solnolia.JVDotNetApplications.AlarmService.View_Classes
                 newItem = new TItemType();
 			if (newItem != null)
 			{
-				// New Ids continue from the last item, e.g. a last Id of 4 gives 5; this expects
-				// Data to hold at least one item.
-				var lastItem = this.Data[this.Data.Count - 1];
-				newItem.Id = lastItem.Id + 1;
+				// New Ids continue from the last item, e.g. a last Id of 4 gives 5; in an empty
+				// list the new item keeps its own Id.
+				if (this.Data.Count > 0)
+				{
+					var lastItem = this.Data[this.Data.Count - 1];
+					newItem.Id = lastItem.Id + 1;
+				}
 
                 this.Data.Add(newItem);
 				this.CreateListItems(newItem);
