@@ -190,7 +190,7 @@ namespace Solnolia.JVDotNetApplications.AlarmService.View_Classes
                TreeContextMenuStrip = null;
             }
 
-            if (!disposing && (components != null))
+            if (disposing && (components != null))
             {
                components.Dispose();
             }
@@ -207,6 +207,7 @@ namespace Solnolia.JVDotNetApplications.AlarmService.View_Classes
          {
             TreeListView.Model = null;
          }
+         DetachFromEventServiceEvents();
          _eventService = null;
 
          Model = null;
@@ -386,6 +387,7 @@ namespace Solnolia.JVDotNetApplications.AlarmService.View_Classes
          {
             e.NewValue = dlg.SelectedItem;
          }
+         dlg.Dispose();
       }
 
       private EventViewModel Model { get; set; }
@@ -657,8 +659,11 @@ namespace Solnolia.JVDotNetApplications.AlarmService.View_Classes
          }
 
          _eventService.Project.AfterChildUpdated -= ProjectAfterChildUpdated;
-         _eventService.Project.ObjectPool.ItemChanged -= ObjectPoolItemChanged;
-         _eventService.Project.ObjectPool.ItemDisposed -= ObjectPoolItemDisposed;
+         if (_eventService.Project.ObjectPool != null)
+         {
+            _eventService.Project.ObjectPool.ItemChanged -= ObjectPoolItemChanged;
+            _eventService.Project.ObjectPool.ItemDisposed -= ObjectPoolItemDisposed;
+         }
       }
 
       private void ActiveAlarmServiceFileAfterItemLoaded(BaseItem obj)
@@ -1243,13 +1248,31 @@ namespace Solnolia.JVDotNetApplications.AlarmService.View_Classes
                return rootNode;
             }
 
-            tmpNode = SearchNodeInTree(rootNode, itemName, itemTypeName);
+            tmpNode = SearchChildNodes(rootNode, itemName, itemTypeName);
             if(tmpNode == null)
             {
                continue;
             }
 
             return tmpNode;
+         }
+         return null;
+      }
+
+      private TreeNodeAdv SearchChildNodes(TreeNodeAdv parent, string itemName, string itemTypeName)
+      {
+         foreach (TreeNodeAdv child in parent.Children)
+         {
+            if (IsNodeEqualsTo(child.Tag as TreeBaseItem, itemName, itemTypeName))
+            {
+               return child;
+            }
+
+            TreeNodeAdv found = SearchChildNodes(child, itemName, itemTypeName);
+            if (found != null)
+            {
+               return found;
+            }
          }
          return null;
       }
@@ -1836,6 +1859,7 @@ namespace Solnolia.JVDotNetApplications.AlarmService.View_Classes
          {
             _eventService.Service.LogEventProperties.SetColumns(dlg.Columns);
          }
+         dlg.Dispose();
       }
 
       private void CheckBoxUseWriteBufferCheckedChanged(object sender, EventArgs e)
