@@ -43,6 +43,12 @@ namespace Solnolia.JVDotNetApplications.CommonUtilities
             //eigentlich sind die DynIOItems als fragment vorhanden, ich muss aber validen xml konvertieren.
             //ohne rootnode ist das xml nicht valid.
 
+            m_dictDynNodes.Clear();
+            m_dictRangeItems.Clear();
+            m_dictVirtualGrid.Clear();
+            m_nRowCount = 0;
+            m_nColCount = 0;
+
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.LoadXml("<?xml version=\"1.0\"?>"
                           + "<RootNode>"
@@ -190,7 +196,7 @@ namespace Solnolia.JVDotNetApplications.CommonUtilities
 						{
 							//alle dynamischen DynIO-Items durchlaufen
 							int nCounter = 0;
-							foreach (XmlNode dynNode in dynNodes)
+							foreach (XmlNode dynNode in dynNodes.ToList())
 							{
 								//sein Range holen
 								Range range = new Range(dynNode);
@@ -593,6 +599,8 @@ namespace Solnolia.JVDotNetApplications.CommonUtilities
 			get
 			{
 				//update of dynkeys
+				while (m_RangeItem.Keys.Count < 16)
+					m_RangeItem.Keys.Add(0);
 				m_RangeItem.Keys[13] = m_nDynIOLinkID;
 				m_RangeItem.Keys[14] = m_nDynColorChangeLinkID;
 				m_RangeItem.Keys[15] = m_nDynVisibilityLinkID;
