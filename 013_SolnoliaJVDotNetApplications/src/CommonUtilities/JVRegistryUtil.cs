@@ -24,18 +24,20 @@ namespace Solnolia.JVDotNetApplications.CommonUtilities
         {
             try
             {
-                RegistryKey parent = Registry.CurrentUser.OpenSubKey(sParentKey, true);
-                if (parent == null)
-                    return false;
+                using (RegistryKey parent = Registry.CurrentUser.OpenSubKey(sParentKey, true))
+                {
+                    if (parent == null)
+                        return false;
 
-                // Delete sub key, if it already exists
-                //
-                parent.DeleteSubKeyTree(sNewSubKey, false);
+                    // Delete sub key, if it already exists
+                    //
+                    parent.DeleteSubKeyTree(sNewSubKey, false);
 
-                if (!CopyKey(parent, sSubKey, sNewSubKey))
-                    return false;
+                    if (!CopyKey(parent, sSubKey, sNewSubKey))
+                        return false;
 
-                parent.DeleteSubKeyTree(sSubKey);
+                    parent.DeleteSubKeyTree(sSubKey);
+                }
             }
             catch
             {
@@ -53,10 +55,16 @@ namespace Solnolia.JVDotNetApplications.CommonUtilities
         /// <param name="newKeyName">new name of the key</param>
         public bool CopyKey(RegistryKey parentKey, string keyNameToCopy, string newKeyName)
         {
-            RegistryKey destinationKey = parentKey.CreateSubKey(newKeyName);
-            RegistryKey sourceKey = parentKey.OpenSubKey(keyNameToCopy);
+            using (RegistryKey sourceKey = parentKey.OpenSubKey(keyNameToCopy))
+            {
+                if (sourceKey == null)
+                    return false;
 
-            RecurseCopyKey(sourceKey, destinationKey);
+                using (RegistryKey destinationKey = parentKey.CreateSubKey(newKeyName))
+                {
+                    RecurseCopyKey(sourceKey, destinationKey);
+                }
+            }
             return true;
         }
 
@@ -77,9 +85,11 @@ namespace Solnolia.JVDotNetApplications.CommonUtilities
             //
             foreach (string sourceSubKeyName in sourceKey.GetSubKeyNames())
             {
-                RegistryKey sourceSubKey = sourceKey.OpenSubKey(sourceSubKeyName);
-                RegistryKey destSubKey = destinationKey.CreateSubKey(sourceSubKeyName);
-                RecurseCopyKey(sourceSubKey, destSubKey);
+                using (RegistryKey sourceSubKey = sourceKey.OpenSubKey(sourceSubKeyName))
+                using (RegistryKey destSubKey = destinationKey.CreateSubKey(sourceSubKeyName))
+                {
+                    RecurseCopyKey(sourceSubKey, destSubKey);
+                }
             }
         }
     }
