@@ -40,9 +40,10 @@ namespace Solnolia.JVDotNetApplications.CommonViewClasses
             SplashScreenControl ctrl = null;
             for ( int i = 0; i < parent.Controls.Count; i++)
             {
-                ctrl = parent.Controls[i] as SplashScreenControl;
-                if ( ctrl != null )
+                SplashScreenControl found = parent.Controls[i] as SplashScreenControl;
+                if ( found != null )
                 {
+                    ctrl = found;
                     parent.Controls.RemoveAt(i);
                     i--;
                 }
