@@ -103,7 +103,8 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
                             if (m_View != null)
                                 m_View.UpdateViewConnState = ConnectionState.FileNotFound;
 
-                            m_View.Invoke_UpdateConnectionStatus("Unknown Error" + Environment.NewLine + "Cannot update the device: " + actAdress.GetIPAdress() + "!", true);
+                            if (m_View != null)
+                                m_View.Invoke_UpdateConnectionStatus("Unknown Error" + Environment.NewLine + "Cannot update the device: " + actAdress.GetIPAdress() + "!", true);
                         }
                         else
                         {
@@ -241,7 +242,7 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
                 result = m_CallbackSink.GetAvailableStorageSpace(
                     actAdress.GetIPAdress(), rootpath);
 
-                if (result == 0 && result <= Convert.ToUInt64(file.Length))
+                if (result < Convert.ToUInt64(file.Length))
                 {
                     if (m_View != null)
                         m_View.Invoke_UpdateConnectionStatus("Not enough space availible on the device: " + actAdress.GetIPAdress(), true);
@@ -501,7 +502,10 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
                 string content = strm.ReadToEnd();
                 Trace.WriteLine(content);
 
-                int index = content.IndexOf(searchFile);
+                int index = -1;
+                foreach (string entry in content.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                    if (entry.Trim() == searchFile || entry.Trim().EndsWith("/" + searchFile))
+                        index = 0;
                 if (index >= 0)
                 {
                     found = true;
