@@ -393,6 +393,7 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
                 // Get the entered Adress
                 ipAdress = dlg.GetNewIPAdress();
             }
+            dlg.Dispose();
 
             // check
             if ((null != ipAdress) && (true == IsIPAdressValid(ipAdress.GetIPAdress())))
@@ -947,6 +948,9 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
             catch (Exception exc)
             {
                 Trace.WriteLine(exc.ToString());
+                m_bInstallation = false;
+                this.UpdateConnectionStatus();
+                return false;
             }
             finally
             {
@@ -1125,11 +1129,11 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
                             {
                                 if (idx >= this.IpList.Items.Count - 1)
                                 {
-                                    this.IpList.SelectedValue = this.IpList.Items[0];
+                                    this.IpList.SelectedIndex = 0;
                                 }
                                 else
                                 {
-                                    this.IpList.SelectedValue = this.IpList.Items[idx];
+                                    this.IpList.SelectedIndex = idx;
                                 }
                             }
                             else
