@@ -311,6 +311,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CommandParamSelection
 			if (item as JVVisuFolderItem != null) 
 			{
 				tn = new TreeNode(item.Name);
+				tn.ImageKey = "visufolder";
 				tn.Tag = item as JVVisuFolderItem;
 				btraverseChildNodes = true;
 			}
