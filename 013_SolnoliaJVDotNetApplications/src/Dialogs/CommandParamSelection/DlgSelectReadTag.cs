@@ -103,6 +103,8 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CommandParamSelection
             m_TagView.PopulateTree();
 
             this.treeViewItems.AfterSelect += new TreeViewEventHandler(treeViewItems_AfterSelect);
+            this.treeViewItems.MouseDoubleClick += new MouseEventHandler(treeViewItems_MouseDoubleClick);
+            this.treeViewItems.KeyDown += new KeyEventHandler(treeViewItems_OnKeyDown);
 
 
             if (m_CallbackSink != null)
