@@ -418,9 +418,9 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CreateSTXCommand
                 {
                     comboBoxFunctionName.Text = comboBoxFunctionName.Text.Trim();
                 }
-                // The check passes when the trimmed name contains at least one word character.
+                // The check passes when the trimmed name consists only of word characters.
                 if (string.IsNullOrEmpty(comboBoxFunctionName.Text) 
-                    || !Regex.IsMatch(comboBoxFunctionName.Text.Trim(), @"\w+"))
+                    || !Regex.IsMatch(comboBoxFunctionName.Text.Trim(), @"^\w+$"))
                 {
                     // Each WarningException leaves the dialog open: the catch below strips the
                     // quotes added so far and shows the message, and nothing is written to the
@@ -605,6 +605,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CreateSTXCommand
                     comboBoxSender.Text = dlgSelect.Selection.ToString();
                 }
             }
+            dlgSelect.Dispose();
         }
         /// <summary>
         /// Form wird geschlossen
