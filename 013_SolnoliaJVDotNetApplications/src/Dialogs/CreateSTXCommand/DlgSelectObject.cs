@@ -66,6 +66,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CreateSTXCommand
             }
             // Rebuilt on every load, so entries from an earlier document don't linger.
             m_dictObjects = new SortedDictionary<int, string>();
+            listBoxObjects.Items.Clear();
             
             XmlNodeList xmlNodeList = XmlDoc.DocumentElement.SelectNodes("Objects/Object");
             if(xmlNodeList == null)
