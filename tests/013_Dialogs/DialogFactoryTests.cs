@@ -230,6 +230,21 @@ namespace Solnolia.Tests.Dialogs
     }
 
     [Fact]
+    public void STX_function_call_without_a_stored_command_starts_with_the_SenderID_as_long_and_takes_a_whole_number_as_long()
+    {
+      var dialog = Open<Solnolia.JVDotNetApplications.Dialogs.CreateSTXCommandEx.DlgCreateSTXCommandEx>("CallSTXFunctionEx", "<Cmd><Vars><Var Name=\"Counter\"/></Vars></Cmd>");
+      Gui.Run(() =>
+      {
+        Assert.Equal(new[] { "SenderID", "long" }, new[] { "comboBoxParam1", "comboBoxParamType1" }.Select(name => Find<ComboBox>(dialog, name).Text));
+        Find<ComboBox>(dialog, "comboBoxFunctionName").Text = "Foo";
+        Find<ComboBox>(dialog, "comboBoxParam2").Text = "7";
+        Assert.Equal("long", Find<ComboBox>(dialog, "comboBoxParamType2").Text);
+      });
+      Assert.Equal(DialogResult.OK, Click("buttonOk"));
+      Assert.Equal(new[] { "CallSTXFunctionEx ( Foo, SenderID, long, \"7\", long )" }, m_Sink.Results);
+    }
+
+    [Fact]
     public void Shortcut_selection_starts_at_the_given_shortcut_and_returns_the_chosen_one()
     {
       var dialog = Open<DlgSelectShortcutKey>("ShortcutSelection", "Ctrl+F5");

@@ -144,12 +144,20 @@ namespace Solnolia.JVDotNetApplications.Dialogs
             private void ReadJVSParameter()
             {
                 string strCallBackSink = m_CallbackSink.GetDlgParam();
-                if (string.IsNullOrEmpty(strCallBackSink))
-                    return;
                 m_listTypes.Clear();
                 m_listTypes.Add("long");
                 m_listTypes.Add("double");
                 m_listTypes.Add("const ref string");
+                if (string.IsNullOrEmpty(strCallBackSink))
+                {
+                    comboBoxParamType1.DataSource = m_listTypes.ToArray();
+                    comboBoxParamType1.SelectedIndex = -1;
+                    comboBoxParamType2.DataSource = m_listTypes.ToArray();
+                    comboBoxParamType2.SelectedIndex = -1;
+                    comboBoxParamType3.DataSource = m_listTypes.ToArray();
+                    comboBoxParamType3.SelectedIndex = -1;
+                    return;
+                }
                 string parameter = "";
                 m_xmlDoc = new XmlDocument();
                 try
@@ -261,7 +269,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs
                     if (this.comboBoxParam1.Text.Trim().Length < 1)
                     {
                         this.comboBoxParam1.Text = "SenderID";
-                        comboBoxParamType1.SelectedIndex = 1;
+                        comboBoxParamType1.SelectedIndex = 0;
                     }
 
                     this.comboBoxParamType2.SelectedIndex = -1;
@@ -315,7 +323,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs
                         comboBoxFunctionName.Text = comboBoxFunctionName.Text.Trim();
 
                     if (string.IsNullOrEmpty(comboBoxFunctionName.Text)
-                        || !Regex.IsMatch(comboBoxFunctionName.Text.Trim(), @"\w+"))
+                        || !Regex.IsMatch(comboBoxFunctionName.Text.Trim(), @"^\w+$"))
                         throw new WarningException("Error in Attribute Functionname: Empty or invalid syntax." + Environment.NewLine + "\tPossible Characters: [a-zA-Z_0-9]");
 
                     // Check each Param
@@ -493,10 +501,10 @@ namespace Solnolia.JVDotNetApplications.Dialogs
                     {
                         double dValue;
                         long lValue;
-                        if (double.TryParse(sValue, out dValue))
-                            comboType.SelectedIndex = 1;
-                        else if (long.TryParse(sValue, out lValue))
+                        if (long.TryParse(sValue, out lValue))
                             comboType.SelectedIndex = 0;
+                        else if (double.TryParse(sValue, out dValue))
+                            comboType.SelectedIndex = 1;
                         else
                             comboType.SelectedIndex = 2;
                     }
