@@ -118,6 +118,14 @@ namespace Solnolia.Tests.Dialogs
     }
 
     [Fact]
+    public void Column_properties_without_columns_return_nothing()
+    {
+      Open<DlgProperties>("SetProperties", string.Empty);
+      Assert.Equal(DialogResult.OK, Click("btnOk"));
+      Assert.Equal(new[] { string.Empty }, m_Sink.Results);
+    }
+
+    [Fact]
     public void Polygon_points_come_back_as_edited()
     {
       var dialog = Open<DlgUCEditPolygonPoints>("EditPolygonPoints", "<InParam><PolyPointObject ObjectName=\"Poly\" ObjectID=\"12\"/>"

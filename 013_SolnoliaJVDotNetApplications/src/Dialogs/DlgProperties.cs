@@ -86,10 +86,10 @@ namespace Solnolia.JVDotNetApplications.Dialogs
                 {
 
                     attr = node.Attributes["name"];
-                    if (attr != null) { sName = attr.Value; }
+                    sName = (attr != null) ? attr.Value : string.Empty;
                     if (string.IsNullOrEmpty(sName)) { continue; }
                     attr = node.Attributes["width"];
-                    if (attr != null) { sValue = attr.Value; }
+                    sValue = (attr != null) ? attr.Value : string.Empty;
 
                     int rowIndex =
                         dataGridViewProperties.Rows.Add();
@@ -152,12 +152,14 @@ namespace Solnolia.JVDotNetApplications.Dialogs
                 try
                 {
                     sName = row.Cells["colName"].Value.ToString();
-                    bValue = (bool)row.Cells["colValue"].Value;
+                    bValue = row.Cells["colValue"].Value is bool && (bool)row.Cells["colValue"].Value;
                     foreach (XmlNode node in _Doc.DocumentElement.ChildNodes)
                     {
 
                         // Names match ignoring case, and only the first matching node is changed.
-                        if (sName.Equals(node.Attributes["name"].Value, StringComparison.OrdinalIgnoreCase))
+                        XmlAttribute nameAttr = (node.Attributes != null) ? node.Attributes["name"] : null;
+                        if (nameAttr == null) { continue; }
+                        if (sName.Equals(nameAttr.Value, StringComparison.OrdinalIgnoreCase))
                         {
                             // A checked row keeps an existing positive width and gives a hidden
                             // column width 50; an unchecked row always gets -1. Example: "120"
@@ -184,7 +186,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs
             // full updated settings.
             if (m_CallbackSink != null)
             {
-                m_CallbackSink.SetDlgParam(_Doc.DocumentElement.OuterXml);
+                m_CallbackSink.SetDlgParam(_Doc == null ? string.Empty : _Doc.DocumentElement.OuterXml);
             }
         }
 
