@@ -221,6 +221,12 @@ namespace Solnolia.JVDotNetApplications.Dialogs
             {
                 if (!this.CheckFixedValueForType())
                 {
+                    Form parentForm = this.FindForm();
+                    if (parentForm != null)
+                    {
+                        parentForm.DialogResult = DialogResult.None;
+                    }
+
                     return;
                 }
 
@@ -269,7 +275,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs
                 case PossibleFixedValTypes.NaturalNumber:
                     {
                         double number = -1;
-                        if (!double.TryParse(this.textBoxFixedVal.Text, out number) || number < 0)
+                        if (!double.TryParse(this.textBoxFixedVal.Text, out number) || number < 0 || number != System.Math.Floor(number))
                         {
                             validationResult = "Only natural Numbers (without fraction and greater or equal zero) are allowed!";
                         }
