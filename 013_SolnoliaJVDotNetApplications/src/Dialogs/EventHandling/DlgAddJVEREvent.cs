@@ -394,7 +394,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.EventHandling
 
             //resize dropdown list
             int width = comboBoxTags.DropDownWidth;
-            Graphics g = Graphics.FromHwnd(this.Handle);
+            using (Graphics g = Graphics.FromHwnd(this.Handle))
             foreach (Solnolia.Controls.DataClasses.JVTag tag in comboBoxTags.Items)
             {
                 int newWidth = (int)(g.MeasureString(tag.Name, this.Font).Width);
@@ -425,6 +425,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.EventHandling
                 }
                 catch
                 {
+                    comboBoxVariables.SelectedIndex = 0;
                     return;
                 }
 
