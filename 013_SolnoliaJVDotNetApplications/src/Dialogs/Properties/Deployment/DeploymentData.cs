@@ -174,8 +174,11 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment
 
         private void SaveGeneralData()
         {
-            EnumType<DeploymentTargetType> ejDeploymentTargetType = (EnumType<DeploymentTargetType>)m_ComboBoxDeploymentTarget.SelectedItem;
-            m_sDeploymentOptions.m_eTargetType = ejDeploymentTargetType.EnumValue;
+            if (m_ComboBoxDeploymentTarget.SelectedItem != null)
+            {
+                EnumType<DeploymentTargetType> ejDeploymentTargetType = (EnumType<DeploymentTargetType>)m_ComboBoxDeploymentTarget.SelectedItem;
+                m_sDeploymentOptions.m_eTargetType = ejDeploymentTargetType.EnumValue;
+            }
             m_sDeploymentOptions.m_bAutoDeploy = AutomaticDeployment;
         }
 
