@@ -40,9 +40,9 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment {
                     DeploymentData dataDeploy = context.Instance as DeploymentData;
                     DeploymentData.JVERWindowPlacementData jverWindowPlacementData = (DeploymentData.JVERWindowPlacementData)dataDeploy.JVERWindowPlacement;
                     UInt32 utemp;
-                    UInt32.TryParse(strFormatTupleParts[0], out utemp); 
+                    utemp = UInt32.Parse(strFormatTupleParts[0]); 
                     jverWindowPlacementData.Top = utemp;
-                    UInt32.TryParse(strFormatTupleParts[1], out utemp);
+                    utemp = UInt32.Parse(strFormatTupleParts[1]);
                     jverWindowPlacementData.Left = utemp;
                     return jverWindowPlacementData;
                 } 
