@@ -25,7 +25,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment {
             IWindowsFormsEditorService frmsrv = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
             if (frmsrv != null) {
                 DeploymentData.LanguagesData dataLanguages = (DeploymentData.LanguagesData)value;
-                DlgLanguagesToDeploy frmLanguagesToDeploy = new DlgLanguagesToDeploy(dataLanguages.XmlResourceLanguageInfo, dataLanguages.LanguagesNotToDeploy);
+                using (DlgLanguagesToDeploy frmLanguagesToDeploy = new DlgLanguagesToDeploy(dataLanguages.XmlResourceLanguageInfo, dataLanguages.LanguagesNotToDeploy)) {
                 if (frmsrv.ShowDialog(frmLanguagesToDeploy) == DialogResult.OK) {
                     string strLanguagesNotToDeploy = frmLanguagesToDeploy.GetLanguagesNotToDeploy();
                     if (dataLanguages.LanguagesNotToDeploy != strLanguagesNotToDeploy) {
@@ -37,6 +37,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment {
                         }
                     }
                     value = dataLanguages;
+                }
                 }
             }  
             return value;
