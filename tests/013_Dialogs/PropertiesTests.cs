@@ -81,13 +81,14 @@ namespace Solnolia.Tests.Dialogs
         string folder = Path.GetDirectoryName(project.ItemPath);
         File.WriteAllText(Path.ChangeExtension(project.ItemPath, ".jot"), "<ObjectTemplates><Template TypeName=\"Button\" StartID=\"100\" MaxID=\"999\" FmtStr=\"Button%d\"/>"
           + "<Template TypeName=\"Hidden\" StartID=\"1\" MaxID=\"9\" FmtStr=\"H%d\" Hidden=\"1\"/></ObjectTemplates>");
+        File.WriteAllText(Path.ChangeExtension(project.ItemPath, ".jfi"), "<JVER-PAGE-ID><Pages><Page ID=\"3\">Main.jvi</Page></Pages></JVER-PAGE-ID>");
         Task<DialogResult> shown;
         var dialog = ShowProperties(project, out shown);
         Gui.Run(() =>
         {
           var tree = Gui.Find<PropertyPageTree>(dialog);
           var pages = Gui.Find<TreeView>(tree).Nodes.Cast<TreeNode>().Select(node => (PropertyPageBase)node.Tag).ToList();
-          Assert.Equal(new[] { "General", "Deployment", "JVER", "User Management", "Object Templates" }, pages.Select(page => page.PropertyPageName));
+          Assert.Equal(new[] { "General", "Deployment", "JVER", "User Management", "Object Templates", "Page IDs" }, pages.Select(page => page.PropertyPageName));
           Assert.Equal(project.ItemPath, dialog.Controls.Find("m_TextBoxLocation", true).Single().Text);
 
           Func<string, PropertyPageBase> page = name => pages.Single(candidate => candidate.PropertyPageName == name);
@@ -102,6 +103,10 @@ namespace Solnolia.Tests.Dialogs
           DataGridView templates = Gui.Find<DataGridView>(page("Object Templates").PropertyPageControl);
           Assert.Equal(1, templates.Rows.Count);
           templates.Rows[0].Cells["StartID"].Value = 200u;
+          tree.SelectPropertyPage(page("Page IDs"));
+          DataGridView pageIDs = Gui.Find<DataGridView>(page("Page IDs").PropertyPageControl);
+          Assert.Equal("Main", pageIDs.Rows[0].Cells["ObjectName"].Value);
+          pageIDs.Rows[0].Cells["PageID"].Value = 7u;
 
           Button apply = dialog.Controls.Find("m_ButtonApply", true).OfType<Button>().Single();
           Assert.True(apply.Enabled);
@@ -110,6 +115,7 @@ namespace Solnolia.Tests.Dialogs
         });
         Assert.Contains("IP-Address=\"192.168.1.5\"", File.ReadAllText(Path.Combine(folder, "JVER.xml")));
         Assert.Contains("StartID=\"200\"", File.ReadAllText(Path.ChangeExtension(project.ItemPath, ".jot")));
+        Assert.Contains("<Page ID=\"7\">Main.jvi</Page>", File.ReadAllText(Path.ChangeExtension(project.ItemPath, ".jfi")));
 
         Gui.Run(() =>
         {

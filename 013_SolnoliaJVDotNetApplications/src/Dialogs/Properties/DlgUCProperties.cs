@@ -162,6 +162,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties
       AddJVERPropertyPage();
       AddUserManagementPropertyPage();
       AddObjectTemplatesPropertyPage();
+      AddPageIDsPropertyPage();
       AddCompilerPropertyPage();
 
       m_PropertyChangedNotifier.NoficationAllowed = true;
