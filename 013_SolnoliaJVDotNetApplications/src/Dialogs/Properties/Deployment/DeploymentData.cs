@@ -1029,7 +1029,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment
                 m_InputDialogSettingsData = value;
                 if (PropertyChangedNotifier != null)
                 {
-                    PropertyChangedNotifier.OnPropertyChanged("DeploymentData.InputDialogSettingsData");
+                    PropertyChangedNotifier.OnPropertyChanged("DeploymentData.InputDialogSettings");
                 }
             }
         }

@@ -461,7 +461,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
           this.m_bEnableListboxWriteOnKillFocus = value;
           if (PropertyChangedNotifier != null)
           {
-            PropertyChangedNotifier.OnPropertyChanged("JVERData.ListboxData.EnableEditWriteOnKillFocus");
+            PropertyChangedNotifier.OnPropertyChanged("JVERData.ListboxData.EnableListboxWriteOnKillFocus");
           }
         }
       }
@@ -1571,7 +1571,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.JVER
         this.m_DynamicIOData.ListboxData = value;
         if (PropertyChangedNotifier != null)
         {
-          PropertyChangedNotifier.OnPropertyChanged("JVERData.Edit");
+          PropertyChangedNotifier.OnPropertyChanged("JVERData.Listbox");
         }
       }
     }
