@@ -26,7 +26,9 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.ObjectTemplates
                     if (UInt32.TryParse(e.FormattedValue.ToString(), out uiStartID))
                     {
                         uint uiMaxID = 0xFF36;
-                        UInt32.TryParse(m_DataGridViewObjectTemplates.Rows[e.RowIndex].Cells["MaxID"].Value.ToString(), out uiMaxID);
+                        uint uiParsedMaxID;
+                        if (UInt32.TryParse(Convert.ToString(m_DataGridViewObjectTemplates.Rows[e.RowIndex].Cells["MaxID"].Value), out uiParsedMaxID))
+                            uiMaxID = uiParsedMaxID;
                         if (uiStartID < 0 || uiStartID > uiMaxID)
                         {
                             m_DataGridViewObjectTemplates.Rows[e.RowIndex].ErrorText = "Value must be in range between 0 and 65534!";
