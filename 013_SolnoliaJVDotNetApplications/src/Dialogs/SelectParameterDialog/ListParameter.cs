@@ -134,7 +134,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog
                 ColumnNames = new[] {"ObjectId", "Name"},
                 Items = Source.OfType<ObjectPoolItem>(),
                 RetrieveColumnData = item => new object[] {item.ObjectId, item.Name},
-                SelectedItem = Value as ObjectPoolItem
+                SelectedItem = Source.OfType<ObjectPoolItem>().FirstOrDefault(item => Value != null && item.ObjectId.ToString() == Value.ToString())
             };
 
             if (selectFromList.ShowDialog()== DialogResult.OK)
@@ -142,6 +142,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog
                 Value = JVConvert.ChangeType(selectFromList.SelectedItem.ObjectId, ParameterType);
                 textBoxSelect.Text = Value.ToString();
             }
+            selectFromList.Dispose();
         }
         #endregion
 
