@@ -86,7 +86,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog
                              };
 
             // Das aktuelle Item selektieren
-            if (object.ReferenceEquals(item, this.SelectedItem))
+            if (EqualityComparer<TItem>.Default.Equals(item, this.SelectedItem))
             {
                 lvItem.Selected = true;
             }
@@ -108,11 +108,12 @@ namespace Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog
             int columnWidth = this.listViewItems.Columns.Cast<ColumnHeader>().Sum(column => column.Width);
 
             // Spalten müssen angepasst werden
-            if (this.listViewItems.ClientSize.Width > columnWidth)
+            if (this.listViewItems.ClientSize.Width != columnWidth)
             {
                 // Die letzte Spalte in der Breite verändern.
-                this.listViewItems.Columns.Cast<ColumnHeader>().Last().Width +=
-                    this.listViewItems.ClientSize.Width - columnWidth;
+                var lastColumn = this.listViewItems.Columns.Cast<ColumnHeader>().Last();
+                lastColumn.Width = System.Math.Max(
+                    0, lastColumn.Width + this.listViewItems.ClientSize.Width - columnWidth);
             }
         }
 
