@@ -333,6 +333,15 @@ namespace Solnolia.Tests.Dialogs
       Assert.Equal(DialogResult.OK, Click("buttonOk"));
       Assert.Equal(new[] { "SetAlarm(1, 9)" }, m_Sink.Results);
     }
+
+    [Fact]
+    public void Parameter_selection_leaves_out_a_parameter_of_unknown_type_and_returns_a_command_without_parameters()
+    {
+      Open<Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog.SelectParamDlg>("SelectParameter",
+        "<SelectParameters Command=\"Reset\"><Parameter Type=\"Text\"/></SelectParameters>");
+      Assert.Equal(DialogResult.OK, Click("buttonOk"));
+      Assert.Equal(new[] { "Reset()" }, m_Sink.Results);
+    }
     private static TreeNode[] Nodes(TreeNodeCollection nodes)
     {
       return nodes.Cast<TreeNode>().SelectMany(node => new[] { node }.Concat(Nodes(node.Nodes))).ToArray();

@@ -137,7 +137,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog
             }
 
             // Parameter erzeugen
-            this.Parameters = ele.Elements("Parameter").Select(GetParameter).ToList();
+            this.Parameters = ele.Elements("Parameter").Select(GetParameter).Where(p => p != null).ToList();
 
             // Letztes Command ermitteln
             var lastCommandAttribute = ele.Attribute("LastCommand");
@@ -294,8 +294,8 @@ namespace Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog
             }
 
             return new System.Drawing.Size(
-                (width + this.groupBoxParameters.Padding.Vertical),
-                (height + this.groupBoxParameters.Padding.Horizontal));
+                (width + this.groupBoxParameters.Padding.Horizontal),
+                (height + this.groupBoxParameters.Padding.Vertical));
         }
 
         /// <summary>
@@ -365,7 +365,10 @@ namespace Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog
             }
 
             // Letztes Komma löschen.
-            this.Command = this.Command.Substring(0, this.Command.LastIndexOf(", "));
+            if (this.Command.EndsWith(", ", System.StringComparison.Ordinal))
+            {
+                this.Command = this.Command.Substring(0, this.Command.LastIndexOf(", "));
+            }
 
             // Schließen der Klammer
             this.Command += ")";
