@@ -35,15 +35,18 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.CompilerHelper {
         }
 
         private void Collect() {
-            if (Project == null) {
-                return;
+            try {
+                if (Project == null) {
+                    return;
+                }
+                Tags = null;            
+                Tags = Project.GetProjectTagDbItems();           
+                if (Tags == null) {
+                    Trace.WriteLine("TagDBCompilerHelper.Cannot get Tagitems of Project: " + Project.FilePath);
+                }
+            } finally {
+                ProjectCollectionDone.Set();
             }
-            Tags = null;            
-            Tags = Project.GetProjectTagDbItems();           
-            if (Tags == null) {
-                Trace.WriteLine("TagDBCompilerHelper.Cannot get Tagitems of Project: " + Project.FilePath);
-            }
-            ProjectCollectionDone.Set();
         }
 
         internal string GetTagSource(string tagDef) {
