@@ -31,7 +31,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB
         {
             lock (Gate)
             {
-                return ActiveProjectCollection.Project.FilePath;
+                return ActiveProjectCollection != null ? ActiveProjectCollection.Project.FilePath : null;
             }
         }
 
