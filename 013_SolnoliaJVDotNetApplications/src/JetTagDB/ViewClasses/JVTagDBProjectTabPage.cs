@@ -151,6 +151,10 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses {
                     // free managed ressources
                     JvTagDbView = null;
                     _Project = null;
+                    if (disposing && m_tcJDEFiles != null) {
+                        m_tcJDEFiles.ControlRemoved -= m_tcJDEFiles_ControlRemoved;
+                        m_tcJDEFiles.Dispose();
+                    }
                     m_tcJDEFiles = null;
                     Controls.Clear();
                     base.Dispose(disposing);
@@ -249,7 +253,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses {
             lock (m_SyncObj) {
                 foreach (TabPage tabpage in m_tcJDEFiles.TabPages) {
                     if (tabpage.ToolTipText.Equals(JDEfileFullPathName)) {
-                        tabpage.Select();
+                        m_tcJDEFiles.SelectedTab = tabpage;
                         return true;
                     }
                 }
