@@ -43,7 +43,11 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
             try
             {
                 List<JVIPAdress> list = null;
-                if (reader.IsStartElement())
+                if (reader.IsStartElement() && reader.IsEmptyElement)
+                {
+                    reader.Read();
+                }
+                else if (reader.IsStartElement())
                 {
                     list = new List<JVIPAdress>();
                     JVIPAdress tmp = null;
@@ -51,6 +55,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
                     {
                         if (reader.NodeType == XmlNodeType.EndElement)
                         {
+                            reader.Read();
                             break;
                         }
                         tmp = new JVIPAdress();

@@ -128,6 +128,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
             {
                 m_StringComparer = StringComparison.Ordinal;
             }
+            reader.Skip();
         }
 
         #endregion
