@@ -46,7 +46,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
         {
             if (coll == null) return;
 
-            foreach (string item in coll)
+            foreach (object item in coll)
             {
                 Add(item.ToString());
             }
@@ -70,7 +70,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
         {
             if (Count >= m_MaxItems)
             {
-                for (int i = 0; i < Count - m_MaxItems + 1; i++)
+                while (Count > 0 && Count >= m_MaxItems)
                 {
                     RemoveAt(0);
                 }
@@ -98,6 +98,10 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.Classes
                 if (reader.IsStartElement(DefaultSerializableClassName))
                 {
                     m_SerializableClassName = reader.GetAttribute(DefaultAttributeName);
+                    if (reader.IsEmptyElement)
+                    {
+                        return;
+                    }
                 }
                 else if (reader.IsStartElement(DefaultItemElementName))
                 {
