@@ -126,6 +126,16 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 					{
 						components.Dispose();
 					}
+					if (m_BringWindowToFrontTimer != null)
+					{
+						m_BringWindowToFrontTimer.Stop();
+						m_BringWindowToFrontTimer.Dispose();
+						m_BringWindowToFrontTimer = null;
+					}
+					if (m_ShortCutSelection != null)
+					{
+						m_ShortCutSelection.Dispose();
+					}
 				}
 				base.Dispose(disposing);
 			}
@@ -279,7 +289,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClientConfiguration
 
 			//Check if the left top point will be at the lower right on the extendedButton
 			var outerTopLeftPoint = PointToClient(windowPosition);
-			if (Bounds.Contains(outerTopLeftPoint) == false)
+			if (ClientRectangle.Contains(outerTopLeftPoint) == false)
 			{
 				return;
 			}
