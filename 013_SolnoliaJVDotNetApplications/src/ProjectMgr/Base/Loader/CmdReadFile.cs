@@ -70,23 +70,20 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
                 if (MessureReadingTime)
                     watch = Stopwatch.StartNew();
 
+                System.IO.FileStream file = null;
                 try
                 {
                     if (!System.IO.File.Exists(SerializableFile.FilePath))
                     {
                         Trace(TraceEventType.Error, "File does not exist");
-                        OnLoadingDone(false);
                         return (false);
                     }
 
                     if (!SerializableFile.BeforeReadingFile(Reload))
                     {
                         Trace(TraceEventType.Warning, "BeforeReadingFile returns false");
-                        OnLoadingDone(false);
                         return (false);
                     }
-
-                    System.IO.FileStream file = null;
 
                     if (Reload)
                     {
@@ -144,6 +141,8 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
                 }
                 finally
                 {
+                    if (file != null)
+                        file.Dispose();
                     try
                     {
                         ShowLoadingfileInfo(success, watch);
