@@ -79,6 +79,8 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
                     }
 
                     string tempFile = System.IO.Path.GetTempPath() + System.IO.Path.GetRandomFileName();
+                    try
+                    {
                     using (System.IO.FileStream file = new System.IO.FileStream(tempFile, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None))
                     {
                         SerializableFile.OnWriteFile(file, CreateXmlWriterSettings());
@@ -90,7 +92,11 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
                     {
                         System.IO.File.Copy(tempFile, SerializableFile.FilePath, true);
                     }
-                    System.IO.File.Delete(tempFile);
+                    }
+                    finally
+                    {
+                        System.IO.File.Delete(tempFile);
+                    }
 
                     SerializableFile.Modified = false;
                     SerializableFile.AfterWritingFile();
