@@ -86,6 +86,10 @@ namespace Solnolia.Tests.Controls
         return (JetColor) new JetCustomColorUITypeEditor().EditValue(host, host, new JetColor(Color.Black));
       });
       Assert.Equal(ISOColorTable.GetISOColorTable(ISOColorTable.ColorType.ISOColors16)[4].GetColor().ToArgb(), picked.GetColor().ToArgb());
+      // Objects with differing colours are painted with no value.
+      using (var bitmap = new Bitmap(16, 16))
+      using (var graphics = Graphics.FromImage(bitmap))
+        new JetCustomColorUITypeEditor().PaintValue(new PaintValueEventArgs(null, null, graphics, new Rectangle(0, 0, 16, 16)));
     }
 
     [Fact]
@@ -156,6 +160,10 @@ namespace Solnolia.Tests.Controls
         var editor = (EditPointListUserControl) control;
         var list = Gui.Find<PointListUserControl>(editor);
         var tree = Gui.Find<TreeViewAdv>(list);
+        list.RemovePoints();
+        list.MovePointUp();
+        list.MovePointDown();
+        Assert.Equal(4, editor.Points.Count);
         tree.SelectedNode = tree.Root.Children[1];
         list.MovePointUp();
         Assert.Equal(new Point(10, 0), editor.Points[0]);

@@ -128,6 +128,7 @@ namespace Solnolia.Tests.Converter
 
         int kept = Load(folder.Path, "A.jcs").SelectNodes("//Tag[@Name='Speed']").Count + Load(folder.Path, "B.jcs").SelectNodes("//Tag[@Name='Speed']").Count;
         Assert.Equal(1, kept);
+        Assert.NotNull(Load(folder.Path, "B.jcs").SelectSingleNode("//Tag[@Name='Speed']"));
         Assert.Equal("Tag=Speed", Load(folder.Path, "M2.jvi").SelectSingleNode("//Property[@Name='Conditions']/Value").InnerText);
       }
     }
@@ -187,6 +188,28 @@ namespace Solnolia.Tests.Converter
         string macro = subEvent.SelectSingleNode("Property[@Name='Macros']/Value").InnerText;
         Assert.NotNull(pool.SelectSingleNode("Objects/Object[@Class='CMacro'][@JVS-ID='" + macro + "']"));
         Assert.Equal("INVALIDATED_HELLO", pool.SelectSingleNode("Objects/Object[@Class='COutputText']//Property[@Name='ResourceID']/Value").InnerText);
+      }
+    }
+
+    [Fact]
+    public void A_group_in_a_group_is_written_with_its_own_components()
+    {
+      using (var oldFolder = new TempFolder())
+      using (var newFolder = new TempFolder())
+      {
+        WriteOldProject(oldFolder.Path);
+        string general = "<PropertySheets><PropertySheet Name=\"General\">" + P("Top", "1") + P("Left", "2") + P("Width", "3") + P("Height", "4") + "</PropertySheet></PropertySheets>";
+        oldFolder.File("Mask1.jvi", "<JetView-Document>" + general + "<Components><Component Class=\"CGroup\">" + general +
+          "<Components><Component Class=\"CGroup\">" + general + "<Components><Component Class=\"CRectangle\">" + general +
+          "</Component></Components></Component></Components></Component></Components></JetView-Document>");
+
+        string target = newFolder.Path;
+        Assert.True(new CJVERProjectConverter().DoConvert(false, Path.Combine(oldFolder.Path, "Old.jvp"), ref target,
+          ConversionType.noneOOProjectsToOOProjects | ConversionType.conversionDialog));
+
+        XmlElement pool = Load(newFolder.Path, "Old.jop").DocumentElement;
+        Assert.Equal(2, pool.SelectNodes("Objects/Object[@Class='CGroup']").Count);
+        Assert.Equal(1, pool.SelectNodes("Objects/Object[@Class='CRectangle']").Count);
       }
     }
   }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Solnolia.Tests.ProjectMgr;
 using Xunit;
@@ -88,6 +89,66 @@ namespace Solnolia.Tests.Compiler
                      Errors(c));
         Assert.Equal(10, c.Ide.ErrorCount);
         Assert.Contains("InfoError 3000 Error(1107) => Object[3000]: Invalid Tag Missing for Dynamic Bargraph!", c.Ide.Lines);
+      }
+    }
+
+    [Fact]
+    public void A_grid_whose_default_font_leaves_out_its_flags_is_compiled()
+    {
+      string grid = "<Object Class='CGrid' JVS-ID='3001' ObjectName='Table'><PropertySheet Name='ERTGrid'><Data><General Rows='1' Cols='1'/>" +
+                    "<Fonts><Font FaceName='Arial' CharSet='0' Height='12' Size='9'/></Fonts></Data></PropertySheet></Object>";
+      using (var c = new CompilerFixture(_host, CompilerFixture.Rectangle + grid))
+      {
+        c.Build();
+
+        Assert.Contains("InfoNormal -1 Build finished. 0 Error(s), 0 Warning(s)", c.Ide.Lines);
+        Assert.Matches(new Regex(@"Table\s+= 3001;"), c.Text("STX/VisualInterface.stxp"));
+      }
+    }
+
+    [Fact]
+    public void A_function_call_in_a_macro_with_a_tag_before_a_local_is_compiled()
+    {
+      string macro = CompilerFixture.Macro(19000, "\nExecuteFunction(1, 'tag.Speed : int a local.NumberOfCycles : int b')");
+      using (var c = new CompilerFixture(_host, CompilerFixture.Rectangle + macro))
+      {
+        c.Ide.PlatformXml = CompilerFixture.Platform.Replace("</Commands>",
+          "<Command Name='ExecuteFunction' ID='9' disabled='0'><RegExPattern>(ExecuteFunction)\\((\\w+),\\s*'([^']*)'\\)</RegExPattern><Parameters>" +
+          "<Parameter Name='Target' Type='Int'/><Parameter Name='Function' Type='String'/></Parameters></Command></Commands>");
+        c.Build();
+
+        Assert.Contains("InfoNormal -1 Build finished. 0 Error(s), 0 Warning(s)", c.Ide.Lines);
+      }
+    }
+
+    [Fact]
+    public void Objects_of_the_same_name_declare_one_constant_in_the_stx_interface()
+    {
+      using (var c = new CompilerFixture(_host, CompilerFixture.Rectangle + CompilerFixture.Rectangle.Replace("3000", "3001")))
+      {
+        c.Build();
+
+        Assert.Single(Regex.Matches(c.Text("STX/VisualInterface.stxp"), @"\bRect\s+= \d+;"));
+        Assert.Contains(c.Ide.Lines, line => line.Contains("Warning(1042)"));
+      }
+    }
+
+    [Fact]
+    public void Resource_files_that_include_each_other_are_read_once()
+    {
+      using (var c = new CompilerFixture(_host))
+      {
+        c.File("Demo.jvp", "<JetView-Project PlatformID='5' StartPage='Mask1.jvi' ResourcePath='Demo.jrc'>" +
+                           "<Item NodeName='Visualisation'><Item Path='Mask1.jvi'/></Item></JetView-Project>");
+        c.File("Demo.jrc", "<JVResource><Includes><Include><Path>Texts.jrc</Path></Include></Includes><Languages Default='1'><Language Name='English' LocaleId='1033'/>" +
+                           "</Languages><Resources><Resource ID='Greeting' Type='Text'><Value>Hello</Value></Resource></Resources></JVResource>");
+        c.File("Texts.jrc", "<JVResource><Includes><Include><Path>Demo.jrc</Path></Include></Includes><Languages Default='1'><Language Name='English' LocaleId='1033'/>" +
+                            "</Languages><Resources><Resource ID='Farewell' Type='Text'><Value>Bye</Value></Resource></Resources></JVResource>");
+        c.File("Demo.jfi", "<JVER-PAGE-ID Version='2.0'><Resources><Resource ID='1'>Greeting</Resource><Resource ID='2'>Farewell</Resource></Resources></JVER-PAGE-ID>");
+        c.Build();
+
+        Assert.Equal(0, c.Ide.ErrorCount);
+        Assert.Equal(2, CompilerJobTests.Int(File.ReadAllBytes(c.PathOf("output/resource_1033.jrt")), 64));
       }
     }
   }

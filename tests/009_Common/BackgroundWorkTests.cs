@@ -65,9 +65,10 @@ namespace Solnolia.Tests.Common
     private sealed class FileEvents : IFileEventHandler
     {
       public readonly ManualResetEvent Changed = new ManualResetEvent(false);
+      public readonly ManualResetEvent Deleted = new ManualResetEvent(false);
 
       public void AfterFileChanged(object sender, FileSystemEventArgs e) { Changed.Set(); }
-      public void AfterFileDeleted(object sender, FileSystemEventArgs e) { }
+      public void AfterFileDeleted(object sender, FileSystemEventArgs e) { Deleted.Set(); }
       public void AfterFileRenamed(object sender, RenamedEventArgs e) { }
       public void OnFileEventHandlerDisposed(object sender, EventArgs e) { }
       public void OnFileEventHandlerError(object sender, ErrorEventArgs e) { }
@@ -109,6 +110,29 @@ namespace Solnolia.Tests.Common
       Assert.Equal(service.ThreadID, service.WorkerThreadID);
       Assert.True(service.IsDisposed());
       Assert.False(service.IsInitialized());
+    }
+
+    [Fact]
+    public void A_request_added_to_a_paused_or_stopped_queue_is_worked()
+    {
+      var paused = new Service();
+      paused.Pause();
+      paused.Add(new Request("one"));
+
+      var stopped = new Service();
+      var idle = new ManualResetEvent(false);
+      stopped.RunStateChanged += state => { if (state == RunState.Paused) idle.Set(); };
+      stopped.Add(new Request("one"));
+      Assert.True(idle.WaitOne(5000));
+      stopped.Stop();
+      stopped.Add(new Request("two"));
+
+      for (int i = 0; i < 100 && (paused.Done.Count < 1 || stopped.Done.Count < 2); i++)
+      {
+        Thread.Sleep(50);
+      }
+      Assert.Equal(new[] { "one" }, paused.Done);
+      Assert.Equal(new[] { "one", "two" }, stopped.Done);
     }
 
     [Fact]
@@ -164,6 +188,23 @@ namespace Solnolia.Tests.Common
         {
           Assert.True(FileSystemWatcherHandler.RemoveFileWatcherFromSingleton(item));
         }
+      }
+    }
+
+    [Fact]
+    public void A_deleted_and_written_again_file_can_be_watched_again()
+    {
+      using (var folder = new TempFolder())
+      {
+        var item = new WatchedFile { FilePath = folder.File("again.txt", "a") };
+        var events = new FileEvents();
+        Assert.True(FileSystemWatcherHandler.AddFileWatcherToSingleton(item, events));
+        File.Delete(item.FilePath);
+        Assert.True(events.Deleted.WaitOne(10000));
+
+        folder.File("again.txt", "b");
+        Assert.True(FileSystemWatcherHandler.AddFileWatcherToSingleton(item, events));
+        Assert.True(FileSystemWatcherHandler.RemoveFileWatcherFromSingleton(item));
       }
     }
   }

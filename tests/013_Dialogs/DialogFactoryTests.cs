@@ -118,6 +118,14 @@ namespace Solnolia.Tests.Dialogs
     }
 
     [Fact]
+    public void Column_properties_without_columns_return_nothing()
+    {
+      Open<DlgProperties>("SetProperties", string.Empty);
+      Assert.Equal(DialogResult.OK, Click("btnOk"));
+      Assert.Equal(new[] { string.Empty }, m_Sink.Results);
+    }
+
+    [Fact]
     public void Polygon_points_come_back_as_edited()
     {
       var dialog = Open<DlgUCEditPolygonPoints>("EditPolygonPoints", "<InParam><PolyPointObject ObjectName=\"Poly\" ObjectID=\"12\"/>"
@@ -230,6 +238,21 @@ namespace Solnolia.Tests.Dialogs
     }
 
     [Fact]
+    public void STX_function_call_without_a_stored_command_starts_with_the_SenderID_as_long_and_takes_a_whole_number_as_long()
+    {
+      var dialog = Open<Solnolia.JVDotNetApplications.Dialogs.CreateSTXCommandEx.DlgCreateSTXCommandEx>("CallSTXFunctionEx", "<Cmd><Vars><Var Name=\"Counter\"/></Vars></Cmd>");
+      Gui.Run(() =>
+      {
+        Assert.Equal(new[] { "SenderID", "long" }, new[] { "comboBoxParam1", "comboBoxParamType1" }.Select(name => Find<ComboBox>(dialog, name).Text));
+        Find<ComboBox>(dialog, "comboBoxFunctionName").Text = "Foo";
+        Find<ComboBox>(dialog, "comboBoxParam2").Text = "7";
+        Assert.Equal("long", Find<ComboBox>(dialog, "comboBoxParamType2").Text);
+      });
+      Assert.Equal(DialogResult.OK, Click("buttonOk"));
+      Assert.Equal(new[] { "CallSTXFunctionEx ( Foo, SenderID, long, \"7\", long )" }, m_Sink.Results);
+    }
+
+    [Fact]
     public void Shortcut_selection_starts_at_the_given_shortcut_and_returns_the_chosen_one()
     {
       var dialog = Open<DlgSelectShortcutKey>("ShortcutSelection", "Ctrl+F5");
@@ -309,6 +332,15 @@ namespace Solnolia.Tests.Dialogs
       });
       Assert.Equal(DialogResult.OK, Click("buttonOk"));
       Assert.Equal(new[] { "SetAlarm(1, 9)" }, m_Sink.Results);
+    }
+
+    [Fact]
+    public void Parameter_selection_leaves_out_a_parameter_of_unknown_type_and_returns_a_command_without_parameters()
+    {
+      Open<Solnolia.JVDotNetApplications.Dialogs.SelectParameterDialog.SelectParamDlg>("SelectParameter",
+        "<SelectParameters Command=\"Reset\"><Parameter Type=\"Text\"/></SelectParameters>");
+      Assert.Equal(DialogResult.OK, Click("buttonOk"));
+      Assert.Equal(new[] { "Reset()" }, m_Sink.Results);
     }
     private static TreeNode[] Nodes(TreeNodeCollection nodes)
     {

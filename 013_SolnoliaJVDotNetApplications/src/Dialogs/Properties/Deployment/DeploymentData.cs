@@ -174,8 +174,11 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment
 
         private void SaveGeneralData()
         {
-            EnumType<DeploymentTargetType> ejDeploymentTargetType = (EnumType<DeploymentTargetType>)m_ComboBoxDeploymentTarget.SelectedItem;
-            m_sDeploymentOptions.m_eTargetType = ejDeploymentTargetType.EnumValue;
+            if (m_ComboBoxDeploymentTarget.SelectedItem != null)
+            {
+                EnumType<DeploymentTargetType> ejDeploymentTargetType = (EnumType<DeploymentTargetType>)m_ComboBoxDeploymentTarget.SelectedItem;
+                m_sDeploymentOptions.m_eTargetType = ejDeploymentTargetType.EnumValue;
+            }
             m_sDeploymentOptions.m_bAutoDeploy = AutomaticDeployment;
         }
 
@@ -1026,7 +1029,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment
                 m_InputDialogSettingsData = value;
                 if (PropertyChangedNotifier != null)
                 {
-                    PropertyChangedNotifier.OnPropertyChanged("DeploymentData.InputDialogSettingsData");
+                    PropertyChangedNotifier.OnPropertyChanged("DeploymentData.InputDialogSettings");
                 }
             }
         }
