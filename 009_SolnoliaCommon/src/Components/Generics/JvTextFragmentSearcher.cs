@@ -257,17 +257,7 @@ namespace Solnolia.Common.Components.Generics
         public bool SearchNextItemAsync(string textFragment, T startItem, SearchNextMatchDirection searchDirection,
             bool isSingleTextFragment, bool includeLastDataSourceIndex, object asyncDataObject)
         {
-            this._nextSearchItemValidator = null;
-            if (!string.IsNullOrEmpty(textFragment))
-            {
-                if (isSingleTextFragment)
-                {
-                    this._nextSingleTextFragmentSearch.BeginInvoke(textFragment, startItem, includeLastDataSourceIndex, searchDirection,
-                        this._asyncSearchCallback, new object[]{this._nextSingleTextFragmentSearch, asyncDataObject});
-                    return true;
-                }
-            }
-            return false;
+            return SearchNextItemAsync(textFragment, startItem, searchDirection, isSingleTextFragment, includeLastDataSourceIndex, asyncDataObject, null);
         }
 
         ///<summary>
