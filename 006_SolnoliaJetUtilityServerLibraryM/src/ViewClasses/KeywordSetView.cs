@@ -82,16 +82,6 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
         public KeywordSetView()
         {
             this.InitializeComponent();
-            if (this.KeywordSet == null)
-                return;
-            lock (this.KeywordSet)
-            {
-                this.KeywordSet.ComponentsAdded += new Action<KeywordSet, IEnumerable<IComponent>>(this.KeywordSetComponentsAdded);
-                this.KeywordSet.ComponentsChanged += new Action<KeywordSet, IEnumerable<IComponent>>(this.KeywordSetComponentsChanged);
-                this.KeywordSet.ComponentsRemoved += new Action<KeywordSet, IEnumerable<IComponent>>(this.KeywordSetComponentsRemoved);
-                this.KeywordSet.ComponentsRenamed += new Action<KeywordSet, IEnumerable<IComponent>>(this.KeywordSetComponentsRenamed);
-            }
-            this.SetVisualStyle();
         }
 
         protected override void Dispose(bool disposing)
