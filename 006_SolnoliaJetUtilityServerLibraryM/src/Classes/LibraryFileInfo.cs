@@ -321,36 +321,28 @@ namespace Solnolia.JetUtilityServer.LibraryManager.Classes
             bool createdNew;
             using (var mutex = new Mutex(true, replacedFSm, out createdNew))
             {
+                bool acquired;
                 try
                 {
-                    if (createdNew || mutex.WaitOne(DefaultMutexWaitIntervalMs, true))
-                    {
-                        try
-                        {
-                            action(file.FullName);
-                        }
-                        finally
-                        {
-                            mutex.ReleaseMutex();
-                        }
-                    }
-                    else
-                    {
-                        throw new TimeoutException("Cannot get access to file: " + file.FullName);
-                    }
+                    acquired = createdNew || mutex.WaitOne(DefaultMutexWaitIntervalMs, true);
                 }
                 catch (AbandonedMutexException ex)
                 {
-                    // log the fact the mutex was abandoned in another process
+                    // log the fact the mutex was abandoned in another process; it is owned now
                     Trace.WriteLine(ex);
-                    try
-                    {
-                        action(file.FullName);
-                    }
-                    finally
-                    {
-                        mutex.ReleaseMutex();
-                    }
+                    acquired = true;
+                }
+                if (!acquired)
+                {
+                    throw new TimeoutException("Cannot get access to file: " + file.FullName);
+                }
+                try
+                {
+                    action(file.FullName);
+                }
+                finally
+                {
+                    mutex.ReleaseMutex();
                 }
             }
         }
