@@ -148,16 +148,20 @@ namespace Solnolia.JVDotNetApplications.Dialogs
                 m_listTypes.Add("long");
                 m_listTypes.Add("double");
                 m_listTypes.Add("const ref string");
+                comboBoxParamType1.DropDownStyle = ComboBoxStyle.DropDownList;
+                comboBoxParamType1.DataSource = m_listTypes.ToArray();
+                comboBoxParamType1.SelectedIndex = -1;
+
+                comboBoxParamType2.DropDownStyle = ComboBoxStyle.DropDownList;
+                comboBoxParamType2.DataSource = m_listTypes.ToArray();
+                comboBoxParamType2.SelectedIndex = -1;
+
+                comboBoxParamType3.DropDownStyle = ComboBoxStyle.DropDownList;
+                comboBoxParamType3.DataSource = m_listTypes.ToArray();
+                comboBoxParamType3.SelectedIndex = -1;
+
                 if (string.IsNullOrEmpty(strCallBackSink))
-                {
-                    comboBoxParamType1.DataSource = m_listTypes.ToArray();
-                    comboBoxParamType1.SelectedIndex = -1;
-                    comboBoxParamType2.DataSource = m_listTypes.ToArray();
-                    comboBoxParamType2.SelectedIndex = -1;
-                    comboBoxParamType3.DataSource = m_listTypes.ToArray();
-                    comboBoxParamType3.SelectedIndex = -1;
                     return;
-                }
                 string parameter = "";
                 m_xmlDoc = new XmlDocument();
                 try
@@ -185,18 +189,6 @@ namespace Solnolia.JVDotNetApplications.Dialogs
                         comboBoxParam2.Items.Add(varValue);
                         comboBoxParam3.Items.Add(varValue);
                     }
-
-                    comboBoxParamType1.DropDownStyle = ComboBoxStyle.DropDownList;
-                    comboBoxParamType1.DataSource = m_listTypes.ToArray();
-                    comboBoxParamType1.SelectedIndex = -1;
-
-                    comboBoxParamType2.DropDownStyle = ComboBoxStyle.DropDownList;
-                    comboBoxParamType2.DataSource = m_listTypes.ToArray();
-                    comboBoxParamType2.SelectedIndex = -1;
-
-                    comboBoxParamType3.DropDownStyle = ComboBoxStyle.DropDownList;
-                    comboBoxParamType3.DataSource = m_listTypes.ToArray();
-                    comboBoxParamType3.SelectedIndex = -1;
 
                     if (!string.IsNullOrEmpty(parameter))
                     {
