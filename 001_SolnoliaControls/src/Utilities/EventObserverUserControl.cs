@@ -683,11 +683,6 @@ namespace Solnolia.Controls.Utilities
         public int Index = -1;
 
         /// <summary>
-        /// A single static scratch value that every instance shares. CompareTo does not use it.
-        /// </summary>
-        protected static int m_TmpRetVal = -1;
-
-        /// <summary>
         /// Always throws, so an entry can only be made with its text and index.
         /// </summary>
         public SyncedTraceItem()

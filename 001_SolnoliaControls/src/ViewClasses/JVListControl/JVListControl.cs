@@ -721,16 +721,11 @@ namespace Solnolia.Controls.ViewClasses.JVListControl
 			percentSF.FormatFlags = StringFormatFlags.LineLimit;
 			Rectangle bounds = GetVisibleBounds(e.Item, e.SubItem);
 
+			using (SolidBrush backBrush = new SolidBrush(this.BackColor))
+				e.Graphics.FillRectangle(backBrush, bounds);
 			if (e.SubItem == _selectedSubItem && _selectedSubItem != null)
 			{
-				using (SolidBrush backBrush = new SolidBrush(this.BackColor))
-					e.Graphics.FillRectangle(backBrush, bounds);
 				e.DrawFocusRectangle(bounds);
-			}
-			else
-			{
-				using (SolidBrush backBrush = new SolidBrush(this.BackColor))
-					e.Graphics.FillRectangle(backBrush, bounds);
 			}
 
 			// Only the bottom and right edges are drawn for each cell, in silver, just inside the
