@@ -59,7 +59,7 @@ namespace Solnolia.JVWorkspace
                 doc.Load(isoISMFileName);
                 if (doc.DocumentElement != null)
                 {
-                    XmlNode xNode = doc.DocumentElement.SelectSingleNode(string.Format("{0}[@{1}={2}]", ResXML.ISO_DEVICE, ResXML.NAME, XPathLiteral(this.Name)));
+                    XmlNode xNode = doc.DocumentElement.SelectSingleNode(string.Format("{0}[@{1}={2}]", ResXML.ISO_DEVICE, ResXML.NAME, XmlUtils.ToXPathLiteral(this.Name)));
                     serviceID_RelativePath = XmlUtils.GetXmlNodeAttribute(xNode, ResXML.SERVICEID);
                 }
             }
@@ -67,17 +67,6 @@ namespace Solnolia.JVWorkspace
             {
                 Model.Instance.TraceEvent(JVTraceEventType.Warning, 0, String.Format("Template for display '{0}' not found (ServiceID: {1})", this.Name, serviceID_RelativePath));
             }
-        }
-
-        private static string XPathLiteral(string value)
-        {
-            if (value == null)
-                return "''";
-            if (!value.Contains("'"))
-                return "'" + value + "'";
-            if (!value.Contains("\""))
-                return "\"" + value + "\"";
-            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
         }
 
         public void InitNew(JVDisplayTemplate displayTemplate, String displayName)

@@ -814,7 +814,7 @@ namespace Solnolia.JVERCompilerDotNet
             sb.Append("[@");
             sb.Append(XmlValueAttributeName);
             sb.Append("=");
-            sb.Append(ToXPathLiteral(Convert.ToString(valueItem.Value)));
+            sb.Append(XmlUtils.ToXPathLiteral(Convert.ToString(valueItem.Value)));
             sb.Append("]");
             XmlNode allreadyInserted = parentElement.SelectSingleNode(sb.ToString());
             if (allreadyInserted != null)
@@ -828,23 +828,6 @@ namespace Solnolia.JVERCompilerDotNet
             }
         }
 
-        private static string ToXPathLiteral(string value)
-        {
-            if (value == null)
-            {
-                return "''";
-            }
-            if (!value.Contains("'"))
-            {
-                return "'" + value + "'";
-            }
-            if (!value.Contains("\""))
-            {
-                return "\"" + value + "\"";
-            }
-            return "concat('" + value.Replace("'", "', \"'\", '") + "')";
-        }
-      
         private static uint GetAttributeValueAsUInt(XmlNode node, string attributeName, uint defaultValue)
         {
             if (node == null || attributeName == null || node.Attributes == null || node.Attributes.Count < 1)

@@ -184,7 +184,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 										foreach (string strCyclicDependency in listIncludeFiles)
 										{
 											string strInclXPath = string.Format("descendant::{0}/{1}[{2}={3}]", ResXML.INCLUDES, ResXML.INCLUDE, 
-											                                    ResXML.PATH, ToXPathLiteral(strCyclicDependency));
+											                                    ResXML.PATH, XmlUtils.ToXPathLiteral(strCyclicDependency));
 											XmlNode nodeInclude = inclDocument.SelectSingleNode(strInclXPath);
 											if (nodeInclude != null)
 											{
@@ -199,27 +199,6 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 					}
 				}
 			}
-		}
-
-
-		/// <summary>
-		/// Builds an XPath string literal for any text
-		/// </summary>
-		static string ToXPathLiteral(string strValue)
-		{
-			if (strValue == null)
-			{
-				return "''";
-			}
-			if (!strValue.Contains("'"))
-			{
-				return "'" + strValue + "'";
-			}
-			if (!strValue.Contains("\""))
-			{
-				return "\"" + strValue + "\"";
-			}
-			return "concat('" + strValue.Replace("'", "', \"'\", '") + "')";
 		}
 
 

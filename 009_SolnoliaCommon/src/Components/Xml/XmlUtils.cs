@@ -437,6 +437,26 @@ namespace Solnolia.Common.Components.Xml
             return bDefault;
         }
 
+        /// <summary>
+        /// Builds an XPath string literal for any text
+        /// </summary>
+        public static string ToXPathLiteral(string value)
+        {
+            if (value == null)
+            {
+                return "''";
+            }
+            if (!value.Contains("'"))
+            {
+                return "'" + value + "'";
+            }
+            if (!value.Contains("\""))
+            {
+                return "\"" + value + "\"";
+            }
+            return "concat('" + value.Replace("'", "', \"'\", '") + "')";
+        }
+
         public static uint ReadAttributeAsUInt(this XmlNode node, string strAttributeName)
         {
             try
