@@ -192,6 +192,8 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
             lock (Gate)
             {
                 OnLoading = false;
+                if (_disposed || LoadingDone == null)
+                    return;
                 if (result)
                     LoadingDone.Set();
                 else
@@ -199,6 +201,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
 
                 if (SaveAfterLoading)
                 {
+                    SaveAfterLoading = false;
                     Save();
                 }
             }
@@ -259,8 +262,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
                     if (!_newFileToReload.WaitOne())
                         break;
 
+                    someFile = _syncedFilesToReload.Count > 0 ? _syncedFilesToReload.Dequeue() as JvsFileSerializableAttribute : null;
                     if (_syncedFilesToReload.Count > 0)
-                        someFile = _syncedFilesToReload.Dequeue() as JvsFileSerializableAttribute;
+                        _newFileToReload.Set();
 
                     if ((someFile == null) || (_lastCheckedFile == someFile))
                         continue;
@@ -331,6 +335,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
                     serializableObj.OnWriteFile(memoryStream, CreateXmlWriterSettings());
                     if (memoryStream.Length <= 0)
                         return true;
+                    memoryStream.Position = 0;
 
                     using (var fileStream = new FileStream(serializableObj.FilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
