@@ -254,9 +254,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base
                         CommServiceTemplate communicationService = CommServiceTemplate.CreateCommServiceTemplate(file.DirectoryName);
                         if (communicationService != null && communicationService.Type != Jet32InterfaceTypes.Unknown)
                         {
-                            ReadCommServiceTemplateProperties(new object[]{file, communicationService});
                             _CommServiceList.Add(path, communicationService);
-                            return true;
+                            ReadCommServiceTemplateProperties(new object[]{file, communicationService});
+                            return _CommServiceList.ContainsKey(path);
                         }
                     } // lock (_SyncObject)
                 } // try
@@ -365,19 +365,20 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base
                         return null;
                     lock (_SyncObject)
                     {
-                        if (_CommServiceList.TryGetValue(file.ToLower(), out communicationService))
+                        if (!_CommServiceList.TryGetValue(file.ToLower(), out communicationService))
                         {
-                            if (communicationService.Loaded == null || communicationService.DefaultPropertyList == null)
-                            {
-                                return null;
-                            }
-
-                            if (communicationService.Loaded.WaitOne(2000, true))
-                            {
-                                return communicationService.DefaultPropertyList[propertyName];
-                            }
+                            return null;
                         }
                     } // lock (_SyncObject)
+                    if (communicationService.Loaded == null || communicationService.DefaultPropertyList == null)
+                    {
+                        return null;
+                    }
+
+                    if (communicationService.Loaded.WaitOne(2000, true))
+                    {
+                        return communicationService.DefaultPropertyList[propertyName];
+                    }
                 }
                 catch (Exception)
                 {
@@ -422,7 +423,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base
                     }
                     string value = xPathNavigator.GetAttribute("Version", xPathNavigator.NamespaceURI);
                     if (!string.IsNullOrEmpty(value))
-                        communicationService.DefaultPropertyList.Add("Version", value.Trim());
+                        communicationService.DefaultPropertyList["Version"] = value.Trim();
                     string propertyValue = null;
                     value = null;
                     XPathNodeIterator propertyNodeIterator = xPathNavigator.Select("Service/Property");
@@ -450,7 +451,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base
                                         }
                                     }
 
-                                    communicationService.DefaultPropertyList.Add(value.Trim(), propertyValue.Trim());
+                                    communicationService.DefaultPropertyList[value.Trim()] = propertyValue.Trim();
                                 }
                             }
                         }
