@@ -36,14 +36,27 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr
             try
             {
                 // Remove all native window observers --> not really necessary because all further usage would crash (because singleton dies)
-                _nativeWindows.Execute(wnd => wnd.Dispose());
-                _nativeWindows.Clear();
-                // Now remove singleton
-                JvSingletonHandler.DisposeDotNetSingletons(waitForMs);
-                Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader.JvsFileSerializableAttribute.DisposeReloadFilesCheckerThread();
+                try
+                {
+                    _nativeWindows.Execute(wnd => wnd.Dispose());
+                }
+                finally
+                {
+                    _nativeWindows.Clear();
+                    // Now remove singleton
+                    try
+                    {
+                        JvSingletonHandler.DisposeDotNetSingletons(waitForMs);
+                    }
+                    finally
+                    {
+                        Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader.JvsFileSerializableAttribute.DisposeReloadFilesCheckerThread();
+                    }
+                }
             }
             catch(Exception e)
             {
+                throw;
             }
         }
 
