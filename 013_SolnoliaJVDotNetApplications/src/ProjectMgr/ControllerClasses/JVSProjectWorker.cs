@@ -553,8 +553,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
 		{
 			_FileSytemWatcherRemoved = false;
 
-			if (_AfterWorkspaceCreated != null)
-				_AfterWorkspaceCreated(ws);
+			var handler = _AfterWorkspaceCreated;
+			if (handler != null)
+				handler(ws);
 		}
 
 		#endregion
