@@ -73,6 +73,7 @@ namespace Solnolia.Tests.ProjectMgr
 
       host.Dispose();
       Assert.Null(JvSingletonHandler.Instance);
+      Assert.Null(JvSingletonHandler.GetFileEventHandler());
       Assert.True(JvSingletonHandler.IsDemoVersion());
       Assert.False(handler.IsInitialized(0));
     }

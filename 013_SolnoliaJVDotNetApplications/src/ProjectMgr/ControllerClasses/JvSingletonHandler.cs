@@ -30,7 +30,14 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
         internal static bool CreateSingletons(IntPtr callbackSinkPtr, bool isDemoVersion)
         {
             if (Instance == null)
+            {
                 Instance = new JvSingletonHandler(callbackSinkPtr, isDemoVersion);
+                if (!Instance.IsLoaded(0))
+                {
+                    DisposeDotNetSingletons(0);
+                    return false;
+                }
+            }
 
             return true;
         }
@@ -47,6 +54,10 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
             }
             catch (Exception)
             { }
+            finally
+            {
+                Instance = null;
+            }
         }
 
         private JvSingletonHandler(IntPtr callbackSinkPtr, bool isDemoVersion)
@@ -61,6 +72,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
             if (!_disposed)
             {
                 _disposed = true;
+                DetachFromWorkspaceEvents();
                 if (_loadedEvent != null)
                     _loadedEvent.Reset();
 
@@ -117,6 +129,16 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
             Model.Instance.ItemLoaded += WorkspaceItemLoaded;
             Model.Instance.ItemRemoved += WorkspaceItemRemoved;
             Model.Instance.ItemSaved += WorkspaceItemItemSaved;
+        }
+
+        private void DetachFromWorkspaceEvents()
+        {
+            Model.Instance.OnCloseWorkspace -= OnWorkspaceClosed;
+            Model.Instance.ItemLoaded -= WorkspaceItemLoaded;
+            Model.Instance.ItemRemoved -= WorkspaceItemRemoved;
+            Model.Instance.ItemSaved -= WorkspaceItemItemSaved;
+            if (Model.Instance.WorkspaceItem != null)
+                Model.Instance.WorkspaceItem.ActiveProjectChanged -= OnActiveProjectChanged;
         }
 
         private void WorkspaceItemItemSaved(JVItemBase item)
@@ -316,12 +338,19 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
 
         public static JvsProjectHandler GetProjectHandler()
         {
+            if (Instance == null)
+                return null;
+
             return Instance.ProjectHandler;
         }
 
         public static IFileEventHandler GetFileEventHandler()
         {
-            return GetProjectHandler().FileEventHandler;
+            var projectHandler = GetProjectHandler();
+            if (projectHandler != null)
+                return projectHandler.FileEventHandler;
+
+            return null;
         }
 
         public static Workspace GetActiveWorkspace()
@@ -362,6 +391,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
 
         public static TemplateValueMgr GetDefaultValueMgr()
         {
+            if (Instance == null)
+                return null;
+
             return Instance.DefaultValueManager;
         }
 
