@@ -170,6 +170,13 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
                 // if (JVProject_Handler) is already disposed -> exit here!!!
                 if (_disposed.WaitOne(0, true)) return;
 
+                WindowFormsLoader.BeforeDisposingDotNetWindow -= DetachFromPropertyGridView;
+                if (_propertyGridView != null)
+                {
+                    _propertyGridView.PropertyGridTableCreated -= PropertyGridViewPropertyGridTableCreated;
+                    _propertyGridView = null;
+                }
+
                 try
                 {
                     if (_workspace != null)
@@ -228,9 +235,10 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ControllerClasses
         /// <param name="request">Thread-Request</param>
         internal void AddRequest(AsyncServiceRequest request)
         {
-            if ((_worker != null) && (request != null))
+            var worker = _worker;
+            if ((worker != null) && (request != null))
             {
-                _worker.Add(request);
+                worker.Add(request);
             }
         }
     }
