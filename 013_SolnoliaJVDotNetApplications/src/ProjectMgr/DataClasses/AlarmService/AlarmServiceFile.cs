@@ -139,15 +139,12 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
 
         protected override void OnItemDisposed()
         {
-            if (Project == null)
-                return;
-
-            if (Project.ObjectPool == null)
-                return;
-
-            Project.ObjectPool.ItemAdded -= ObjectPoolItemAdded;
-            Project.ObjectPool.ItemChanged -= ObjectPoolItemChanged;
-            Project.ObjectPool.ItemDisposed -= ObjectPoolItemDisposed;
+            if (Project != null && Project.ObjectPool != null)
+            {
+                Project.ObjectPool.ItemAdded -= ObjectPoolItemAdded;
+                Project.ObjectPool.ItemChanged -= ObjectPoolItemChanged;
+                Project.ObjectPool.ItemDisposed -= ObjectPoolItemDisposed;
+            }
 
             base.OnItemDisposed();
         }
@@ -274,6 +271,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
             catch (Exception e)
             {
                 Trace.WriteLine(e.ToString());
+                throw;
             }
             finally
             {
