@@ -83,6 +83,17 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [Fact]
+    public void Alarm_file_without_a_modal_dialog_still_reads_the_information_dialog_size()
+    {
+      var file = new AlarmServiceFile();
+      file.OnReadFile(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes("<EventHandling><EventControlList/><NonModalEventDialog>"
+        + "<EventControl Id='0' Inactive='False' Type='History'><EventFilter/></EventControl></NonModalEventDialog>"
+        + "<EventInformationDialog><Size><Size><Width>400</Width><Height>300</Height></Size></Size></EventInformationDialog></EventHandling>")),
+        new XmlReaderSettings());
+      Assert.Equal(new System.Drawing.Size(400, 300), file.EventInformationSize);
+    }
+
+    [Fact]
     public void Tree_written_to_xml_reads_back_with_names_ids_descriptions_and_priorities()
     {
       var file = new AlarmServiceFile();

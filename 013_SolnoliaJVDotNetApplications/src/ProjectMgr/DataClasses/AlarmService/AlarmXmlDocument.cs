@@ -297,7 +297,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
             catch (Exception ex)
             {
                 Trace.WriteLine(ex.ToString());
-                return false;
+                throw;
             }
         }
 
@@ -308,19 +308,19 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
 
             // may be multiple levels deep for backward compatibility
             XmlElement xmlNode = DocumentElement.SelectSingleNode("descendant::ModalEventDialog") as XmlElement;
-            if (xmlNode == null)
-                return;
-
-            // just get first child element
-            EventServiceFile.ModalEventList.ReadFromXml(this, xmlNode.FirstChild);
+            if (xmlNode != null)
+            {
+                // just get first child element
+                EventServiceFile.ModalEventList.ReadFromXml(this, xmlNode.FirstChild);
+            }
 
             // may be multiple levels deep for backward compatibility
             xmlNode = DocumentElement.SelectSingleNode("descendant::NonModalEventDialog") as XmlElement;
-            if (xmlNode == null)
-                return;
-
-            // just get first child element
-            EventServiceFile.NonModalEventList.ReadFromXml(this, xmlNode.FirstChild);
+            if (xmlNode != null)
+            {
+                // just get first child element
+                EventServiceFile.NonModalEventList.ReadFromXml(this, xmlNode.FirstChild);
+            }
 
             xmlNode = DocumentElement.SelectSingleNode("descendant::EventInformationDialog") as XmlElement;
             if (xmlNode == null)
@@ -351,7 +351,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
                 m_XmlNodeModalDlg = DocumentElement.SelectSingleNode("descendant::ModalEventDialog");
                 if (m_XmlNodeModalDlg != null)
                 {
-                    DocumentElement.RemoveChild(m_XmlNodeModalDlg);
+                    m_XmlNodeModalDlg.ParentNode.RemoveChild(m_XmlNodeModalDlg);
                 }
 
                 DocumentElement.AppendChild(pModal);
@@ -368,7 +368,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
                 m_XmlNodeNonModalDlg = DocumentElement.SelectSingleNode("descendant::NonModalEventDialog");
                 if (m_XmlNodeNonModalDlg != null)
                 {
-                    DocumentElement.RemoveChild(m_XmlNodeNonModalDlg);
+                    m_XmlNodeNonModalDlg.ParentNode.RemoveChild(m_XmlNodeNonModalDlg);
                 }
                 DocumentElement.AppendChild(pNonModal);
             }
