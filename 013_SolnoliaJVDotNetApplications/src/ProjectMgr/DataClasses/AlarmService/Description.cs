@@ -120,7 +120,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
         /// </returns>
         public Description Clone()
         {
-            return new Description(this.Value.Clone());
+            return new Description(this.Value != null ? this.Value.Clone() : null);
         }
 
         /// <summary>
