@@ -119,12 +119,13 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
 
         private void ShowFilterDialog()
         {
-            var dlg = new AlarmControlPropertiesDlg
+            using (var dlg = new AlarmControlPropertiesDlg
             {
                 AlarmControlProperties = this
-            };
-            
-            dlg.ShowDialog();
+            })
+            {
+                dlg.ShowDialog();
+            }
         }
         #endregion
     }
