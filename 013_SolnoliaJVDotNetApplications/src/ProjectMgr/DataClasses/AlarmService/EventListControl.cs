@@ -139,10 +139,10 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
                 {
                     if (_objectPoolId != value)
                     {
-                        _objectPoolId = value;
-
                         if (_nativeObjectWrapper != null)
                             throw new ApplicationException("Cannot set ObjectPool id");
+
+                        _objectPoolId = value;
 
                         Modified = true;
                     }
@@ -506,18 +506,19 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
             //first update the collection with defaults
             ExtendListWithDefaultColumns();
 
-            var dlg = new DlgEventListColumns
+            using (var dlg = new DlgEventListColumns
             {
                 Columns = Columns.Select(col => col.Clone()).ToList(),
                 ObjectPool = AlarmServiceFile.Project.ObjectPool
-            };
+            })
+            {
+                if (dlg.ShowDialog() != DialogResult.OK) return;
 
-            if (dlg.ShowDialog() != DialogResult.OK) return;
+                SetColumns(dlg.Columns);
 
-            SetColumns(dlg.Columns);
-
-            if (ObjectPoolObject != null)
-                ObjectPoolObject.SetColumnsXml(CreateColumnXmlElement().ToString());
+                if (ObjectPoolObject != null)
+                    ObjectPoolObject.SetColumnsXml(CreateColumnXmlElement().ToString());
+            }
 
         }
 
