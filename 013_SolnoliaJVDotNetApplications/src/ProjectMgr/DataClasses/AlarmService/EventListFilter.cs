@@ -35,7 +35,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
             get { return _selectedItems; }
             set
             {
-                if (!_selectedItems.Equals(value))
+                if (!Equals(_selectedItems, value))
                 {
                     _selectedItems = value;
                     Modified = true;
@@ -63,7 +63,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
             get { return _selectedPriorities; }
             set
             {
-                if (!_selectedPriorities.Equals(value))
+                if (!string.Equals(_selectedPriorities, value))
                 {
                     _selectedPriorities = value;
                     Modified = true;
