@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Solnolia.JVDotNetApplications.AlarmService.View_Classes;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService;
+using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService.TreeNodeItems;
 using Solnolia.Tests.Controls;
 using Xunit;
 
@@ -64,6 +65,20 @@ namespace Solnolia.Tests.ProjectMgr
           Assert.Equal("Notice", warning.Name);
         }
       });
+    }
+
+    [Fact]
+    public void Priority_filter_text_is_sorted_into_ranges_and_refused_where_a_part_cannot_be_read()
+    {
+      var file = new AlarmServiceFile();
+      file.Root.InsertChild(new CategoryItem(file) { Name = "Info", Priority = new Priority(203) { Name = "Info" } });
+      var checker = new PriorityChecker { AlarmServiceFile = file };
+      string sorted;
+      Assert.True(checker.Compute("7, 1-3, >=200", out sorted));
+      Assert.Equal("1-3,7,200-203", sorted);
+      Assert.False(checker.Compute("1,,2", out sorted));
+      Assert.True(checker.Compute("4294967294-4294967295", out sorted));
+      Assert.Equal("4294967294,4294967295", sorted);
     }
 
     [Fact]

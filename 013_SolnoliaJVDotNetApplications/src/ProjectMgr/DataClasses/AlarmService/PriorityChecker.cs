@@ -53,7 +53,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
         /// <example>any combination of patterns defined above</example>
         /// </summary>
         private const string PriorityValueRegexPattern =
-            "(((" +
+            "((" +
             SmallerEqualsThenPattern +
             "|" +
             CreateEqualsThenPattern +
@@ -95,7 +95,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
                 RegexOptions.Singleline | RegexOptions.IgnoreCase);
 
             var match = reg.Match(priorities);
-            if (!match.Success)
+            if (!match.Success || match.Length != priorities.Length)
             {
                 return false;
             }
@@ -186,9 +186,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
                 if (uint.TryParse(values[0].Trim(), out number))
                 {
                     var maxPriority = this.AlarmServiceFile.Root.PriorityList.GetLastPriority();
-                    for (var cur = number; cur <= maxPriority; cur++)
+                    for (long cur = number; cur <= maxPriority; cur++)
                     {
-                        priorities.Add(cur);
+                        priorities.Add((uint)cur);
                     }
                 }
             }
@@ -207,9 +207,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
                 uint number;
                 if (uint.TryParse(values[0].Trim(), out number))
                 {
-                    for (uint cur = 0; cur <= number; cur++)
+                    for (long cur = 0; cur <= number; cur++)
                     {
-                        priorities.Add(cur);
+                        priorities.Add((uint)cur);
                     }
                 }
             }
@@ -229,9 +229,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
                 if (uint.TryParse(values[0].Trim(), out number))
                 {
                     var maxPriority = this.AlarmServiceFile.Root.PriorityList.GetLastPriority();
-                    for (var cur = number + 1; cur <= maxPriority; cur++)
+                    for (long cur = number + 1L; cur <= maxPriority; cur++)
                     {
-                        priorities.Add(cur);
+                        priorities.Add((uint)cur);
                     }
                 }
             }
@@ -272,9 +272,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
                 uint endNumber;
                 if (uint.TryParse(values[0].Trim(), out number) && uint.TryParse(values[1].Trim(), out endNumber))
                 {
-                    for (var cur = number; cur <= endNumber; cur++)
+                    for (long cur = number; cur <= endNumber; cur++)
                     {
-                        priorities.Add(cur);
+                        priorities.Add((uint)cur);
                     }
                 }
             }
