@@ -59,6 +59,20 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [Fact]
+    public void Priority_list_read_out_of_order_is_sorted_without_doubles_and_a_priority_added_later_is_removed()
+    {
+      var doc = new XmlDocument();
+      doc.LoadXml("<PriorityList><Priority Name='C' Id='300'/><Priority Name='B' Id='200'/><Priority Name='A' Id='100'/><Priority Name='C' Id='300'/></PriorityList>");
+      var list = new PriorityList();
+      Assert.True(list.ReadFromXml(doc, doc.DocumentElement));
+      Assert.Equal(new uint[] { 100, 200, 300 }, list.Select(prio => prio.Prio));
+
+      list = new PriorityList { new Priority(300), new Priority(100), new Priority(200) };
+      Assert.True(list.Remove(new Priority(300)));
+      Assert.Equal(new uint[] { 100, 200 }, list.Select(prio => prio.Prio));
+    }
+
+    [Fact]
     public void A_changed_item_marks_its_file_modified_and_a_copy_keeps_the_members_under_a_new_id()
     {
       var file = new AlarmServiceFile();

@@ -108,7 +108,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
             if (prio == null)
                 return false;
 
-            int index = List.BinarySearch(prio);
+            int index = GetIndex(prio);
 
             if (index < 0)
                 return false;
@@ -129,7 +129,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
 
             foreach (var childNode in myNode.ChildNodes.Cast<XmlNode>().Where(childNode => tmpPrio.ReadFromXml(doc, childNode)).Where(childNode => !Contains(tmpPrio)))
             {
-                List.Add(tmpPrio.Clone());
+                Add(tmpPrio.Clone());
             }
 
             Sort();
@@ -164,15 +164,19 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
             var res = configDlg.ShowDialog();
             List.Sort();
 
-            return res != System.Windows.Forms.DialogResult.OK ? null : configDlg.SelectedItem;
+            var selected = res != System.Windows.Forms.DialogResult.OK ? null : configDlg.SelectedItem;
+            configDlg.Dispose();
+            return selected;
         }
 
         private void ConfigListEditItem(Priority prio)
         {
             if (prio != null)
             {
-                var dlgPrio = new DlgPriority(List, prio);
-                dlgPrio.ShowDialog();
+                using (var dlgPrio = new DlgPriority(List, prio))
+                {
+                    dlgPrio.ShowDialog();
+                }
             }
         }
 
@@ -192,7 +196,8 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
 
         public int IndexOf(Priority item)
         {
-            return GetIndex(item);
+            int index = GetIndex(item);
+            return index < 0 ? -1 : index;
         }
 
         public void Insert(int index, Priority item)
@@ -215,6 +220,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService
             set
             {
                 List[index] = value;
+                NeedsSorting = true;
             }
         }
 
