@@ -78,7 +78,8 @@ namespace Solnolia.Tests.ProjectMgr
       var file = new AlarmServiceFile();
       CategoryItem alarms = Category(file, "Alarms", 1);
       file.Root.InsertChild(alarms);
-      var overheat = new EventItem(file) { Name = "Overheat", Description = new Description(StringValue.Create("Too hot")) };
+      var macro = Solnolia.JetComponentFactory.Managed.MacroItem.Get(5, new Solnolia.Tests.ComponentFactory.ProjectPool().Pool);
+      var overheat = new EventItem(file) { Name = "Overheat", Description = new Description(StringValue.Create("Too hot")), AckMacro = macro };
       alarms.InsertChild(overheat);
       overheat.InsertChild(new TriggerItem(file) { Name = "Hot" });
       file.Modified = false;
@@ -93,6 +94,7 @@ namespace Solnolia.Tests.ProjectMgr
       EventItem copiedEvent = (EventItem)copy.FindDescendant("Overheat");
       Assert.NotSame(overheat, copiedEvent);
       Assert.Equal("Much too hot", copiedEvent.Description.Value.Value);
+      Assert.Same(macro, copiedEvent.AckMacro);
       Assert.NotNull(copiedEvent.FindDescendant("Hot"));
     }
 

@@ -104,6 +104,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService.Tree
             ActiveColor = el.ActiveColor;
             InactiveColor = el.InactiveColor;
             AckColor = el.AckColor;
+            ActiveMacro = el.ActiveMacro;
+            InactiveMacro = el.InactiveMacro;
+            AckMacro = el.AckMacro;
 
             return this;
         }
