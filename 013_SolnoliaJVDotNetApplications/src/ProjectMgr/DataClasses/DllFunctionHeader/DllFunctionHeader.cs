@@ -103,9 +103,12 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.DllFunctionHeader
                         AddGroupValueToFunctionDef(funcMatch.Groups["DLLFunctionRetVal"], out funcDef.ReturnValueType) &&
                         AddFunctionParamTypes(funcMatch.Groups["DLLFunctionParamTypes"],out funcDef.ParameterTypeArray))
                     {
-                        if (funcDef.IsValidFunctionDef() && !_FunctionNameDict.ContainsKey(funcDef.Name))
+                        lock (_gate)
                         {
-                            _FunctionNameDict.Add(funcDef.Name, funcDef);
+                            if (funcDef.IsValidFunctionDef() && !_FunctionNameDict.ContainsKey(funcDef.Name))
+                            {
+                                _FunctionNameDict.Add(funcDef.Name, funcDef);
+                            }
                         }
                     }
                 }
