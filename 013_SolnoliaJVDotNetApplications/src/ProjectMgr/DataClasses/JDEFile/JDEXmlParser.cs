@@ -372,7 +372,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.JDEFile
       // name.
       if (stxTypeName.Equals("bool", StringComparison.OrdinalIgnoreCase))
       {
-        if (stxTypeName.Contains("."))
+        if (_actualNameAttribute.Contains("."))
         {
           _actualStxType = RegisterSTXTypeHandler.GetSTXType(STXItemType.Bool);
         }
@@ -393,6 +393,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.JDEFile
       }
 
       int count;
+      _actualAddress = -1;
       if (Int32.TryParse(itemNav.GetAttribute(STXItemConstants.STXBaseItemAddressAttribute, itemNav.NamespaceURI), out count))
       {
         _actualAddress = count;
