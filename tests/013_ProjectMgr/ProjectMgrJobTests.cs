@@ -114,6 +114,7 @@ namespace Solnolia.Tests.ProjectMgr
         Assert.Equal("Machine", tags.ProjectNamespace);
         Assert.Equal(1000100, project.FindTagDbItemFromPath("Machine.Speed").AbsoluteRegisterAddress);
         Assert.Equal(1000201, project.FindTagDbItemFromPath("Machine.Axis.Target").AbsoluteRegisterAddress);
+        Assert.Null(project.FindTagDbItemFromPath("Machine"));
         Assert.NotNull(project.UserManagement.JetUserManagement.JetLevelList);
         Assert.Equal(new[] { "int", "float" }, ((DllFunctionHeader)project.FindChild(header)).GetDllFunction("Add").ParameterTypeArray.Select(type => type.Trim()));
         Assert.IsType<DllFile>(project.FindChild(dll));

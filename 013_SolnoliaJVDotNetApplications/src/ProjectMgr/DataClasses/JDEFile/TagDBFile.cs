@@ -84,10 +84,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.JDEFile
                             m_ProjectConfig = reader.GetAttribute("Configuration");
                             m_ProjectNamespace = reader.GetAttribute("Namespace");
                         }
-                        else if (reader.IsStartElement("Description") && !reader.IsEmptyElement && (reader.Depth == 2) &&
-                                 reader.HasValue) // Read File Description
+                        else if (reader.IsStartElement("Description") && !reader.IsEmptyElement && (reader.Depth == 2)) // Read File Description
                         {
-                            m_FileDescription = reader.Value;
+                            m_FileDescription = reader.ReadString();
                         }
                         else if (!succeed && reader.IsStartElement("STXItems") && !reader.IsEmptyElement &&
                                  (reader.Depth == 2)) // Items
@@ -416,15 +415,19 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.JDEFile
                 return null;
             }
 
-            if (!itemPath.StartsWith(this.ProjectNamespace))
+            var projectNamespace = this.ProjectNamespace;
+            if (projectNamespace == null || !itemPath.StartsWith(projectNamespace))
             {
                 return null;
             }
 
-            foreach (var scope in JDEScopeList.Where(scope => itemPath.StartsWith(scope.Name)))
+            lock (_gate)
             {
-                var subPath = itemPath.Substring(scope.Name.Length + 1);
-                return String.IsNullOrWhiteSpace(subPath) ? null : scope.FindItem(subPath);
+                foreach (var scope in JDEScopeList.Where(scope => itemPath.StartsWith(scope.Name)))
+                {
+                    var subPath = itemPath.Length > scope.Name.Length ? itemPath.Substring(scope.Name.Length + 1) : null;
+                    return String.IsNullOrWhiteSpace(subPath) ? null : scope.FindItem(subPath);
+                }
             }
 
             return null;
