@@ -31,6 +31,11 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.GuiInvoker
 
                 if (this._JVSWorkspaceCreatedDelegate != null)
                 {
+                    var projectHandler = JvSingletonHandler.GetProjectHandler();
+                    if (projectHandler != null)
+                    {
+                        projectHandler.WorkspaceCreated -= this._JVSWorkspaceCreatedDelegate;
+                    }
                     this._JVSWorkspaceCreatedDelegate = null;
                 }
 
@@ -111,6 +116,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.GuiInvoker
                 if (this.ObservedItem != null)
                 {
                     Trace.WriteLine("ProjectMgrConnector_WorkspaceCreated: JVSWorkspace was not null!!");
+                    this.DisconnectFromWorkspace();
                 }
 
                 this._ObservedItem = ws;
