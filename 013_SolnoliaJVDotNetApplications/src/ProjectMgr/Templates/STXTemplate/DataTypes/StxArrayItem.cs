@@ -92,7 +92,12 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Templates.STXTemplate.DataTyp
 			if (dst == null)
 				return null;
 
-			if (!dst.SetArrayIndexes(StartIndex, EndIndex))
+			if (EndIndex < 0)
+			{
+				dst.StartIndex = StartIndex;
+				dst.EndIndex = EndIndex;
+			}
+			else if (!dst.SetArrayIndexes(StartIndex, EndIndex))
 				return null;
 
 			return base.CopyMembersTo(other);
