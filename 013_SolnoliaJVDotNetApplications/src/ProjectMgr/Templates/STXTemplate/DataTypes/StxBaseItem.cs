@@ -132,7 +132,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Templates.STXTemplate.DataTyp
         {
             if( ReferenceEquals( null, obj ) ) return false;
             if( ReferenceEquals( this, obj ) ) return true;
-            if( obj.GetType( ) != typeof( StxBaseItem ) ) return false;
+            if( obj.GetType( ) != GetType( ) ) return false;
             return Equals( (StxBaseItem)obj );
         }
 
@@ -238,12 +238,13 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Templates.STXTemplate.DataTyp
                     {
                         var treePathDeque = new Stack<object>( );
                         StxBaseItem tmpScope = this;
-                        while( !( tmpScope is StxScopeItem ) )
+                        while( tmpScope != null && !( tmpScope is StxScopeItem ) )
                         {
                             treePathDeque.Push( tmpScope );
                             tmpScope = tmpScope.Parent;
                         }
-                        treePathDeque.Push( tmpScope );
+                        if( tmpScope != null )
+                            treePathDeque.Push( tmpScope );
                         this._treePath = new TreePath( treePathDeque.ToArray( ) );
                     }
                 }
@@ -292,7 +293,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Templates.STXTemplate.DataTyp
             }
             set
             {
-                if( value <= 0 )
+                if( value < 0 )
                     return;
 
                 this._absoluteRegisterAddress = value;
@@ -330,7 +331,11 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Templates.STXTemplate.DataTyp
             if( string.IsNullOrEmpty( registerAddressString ) )
                 return false;
 
-            return int.TryParse( registerAddressString, out address );
+            if( int.TryParse( registerAddressString, out address ) )
+                return true;
+
+            address = -1;
+            return false;
         }
 
         /// <summary>
