@@ -2,8 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Solnolia.JVDotNetApplications.AlarmService.View_Classes;
+using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService;
 using Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService.TreeNodeItems;
+using Solnolia.JVDotNetApplications.ProjectMgr.ValueItems;
+using Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs;
 using Solnolia.Tests.Controls;
 using Xunit;
 
@@ -79,6 +82,34 @@ namespace Solnolia.Tests.ProjectMgr
       Assert.False(checker.Compute("1,,2", out sorted));
       Assert.True(checker.Compute("4294967294-4294967295", out sorted));
       Assert.Equal("4294967294,4294967295", sorted);
+    }
+
+    [Fact]
+    public void A_description_keeps_its_text_and_values_when_ok_is_refused_for_a_dynamic_without_value()
+    {
+      StringValue text = StringValue.Create("Too hot {1}");
+      text.SetNestedValue(1, DynamicValue.CreateActiveEventDynamic(ActiveEventDynamic.EventName));
+      Gui.Run(() =>
+      {
+        using (var dialog = new DlgStringValue { Project = new Project(), String = text })
+        using (var timer = new Timer { Interval = 50 })
+        {
+          dialog.Show();
+          dialog.Controls.Find("richTextBoxString", true).Single().Text = "Too hot {1} at {2}";
+          timer.Tick += delegate
+          {
+            Form message = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Visible && form.Modal);
+            if (message != null)
+            {
+              message.Close();
+            }
+          };
+          timer.Start();
+          ((Button)dialog.Controls.Find("bOk", true).Single()).PerformClick();
+          Assert.Equal("Too hot {1}", text.Text);
+          Assert.NotNull(text.GetNestedValue(1));
+        }
+      });
     }
 
     [Fact]

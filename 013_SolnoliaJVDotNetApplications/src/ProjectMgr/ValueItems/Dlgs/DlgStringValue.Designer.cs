@@ -18,6 +18,8 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
 				components.Dispose();
 				}
 			base.Dispose(disposing);
+			if (disposing && _boldFont != null)
+				_boldFont.Dispose();
 			}
 
 		#region Windows Form Designer generated code

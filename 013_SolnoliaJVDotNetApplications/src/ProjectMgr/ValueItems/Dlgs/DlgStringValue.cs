@@ -19,6 +19,8 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
 
 		private readonly Dictionary<uint, Panel> _dynamicMap = new Dictionary<uint, Panel>();
 
+		private Font _boldFont;
+
 		#endregion
 
 		#region Properties
@@ -157,7 +159,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
 
 				// color it
 				richTextBoxString.SelectionColor = Color.DarkRed;
-				richTextBoxString.SelectionFont = new Font(richTextBoxString.Font, FontStyle.Bold);
+				if (_boldFont == null)
+					_boldFont = new Font(richTextBoxString.Font, FontStyle.Bold);
+				richTextBoxString.SelectionFont = _boldFont;
 
 				try
 					{
@@ -229,12 +233,13 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
 			// Set the Location
 			myLabel.Location = new Point(0, 2);
 			// This is important for the resizing -> update size after modifications
-			myLabel.Size = new Size(
-				(
-					myLabel.CreateGraphics().MeasureString(myLabel.Text, myLabel.Font).ToSize().Width
-					+ 15
-				), // +15 Spacing in looks nicer ! ;)
-				myCombobox.Height);
+			using (Graphics labelGraphics = myLabel.CreateGraphics())
+				myLabel.Size = new Size(
+					(
+						labelGraphics.MeasureString(myLabel.Text, myLabel.Font).ToSize().Width
+						+ 15
+					), // +15 Spacing in looks nicer ! ;)
+					myCombobox.Height);
 
 			myCombobox.Location = new Point(myLabel.Size.Width, 0);
 			myCombobox.Size = new Size(flowLayoutPanelDynamics.ClientSize.Width - myLabel.Width, myCombobox.Height);
@@ -272,10 +277,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
 
 		private void BOkClick(object sender, EventArgs e)
 			{
-			if (String == null)
-				String = new StringValue();
-
-			String.Text = richTextBoxString.Text.Replace("\n", Environment.NewLine);
+			var nestedValues = new Dictionary<uint, ValueItem>();
 
 			// are there any nested values in text?
 			if (flowLayoutPanelDynamics.Controls.Count > 0 && !string.IsNullOrWhiteSpace(richTextBoxString.Text))
@@ -301,17 +303,22 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
 						// show an message box and cancel
 						MessageBox.Show("Dynamic with the id: " + msgIndex + " has no value!");
 
-						// rebuild the string from display
-						String.ClearNestedValues();
-
 						// stop closing this dlg
 						DialogResult = DialogResult.None;
 						return;
 						}
 
-					String.SetNestedValue(msgIndex, valueItem);
+					nestedValues[msgIndex] = valueItem;
 					}
 				}
+
+			if (String == null)
+				String = new StringValue();
+
+			String.Text = richTextBoxString.Text.Replace("\n", Environment.NewLine);
+
+			foreach (var nestedValue in nestedValues)
+				String.SetNestedValue(nestedValue.Key, nestedValue.Value);
 
 			// Close dlg with ok
 			DialogResult = DialogResult.OK;
