@@ -20,6 +20,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
         {
             internal DataClasses.Project Project { get; set; }
             internal SelectValueOptions Options { get; set; }
+            internal ValueItem CurrentValue { get; set; }
         }
 
         #region Methods
@@ -72,6 +73,15 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
 
             var data = control.Tag as SelectValueData;
             return ( data == null ) ? SelectValueOptions.None : data.Options;
+        }
+
+        private static ValueItem GetCurrentValue( Control control )
+        {
+            if( control == null )
+                return null;
+
+            var data = control.Tag as SelectValueData;
+            return ( data == null ) ? null : data.CurrentValue;
         }
 
         /// <summary>Inits the combobox the select values! Also init project</summary>
@@ -172,11 +182,15 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
             if( comboBox.SelectedItem == null )
                 return;
 
+            var selectData = comboBox.Tag as SelectValueData;
+            if( selectData != null && comboBox.SelectedItem is ValueItem )
+                selectData.CurrentValue = (ValueItem)comboBox.SelectedItem;
+
             ValueItem newValue = null;
             if( Properties.Resources.SelectValue_SelectCommServiceTag.Equals( comboBox.SelectedItem.ToString( ) ) )
-                newValue = ShowSelectCommTagDlg( oldTag: comboBox.SelectedItem as TagValue, project: GetProject( comboBox ) );
+                newValue = ShowSelectCommTagDlg( oldTag: GetCurrentValue( comboBox ) as TagValue, project: GetProject( comboBox ) );
             else if( Properties.Resources.SelectValue_SelectResource.Equals( comboBox.SelectedItem.ToString( ) ) )
-                newValue = ShowSelectResourceDlg( oldResource: comboBox.SelectedItem as ResourceValue, objectPool: GetProject( comboBox ).ObjectPool );
+                newValue = ShowSelectResourceDlg( oldResource: GetCurrentValue( comboBox ) as ResourceValue, objectPool: GetProject( comboBox ).ObjectPool );
 
             if ( newValue == null )
             {
@@ -198,6 +212,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems.Dlgs
             if (!combobox.Items.OfType<Object>().Any(item => item.ToString().Equals(value.ToString())))
                 combobox.Items.Add(value);
             combobox.SelectedItem = value;
+            var data = combobox.Tag as SelectValueData;
+            if( data != null )
+                data.CurrentValue = value;
         }
         #endregion
     }
