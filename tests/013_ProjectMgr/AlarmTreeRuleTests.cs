@@ -110,6 +110,13 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [Fact]
+    public void Trigger_values_typed_without_a_type_keep_their_precision()
+    {
+      Assert.Equal(0.5f, ValueItem.Create("0.5", null).Value);
+      Assert.Equal(3.14159265358979, ValueItem.Create("3.14159265358979", null).Value);
+    }
+
+    [Fact]
     public void Tree_written_to_xml_reads_back_with_names_ids_descriptions_and_priorities()
     {
       var file = new AlarmServiceFile();

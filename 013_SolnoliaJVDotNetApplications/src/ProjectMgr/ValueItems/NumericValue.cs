@@ -105,7 +105,8 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems
 
             float valueFloat;
 
-            if (Single.TryParse(value, out valueFloat))
+            if (Single.TryParse(value, out valueFloat) &&
+                Double.Parse(valueFloat.ToString("R")) == Double.Parse(value))
             {
                 NumericVal = valueFloat;
                 return true;
