@@ -77,6 +77,9 @@ namespace Solnolia.Tests.ProjectMgr
     {
       var file = new AlarmServiceFile();
       CategoryItem alarms = Category(file, "Alarms", 1);
+      StringValue stops = StringValue.Create("Stops {1}");
+      stops.SetNestedValue(1, ResourceValue.Create("Resource: 12"));
+      alarms.Description = new Description(stops);
       file.Root.InsertChild(alarms);
       var macro = Solnolia.JetComponentFactory.Managed.MacroItem.Get(5, new Solnolia.Tests.ComponentFactory.ProjectPool().Pool);
       var overheat = new EventItem(file) { Name = "Overheat", Description = new Description(StringValue.Create("Too hot")), AckMacro = macro };
@@ -91,6 +94,7 @@ namespace Solnolia.Tests.ProjectMgr
       var copy = (CategoryItem)alarms.Clone(true);
       Assert.NotEqual(alarms.Guid, copy.Guid);
       Assert.Equal(alarms, copy);
+      Assert.Equal(ResourceValue.Create("Resource: 12"), ((StringValue)copy.Description.Value).GetNestedValue(1));
       EventItem copiedEvent = (EventItem)copy.FindDescendant("Overheat");
       Assert.NotSame(overheat, copiedEvent);
       Assert.Equal("Much too hot", copiedEvent.Description.Value.Value);

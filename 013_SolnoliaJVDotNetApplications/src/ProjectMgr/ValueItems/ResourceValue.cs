@@ -118,7 +118,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems
 
         public override ValueItem Clone()
         {
-            return Create(Id);
+            return new ResourceValue{Id = Id};
         }
 
         #endregion
