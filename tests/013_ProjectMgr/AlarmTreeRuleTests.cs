@@ -121,13 +121,25 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [Fact]
+    public void Trigger_comparer_compares_plain_texts_but_not_texts_with_dynamics()
+    {
+      var equals = new TriggerComparer(TriggerComparerType.Equals, false);
+      Assert.True(equals.Match(StringValue.Create("Open"), StringValue.Create("Open")));
+      StringValue withDynamic = StringValue.Create("Open {1}");
+      withDynamic.SetNestedValue(1, ResourceValue.Create("Resource: 12"));
+      Assert.False(equals.Match(withDynamic, StringValue.Create("Open {1}")));
+    }
+
+    [Fact]
     public void Tree_written_to_xml_reads_back_with_names_ids_descriptions_and_priorities()
     {
       var file = new AlarmServiceFile();
       CategoryItem alarms = Category(file, "Alarms", 1);
       alarms.Description = new Description(StringValue.Create("Stops the machine"));
       file.Root.InsertChild(alarms);
-      alarms.InsertChild(new DirectoryItem(file) { Name = "Motors" });
+      StringValue speed = StringValue.Create("Speed {rpm}: {1}");
+      speed.SetNestedValue(1, ResourceValue.Create("Resource: 12"));
+      alarms.InsertChild(new DirectoryItem(file) { Name = "Motors", Description = new Description(speed) });
 
       var doc = new XmlDocument();
       XmlElement rootElement = file.Root.WriteToXml(doc, doc.AppendChild(doc.CreateElement("EventService")) as XmlElement, false);
@@ -143,6 +155,7 @@ namespace Solnolia.Tests.ProjectMgr
       Assert.Equal(1u, readAlarms.Priority.Prio);
       Assert.Same(readAlarms.Priority, read.Root.PriorityList.Single());
       Assert.IsType<DirectoryItem>(readAlarms.FindDescendant("Motors"));
+      Assert.Equal(ResourceValue.Create("Resource: 12"), ((StringValue)readAlarms.FindDescendant("Motors").Description.Value).GetNestedValue(1));
       Assert.False(read.Root.Modified);
     }
   }

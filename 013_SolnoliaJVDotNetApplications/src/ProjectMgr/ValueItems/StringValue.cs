@@ -53,7 +53,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems
 
         public override object Value { get { return Text; } }
 
-        public override bool IsStaticValue { get { return HasNestedDynamcis; } }
+        public override bool IsStaticValue { get { return !HasNestedDynamcis; } }
 
         public override void ReadXml(XmlNode myNode)
         {
@@ -157,12 +157,14 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems
             {
                 currentParentElement.SetAttribute("Text", Text.Substring(lastConstPos, nestedValueGroup.Index - lastConstPos - 1));
 
-                currentParentElement = CreateNestedElement(valueElement, nestedValueGroup);
-                if (currentParentElement == null)
+                var nestedElement = CreateNestedElement(valueElement, nestedValueGroup);
+                if (nestedElement == null)
                 {
                     System.Diagnostics.Trace.WriteLine("Cannot create nested xmlelement");
-                    return null;
+                    continue;
                 }
+
+                currentParentElement = nestedElement;
 
                 lastConstPos = nestedValueGroup.Index + nestedValueGroup.Length + 1;
             }
