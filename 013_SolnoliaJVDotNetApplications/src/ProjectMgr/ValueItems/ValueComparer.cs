@@ -50,7 +50,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems
         {
             if (ReferenceEquals(null, first))
             {
-                return -1;
+                return ReferenceEquals(null, second) ? 0 : -1;
             }
             if (ReferenceEquals(null, second))
             {
