@@ -87,6 +87,8 @@ namespace Solnolia.Tests.ProjectMgr
       overheat.InsertChild(new TriggerItem(file) { Name = "Hot" });
       file.Modified = false;
       Assert.False(file.Modified);
+      overheat.Description = new Description(StringValue.Create("Too hot"));
+      Assert.False(file.Modified);
 
       overheat.Description = new Description(StringValue.Create("Much too hot"));
       Assert.True(file.Modified);

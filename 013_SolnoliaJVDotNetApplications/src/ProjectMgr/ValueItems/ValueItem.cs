@@ -297,7 +297,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems
 				return true;
 
 			// don't compare derived classes!!
-			return obj.GetType().Equals(typeof(ValueItem))
+			return obj.GetType().Equals(GetType())
 				   && Equals((ValueItem)obj);
 			}
 
