@@ -29,11 +29,13 @@ namespace Common.Configuration
                 if (File.Exists(configFile)) 
                 {
                     XmlDocument doc = new XmlDocument();
-                    FileStream fs = new FileStream(configFile, FileMode.Open, FileAccess.Read);
-                    XmlTextReader reader = new XmlTextReader(fs);
-                    reader.XmlResolver = null;
-                    doc.Load(reader);
-                    fs.Close();
+                    using (FileStream fs = new FileStream(configFile, FileMode.Open, FileAccess.Read))
+                    {
+                        XmlTextReader reader = new XmlTextReader(fs);
+                        reader.XmlResolver = null;
+                        doc.Load(reader);
+                        fs.Close();
+                    }
 
                     XmlNodeList sections = doc.GetElementsByTagName(sectionTag);
                     foreach(XmlNode node in sections) 
