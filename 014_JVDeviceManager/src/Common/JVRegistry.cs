@@ -138,13 +138,13 @@ namespace Common
 			int unused = 0;
 			int hr = 0;
 
-			char [] lpSubKey = new char[SubKey.Length];
+			char [] lpSubKey = new char[SubKey.Length + 1];
 			int i;
 
 			try
 			{
 
-				for (i = 0; i < lpSubKey.GetLength(0); i++)
+				for (i = 0; i < SubKey.Length; i++)
 				{
 					lpSubKey[i] = SubKey[i];
 				}
@@ -233,7 +233,7 @@ namespace Common
 			// expandable form is returned as stored, without expanding anything.
 			if (((type == REG_SZ) || (type == REG_EXPAND_SZ)))
 			{
-				return System.Text.Encoding.Unicode.GetString(buffer, 0, size);
+				return System.Text.Encoding.Unicode.GetString(buffer, 0, size).TrimEnd('\0');
 			}
 
 			return "";
@@ -259,6 +259,7 @@ namespace Common
 			catch(Exception e)
 			{
 				Console.WriteLine("Exception setting value: " + e.Message);
+				return false;
 			}
 			return true;
 		}
@@ -285,6 +286,7 @@ namespace Common
 			catch(Exception e)
 			{
 				Console.WriteLine("Exception setting value: " + e.Message);
+				return false;
 			}
 
 			return true;
@@ -305,6 +307,7 @@ namespace Common
 			catch (Exception e)
 			{
 				Console.WriteLine("Exception setting value: " + e.Message);
+				return false;
 			}
 			return true;
 		}
