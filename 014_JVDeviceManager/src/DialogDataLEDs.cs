@@ -448,6 +448,8 @@ namespace JVDeviceManager
 
 		private void SetInterfaceType(int type)
 		{
+			this.m_HasSerial = false;
+			this.m_HasEthernet = false;
 			if (type == 0)
 				this.m_HasSerial = true;
 			else if (type == 3)

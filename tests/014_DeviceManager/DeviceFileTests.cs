@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using Microsoft.Win32;
 using JVDeviceManager;
 using JVDeviceManager.Controls;
@@ -126,6 +128,36 @@ namespace Solnolia.Tests.DeviceManager
       string leds = Device.Read(@"\Flash\Solnolia\USB\BLKConf.xml");
       Assert.Contains("<LED Number=\"1\" Source=\"1\" />", leds);
       Assert.Contains("<LED Number=\"2\" Source=\"2\" />", leds);
+    }
+
+    [Fact]
+    public void LEDs_a_device_on_the_serial_line_takes_the_Ethernet_interface_of_an_imported_configuration()
+    {
+      const string Leds = @"\Flash\Solnolia\USB\BLKConf.xml";
+      Device.Reset();
+      StringWriter export = new StringWriter();
+      using (XmlTextWriter writer = new XmlTextWriter(export))
+      {
+        writer.WriteStartElement("Data");
+        LoadLEDs().ExportConfigToXML(writer);
+        writer.WriteEndElement();
+      }
+      Device.Write(Leds, Device.Read(Leds).Replace("InterfaceType=\"3\"", "InterfaceType=\"0\""));
+      DialogDataLEDs data = LoadLEDs();
+      Assert.True(data.m_HasSerial);
+      XmlDocument import = new XmlDocument();
+      import.LoadXml(export.ToString());
+      Assert.True(data.ImportConfigFromXML(import.DocumentElement));
+      Assert.True(data.SaveConfigToDevice());
+      Assert.Contains("InterfaceType=\"3\"", Device.Read(Leds));
+    }
+
+    static DialogDataLEDs LoadLEDs()
+    {
+      DialogDataLEDs data = new DialogDataLEDs();
+      data.LoadConfigFromXML(Device.Config());
+      data.LoadConfigFromDevice();
+      return data;
     }
 
     [Fact]
