@@ -322,6 +322,8 @@ namespace JVDeviceManager
 			e.Graphics.DrawLine(darkPen, 0, ypos, this.Width,ypos);
 			ypos++;
 			e.Graphics.DrawLine(brightPen, 0, ypos, this.Width, ypos);
+			darkPen.Dispose();
+			brightPen.Dispose();
 		}
 
 		#endregion
