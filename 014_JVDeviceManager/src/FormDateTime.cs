@@ -169,6 +169,16 @@ namespace JVDeviceManager
         {
             disableTimer = true;
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && timer != null)
+            {
+                timer.Enabled = false;
+                timer.Dispose();
+            }
+            base.Dispose(disposing);
+        }
 	}
 
 }
