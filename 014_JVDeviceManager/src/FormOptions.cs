@@ -168,7 +168,7 @@ namespace JVDeviceManager
                     dialogData.MustReboot = true;
                 }
 
-                if (dialogData.m_StartKey != int.Parse(edStartKey.Text))
+                if (dialogData.m_StartKey != (edStartKey.Text.Length > 0 ? int.Parse(edStartKey.Text) : -1))
                 {
                     if (edStartKey.Text.Length > 0)
                     {
