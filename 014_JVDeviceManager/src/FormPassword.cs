@@ -137,6 +137,10 @@ namespace JVDeviceManager
 					{
 						btnChangePassword.Enabled = true;
 					}
+					else
+					{
+						btnChangePassword.Enabled = false;
+					}
 				}
 				else
 				{
