@@ -312,17 +312,23 @@ namespace JVDeviceManager
 
         private void btnApply_Click(object sender, EventArgs e)
         {
-            DialogDataRotaryEncoder dlg = (DialogDataRotaryEncoder)dialogData;
+            bool ok;
             try
             {
-                SetRotaryEncoderTime(1, dlg.m_step1);
-                SetRotaryEncoderTime(2, dlg.m_step2);
-                SetRotaryEncoderTime(3, dlg.m_step3);
-                SetRotaryEncoderTime(4, dlg.m_step4);
-                SetRotaryEncoderTime(5, dlg.m_step5);
+                ok = SetRotaryEncoderTime(1, (int)edStep1.Value);
+                ok &= SetRotaryEncoderTime(2, (int)edStep2.Value);
+                ok &= SetRotaryEncoderTime(3, (int)edStep3.Value);
+                ok &= SetRotaryEncoderTime(4, (int)edStep4.Value);
+                ok &= SetRotaryEncoderTime(5, (int)edStep5.Value);
             }
             catch (Exception)
             {
+                ok = false;
+            }
+
+            if (!ok)
+            {
+                JVMessageBox.Show("The settings could not be applied to the device.");
             }
 
             edTest.Focus();

@@ -143,11 +143,12 @@ namespace Solnolia.Tests.DeviceManager
         {
           FormRotaryEncoder form = Ui.Open<FormRotaryEncoder>();
           Assert.Equal(50m, Ui.Find<NumericUpDown>(form, "edStep1").Value);
+          Ui.Find<NumericUpDown>(form, "edStep1").Value = 45;
           Ui.Find<Button>(form, "btnApply").PerformClick();
           Ui.Find<NumericUpDown>(form, "edStep5").Value = 5;
           Assert.True(Ui.Save(form));
         });
-        Assert.StartsWith("0 0 50 40 30 20 10", Device.Read(@"\JVSystem.txt"));
+        Assert.StartsWith("0 0 45 40 30 20 10", Device.Read(@"\JVSystem.txt"));
         Assert.Equal(5, RegistryScope.Get(Registry.LocalMachine, Keypad, "RotaryEventSpeedLevel_5"));
       }
     }
