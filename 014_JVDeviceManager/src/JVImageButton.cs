@@ -91,8 +91,12 @@ namespace JVDeviceManager
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            if (m_bmpOffscreen == null)
+            if (m_bmpOffscreen == null || m_bmpOffscreen.Width != ClientSize.Width || m_bmpOffscreen.Height != ClientSize.Height)
             {
+                if (m_bmpOffscreen != null)
+                {
+                    m_bmpOffscreen.Dispose();
+                }
                 m_bmpOffscreen = new Bitmap(ClientSize.Width, ClientSize.Height);
             }
             Graphics g = Graphics.FromImage(m_bmpOffscreen);
@@ -109,6 +113,7 @@ namespace JVDeviceManager
                 brush = new SolidBrush(Color.LightGray);
             }
             g.FillRectangle(brush, ClientRectangle);
+            brush.Dispose();
 
             if (Enabled)
             {
@@ -128,6 +133,11 @@ namespace JVDeviceManager
                     imageAttr.SetColorKey(BackgroundImageColor(image), BackgroundImageColor(image));
 
                     g.DrawImage(image, rect, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttr);
+                    IDisposable attrDisposable = (object)imageAttr as IDisposable;
+                    if (attrDisposable != null)
+                    {
+                        attrDisposable.Dispose();
+                    }
                 }
             }
             else
@@ -148,36 +158,51 @@ namespace JVDeviceManager
                     imageAttr.SetColorKey(BackgroundImageColor(greyImage), BackgroundImageColor(greyImage));
 
                     g.DrawImage(greyImage, rect, 0, 0, greyImage.Width, greyImage.Height, GraphicsUnit.Pixel, imageAttr);
+                    IDisposable attrDisposable = (object)imageAttr as IDisposable;
+                    if (attrDisposable != null)
+                    {
+                        attrDisposable.Dispose();
+                    }
                 }
             }
             Rectangle area = ClientRectangle;
             area.Width -= 1;
             area.Height -= 1;
+            Pen penBlack = new Pen(Color.Black);
+            Pen penDarkGray = new Pen(Color.DarkGray);
+            Pen penLightGray = new Pen(Color.LightGray);
+            Pen penWhite = new Pen(Color.White);
             if (!bPushed)
             {
-                g.DrawLine(new Pen(Color.Black), area.Right, area.Top, area.Right, area.Bottom);
+                g.DrawLine(penBlack, area.Right, area.Top, area.Right, area.Bottom);
                 area.Width -= 1;
-                g.DrawRectangle(new Pen(Color.DarkGray), area);
-                g.DrawLine(new Pen(Color.LightGray), area.Left + 1, area.Top + 1, area.Left + 1, area.Bottom - 1);
-                g.DrawLine(new Pen(Color.LightGray), area.Left + 1, area.Top + 1, area.Right - 1, area.Top + 1);
+                g.DrawRectangle(penDarkGray, area);
+                g.DrawLine(penLightGray, area.Left + 1, area.Top + 1, area.Left + 1, area.Bottom - 1);
+                g.DrawLine(penLightGray, area.Left + 1, area.Top + 1, area.Right - 1, area.Top + 1);
             }
             else
             {
-                g.DrawLine(new Pen(Color.Black), area.Left, area.Top, area.Right, area.Top);
-                g.DrawLine(new Pen(Color.Black), area.Left, area.Top + 1, area.Right - 1, area.Top + 1);
-                g.DrawLine(new Pen(Color.Black), area.Left, area.Top, area.Left, area.Bottom);
-                g.DrawLine(new Pen(Color.Black), area.Left + 1, area.Top, area.Left + 1, area.Bottom - 1);
-                g.DrawLine(new Pen(Color.White), area.Right, area.Top, area.Right, area.Bottom);
-                g.DrawLine(new Pen(Color.LightGray), area.Left + 1, area.Bottom, area.Right - 1, area.Bottom);
-                g.DrawLine(new Pen(Color.LightGray), area.Right - 1, area.Top + 1, area.Right - 1, area.Bottom);
+                g.DrawLine(penBlack, area.Left, area.Top, area.Right, area.Top);
+                g.DrawLine(penBlack, area.Left, area.Top + 1, area.Right - 1, area.Top + 1);
+                g.DrawLine(penBlack, area.Left, area.Top, area.Left, area.Bottom);
+                g.DrawLine(penBlack, area.Left + 1, area.Top, area.Left + 1, area.Bottom - 1);
+                g.DrawLine(penWhite, area.Right, area.Top, area.Right, area.Bottom);
+                g.DrawLine(penLightGray, area.Left + 1, area.Bottom, area.Right - 1, area.Bottom);
+                g.DrawLine(penLightGray, area.Right - 1, area.Top + 1, area.Right - 1, area.Bottom);
             }
+            penBlack.Dispose();
+            penDarkGray.Dispose();
+            penLightGray.Dispose();
+            penWhite.Dispose();
             if (Focused)
             {
                 area.Inflate(-3, -3);
                 Pen p = new Pen(Color.Black);
                 p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                 g.DrawRectangle(p, area);
+                p.Dispose();
             }
+            g.Dispose();
 
             e.Graphics.DrawImage(m_bmpOffscreen, 0, 0);
             base.OnPaint(e);
@@ -228,8 +253,10 @@ namespace JVDeviceManager
 
         private System.Drawing.Color BackgroundImageColor(Image image)
         {
-            System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(image);
-            return bmp.GetPixel(0, 0);
+            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(image))
+            {
+                return bmp.GetPixel(0, 0);
+            }
         }
     }
 }
