@@ -115,7 +115,9 @@ namespace JVDeviceManager
         {
             if (level >= 0 && level <= 5)
             {
+                m_timer.Stop();
                 m_timer.Interval = m_timeOutMS;	// restart timer
+                m_timer.Start();
                 m_currentLevel = level;
                 Invalidate();
             }
@@ -127,19 +129,19 @@ namespace JVDeviceManager
 
             if (m_currentLevel > 0)
             {
-                pe.Graphics.FillRectangle(new SolidBrush(Color.Green), m_rectLevel1);
+                pe.Graphics.FillRectangle(Brushes.Green, m_rectLevel1);
                 if (m_currentLevel > 1)
                 {
-                    pe.Graphics.FillRectangle(new SolidBrush(Color.SeaGreen), m_rectLevel2);
+                    pe.Graphics.FillRectangle(Brushes.SeaGreen, m_rectLevel2);
                     if (m_currentLevel > 2)
                     {
-                        pe.Graphics.FillRectangle(new SolidBrush(Color.GreenYellow), m_rectLevel3);
+                        pe.Graphics.FillRectangle(Brushes.GreenYellow, m_rectLevel3);
                         if (m_currentLevel > 3)
                         {
-                            pe.Graphics.FillRectangle(new SolidBrush(Color.Yellow), m_rectLevel4);
+                            pe.Graphics.FillRectangle(Brushes.Yellow, m_rectLevel4);
                             if (m_currentLevel > 4)
                             {
-                                pe.Graphics.FillRectangle(new SolidBrush(Color.Red), m_rectLevel5);
+                                pe.Graphics.FillRectangle(Brushes.Red, m_rectLevel5);
                             }
                         }
                     }
