@@ -331,7 +331,10 @@ namespace JVDeviceManager
 			if(font == null)
 				font = new Font("Arial", 10, FontStyle.Regular);
 			
-			SizeF size = CreateGraphics().MeasureString(this.Text, font);
+			SizeF size;
+			using (Graphics g = CreateGraphics())
+				size = g.MeasureString(this.Text, font);
+			font.Dispose();
 
 			// Only for the close button
 			size.Width = size.Width + 2 * (12);
