@@ -105,6 +105,8 @@ namespace JVDeviceManager
 
       // Init rotary encoder manager
       m_rotMgr                          = new RotaryEncoderManager(this, null);
+      m_rotMgr.MinValue                 = Minimum;
+      m_rotMgr.MaxValue                 = Maximum;
       // add eventhandler to evaluate events from rotary encoder
       m_rotMgr.processRotaryEncoder     += new RotaryEncoderManager.ProcessRotaryEncoderEventHandler(processRotaryEncoder);
 
