@@ -123,7 +123,7 @@ namespace JVDeviceManager
 			public SysInfo(string Name, string Value)
 			{
 				this.Name = Name;
-				this.Name.Replace(" ", "_");
+				this.Name = this.Name.Replace(" ", "_");
 				this.Value = Value;
 			}
 
