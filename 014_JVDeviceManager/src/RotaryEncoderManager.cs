@@ -421,6 +421,8 @@ namespace JVDeviceManager
 
         protected void SetTimer(bool bState)
         {
+            if (m_timer == null) return;
+
             if (bState == false)
             {
                 m_timer.Enabled = false;
@@ -490,8 +492,8 @@ namespace JVDeviceManager
                 m_steps[1] = 10;
                 m_steps[2] = 100;
                 int magnitute = Convert.ToInt32(Math.Log10(range))-2;
-                m_steps[3] = Convert.ToInt32(Math.Pow(10, (magnitute/3)+3));
-                m_steps[4] = Convert.ToInt32(Math.Pow(10, ((magnitute / 3) * 2) + 3));
+                m_steps[3] = Convert.ToInt64(Math.Pow(10, (magnitute/3)+3));
+                m_steps[4] = Convert.ToInt64(Math.Pow(10, ((magnitute / 3) * 2) + 3));
             }
         }
 
@@ -525,9 +527,26 @@ namespace JVDeviceManager
 
         public void Dispose()
         {
+            if (m_control != null)
+            {
+                m_control.KeyDown -= new KeyEventHandler(this.ProcessOnKeyDown);
+                m_control.GotFocus -= new EventHandler(this.ProcessGotFocus);
+                m_control.LostFocus -= new EventHandler(this.ProcessLostFocus);
+            }
+
+            if (m_controlInput != null)
+            {
+                m_controlInput.LostFocus -= new EventHandler(controlInput_LostFocus);
+            }
+
             this.SetTimer(false); // deactivate timer
 
-            m_timer.Dispose();
+            if (m_timer != null)
+            {
+                m_timer.Tick -= new EventHandler(m_timer_Tick);
+                m_timer.Dispose();
+                m_timer = null;
+            }
         }
     }
 
