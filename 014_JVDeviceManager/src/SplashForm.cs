@@ -98,7 +98,7 @@ namespace JVDeviceManager
 
 			// The frame starts one pixel outside the panel and is one pixel wider and taller,
 			// which puts the black line just outside each panel edge.
-			e.Graphics.DrawRectangle(new Pen(Color.Black), new Rectangle(pnlSplash.Location.X - 1, pnlSplash.Location.Y - 1,
+			e.Graphics.DrawRectangle(Pens.Black, new Rectangle(pnlSplash.Location.X - 1, pnlSplash.Location.Y - 1,
 				pnlSplash.Width + 1, pnlSplash.Height + 1));
 		}
 
@@ -154,6 +154,8 @@ namespace JVDeviceManager
 			{
 				if(components != null)
 					components.Dispose();
+				if(tmrMain != null)
+					tmrMain.Dispose();
 			}
 			base.Dispose( disposing );
 		}
