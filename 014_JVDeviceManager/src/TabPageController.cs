@@ -141,7 +141,7 @@ namespace JVDeviceManager
 			this.edPortNumber.Size = new Size(91, 23);
 			this.edPortNumber.TabIndex = 12;
 			this.edPortNumber.Minimum = 0;
-			this.edPortNumber.Maximum = 100000;
+			this.edPortNumber.Maximum = 65535;
 
 			//
 			// cbBaudrate
