@@ -172,6 +172,10 @@ namespace JVDeviceManager
 			{
 				JVMessageBox.Show("Create Hotkey succeeded");
 			}
+			else
+			{
+				JVMessageBox.Show("Create Hotkey failed");
+			}
 
 			return (bReturn);
 		}
@@ -307,6 +311,7 @@ namespace JVDeviceManager
 			}
 			catch (System.Exception)
 			{
+				JVMessageBox.Show("Couldn't Register Solnolia Software Files");
 				bReturn = false;
 			}
 
