@@ -114,6 +114,9 @@ namespace JVDeviceManager
 
 			ListViewItem item;
 
+			lvSWVersion.Items.Clear();
+			m_FitFileNames = false;
+
 			foreach (string file in dialogData.m_files)
 			{
 				item = new ListViewItem(file);

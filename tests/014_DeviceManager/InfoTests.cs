@@ -30,6 +30,11 @@ namespace Solnolia.Tests.DeviceManager
           ListView files = Ui.Find<ListView>(form, "lvSWVersion");
           Assert.Equal(FileVersionInfo.GetVersionInfo(program).ProductVersion, files.Items[0].SubItems[1].Text);
           Assert.Equal("", files.Items[1].SubItems[1].Text);
+          // opened again, the list shows each file once
+          int count = files.Items.Count;
+          Ui.Find<Button>(form, "buttonOK").PerformClick();
+          form.Show();
+          Assert.Equal(count, files.Items.Count);
 
           Assert.NotEqual("0 KB", Ui.Find<Label>(form, "lblTotalFlash").Text);
           Assert.NotEqual("0 KB", Ui.Find<Label>(form, "lblTotalRAM").Text);
