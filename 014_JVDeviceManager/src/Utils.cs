@@ -45,19 +45,21 @@ namespace JVDeviceManager
                 
                 try
                 {
-                    Process proc = Process.Start(psi);
-                    proc.WaitForExit(waitingTimeMs);
-                    if (!proc.HasExited)
+                    using (Process proc = Process.Start(psi))
                     {
-                        // A process that is still responding is asked to close its main window;
-                        // one that is not responding is killed.
-                        if (proc.Responding)
+                        proc.WaitForExit(waitingTimeMs);
+                        if (!proc.HasExited)
                         {
-                            proc.CloseMainWindow();
-                        }
-                        else
-                        {
-                            proc.Kill();
+                            // A process that is still responding is asked to close its main window;
+                            // one that is not responding is killed.
+                            if (proc.Responding)
+                            {
+                                proc.CloseMainWindow();
+                            }
+                            else
+                            {
+                                proc.Kill();
+                            }
                         }
                     }
                 }
