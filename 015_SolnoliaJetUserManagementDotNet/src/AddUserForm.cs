@@ -59,6 +59,11 @@ namespace Solnolia.JetUserManagementDotNet {
             // call to compare old passwords.
             Encryption.StringCrypt(strPassword, m_TextBoxUserName.Text, ref strPassword, Encryption.CryptDirectionType.Encrypt);
             JetLevel level = m_ComboBoxLevel.SelectedItem as JetLevel;
+            if(level == null) {
+                ActiveControl = m_ComboBoxLevel;
+                DialogResult = DialogResult.None;
+                return;
+            }
             m_JetUserManagement.JetUserDictionary.AddJetUser(m_TextBoxUserName.Text, strPassword, level.Level);
             // User is read back from the dictionary by name, so it is the very object stored
             // there.
