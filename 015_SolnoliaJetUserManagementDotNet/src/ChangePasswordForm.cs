@@ -1,7 +1,8 @@
 /*
  * Replaces the stored password of one existing user. The constructor looks the user up in
- * JetUserDictionary. It waives the old-password check when the logged-in user is an administrator
- * or is that same user. On OK, the typed old password is encrypted the same way AddUserForm stores
+ * JetUserDictionary. It waives the old-password check only when the logged-in user is an
+ * administrator; a user changing their own password must still give the old one. On OK, the typed
+ * old password is encrypted the same way AddUserForm stores
  * passwords and compared with the stored value. Then the two new entries must match, and the new
  * password is encrypted and written into the JetUser. A refused Retry closes the form with
  * DialogResult.Abort, while the Cancel button gives DialogResult.Cancel.
@@ -33,9 +34,9 @@ namespace Solnolia.JetUserManagementDotNet {
             // With nobody logged in, the old password is always required.
             if(m_JetUserManagement.LoggedInUser != null) {
                 string strLoggedInUserName = m_JetUserManagement.LoggedInUser.Username;
-                // Either condition is enough: an administrator may reset anyone's password, and a
-                // user changing their own password also skips the old-password step.
-                if(m_JetUserManagement.IsAdministrator(strLoggedInUserName) == true || strLoggedInUserName.Equals(strUserName) == true) {
+                // An administrator may reset anyone's password; a user changing their own password
+                // must still give the old one.
+                if(m_JetUserManagement.IsAdministrator(strLoggedInUserName) == true) {
                     m_bDisregardOldPassword = true;
                     m_TextBoxOldPassword.Enabled = false;
                 }

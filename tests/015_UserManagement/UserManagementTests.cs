@@ -161,6 +161,17 @@ namespace Solnolia.Tests.UserManagement
       JetUser guest = Open().JetUserList.UserList.First(u => u.Username == "Guest");
       Assert.False(guest.Login(""));
       Assert.True(guest.Login("pw"));
+
+      // A logged-in user still gives their own old password; an administrator sets one without it.
+      ThenLogin("Guest", "pw");
+      ThenPasswords("", "new", "new");
+      ThenMessage(DialogResult.Cancel);
+      Assert.True(um.Login());
+      Assert.False(um.ChangePassword("Guest"));
+      Assert.Equal("The old password is wrong.", m_Messages.Last());
+      ThenLogin("Admin", "");
+      ThenPasswords("", "new", "new");
+      Assert.True(um.Login() && um.ChangePassword("Guest"));
     }
 
     private void ThenAddUser(string strName, uint nLevel, string strPassword)
