@@ -46,7 +46,7 @@ namespace Solnolia.JetUserManagementDotNet
         {
             if (jetUser != null)
             {
-                if (jetUser.Username.Equals(strNewUserName))
+                if (jetUser.Username.Equals(strNewUserName) || JetUserExists(strNewUserName))
                 {
                     return false;
                 }

@@ -224,6 +224,7 @@ namespace Solnolia.Tests.UserManagement
       Assert.True(um.IsUserLevelChangeable("Bob"));
       Assert.True(um.ChangeUserLevel("Bob", 1));
       Assert.True(um.IsAdministrator("Bob"));
+      Assert.False(um.ChangeUserName("Guest", bob));
       Assert.True(um.ChangeUserName("Robert", bob));
       Assert.True(um.JetUserExists("Robert") && !um.JetUserExists("Bob"));
       Assert.True(bob.Login("pw"));
