@@ -286,10 +286,12 @@ namespace Solnolia.JetUserManagementDotNet
         /// </summary>
         public bool Login()
         {
-            LoginForm loginUsers = new LoginForm(this);
-            if (loginUsers.ShowDialog().Equals(DialogResult.OK))
+            using (LoginForm loginUsers = new LoginForm(this))
             {
-                return true;
+                if (loginUsers.ShowDialog().Equals(DialogResult.OK))
+                {
+                    return true;
+                }
             }
             return false;
         }
@@ -307,8 +309,10 @@ namespace Solnolia.JetUserManagementDotNet
         /// </summary>
         public bool ChangePassword(string strUserName)
         {
-            ChangePasswordForm changePwdForm = new ChangePasswordForm(strUserName, this);
-            return (changePwdForm.ShowDialog().Equals(DialogResult.OK)) ? true : false;
+            using (ChangePasswordForm changePwdForm = new ChangePasswordForm(strUserName, this))
+            {
+                return (changePwdForm.ShowDialog().Equals(DialogResult.OK)) ? true : false;
+            }
         }
 
         /// <summary>
@@ -317,9 +321,11 @@ namespace Solnolia.JetUserManagementDotNet
         /// <returns>True if levels has changed</returns>
         public bool EditLevels()
         {
-            EditLevelForm levelDlg = new EditLevelForm(this);
-            levelDlg.ShowDialog();
-            return levelDlg.IsDirty;
+            using (EditLevelForm levelDlg = new EditLevelForm(this))
+            {
+                levelDlg.ShowDialog();
+                return levelDlg.IsDirty;
+            }
         }
 
         public bool IsAdministrator(string strUserName)
@@ -429,17 +435,19 @@ namespace Solnolia.JetUserManagementDotNet
 
         public bool AddUser(out JetUser jetUser)
         {
-            AddUserForm addUserForm = new AddUserForm(this);
-            jetUser = null;
-
-            if (addUserForm.ShowDialog().Equals(DialogResult.OK))
+            using (AddUserForm addUserForm = new AddUserForm(this))
             {
-                jetUser = addUserForm.User;
-                if (IsAdministrator(jetUser.Username))
+                jetUser = null;
+
+                if (addUserForm.ShowDialog().Equals(DialogResult.OK))
                 {
-                    m_nAdmins++;
+                    jetUser = addUserForm.User;
+                    if (IsAdministrator(jetUser.Username))
+                    {
+                        m_nAdmins++;
+                    }
+                    return true;
                 }
-                return true;
             }
             return false;
         }
@@ -557,10 +565,6 @@ namespace Solnolia.JetUserManagementDotNet
                     if (jetUser.HasUserLevel(nLevel))
                     {
                         ChangeUserLevel(jetUser.Username, nNextHighestLevel);
-                        if (IsAdministrator(jetUser.Username))
-                        {
-                            m_nAdmins++;
-                        }
                     }
                 }
             }
