@@ -60,6 +60,11 @@ namespace Solnolia.JetUserManagementDotNet
                 // The DropDownList style only allows entries from the list, so no dictionary
                 // lookup is needed here.
                 jetUser = (JetUser)m_ComboBoxUserName.SelectedItem;
+                if (jetUser == null)
+                {
+                    this.DialogResult = System.Windows.Forms.DialogResult.None;
+                    return;
+                }
             }
             else
             {
