@@ -33,30 +33,23 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr
 
         public void DisposeDotNetSingletons(int waitForMs)
         {
+            // Remove all native window observers --> not really necessary because all further usage would crash (because singleton dies)
             try
             {
-                // Remove all native window observers --> not really necessary because all further usage would crash (because singleton dies)
+                _nativeWindows.Execute(wnd => wnd.Dispose());
+            }
+            finally
+            {
+                _nativeWindows.Clear();
+                // Now remove singleton
                 try
                 {
-                    _nativeWindows.Execute(wnd => wnd.Dispose());
+                    JvSingletonHandler.DisposeDotNetSingletons(waitForMs);
                 }
                 finally
                 {
-                    _nativeWindows.Clear();
-                    // Now remove singleton
-                    try
-                    {
-                        JvSingletonHandler.DisposeDotNetSingletons(waitForMs);
-                    }
-                    finally
-                    {
-                        Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader.JvsFileSerializableAttribute.DisposeReloadFilesCheckerThread();
-                    }
+                    Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader.JvsFileSerializableAttribute.DisposeReloadFilesCheckerThread();
                 }
-            }
-            catch(Exception e)
-            {
-                throw;
             }
         }
 
