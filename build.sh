@@ -10,7 +10,8 @@ packages="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //
 runner="$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 log=$(mktemp)
 passed=0; failed=0; bad=0
-for dir in tests/[0-9]*/; do
+for dir in tests/*/; do
+  case "$dir" in tests/bin/|tests/obj/) continue ;; esac
   namespace=$(grep -ho '^namespace [A-Za-z0-9_.]*' "$dir"*.cs | head -1 | cut -d' ' -f2)
   set +e
   xvfb-run -a -s "-screen 0 1280x1024x24" timeout 1200 mono "$runner" tests/bin/Debug/Solnolia.Tests.dll -noshadow -parallel none -namespace "$namespace" > "$log" 2>&1
