@@ -11,7 +11,6 @@ using Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer.RowBuffer;
 using Solnolia.Common.Components.ComponentModel;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.JetUITypeEditor;
-using Solnolia.JVDotNetPropertyGrid.PropertyGrid.JetUITyeEditor;
 using Solnolia.JVDotNetPropertyGrid.PropertyGrid.Attributes;
 using System.Windows.Forms;
 using Solnolia.Common.DataTypes;

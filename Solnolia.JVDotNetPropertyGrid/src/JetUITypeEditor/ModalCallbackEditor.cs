@@ -9,7 +9,7 @@ using System.Drawing.Design;
 using PropertySpecDescriptor = Solnolia.JVDotNetPropertyGrid.PropertyGrid.DynamicProperties.PropertyBag.PropertySpecDescriptor;
 using UE = System.Drawing.Design.UITypeEditorEditStyle;
 
-namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.JetUITyeEditor
+namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.JetUITypeEditor
 {
     class ModalCallbackEditor : UITypeEditor
 	{
