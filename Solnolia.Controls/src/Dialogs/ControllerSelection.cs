@@ -13,7 +13,7 @@ namespace Solnolia.Controls.Dialogs
         {
             get
             {
-                if ((object)Controller == null)
+                if (Controller == null)
                     return "Any";
                 return Controller.ControllerName; 
             }

@@ -43,7 +43,7 @@ namespace Solnolia.Controls.UserControls
                     if (File.Exists(filePath))
                     {
                         Bitmap loaded = (Bitmap)Bitmap.FromFile(filePath);
-                        image = StaticFunctions.ScaleToFixedSize((Image)loaded, m_MaxImageSize, m_ControlBackgroundColor);
+                        image = StaticFunctions.ScaleToFixedSize(loaded, m_MaxImageSize, m_ControlBackgroundColor);
                         if (!ReferenceEquals(loaded, image))
                         {
                             loaded.Dispose();
@@ -70,8 +70,8 @@ namespace Solnolia.Controls.UserControls
         static DisplayListViewItem()
         {
             m_StaticListViewImages = new Bitmap[1];
-            m_StaticListViewImages[0] = ((Bitmap)StaticFunctions.ScaleToFixedSize(Solnolia.Controls.Properties.Resources.NoDisplayImage, 
-                                                m_MaxImageSize, Color.White));
+            m_StaticListViewImages[0] = StaticFunctions.ScaleToFixedSize(Solnolia.Controls.Properties.Resources.NoDisplayImage, 
+                                                m_MaxImageSize, Color.White);
 
             m_ImageList = new ImageList();
             m_ImageList.ImageSize = new Size(m_MaxImageSize, m_MaxImageSize);

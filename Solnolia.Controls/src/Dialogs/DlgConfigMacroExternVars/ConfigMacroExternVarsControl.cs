@@ -77,7 +77,7 @@ namespace Solnolia.Controls.Dialogs.DlgConfigMacroExternVars
 
         private int ExternVarComparer(ExternVar v1,ExternVar v2)
         {
-            return String.Compare((v1 as ExternVar).Name, (v2 as ExternVar).Name);
+            return String.Compare(v1.Name, v2.Name);
         }
 
         private void treeViewVars_SizeChanged(object sender, EventArgs e)

@@ -261,7 +261,7 @@ namespace Solnolia.Controls.Dialogs.DlgEditPoints
 
 				if (model.TryInsertNodeAt(index, points))
 				{
-					this.treeViewAdvPointList.SelectedNode = (TreeNodeAdv)this.treeViewAdvPointList.Root.Children[index];
+					this.treeViewAdvPointList.SelectedNode = this.treeViewAdvPointList.Root.Children[index];
 				}
 			}
 		}
@@ -326,7 +326,7 @@ namespace Solnolia.Controls.Dialogs.DlgEditPoints
 
 		public void MovePointUp()
 		{
-			TreeNodeAdv node = (TreeNodeAdv)this.treeViewAdvPointList.CurrentNode;
+			TreeNodeAdv node = this.treeViewAdvPointList.CurrentNode;
 			if (node == null)
 			{
 				return;
@@ -335,13 +335,13 @@ namespace Solnolia.Controls.Dialogs.DlgEditPoints
 			if (index > 0)
 			{
 				_model.MoveUp(node);
-				this.treeViewAdvPointList.SelectedNode = (TreeNodeAdv)this.treeViewAdvPointList.Root.Children[index - 1];
+				this.treeViewAdvPointList.SelectedNode = this.treeViewAdvPointList.Root.Children[index - 1];
 			}
 		}
 
 		public void MovePointDown()
 		{
-			TreeNodeAdv node = (TreeNodeAdv)this.treeViewAdvPointList.CurrentNode;
+			TreeNodeAdv node = this.treeViewAdvPointList.CurrentNode;
 			if (node == null)
 			{
 				return;
@@ -350,7 +350,7 @@ namespace Solnolia.Controls.Dialogs.DlgEditPoints
 			if (index + 1 < this.Points.Count)
 			{
 				_model.MoveDown(node);
-				this.treeViewAdvPointList.SelectedNode = (TreeNodeAdv)this.treeViewAdvPointList.Root.Children[index + 1];
+				this.treeViewAdvPointList.SelectedNode = this.treeViewAdvPointList.Root.Children[index + 1];
 			}
 		}
 
@@ -394,7 +394,7 @@ namespace Solnolia.Controls.Dialogs.DlgEditPoints
 			}
 			if (selectNodeIndex >= 0 && selectNodeIndex < this.treeViewAdvPointList.Root.Children.Count)
 			{
-				this.treeViewAdvPointList.SelectedNode = (TreeNodeAdv)this.treeViewAdvPointList.Root.Children[selectNodeIndex];
+				this.treeViewAdvPointList.SelectedNode = this.treeViewAdvPointList.Root.Children[selectNodeIndex];
 			}
 		}
 
@@ -410,7 +410,7 @@ namespace Solnolia.Controls.Dialogs.DlgEditPoints
 				index = node.Index;
 			}
 			_model.Add(index);
-			this.treeViewAdvPointList.SelectedNode = (TreeNodeAdv)this.treeViewAdvPointList.Root.Children[index];
+			this.treeViewAdvPointList.SelectedNode = this.treeViewAdvPointList.Root.Children[index];
 		}
 
 		#endregion
