@@ -30,7 +30,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
             {
 
                 JetFontUITypeEditor editor = propDesc.GetEditor(typeof(global::System.Drawing.Design.UITypeEditor)) as JetFontUITypeEditor;
-                editor.GetFontAndColorFromObjectProperties(propDesc.PropertySpec.Category, (global::System.ComponentModel.ICustomTypeDescriptor)propDesc.PropertyBag, value, out this._font, out this._color);
+                editor.GetFontAndColorFromObjectProperties(propDesc.PropertySpec.Category, propDesc.PropertyBag, value, out this._font, out this._color);
             }
         }
         public void UpdateValue(object newValue)
@@ -81,8 +81,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
                 return false;
             }
 
-            int tmp = (int)this._propDesc.PropertySpec.Row.Category;
-            if (tmp.Equals((int)other._propDesc.PropertySpec.Row.Category) == false)
+            if (this._propDesc.PropertySpec.Row.Category.Equals(other._propDesc.PropertySpec.Row.Category) == false)
             {
                 return false;
             }
