@@ -54,8 +54,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
             JetColor jc;
             try
             {
-                var o = row.ObjCurrentValue.GetType();
-                if (o == typeof(string))
+                if (row.ObjCurrentValue.GetType() == typeof(string))
                     jc = new JetColor(Convert.ToString(row.ObjCurrentValue));
                 else
                     jc = new JetColor(Convert.ToInt32(row.ObjCurrentValue));
@@ -190,9 +189,8 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
 
         public static PropertySpec CreateLineArtProperty(Row row, string categoryName)
         {
-            PropertySpec prop = new PropertySpec(row, row.Name, typeof(string), categoryName, row.Description, row.ObjCurrentValue,
+            return new PropertySpec(row, row.Name, typeof(string), categoryName, row.Description, row.ObjCurrentValue,
                 typeof(JetLineArtEditorUITypeEditor).AssemblyQualifiedName, null);
-            return prop;
         }
 
 
@@ -289,14 +287,12 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
             if (string.IsNullOrWhiteSpace(enumListString))
                 return null;                
 
-            List<string> enumItems = new List<string>(enumListString.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries));
-
-            return enumItems;
+            return new List<string>(enumListString.Split(new string[] { "\n" }, StringSplitOptions.RemoveEmptyEntries));
         }
 
         public static PropertySpec CreateCallbackButtonProperty(Row row, string categoryName)
         {
-            PropertySpec propChart = new ManagedPropertySpec
+            return new ManagedPropertySpec
             {
                 Row = row,
                 Name = row.Name,
@@ -308,8 +304,6 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
                 SendManagedChangeEvent = row.SendManagedChangeEvent,
                 Tag = row.Tag
             };
-
-            return propChart;
         }
 
 
@@ -339,9 +333,8 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid.PropertyBuffer
 
         internal static PropertySpec CreateISOLanguageProperty(Row row, string categoryName)
         {
-            PropertySpec prop = new PropertySpec(row, row.Name, typeof(string), categoryName,
+            return new PropertySpec(row, row.Name, typeof(string), categoryName,
                     row.Description, row.ObjCurrentValue, typeof(JetISOLanguagesUITypeEditor).AssemblyQualifiedName, null);
-            return prop;
         }
 
 
