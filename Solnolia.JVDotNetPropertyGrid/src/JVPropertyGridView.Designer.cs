@@ -332,7 +332,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid
                         if (value is global::System.Drawing.Color)
                         {
                             global::System.Drawing.Color color = (global::System.Drawing.Color)value;
-                            value = (int)global::System.Drawing.ColorTranslator.ToWin32(color);
+                            value = global::System.Drawing.ColorTranslator.ToWin32(color);
                         }
                         else if (value is Solnolia.Common.DataTypes.JetViewSystem.JetColor)
                         {
@@ -407,7 +407,7 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid
                             if (oldValue is global::System.Drawing.Color)
                             {
                                 global::System.Drawing.Color color = (global::System.Drawing.Color)oldValue;
-                                oldValue = (int)global::System.Drawing.ColorTranslator.ToWin32(color);
+                                oldValue = global::System.Drawing.ColorTranslator.ToWin32(color);
                             }
                             else if (oldValue is Solnolia.Common.DataTypes.JetViewSystem.JetColor)
                             {
@@ -444,11 +444,11 @@ namespace Solnolia.JVDotNetPropertyGrid.PropertyGrid
                 }
                 global::System.Drawing.Font font = null;
                 Solnolia.Common.DataTypes.JetViewSystem.JetColor color = null;
-                editor.GetFontAndColorFromObjectProperties(propDesc.PropertySpec.Category, (global::System.ComponentModel.ICustomTypeDescriptor)propDesc.PropertyBag, e.ChangedItem.Value, out font, out color );
+                editor.GetFontAndColorFromObjectProperties(propDesc.PropertySpec.Category, propDesc.PropertyBag, e.ChangedItem.Value, out font, out color );
 
                 global::System.Xml.XmlDocument OFontXmlDoc = new global::System.Xml.XmlDocument();
                 OFontXmlDoc.LoadXml("<Font></Font>");
-                global::System.Xml.XmlElement OXmlElemRoot = OFontXmlDoc.DocumentElement as global::System.Xml.XmlElement;
+                global::System.Xml.XmlElement OXmlElemRoot = OFontXmlDoc.DocumentElement;
                 Solnolia.Common.Components.Xml.XmlUtils.CreateAndAppendProperty(OXmlElemRoot,"Name", font.FontFamily.Name, false);
                 Solnolia.Common.Components.Xml.XmlUtils.CreateAndAppendProperty(OXmlElemRoot, "PointSize", Convert.ToInt32(font.SizeInPoints).ToString(), false);
                 Solnolia.Common.Components.Xml.XmlUtils.CreateAndAppendProperty(OXmlElemRoot, "Color", color.GetRGBInt32().ToString(), false);
