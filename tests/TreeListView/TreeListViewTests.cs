@@ -272,7 +272,7 @@ namespace Solnolia.Tests.TreeListView
           TreeNodeAdv mode = tree.Root.Children[0];
           combo.EditOnClick = true;
           Gui.Click(tree, CellCentre(tree, mode, combo));
-          ComboBox editor = (ComboBox)tree.Controls.OfType<ComboBox>().Single();
+          ComboBox editor = tree.Controls.OfType<ComboBox>().Single();
           Assert.Equal("auto", editor.SelectedItem);
           editor.SelectedIndex = 1;
           Gui.Raise(editor, "SelectionChangeCommitted", System.EventArgs.Empty);
