@@ -30,12 +30,12 @@ using Xunit;
 namespace Solnolia.Tests.ProjectMgr
 {
   /// <summary>
-  /// Job 1 in a program process of its own: the singletons start and end with it.
+  /// The singletons in a program process of its own: they start and end with it.
   /// </summary>
   public class SingletonsTests
   {
     [ProgramFact]
-    public void Job1_singletons_start_follow_the_workspace_model_and_end_with_the_program()
+    public void Singletons_start_follow_the_workspace_model_and_end_with_the_program()
     {
       var host = new ProgramHost();
       Assert.True(Solnolia.JetUtilityServer.LibraryManager.LibraryManager.Instance.Initialized.WaitOne(0));
@@ -80,7 +80,7 @@ namespace Solnolia.Tests.ProjectMgr
   }
 
   /// <summary>
-  /// Jobs 2 to 7 in one program process, whose singletons the fixture starts and ends.
+  /// The project manager's other jobs in one program process, whose singletons the fixture starts and ends.
   /// </summary>
   public class ProjectMgrJobTests : IClassFixture<ProgramHostFixture>
   {
@@ -92,7 +92,7 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [ProgramFact]
-    public void Job2_project_files_of_each_type_are_loaded_and_a_tag_file_changed_on_disk_is_reloaded()
+    public void Project_files_of_each_type_are_loaded_and_a_tag_file_changed_on_disk_is_reloaded()
     {
       using (var ws = new OpenWorkspace(_program.Host))
       {
@@ -126,7 +126,7 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [ProgramFact]
-    public void Job4_compiler_helper_rewrites_tag_definitions_into_register_addresses_of_the_project()
+    public void Compiler_helper_rewrites_tag_definitions_into_register_addresses_of_the_project()
     {
       using (var ws = new OpenWorkspace(_program.Host))
       {
@@ -168,7 +168,7 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [ProgramFact]
-    public void Job5_alarm_creator_edits_the_alarm_tree_and_settings_and_saves_a_file_that_reads_back_the_same()
+    public void Alarm_creator_edits_the_alarm_tree_and_settings_and_saves_a_file_that_reads_back_the_same()
     {
       ProgramHost host = _program.Host;
       var loader = new AlarmCreatorLoader();
@@ -278,7 +278,7 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [ProgramFact]
-    public void Job3_tag_database_window_shows_each_projects_tag_files_in_columns_sorted_searched_and_copied()
+    public void Tag_database_window_shows_each_projects_tag_files_in_columns_sorted_searched_and_copied()
     {
       ProgramHost host = _program.Host;
       var loader = new JvTagDbLoader();
@@ -326,7 +326,7 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [ProgramFact]
-    public void Job3_a_deleted_projects_tab_leaves_the_tag_database_window_though_never_shown()
+    public void A_deleted_projects_tab_leaves_the_tag_database_window_though_never_shown()
     {
       ProgramHost host = _program.Host;
       var loader = new JvTagDbLoader();
@@ -352,7 +352,7 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [ProgramFact]
-    public void Job7_property_grid_of_an_alarm_control_gets_the_alarm_list_rows()
+    public void Property_grid_of_an_alarm_control_gets_the_alarm_list_rows()
     {
       using (var ws = new OpenWorkspace(_program.Host))
       {
