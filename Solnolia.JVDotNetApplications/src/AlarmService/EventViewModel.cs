@@ -565,7 +565,7 @@ namespace Solnolia.JVDotNetApplications.AlarmService
             if(!ReferenceEquals(item, newItem))
             {
                 // Insert new item into model
-                TreeCompositeBaseItem parent = item.Parent as TreeCompositeBaseItem;
+                TreeCompositeBaseItem parent = item.Parent;
                 if(parent != null && parent.IsInsertionAllowed(newItem))
                 {
                     parent.RemoveChild(item);

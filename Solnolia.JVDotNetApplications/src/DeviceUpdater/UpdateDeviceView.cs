@@ -631,7 +631,7 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
                                                                     MessageBoxButtons buttons, MessageBoxIcon icon, bool waitForResult)
         {
             ShowMessageBoxDelegate callBackDelegate = new ShowMessageBoxDelegate(ShowMessageBox);
-            IAsyncResult asyncResult = (IAsyncResult)this.BeginInvoke((Delegate)callBackDelegate, 
+            IAsyncResult asyncResult = this.BeginInvoke((Delegate)callBackDelegate, 
                                                                         new object[] { text, caption, buttons, icon });
             if (waitForResult)
                 return (DialogResult)EndInvoke(asyncResult);
@@ -649,7 +649,7 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
             if (InvokeRequired)
             {
                 UpdateConnectionStatusDelegate callBackDelegate = new UpdateConnectionStatusDelegate(UpdateConnectionStatus2);
-                IAsyncResult asyncResult = (IAsyncResult)this.BeginInvoke((Delegate)callBackDelegate, new object[] { text, enableInstallBtn });
+                IAsyncResult asyncResult = this.BeginInvoke((Delegate)callBackDelegate, new object[] { text, enableInstallBtn });
             }
             else
                 UpdateConnectionStatus2(text, enableInstallBtn);
@@ -970,7 +970,7 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
             if (DownloadProgressBar.InvokeRequired)
             {
                 ProgressBarVisibleDelegate callBackDelegate = new ProgressBarVisibleDelegate(SetProgressBarVisible);
-                IAsyncResult asyncResult = (IAsyncResult)this.BeginInvoke((Delegate)callBackDelegate, new object[] { visible });
+                IAsyncResult asyncResult = this.BeginInvoke((Delegate)callBackDelegate, new object[] { visible });
             }
             else
             {
@@ -996,7 +996,7 @@ namespace Solnolia.JVDotNetApplications.DeviceUpdater
             if (DownloadProgressBar.InvokeRequired)
             {
                 ProgressBarProgressDelegate callBackDelegate = new ProgressBarProgressDelegate(SetProgressBarProgress);
-                IAsyncResult asyncResult = (IAsyncResult)this.BeginInvoke((Delegate)callBackDelegate, new object[] { procentsDone });
+                IAsyncResult asyncResult = this.BeginInvoke((Delegate)callBackDelegate, new object[] { procentsDone });
             }
             else
             {

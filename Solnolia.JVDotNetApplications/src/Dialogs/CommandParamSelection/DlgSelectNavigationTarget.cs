@@ -183,7 +183,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CommandParamSelection
 			bool btraverseChildNodes = false;
 			if (item as JVVisuFolderItem != null) 
 			{
-				tn = new TreeNode(item.Name, (int)0, (int)0);
+				tn = new TreeNode(item.Name, 0, 0);
 				tn.Tag = item as JVVisuFolderItem;
                 btraverseChildNodes = true;
 			}
@@ -203,7 +203,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.CommandParamSelection
                     {
                         if (((JVFileItem)item).Guid != m_guidMask)
                         {
-                            tn = new TreeNode(item.Name, (int)0, (int)0);
+                            tn = new TreeNode(item.Name, 0, 0);
                             tn.ImageKey = "mask";
                             tn.Tag = childFileItem;
                             if (this.m_ProjectItem.StartPage == childFileItem)

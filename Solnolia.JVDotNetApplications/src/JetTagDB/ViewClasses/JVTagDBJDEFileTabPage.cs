@@ -90,7 +90,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses {
 
                 tree = _jdeFileView.JDEItemTreeView.Model;
                 foreach (var nodePath in selectedNodePaths) {
-                    var destParams = new object[((object[])nodePath.FullPath).GetUpperBound(0)];
+                    var destParams = new object[nodePath.FullPath.GetUpperBound(0)];
                     Array.Copy((Array)nodePath.FullPath, 1, (Array)destParams, 0, destParams.Length);
                     var newNode = FindNode(tree.TreeView.Root, new TreePath(destParams),0, true);
 
@@ -117,18 +117,18 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses {
             for (var i = 0; i < root.Children.Count; i++) {
                 var checkNode = root.Children[i];
                 var match = false;                                
-                if (checkNode.Tag == ((Object[])path.FullPath)[level])
+                if (checkNode.Tag == path.FullPath[level])
                     match = true;
                 else
-                    if (checkNode.Tag is StxBaseItem && ((Object[])path.FullPath)[level] is StxBaseItem) {
+                    if (checkNode.Tag is StxBaseItem && path.FullPath[level] is StxBaseItem) {
                         var cn = checkNode.Tag as StxBaseItem;
-                        var pn = ((Object[])path.FullPath)[level] as StxBaseItem;
+                        var pn = path.FullPath[level] as StxBaseItem;
                         if (cn.DisplayName == pn.DisplayName)
                             match = true;
                     }
 
                 if (match) {
-                    if (level == ((object[])path.FullPath).Length - 1)
+                    if (level == path.FullPath.Length - 1)
                         return checkNode;
                     return FindNode(checkNode, path, level + 1, readChilds);
                 }

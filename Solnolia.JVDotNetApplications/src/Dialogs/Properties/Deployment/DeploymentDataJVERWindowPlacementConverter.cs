@@ -38,7 +38,7 @@ namespace Solnolia.JVDotNetApplications.Dialogs.Properties.Deployment {
                     string[] strFormatTupleParts = strTuple.Split(new char[] { ';', ' '}, StringSplitOptions.RemoveEmptyEntries);
                     if (strFormatTupleParts.Length != 2) throw new ArgumentException("Error: Four values expected. Found: " + strFormatTupleParts.Length);
                     DeploymentData dataDeploy = context.Instance as DeploymentData;
-                    DeploymentData.JVERWindowPlacementData jverWindowPlacementData = (DeploymentData.JVERWindowPlacementData)dataDeploy.JVERWindowPlacement;
+                    DeploymentData.JVERWindowPlacementData jverWindowPlacementData = dataDeploy.JVERWindowPlacement;
                     UInt32 utemp;
                     utemp = UInt32.Parse(strFormatTupleParts[0]); 
                     jverWindowPlacementData.Top = utemp;
