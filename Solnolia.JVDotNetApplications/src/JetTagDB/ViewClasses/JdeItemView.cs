@@ -260,8 +260,7 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses
                 {
                     return null;
                 }
-                var jdeItemModel = JDEItemTreeView.Model as JdeItemModel;
-                return jdeItemModel;
+                return JDEItemTreeView.Model as JdeItemModel;
             }
             set
             { JDEItemTreeView.Model = value; }
