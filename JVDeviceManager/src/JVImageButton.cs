@@ -133,11 +133,7 @@ namespace JVDeviceManager
                     imageAttr.SetColorKey(BackgroundImageColor(image), BackgroundImageColor(image));
 
                     g.DrawImage(image, rect, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttr);
-                    IDisposable attrDisposable = (object)imageAttr as IDisposable;
-                    if (attrDisposable != null)
-                    {
-                        attrDisposable.Dispose();
-                    }
+                    imageAttr.Dispose();
                 }
             }
             else
@@ -158,11 +154,7 @@ namespace JVDeviceManager
                     imageAttr.SetColorKey(BackgroundImageColor(greyImage), BackgroundImageColor(greyImage));
 
                     g.DrawImage(greyImage, rect, 0, 0, greyImage.Width, greyImage.Height, GraphicsUnit.Pixel, imageAttr);
-                    IDisposable attrDisposable = (object)imageAttr as IDisposable;
-                    if (attrDisposable != null)
-                    {
-                        attrDisposable.Dispose();
-                    }
+                    imageAttr.Dispose();
                 }
             }
             Rectangle area = ClientRectangle;
