@@ -76,8 +76,8 @@ namespace JVDeviceManager
                 case RotaryEncoderManager.action.OK:
                     if (e.OldState != 0)
                     {
-                        RotaryEncoderManager.keybd_event((byte)VK_Code.VK_RETURN, 0, 4, 0);
-                        RotaryEncoderManager.keybd_event((byte)VK_Code.VK_RETURN, 0, 6, 0);
+                        RotaryEncoderManager.keybd_event(VK_Code.VK_RETURN, 0, 4, 0);
+                        RotaryEncoderManager.keybd_event(VK_Code.VK_RETURN, 0, 6, 0);
                     }
                     return true;
                 default:
