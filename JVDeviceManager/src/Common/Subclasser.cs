@@ -13,7 +13,7 @@ namespace Common
 	public class Subclasser: IDisposable
 	{
 		private SubclasserMessageWindow messageWindow;
-		private MessageEventHandler h=null;
+		private MessageEventHandler messageHandler=null;
 
 		[DllImport("JVSystem.dll")]
 		private static extern void Subclass(IntPtr subclassWindow, IntPtr messageWindow);
@@ -68,13 +68,13 @@ namespace Common
 				 System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 				add
 				{ 
-					h += value;
+					messageHandler += value;
 				}
 			[System.Runtime.CompilerServices.MethodImplAttribute(
 				 System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 				remove
 				{ 
-					h -= value;
+					messageHandler -= value;
 				}
 		}
 
@@ -135,10 +135,10 @@ namespace Common
 
 			protected override void WndProc(ref Message msg)
 			{
-				if (subclasser.h != null)
+				if (subclasser.messageHandler != null)
 				{
 					MessageEventArgs e = new MessageEventArgs(msg);
-					subclasser.h(subclasser, e);
+					subclasser.messageHandler(subclasser, e);
 					msg.Msg = e.Msg;
 					msg.WParam = e.WParam;
 					msg.LParam = e.LParam;
