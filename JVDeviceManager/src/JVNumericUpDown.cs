@@ -43,7 +43,7 @@ namespace JVDeviceManager
       {
         // Current Speed 
         case 132:
-          m_rotMgr.CurrentSpeed         = ((((IntPtr)args.LParam).ToInt32() >> 16) & 0xff);
+          m_rotMgr.CurrentSpeed         = ((args.LParam.ToInt32() >> 16) & 0xff);
           if (m_rotMgr.CurrentSpeed < 1 || m_rotMgr.CurrentSpeed > 5)
           {
             m_rotMgr.CurrentSpeed       = 1;
@@ -51,7 +51,7 @@ namespace JVDeviceManager
           break;
         // Current Speed for second Rotary Encoder 
         case 133:
-          m_rotMgr.CurrentSpeed         = ((((IntPtr)args.LParam).ToInt32() >> 16) & 0xff);
+          m_rotMgr.CurrentSpeed         = ((args.LParam.ToInt32() >> 16) & 0xff);
           if (m_rotMgr.CurrentSpeed < 1 || m_rotMgr.CurrentSpeed > 5)
           {
             m_rotMgr.CurrentSpeed       = 1;
