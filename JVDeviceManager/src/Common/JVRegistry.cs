@@ -248,7 +248,7 @@ namespace Common
 
 			try
 			{
-				int hr = RegSetValueEx((uint)hKey, ValueName, 0, (int)REG_DWORD, ValueBytes, valueLength);
+				int hr = RegSetValueEx((uint)hKey, ValueName, 0, REG_DWORD, ValueBytes, valueLength);
 
 				if(hr != 0)
 				{
@@ -275,7 +275,7 @@ namespace Common
 
 			try
 			{
-				int hr = RegSetValueEx((uint)hKey, ValueName, 0, (int)REG_SZ, StringInBytes, ValLen);
+				int hr = RegSetValueEx((uint)hKey, ValueName, 0, REG_SZ, StringInBytes, ValLen);
 
 				if(hr != 0)
 				{
@@ -296,7 +296,7 @@ namespace Common
 		{
 			try
 			{
-				int hr = RegSetValueEx((uint)hKey, ValueName, 0, (int)REG_BINARY, Value, Value.Length);
+				int hr = RegSetValueEx((uint)hKey, ValueName, 0, REG_BINARY, Value, Value.Length);
 
 				if(hr != 0)
 				{
