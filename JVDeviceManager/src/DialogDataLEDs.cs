@@ -513,9 +513,7 @@ namespace JVDeviceManager
 
 		public override bool SaveConfigToDevice()
 		{
-			bool ret = base.SaveConfigToDevice();
-
-			return ret;
+			return base.SaveConfigToDevice();
 		}
 	}
 }

@@ -111,9 +111,7 @@ namespace JVDeviceManager
             string path = Assembly.GetExecutingAssembly().Location;
 
             // Now we chop off the Filename (example: \My Documents).
-            string directoryName = Path.GetDirectoryName(path);
-
-            return directoryName;
+            return Path.GetDirectoryName(path);
         }	// GetFullPathname
 
 		/// <summary>
