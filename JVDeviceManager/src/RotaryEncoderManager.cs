@@ -275,8 +275,8 @@ namespace JVDeviceManager
                                     // simulate Shift+Tab for focus change
                                     keybd_event((byte)Keys.ShiftKey, 0, KEYEVENTF_SILENT, 0);
                                     keybd_event((byte)Keys.Tab, 0, KEYEVENTF_SILENT, 0);
-                                    keybd_event((byte)Keys.Tab, 0, 2|KEYEVENTF_SILENT, 0);
-                                    keybd_event((byte)Keys.ShiftKey, 0, 2|KEYEVENTF_SILENT , 0);
+                                    keybd_event((byte)Keys.Tab, 0, KEYEVENTF_KEYUP|KEYEVENTF_SILENT, 0);
+                                    keybd_event((byte)Keys.ShiftKey, 0, KEYEVENTF_KEYUP|KEYEVENTF_SILENT , 0);
                                     break;
                                 }
                             case state.Input:
@@ -309,7 +309,7 @@ namespace JVDeviceManager
                                 {
                                     // simulate Tab for focus change
                                     keybd_event((byte)Keys.Tab, 0, KEYEVENTF_SILENT, 0);
-                                    keybd_event((byte)Keys.Tab, 0, 2|KEYEVENTF_SILENT , 0);
+                                    keybd_event((byte)Keys.Tab, 0, KEYEVENTF_KEYUP|KEYEVENTF_SILENT , 0);
                                     break;
                                 }
                             case state.Input:
