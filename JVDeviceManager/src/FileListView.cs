@@ -74,7 +74,7 @@ namespace JVDeviceManager
             switch (e.Action)
             {
                 case RotaryEncoderManager.action.OK:
-                    if (e.OldState != 0)
+                    if (e.OldState != RotaryEncoderManager.state.NotFocused)
                     {
                         RotaryEncoderManager.keybd_event(VK_Code.VK_RETURN, 0, 4, 0);
                         RotaryEncoderManager.keybd_event(VK_Code.VK_RETURN, 0, 6, 0);

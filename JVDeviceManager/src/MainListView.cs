@@ -62,8 +62,8 @@ namespace JVDeviceManager
                     // OK
                     if (e.OldState != RotaryEncoderManager.state.NotFocused)
                     {
-                        RotaryEncoderManager.keybd_event(13, 0, 4, 0);
-                        RotaryEncoderManager.keybd_event(13, 0, 6, 0);
+                        RotaryEncoderManager.keybd_event(VK_Code.VK_RETURN, 0, 4, 0);
+                        RotaryEncoderManager.keybd_event(VK_Code.VK_RETURN, 0, 6, 0);
                     }
                     return true;
                 case RotaryEncoderManager.action.Left:
