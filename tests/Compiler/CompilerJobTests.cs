@@ -38,7 +38,7 @@ namespace Solnolia.Tests.Compiler
     }
 
     [Fact]
-    public void Job1_build_writes_the_runtime_files_and_reports_to_the_ide()
+    public void Build_writes_the_runtime_files_and_reports_to_the_ide()
     {
       using (var c = new CompilerFixture(_host))
       {
@@ -88,7 +88,7 @@ namespace Solnolia.Tests.Compiler
     }
 
     [Fact]
-    public void Job1_the_languages_of_a_converted_project_reach_its_resource_files()
+    public void The_languages_of_a_converted_project_reach_its_resource_files()
     {
       using (var old = new TempFolder())
       using (var converted = new TempFolder())
@@ -111,7 +111,7 @@ namespace Solnolia.Tests.Compiler
     }
 
     [Fact]
-    public void Job1_clean_output_empties_the_folder_the_build_wrote()
+    public void Clean_output_empties_the_folder_the_build_wrote()
     {
       using (var c = new CompilerFixture(_host))
       {
@@ -123,7 +123,7 @@ namespace Solnolia.Tests.Compiler
     }
 
     [Fact]
-    public void Job1_a_running_build_is_aborted_and_the_ide_told()
+    public void A_running_build_is_aborted_and_the_ide_told()
     {
       using (var c = new CompilerFixture(_host))
       {
@@ -144,7 +144,7 @@ namespace Solnolia.Tests.Compiler
     }
 
     [Fact]
-    public void Job2_an_error_reaches_the_ide_with_its_code()
+    public void An_error_reaches_the_ide_with_its_code()
     {
       string clickCallsMissingMacro = "<Events><Event><Property Name='ID'><Value>3</Value></Property><Property Name='Name'><Value>OnClick</Value>" +
                                       "</Property><Property Name='Macros'><Value>19000</Value></Property></Event></Events>";
@@ -163,7 +163,7 @@ namespace Solnolia.Tests.Compiler
     }
 
     [Fact]
-    public void Job2_an_alarm_trigger_that_is_its_own_source_is_reported_with_its_code()
+    public void An_alarm_trigger_that_is_its_own_source_is_reported_with_its_code()
     {
       using (var c = new CompilerFixture(_host))
       {
@@ -182,7 +182,7 @@ namespace Solnolia.Tests.Compiler
     }
 
     [Fact]
-    public void Job3_macro_extern_variables_are_named_per_macro()
+    public void Macro_extern_variables_are_named_per_macro()
     {
       using (var c = new CompilerFixture(_host))
       {
@@ -194,7 +194,7 @@ namespace Solnolia.Tests.Compiler
     }
 
     [Fact]
-    public void Job4_the_compilers_callbacks_reach_the_ide_through_the_events_wrapper()
+    public void The_compilers_callbacks_reach_the_ide_through_the_events_wrapper()
     {
       using (var c = new CompilerFixture(_host))
       {
