@@ -359,14 +359,14 @@ namespace Solnolia.JVERCompilerDotNet
 			writer.Write(m_nSize);
 
 			IntFloatUnion u = new IntFloatUnion();
-			u.floatValue = (float)JVConvert.MIN_FLOAT;
+			u.floatValue = JVConvert.MIN_FLOAT;
 			if (!string.IsNullOrEmpty(m_sMin))
 			{
 				u.floatValue = (float)JVConvert.toDouble(m_sMin);
 			}
 			writer.Write(u.intValue);
 
-			u.floatValue = (float)JVConvert.MAX_FLOAT;
+			u.floatValue = JVConvert.MAX_FLOAT;
 			if (!string.IsNullOrEmpty(m_sMax))
 			{
 				u.floatValue = (float)JVConvert.toDouble(m_sMax);

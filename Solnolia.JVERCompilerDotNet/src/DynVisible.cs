@@ -45,7 +45,7 @@ namespace Solnolia.JVERCompilerDotNet
             m_Tag.Save(writer);
             writer.Write((int)TargetPropertyJVER);
             m_Range.Save(writer);
-            writer.Write((int)0);  // length for script
+            writer.Write(0);  // length for script
             ow.Close();
         }
     }

@@ -198,7 +198,7 @@ namespace Solnolia.JVERCompilerDotNet
 
 		public override void Save(StreamWriter writer)
 		{			
-			ObjectWriter ow = new ObjectWriter(writer, (Object) this, 2);
+			ObjectWriter ow = new ObjectWriter(writer, this, 2);
 
 			CollectionWriter cw = new CollectionWriter(writer);
 			cw.WriteItems(m_listProxies, CollectionType.Proxies);

@@ -34,7 +34,7 @@ namespace Solnolia.JVERCompilerDotNet
 
 				foreach(int nObjectID in m_dictObjects.Keys)
 				{
-					alHash.Add((ISerialize)m_dictObjects[nObjectID]);
+					alHash.Add(m_dictObjects[nObjectID]);
 				}
 
 				return alHash;

@@ -103,7 +103,7 @@ namespace Solnolia.JVERCompilerDotNet
 			if(ReferencedObject == null)
 				return;
 			
-			ObjectWriter ow = new ObjectWriter(writer, (Object)this, m_nVersion);
+			ObjectWriter ow = new ObjectWriter(writer, this, m_nVersion);
 			
 			writer.Write(ReferencedObject.RID);
 			writer.Write(m_nPosLeft);

@@ -272,10 +272,10 @@ namespace Solnolia.JVERCompilerDotNet
                         using (StreamWriter writer = new StreamWriter(fs))
                         {
                             writer.WriteText("Solnolia.JVER.Resource");
-                            writer.Write((int)1); // version
-                            writer.Write((int)nLocaleID); // locale ID
-                            writer.Write((int)((m_nDefaultLanguageCol == i) ? 1 : 0)); // default language
-                            writer.Write((int)m_dictRIDToResource.Keys.Count); // resource collection size
+                            writer.Write(1); // version
+                            writer.Write(nLocaleID); // locale ID
+                            writer.Write((m_nDefaultLanguageCol == i) ? 1 : 0); // default language
+                            writer.Write(m_dictRIDToResource.Keys.Count); // resource collection size
                             foreach (int nRID in m_dictRIDToResource.Keys)
                             {
                                 ResourceItem resItem = m_dictRIDToResource[nRID];

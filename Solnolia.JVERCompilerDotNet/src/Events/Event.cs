@@ -192,7 +192,7 @@ namespace Solnolia.JVERCompilerDotNet.Events
         {
             ObjectWriter ObjWriter = new ObjectWriter(writer, ItemType.Event, m_nRID, 1);
 
-            writer.Write((int) m_nSubRID);
+            writer.Write(m_nSubRID);
 
             CollectionWriter CollWriter = new CollectionWriter(writer);
             CollWriter.WriteItems(SerializeParams, CollectionType.EventParams);

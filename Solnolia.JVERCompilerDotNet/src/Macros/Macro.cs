@@ -200,7 +200,7 @@ namespace Solnolia.JVERCompilerDotNet.Macros
 
 				foreach(MacroCommand cmd in m_listCommands)
 				{
-					alCommands.Add((ISerialize)cmd);
+					alCommands.Add(cmd);
 				}
 
 				return alCommands;

@@ -187,7 +187,7 @@ namespace Solnolia.JVERCompilerDotNet.Macros
                                     if (mc != null && mc.InitMacroCommand(sCmd, parent, sCmdLine, sResultVar, match) &&
                                         mc.DoMacroCommandSpecificCompile())
                                     {
-                                        return mc as MacroCommand;
+                                        return mc;
                                     }
                                     else
                                     {

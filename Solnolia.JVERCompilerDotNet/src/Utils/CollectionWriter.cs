@@ -59,7 +59,7 @@ namespace Solnolia.JVERCompilerDotNet.Utils
             List<ISerialize> listItems = new List<ISerialize>();
             foreach(Object obj in listObjects)
             {
-                listItems.Add((ISerialize)obj);
+                listItems.Add(obj);
             }
 
             WriteItems(listItems, ct);

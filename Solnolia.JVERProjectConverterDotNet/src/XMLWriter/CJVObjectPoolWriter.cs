@@ -1013,7 +1013,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLWriter
                 XmlUtils.CreateAndAppendProperty(xmlNodeAttributedEvent, ResXML.PARAM,
                   strParameter, true);
                 xmlNodeSubEvents = m_xmlDocument.CreateElement(ResXML.SUBEVENTS);
-                xmlNodeAttributedEvent.AppendChild(xmlNodeSubEvents as XmlNode);
+                xmlNodeAttributedEvent.AppendChild(xmlNodeSubEvents);
                 mapAttributedNodes.Add(strEventNameOld, xmlNodeAttributedEvent);
                 xmlTargetNode.AppendChild(xmlNodeAttributedEvent);
               }
@@ -1022,13 +1022,13 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLWriter
                 xmlNodeSubEvents = xmlNodeAttributedEvent.SelectSingleNode(ResXML.SUBEVENTS);
               }
               // Append created event node to the subevents node
-              xmlNodeSubEvents.AppendChild(xmlNodeEvent as XmlNode);
+              xmlNodeSubEvents.AppendChild(xmlNodeEvent);
               if (m_listMaskEventNodes != null && !m_listMaskEventNodes.Contains(xmlNodeAttributedEvent))
                 m_listMaskEventNodes.Add(xmlNodeAttributedEvent);
             }
             else
             {
-              xmlTargetNode.AppendChild(xmlNodeEvent as XmlNode);
+              xmlTargetNode.AppendChild(xmlNodeEvent);
               if (m_listMaskEventNodes != null)
                 m_listMaskEventNodes.Add(xmlNodeEvent);
             }
