@@ -15,8 +15,7 @@ namespace Solnolia.JVERCompilerDotNet
 
         public string QueryInfo(string query)
         {
-            var ret = WrappedCallback.QueryInfo(query);
-            return ret;
+            return WrappedCallback.QueryInfo(query);
         }
 
         public void LogInfo(LogInfoType type, string text, int objectId)

@@ -761,8 +761,7 @@ namespace Solnolia.JVERCompilerDotNet
 				XmlNode node = null;
 				if (m_dictObjectID2XMLNodes.TryGetValue(nRID, out node) && node != null)
 				{
-					var obj = LoadObject(nRID, node);
-					return obj;
+					return LoadObject(nRID, node);
 				}
 			}
 			return null;

@@ -936,8 +936,7 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
 
 			SJVConverterInitialData convInitialData = InitialData;
 			convInitialData.Name = Path.ChangeExtension(InitialData.Name, ResFile.EXT_JOP);
-			CJVObjectPoolWriter objectPoolWriter = new CJVObjectPoolWriter(convInitialData);
-			return objectPoolWriter;
+			return new CJVObjectPoolWriter(convInitialData);
 		}
 
 		private void ConvertObjectPool()
