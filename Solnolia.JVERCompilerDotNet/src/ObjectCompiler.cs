@@ -986,8 +986,8 @@ namespace Solnolia.JVERCompilerDotNet
 		{
 			get
 			{
-				bool bole = JVConvert.toBool(XmlUtils.GetXmlProperty(this.m_xmlNode, "PropertySheet[@Name='Button']/", "checked"));
-				if (!bole)
+				bool bChecked = JVConvert.toBool(XmlUtils.GetXmlProperty(this.m_xmlNode, "PropertySheet[@Name='Button']/", "checked"));
+				if (!bChecked)
 				{
 					return 0;
 				}
