@@ -925,7 +925,7 @@ namespace Solnolia.JVERCompilerDotNet
 					int nValue = ResourceMgr.GetRID(str, false);
 					if (nValue < 0)
 					{
-						WarningLogger.Log(1016, this.m_nRID, str);
+						WarningLogger.Log(WarningMessage.PropNoRID, this.m_nRID, str);
 						return -1;
 					}
 

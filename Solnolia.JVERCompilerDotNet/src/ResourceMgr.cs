@@ -376,7 +376,7 @@ namespace Solnolia.JVERCompilerDotNet
             m_nRID = ResourceMgr.GetRID(m_sResID, false);
             if (m_nRID < 0)
             {
-                WarningLogger.Log(1016, m_nRID, m_sResID);
+                WarningLogger.Log(WarningMessage.PropNoRID, m_nRID, m_sResID);
                 m_nRID = -1;
             }
         }

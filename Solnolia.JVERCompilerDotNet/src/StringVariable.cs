@@ -45,7 +45,7 @@ namespace Solnolia.JVERCompilerDotNet
 				int nID = ResourceMgr.GetRID( strRef, false );
 				if( nID < 0 )
 				{
-					WarningLogger.Log(1016, m_nRID, strRef);
+					WarningLogger.Log(WarningMessage.PropNoRID, m_nRID, strRef);
 					nID = -1;
 				}
 

@@ -69,7 +69,7 @@ namespace Solnolia.JVERCompilerDotNet
                 int nRID = ResourceMgr.GetRID(str, false);
                 if (nRID < 0)
                 {
-                    WarningLogger.Log(1016, m_nRID, str);
+                    WarningLogger.Log(WarningMessage.PropNoRID, m_nRID, str);
                     nRID = -1;
                 }
                 return nRID;
