@@ -16,7 +16,7 @@ namespace Solnolia.JVERCompilerDotNet
 
         public void WriteText(string sText)
         {
-            this.Write(0x7E000000);
+            this.Write((int)SerializerToken.TextStart);
 
             if(string.IsNullOrEmpty(sText))
             {

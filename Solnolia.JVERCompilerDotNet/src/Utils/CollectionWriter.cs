@@ -19,7 +19,7 @@ namespace Solnolia.JVERCompilerDotNet.Utils
         public void WriteHeader(int nCount, CollectionType ct)
         {
             m_PosStart = m_writer.BaseStream.Position;
-            m_writer.Write(0x7F000000);
+            m_writer.Write((int)SerializerToken.CollectionStart);
             m_writer.Write((int)ct);
             m_writer.Write(m_nVersion);
             m_writer.Write(nCount);
