@@ -60,7 +60,7 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Job1_workspace_is_created_loaded_saved_and_closed_and_another_file_is_refused()
+    public void workspace_is_created_loaded_saved_and_closed_and_another_file_is_refused()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -88,7 +88,7 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Job2_project_is_created_with_its_files_saved_loaded_and_made_active()
+    public void project_is_created_with_its_files_saved_loaded_and_made_active()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -131,7 +131,7 @@ namespace Solnolia.Tests.Workspace
     }
   
     [Fact]
-    public void Job3_controllers_and_displays_are_added_renamed_and_read_back()
+    public void controllers_and_displays_are_added_renamed_and_read_back()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -154,7 +154,7 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Job4_masks_files_and_folders_are_added_and_removed_and_a_wrong_tag_database_is_refused()
+    public void masks_files_and_folders_are_added_and_removed_and_a_wrong_tag_database_is_refused()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -217,7 +217,7 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Job4_a_mask_added_in_a_folder_and_an_added_display_are_saved_reopened_and_built_with_the_IDE_stand_in()
+    public void a_mask_added_in_a_folder_and_an_added_display_are_saved_reopened_and_built_with_the_IDE_stand_in()
     {
       string folder = Path.Combine(Path.GetTempPath(), "sol002_" + Guid.NewGuid().ToString("N"));
       string workspace = Path.Combine(folder, "Sample.jvw");
@@ -272,7 +272,7 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Job4_masks_take_their_objects_from_the_project_object_pool_and_object_edits_go_to_the_ide()
+    public void masks_take_their_objects_from_the_project_object_pool_and_object_edits_go_to_the_ide()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -309,7 +309,7 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Job5_a_new_communication_service_is_written_an_existing_one_added_and_one_set_active()
+    public void a_new_communication_service_is_written_an_existing_one_added_and_one_set_active()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -340,7 +340,7 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Job6_the_guid_lookups_answer_for_projects_masks_and_hardware()
+    public void the_guid_lookups_answer_for_projects_masks_and_hardware()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -369,7 +369,7 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Job7_trace_events_are_saved_to_a_text_file()
+    public void trace_events_are_saved_to_a_text_file()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -385,7 +385,7 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Job8_compatibility_info_is_recorded_and_scanned_over_the_project_files()
+    public void compatibility_info_is_recorded_and_scanned_over_the_project_files()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -411,7 +411,7 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Job9_the_events_of_the_views_fire()
+    public void the_events_of_the_views_fire()
     {
       using (var ws = new WorkspaceFixture())
       {

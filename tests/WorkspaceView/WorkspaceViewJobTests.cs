@@ -75,7 +75,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job1_the_tree_shows_the_workspace_follows_the_model_and_keeps_its_layout()
+    public void the_tree_shows_the_workspace_follows_the_model_and_keeps_its_layout()
     {
       using (var f = new ViewFixture())
       {
@@ -123,7 +123,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job2_masks_folders_resources_files_tag_databases_services_events_and_macros_are_added()
+    public void masks_folders_resources_files_tag_databases_services_events_and_macros_are_added()
     {
       using (var f = new ViewFixture())
       {
@@ -168,7 +168,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job2_a_mask_added_from_the_tree_is_in_the_project_after_save_and_reopen()
+    public void a_mask_added_from_the_tree_is_in_the_project_after_save_and_reopen()
     {
       using (var f = new ViewFixture())
       {
@@ -182,7 +182,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job2_the_languages_to_deploy_are_chosen_from_those_the_IDE_lists_for_the_resource_file()
+    public void the_languages_to_deploy_are_chosen_from_those_the_IDE_lists_for_the_resource_file()
     {
       using (var f = new ViewFixture())
       {
@@ -201,7 +201,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job2_the_active_project_mask_resource_and_communication_service_are_set()
+    public void the_active_project_mask_resource_and_communication_service_are_set()
     {
       using (var f = new ViewFixture())
       {
@@ -233,7 +233,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job2_files_masks_folders_objects_events_and_projects_are_removed_or_deleted()
+    public void files_masks_folders_objects_events_and_projects_are_removed_or_deleted()
     {
       using (var f = new ViewFixture())
       {
@@ -281,7 +281,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job2_a_new_project_and_folder_reach_the_views_and_a_deleted_project_leaves_them()
+    public void a_new_project_and_folder_reach_the_views_and_a_deleted_project_leaves_them()
     {
       using (var f = new ViewFixture())
       {
@@ -313,7 +313,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job2_a_mask_is_renamed_and_given_another_object_ID_in_place_and_a_wrong_ID_is_refused()
+    public void a_mask_is_renamed_and_given_another_object_ID_in_place_and_a_wrong_ID_is_refused()
     {
       using (var f = new ViewFixture())
       {
@@ -342,7 +342,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job2_items_are_opened_edited_shown_in_their_folder_saved_shown_in_properties_and_copied()
+    public void items_are_opened_edited_shown_in_their_folder_saved_shown_in_properties_and_copied()
     {
       using (var f = new ViewFixture())
       using (var opener = new Opener())
@@ -382,7 +382,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job2_build_clean_and_deploy_go_to_the_model()
+    public void build_clean_and_deploy_go_to_the_model()
     {
       using (var f = new ViewFixture())
       {
@@ -398,7 +398,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job3_objects_are_found_by_name_going_round_reached_by_ID_and_bookmarked()
+    public void objects_are_found_by_name_going_round_reached_by_ID_and_bookmarked()
     {
       using (var f = new ViewFixture())
       {
@@ -472,7 +472,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job4_a_file_dragged_to_a_folder_moves_there_on_disk_and_objects_are_reordered()
+    public void a_file_dragged_to_a_folder_moves_there_on_disk_and_objects_are_reordered()
     {
       using (var f = new ViewFixture())
       {
@@ -500,7 +500,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job5_the_hardware_tree_shows_controllers_and_displays_renames_them_and_shows_the_selection()
+    public void the_hardware_tree_shows_controllers_and_displays_renames_them_and_shows_the_selection()
     {
       using (var f = new ViewFixture(PlatformType.pfISO_11783_6_L3_2004))
       {
@@ -561,7 +561,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job6_the_IDE_creates_a_workspace_and_adds_a_new_project_and_an_old_one_converted()
+    public void the_IDE_creates_a_workspace_and_adds_a_new_project_and_an_old_one_converted()
     {
       using (var f = new ViewFixture())
       using (var old = new Solnolia.Tests.Common.TempFolder())
@@ -638,7 +638,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void Job6_the_IDE_imports_an_ISO_pool_opens_a_project_shows_its_compatibility_and_has_resources_exported_and_imported()
+    public void the_IDE_imports_an_ISO_pool_opens_a_project_shows_its_compatibility_and_has_resources_exported_and_imported()
     {
       using (var f = new ViewFixture())
       {
