@@ -109,7 +109,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
                 this.KeywordSet.ComponentsRenamed += new Action<KeywordSet, IEnumerable<IComponent>>(this.KeywordSetComponentsRenamed);
             }
             this.SetVisualStyle();
-            this.Components = (IList<Component>)this.KeywordSet.GetMatchedDescendants<Component>((IComposite<Component>)this.Root).ToList<Component>();
+            this.Components = this.KeywordSet.GetMatchedDescendants<Component>(this.Root).ToList<Component>();
             if (this.SelectedComponent == null)
                 return;
             this.SelectedComponentIndex = this.Components.IndexOf(this.SelectedComponent);
@@ -160,7 +160,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
         {
             if (this.InvokeRequired)
             {
-                this.BeginInvoke((Delegate)new MethodInvoker(this.ReInitKeywordSet));
+                this.BeginInvoke(new MethodInvoker(this.ReInitKeywordSet));
             }
             else
             {
@@ -174,7 +174,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
         {
             if (this.InvokeRequired)
             {
-                this.BeginInvoke((Delegate)new MethodInvoker(this.ReInitKeywordSet));
+                this.BeginInvoke(new MethodInvoker(this.ReInitKeywordSet));
             }
             else
             {
@@ -188,7 +188,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
         {
             if (this.InvokeRequired)
             {
-                this.BeginInvoke((Delegate)new MethodInvoker(this.ReInitKeywordSet));
+                this.BeginInvoke(new MethodInvoker(this.ReInitKeywordSet));
             }
             else
             {
@@ -202,7 +202,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
         {
             if (this.InvokeRequired)
             {
-                this.BeginInvoke((Delegate)new MethodInvoker(this.ReInitKeywordSet));
+                this.BeginInvoke(new MethodInvoker(this.ReInitKeywordSet));
             }
             else
             {
@@ -215,7 +215,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             Cursor.Current = Cursors.WaitCursor;
             lock (this.KeywordSet)
             {
-                this.Components = (IList<Component>)this.KeywordSet.GetMatchedDescendants<Component>((IComposite<Component>)this.Root).ToList<Component>();
+                this.Components = this.KeywordSet.GetMatchedDescendants<Component>(this.Root).ToList<Component>();
                 this.SetSelection(0);
             }
             Cursor.Current = Cursors.Default;
@@ -223,7 +223,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
 
         private void UpdateNavigateLabel()
         {
-            this.lNavigate.Text = string.Format("{0}/ {1} Controls", (object)(this.SelectedComponentIndex + 1), (object)this.Components.Count);
+            this.lNavigate.Text = string.Format("{0}/ {1} Controls", this.SelectedComponentIndex + 1, this.Components.Count);
         }
 
         private void SetSelection(int newindex)
@@ -239,7 +239,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
                     this.gbControl.Text = this.SelectedComponent.Name;
                     this.lControlPath.Text = StaticFunctions.ReplacePathSeparator(this.SelectedComponent.Path.GetPath(), "\\", this.PathSeparator);
                     this.lAuthor.Text = this.SelectedComponent.Author;
-                    this.lCreated.Text = string.Format("{0}", (object)this.SelectedComponent.ControlCreated);
+                    this.lCreated.Text = string.Format("{0}", this.SelectedComponent.ControlCreated);
                     this.lControlDescr.Text = this.SelectedComponent.Description;
                     int new_size;
                     if (this.pictureBoxPreview.ClientSize.Height >= this.pictureBoxPreview.ClientSize.Width)
@@ -259,16 +259,16 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
                     else if (this.SelectedComponent is Solnolia.JetUtilityServer.LibraryManager.DataClasses.Directory)
                     {
                         this.Picture = ((Solnolia.JetUtilityServer.LibraryManager.DataClasses.Directory)this.SelectedComponent).Picture;
-                        this.lControlType.Text = ((object)this.SelectedComponent).ToDescription();
+                        this.lControlType.Text = this.SelectedComponent.ToDescription();
                         if (this.buttonRemove.Visible)
                             this.buttonRemove.Text = this.SelectedComponentIndex != 0 ? "&Discard" : "Discard &All";
                         this.buttonEdit.Enabled = false;
                     }
-                    this.pictureBoxPreview.Image = (Image)StaticFunctions.ScaleToFixedSize(this.Picture, new_size, Color.WhiteSmoke);
+                    this.pictureBoxPreview.Image = StaticFunctions.ScaleToFixedSize(this.Picture, new_size, Color.WhiteSmoke);
                     this.listBoxDefaultKW.Items.Clear();
                     this.listBoxUserKW.Items.Clear();
-                    this.listBoxDefaultKW.Items.AddRange((object[])this.SelectedComponent.DefaultKeywords.ToArray<string>());
-                    this.listBoxUserKW.Items.AddRange((object[])this.SelectedComponent.UserKeywords.ToArray<string>());
+                    this.listBoxDefaultKW.Items.AddRange(this.SelectedComponent.DefaultKeywords.ToArray<string>());
+                    this.listBoxUserKW.Items.AddRange(this.SelectedComponent.UserKeywords.ToArray<string>());
                     this.UpdateNavigateLabel();
                 }
             }
@@ -307,7 +307,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             {
                 int new_size = this.pictureBoxPreview.ClientSize.Height >= this.pictureBoxPreview.ClientSize.Width ? this.pictureBoxPreview.ClientSize.Width : this.pictureBoxPreview.ClientSize.Height;
                 Image oldImage = this.pictureBoxPreview.Image;
-                this.pictureBoxPreview.Image = (Image)StaticFunctions.ScaleToFixedSize(this.Picture, new_size, Color.WhiteSmoke);
+                this.pictureBoxPreview.Image = StaticFunctions.ScaleToFixedSize(this.Picture, new_size, Color.WhiteSmoke);
                 if (oldImage != null && oldImage != this.Picture && oldImage != this.pictureBoxPreview.Image)
                     oldImage.Dispose();
             }
@@ -341,8 +341,8 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
                 Text = "Press any key to exit",
                 Dock = DockStyle.Bottom
             };
-            form.Controls.Add((Control)pictureBox);
-            form.Controls.Add((Control)statusBar);
+            form.Controls.Add(pictureBox);
+            form.Controls.Add(statusBar);
             form.KeyPress += new KeyPressEventHandler(KeywordSetView.FormKeyPress);
             form.ShowDialog((IWin32Window)this);
             form.Dispose();
@@ -390,7 +390,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
                 case Keys.P:
                     if (e.Control)
                     {
-                        this.PictureBoxPreviewMouseDoubleClick((object)null, (MouseEventArgs)null);
+                        this.PictureBoxPreviewMouseDoubleClick(null, null);
                         e.Handled = true;
                         e.SuppressKeyPress = true;
                     }
@@ -443,7 +443,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
 
         private void InitializeComponent()
         {
-            this.components = (IContainer)new Container();
+            this.components = new Container();
             this.tcControl = new TabControl();
             this.tpProperties = new TabPage();
             this.flpControl = new FlowLayoutPanel();
@@ -503,14 +503,14 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.panel2.SuspendLayout();
             this.SuspendLayout();
             this.tcControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.tcControl.Controls.Add((Control)this.tpProperties);
-            this.tcControl.Controls.Add((Control)this.tpKeywords);
+            this.tcControl.Controls.Add(this.tpProperties);
+            this.tcControl.Controls.Add(this.tpKeywords);
             this.tcControl.Location = new Point(9, 19);
             this.tcControl.Name = "tcControl";
             this.tcControl.SelectedIndex = 0;
             this.tcControl.Size = new Size(439, 285);
             this.tcControl.TabIndex = 0;
-            this.tpProperties.Controls.Add((Control)this.flpControl);
+            this.tpProperties.Controls.Add(this.flpControl);
             this.tpProperties.Location = new Point(4, 22);
             this.tpProperties.Name = "tpProperties";
             this.tpProperties.Padding = new Padding(3);
@@ -519,16 +519,16 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.tpProperties.Text = "Properties";
             this.tpProperties.UseVisualStyleBackColor = true;
             this.flpControl.AutoScroll = true;
-            this.flpControl.Controls.Add((Control)this.label3);
-            this.flpControl.Controls.Add((Control)this.lControlType);
-            this.flpControl.Controls.Add((Control)this.label4);
-            this.flpControl.Controls.Add((Control)this.lControlPath);
-            this.flpControl.Controls.Add((Control)this.label5);
-            this.flpControl.Controls.Add((Control)this.lAuthor);
-            this.flpControl.Controls.Add((Control)this.label6);
-            this.flpControl.Controls.Add((Control)this.lCreated);
-            this.flpControl.Controls.Add((Control)this.label7);
-            this.flpControl.Controls.Add((Control)this.lControlDescr);
+            this.flpControl.Controls.Add(this.label3);
+            this.flpControl.Controls.Add(this.lControlType);
+            this.flpControl.Controls.Add(this.label4);
+            this.flpControl.Controls.Add(this.lControlPath);
+            this.flpControl.Controls.Add(this.label5);
+            this.flpControl.Controls.Add(this.lAuthor);
+            this.flpControl.Controls.Add(this.label6);
+            this.flpControl.Controls.Add(this.lCreated);
+            this.flpControl.Controls.Add(this.label7);
+            this.flpControl.Controls.Add(this.lControlDescr);
             this.flpControl.Dock = DockStyle.Fill;
             this.flpControl.FlowDirection = FlowDirection.TopDown;
             this.flpControl.Location = new Point(3, 3);
@@ -611,7 +611,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.lControlDescr.Size = new Size(60, 13);
             this.lControlDescr.TabIndex = 9;
             this.lControlDescr.Text = "Description";
-            this.tpKeywords.Controls.Add((Control)this.tableLayoutPanel1);
+            this.tpKeywords.Controls.Add(this.tableLayoutPanel1);
             this.tpKeywords.Location = new Point(4, 22);
             this.tpKeywords.Name = "tpKeywords";
             this.tpKeywords.Padding = new Padding(3);
@@ -621,10 +621,10 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.tpKeywords.UseVisualStyleBackColor = true;
             this.tableLayoutPanel1.ColumnCount = 1;
             this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-            this.tableLayoutPanel1.Controls.Add((Control)this.listBoxUserKW, 0, 3);
-            this.tableLayoutPanel1.Controls.Add((Control)this.label1, 0, 0);
-            this.tableLayoutPanel1.Controls.Add((Control)this.lKeywordList, 0, 2);
-            this.tableLayoutPanel1.Controls.Add((Control)this.listBoxDefaultKW, 0, 1);
+            this.tableLayoutPanel1.Controls.Add(this.listBoxUserKW, 0, 3);
+            this.tableLayoutPanel1.Controls.Add(this.label1, 0, 0);
+            this.tableLayoutPanel1.Controls.Add(this.lKeywordList, 0, 2);
+            this.tableLayoutPanel1.Controls.Add(this.listBoxDefaultKW, 0, 1);
             this.tableLayoutPanel1.Dock = DockStyle.Fill;
             this.tableLayoutPanel1.Location = new Point(3, 3);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
@@ -667,8 +667,8 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.listBoxDefaultKW.Size = new Size(419, 100);
             this.listBoxDefaultKW.TabIndex = 11;
             this.gbControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.gbControl.Controls.Add((Control)this.tcControl);
-            this.gbControl.Controls.Add((Control)this.tableLayoutPanel2);
+            this.gbControl.Controls.Add(this.tcControl);
+            this.gbControl.Controls.Add(this.tableLayoutPanel2);
             this.gbControl.Location = new Point(4, 163);
             this.gbControl.Name = "gbControl";
             this.gbControl.Size = new Size(657, 310);
@@ -678,8 +678,8 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.tableLayoutPanel2.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
             this.tableLayoutPanel2.ColumnCount = 1;
             this.tableLayoutPanel2.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
-            this.tableLayoutPanel2.Controls.Add((Control)this.groupBox1, 0, 0);
-            this.tableLayoutPanel2.Controls.Add((Control)this.panel1, 0, 1);
+            this.tableLayoutPanel2.Controls.Add(this.groupBox1, 0, 0);
+            this.tableLayoutPanel2.Controls.Add(this.panel1, 0, 1);
             this.tableLayoutPanel2.Location = new Point(463, 19);
             this.tableLayoutPanel2.Name = "tableLayoutPanel2";
             this.tableLayoutPanel2.RowCount = 2;
@@ -687,8 +687,8 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.tableLayoutPanel2.RowStyles.Add(new RowStyle(SizeType.Percent, 30f));
             this.tableLayoutPanel2.Size = new Size(188, 285);
             this.tableLayoutPanel2.TabIndex = 1;
-            this.groupBox1.Controls.Add((Control)this.pictureBoxPreview);
-            this.groupBox1.Controls.Add((Control)this.label2);
+            this.groupBox1.Controls.Add(this.pictureBoxPreview);
+            this.groupBox1.Controls.Add(this.label2);
             this.groupBox1.Dock = DockStyle.Fill;
             this.groupBox1.Location = new Point(3, 3);
             this.groupBox1.Name = "groupBox1";
@@ -713,9 +713,9 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.label2.Size = new Size(170, 48);
             this.label2.TabIndex = 0;
             this.label2.Text = "(Doubleclick on the preview (Ctrl - p) to see it in the original size)";
-            this.panel1.Controls.Add((Control)this.buttonRemove);
-            this.panel1.Controls.Add((Control)this.buttonEdit);
-            this.panel1.Controls.Add((Control)this.lInfo);
+            this.panel1.Controls.Add(this.buttonRemove);
+            this.panel1.Controls.Add(this.buttonEdit);
+            this.panel1.Controls.Add(this.lInfo);
             this.panel1.Dock = DockStyle.Fill;
             this.panel1.Location = new Point(0, 199);
             this.panel1.Margin = new Padding(0);
@@ -806,10 +806,10 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.lKWSelection.Size = new Size(0, 13);
             this.lKWSelection.TabIndex = 3;
             this.groupBoxKeywordSetProp.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.groupBoxKeywordSetProp.Controls.Add((Control)this.label8);
-            this.groupBoxKeywordSetProp.Controls.Add((Control)this.lKWSelection);
-            this.groupBoxKeywordSetProp.Controls.Add((Control)this.lLocation);
-            this.groupBoxKeywordSetProp.Controls.Add((Control)this.label9);
+            this.groupBoxKeywordSetProp.Controls.Add(this.label8);
+            this.groupBoxKeywordSetProp.Controls.Add(this.lKWSelection);
+            this.groupBoxKeywordSetProp.Controls.Add(this.lLocation);
+            this.groupBoxKeywordSetProp.Controls.Add(this.label9);
             this.groupBoxKeywordSetProp.Location = new Point(4, 56);
             this.groupBoxKeywordSetProp.Name = "groupBoxKeywordSetProp";
             this.groupBoxKeywordSetProp.Size = new Size(657, 101);
@@ -827,7 +827,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.bOk.UseVisualStyleBackColor = true;
             this.contextMenuStrip1.Items.AddRange(new ToolStripItem[1]
             {
-        (ToolStripItem) this.removeComponentToolStripMenuItem
+        this.removeComponentToolStripMenuItem
             });
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             this.contextMenuStrip1.ShowImageMargin = false;
@@ -840,9 +840,9 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.removeComponentToolStripMenuItem.Text = "remove Component";
             this.removeComponentToolStripMenuItem.TextImageRelation = TextImageRelation.TextAboveImage;
             this.groupBoxNavigate.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.groupBoxNavigate.Controls.Add((Control)this.lNavigate);
-            this.groupBoxNavigate.Controls.Add((Control)this.bBack);
-            this.groupBoxNavigate.Controls.Add((Control)this.bForward);
+            this.groupBoxNavigate.Controls.Add(this.lNavigate);
+            this.groupBoxNavigate.Controls.Add(this.bBack);
+            this.groupBoxNavigate.Controls.Add(this.bForward);
             this.groupBoxNavigate.Location = new Point(13, 473);
             this.groupBoxNavigate.Margin = new Padding(0);
             this.groupBoxNavigate.Name = "groupBoxNavigate";
@@ -852,7 +852,7 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.panel2.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.panel2.BackColor = Color.DarkGray;
             this.panel2.BorderStyle = BorderStyle.FixedSingle;
-            this.panel2.Controls.Add((Control)this.labelDialogTitle);
+            this.panel2.Controls.Add(this.labelDialogTitle);
             this.panel2.Location = new Point(4, 11);
             this.panel2.Name = "panel2";
             this.panel2.Size = new Size(657, 39);
@@ -865,17 +865,17 @@ namespace Solnolia.JetUtilityServer.LibraryManager.ViewClasses
             this.labelDialogTitle.TabIndex = 0;
             this.labelDialogTitle.Text = "Solnolia Visualisation Object Library";
             this.labelDialogTitle.TextAlign = ContentAlignment.MiddleCenter;
-            this.AcceptButton = (IButtonControl)this.bOk;
+            this.AcceptButton = this.bOk;
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.CancelButton = (IButtonControl)this.bCancel;
+            this.CancelButton = this.bCancel;
             this.ClientSize = new Size(663, 530);
-            this.Controls.Add((Control)this.panel2);
-            this.Controls.Add((Control)this.groupBoxNavigate);
-            this.Controls.Add((Control)this.gbControl);
-            this.Controls.Add((Control)this.groupBoxKeywordSetProp);
-            this.Controls.Add((Control)this.bCancel);
-            this.Controls.Add((Control)this.bOk);
+            this.Controls.Add(this.panel2);
+            this.Controls.Add(this.groupBoxNavigate);
+            this.Controls.Add(this.gbControl);
+            this.Controls.Add(this.groupBoxKeywordSetProp);
+            this.Controls.Add(this.bCancel);
+            this.Controls.Add(this.bOk);
             this.DoubleBuffered = true;
             this.FormBorderStyle = FormBorderStyle.SizableToolWindow;
             this.KeyPreview = true;
