@@ -116,8 +116,7 @@ namespace Solnolia.JVWorkspace
                 return null;
             }
 
-            var objPool = NativeComponents.GetObjectPoolMgr().GetProjectObjectPool(projectItem.Guid);
-            return objPool;
+            return NativeComponents.GetObjectPoolMgr().GetProjectObjectPool(projectItem.Guid);
         }
             
         /// <summary>
@@ -527,8 +526,7 @@ namespace Solnolia.JVWorkspace
                     tempList.Add(projectGuid);
                 }
             }
-            IEnumerator enu = tempList.GetEnumerator();
-            return enu;
+            return tempList.GetEnumerator();
         }
 
         /// <summary>
@@ -745,9 +743,7 @@ namespace Solnolia.JVWorkspace
                     tempList.Add(mask.Guid);
                 }
             }
-            IEnumerator enu = tempList.GetEnumerator();
-
-            return enu;
+            return tempList.GetEnumerator();
         }
 
         /// <summary>
@@ -767,9 +763,7 @@ namespace Solnolia.JVWorkspace
                     tempList.Add(file.Guid);
                 }
             }
-            IEnumerator enu = tempList.GetEnumerator();
-
-            return enu;
+            return tempList.GetEnumerator();
         }
 
         /// <summary>
@@ -1250,8 +1244,7 @@ namespace Solnolia.JVWorkspace
                 }
             }
 
-            IEnumerator enu = tempList.GetEnumerator();
-            return enu;
+            return tempList.GetEnumerator();
             
         }
 
