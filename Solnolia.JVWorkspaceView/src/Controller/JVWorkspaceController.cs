@@ -1391,8 +1391,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 		{
 			try
 			{
-				bool flag = view.GetShowTooltip();
-				view.SetShowTooltip(!flag);
+				view.SetShowTooltip(!view.GetShowTooltip());
 			}
 			catch (Exception exc)
 			{
