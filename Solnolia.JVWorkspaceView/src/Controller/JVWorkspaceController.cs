@@ -1105,8 +1105,8 @@ namespace Solnolia.JVWorkspaceView.Controller
 			
 			if(moveFirstTry)
 			{
-				string sourceFileName = ((JVWorkspaceItemBase)fileItem).ItemPath;
-				string targetFileName = targetPath + Path.GetFileName( ((JVWorkspaceItemBase)fileItem).ItemPath );
+				string sourceFileName = fileItem.ItemPath;
+				string targetFileName = targetPath + Path.GetFileName( fileItem.ItemPath );
 
 				if(File.Exists(targetFileName) && File.Exists(sourceFileName))
 				{
@@ -1128,7 +1128,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 					return;
 				}
 				
-				((JVWorkspaceItemBase)fileItem).ItemPath = targetFileName;
+				fileItem.ItemPath = targetFileName;
 
 				if (fileItem.ItemType == WorkspaceItemType.Page)
 				{
@@ -1137,7 +1137,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				
 				if(ComSink != null)
 				{
-					ComSink.OnFileMoved(((JVWorkspaceItemBase)fileItem).Project.Guid, sourceFileName, targetFileName);
+					ComSink.OnFileMoved(fileItem.Project.Guid, sourceFileName, targetFileName);
 				}
 			}
 
@@ -1145,14 +1145,14 @@ namespace Solnolia.JVWorkspaceView.Controller
 			targetItem.Items.Add(fileItem);
 			fileItem.Parent = targetItem;
 
-			switch(((JVWorkspaceItemBase)fileItem).ItemType)
+			switch(fileItem.ItemType)
 			{
 				case WorkspaceItemType.Page:
 					fileItem.Icon = null;
-					if(((JVWorkspaceItemBase)fileItem).CommServiceFile != null)
+					if(fileItem.CommServiceFile != null)
 					{
-						((JVWorkspaceItemBase)fileItem).CommServiceFile.RecalcIsLink();
-						((JVWorkspaceItemBase)fileItem).CommServiceFile.Icon = null;
+						fileItem.CommServiceFile.RecalcIsLink();
+						fileItem.CommServiceFile.Icon = null;
 					}
 					break;
 				case WorkspaceItemType.CommServices:
