@@ -1839,7 +1839,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				XmlDocument xmlResultdoc = new XmlDocument();
 				xmlResultdoc.LoadXml(taskResult.Result);
 				string text = XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageText");
-				MessageBoxIcon icon = (MessageBoxIcon)JVConvert.toInt(XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageType"), 0x40);
+				MessageBoxIcon icon = (MessageBoxIcon)JVConvert.toInt(XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageType"), (int)MessageBoxIcon.Information);
 				MessageBox.Show(view, text, Solnolia.JVWorkspaceView.Properties.Resources.Text_ExportResourceToCSV, MessageBoxButtons.OK, icon);
 			}
 		}
@@ -1889,7 +1889,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				XmlDocument xmlResultdoc = new XmlDocument();
 				xmlResultdoc.LoadXml(taskResult.Result);
 				string text = XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageText");
-				MessageBoxIcon icon = (MessageBoxIcon)JVConvert.toInt(XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageType"), 0x40);
+				MessageBoxIcon icon = (MessageBoxIcon)JVConvert.toInt(XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageType"), (int)MessageBoxIcon.Information);
 				MessageBox.Show(view, text, Solnolia.JVWorkspaceView.Properties.Resources.Text_ImportResourceToCSV, MessageBoxButtons.OK, icon);
 			}
 		}
