@@ -921,8 +921,8 @@ namespace Solnolia.JVWorkspaceView.Controller
 					return;
 				}
 
-				bool addExisting = false;
-				JVProjectItem projectItem = Model.Instance.WorkspaceItem.AddProject(importISOISOObjectPool.ProjectPath, importISOISOObjectPool.PlatformType, importISOISOObjectPool.DisplayTemplate, importISOISOObjectPool.DisplayName, importISOISOObjectPool.AddExisting, addExisting);
+				bool addNeededMasks = false;
+				JVProjectItem projectItem = Model.Instance.WorkspaceItem.AddProject(importISOISOObjectPool.ProjectPath, importISOISOObjectPool.PlatformType, importISOISOObjectPool.DisplayTemplate, importISOISOObjectPool.DisplayName, importISOISOObjectPool.AddExisting, addNeededMasks);
 				if(projectItem == null)
 				{
 					return;
@@ -1476,7 +1476,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 					return;
 				}
 
-				bool addExisting = !dlg.AddExisting;
+				bool addNeededMasks = !dlg.AddExisting;
 				try
 				{
 					string projectFileName = dlg.ProjectPath;
@@ -1535,7 +1535,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 					}
 
 					projectItem = Model.Instance.WorkspaceItem.AddProject(projectFileName, dlg.PlatformType,
-						                                              dlg.DisplayTemplate, dlg.DisplayName, dlg.AddExisting, addExisting);
+						                                              dlg.DisplayTemplate, dlg.DisplayName, dlg.AddExisting, addNeededMasks);
 				}
 				catch (Exception exc)
 				{
