@@ -247,8 +247,8 @@ namespace Solnolia.JVWorkspaceView.TreeViewBase
             treeNode.IsExpanded = JVConvert.toBool(XmlUtils.GetXmlNodeAttribute(xmlNode, "Expanded"));
 
             // Restore bookmark
-            bool bExpand = JVConvert.toBool(XmlUtils.GetXmlNodeAttribute(xmlNode, "Bookmarked"));
-            tree.NodeBookmark.SetValue(treeNode, bExpand);
+            bool bBookmarked = JVConvert.toBool(XmlUtils.GetXmlNodeAttribute(xmlNode, "Bookmarked"));
+            tree.NodeBookmark.SetValue(treeNode, bBookmarked);
 
             if (xmlNode.ChildNodes.Count < 1)
             {
