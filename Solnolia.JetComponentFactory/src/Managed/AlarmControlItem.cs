@@ -8,13 +8,11 @@ namespace Solnolia.JetComponentFactory.Managed
 
         public static AlarmControlItem Get(uint id, ObjectPool objectPool)
         {
-            AlarmControlItem result;
-            result = id >= 1 && objectPool != null
+            return id >= 1 && objectPool != null
                              ? (AlarmControlItem)(objectPool.WaitUntilLoaded()
                                                    ? objectPool.GetObjectPoolItemById(id) as AlarmControlItem
                                                    : null)
                              : null;
-            return result;
         }
 
         #endregion
@@ -24,8 +22,7 @@ namespace Solnolia.JetComponentFactory.Managed
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual bool Equals(AlarmControlItem other)
         {
-            bool result = base.Equals(other);
-            return result;
+            return base.Equals(other);
         }
 
         #endregion

@@ -99,8 +99,7 @@ namespace Solnolia.JetComponentFactory.Managed
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool Equals(FillStyleItem other)
         {
-            var equals = base.Equals(other);
-            return equals;
+            return base.Equals(other);
         }
 
         #endregion Methods

@@ -94,15 +94,13 @@ namespace Solnolia.JetComponentFactory.Managed
         [return: MarshalAs(UnmanagedType.U1)]
         public bool TryGetCommandId(Keys key, out ushort commandId)
         {
-            var ok = _accelerators.TryGetValue(key, out commandId);
-            return ok;
+            return _accelerators.TryGetValue(key, out commandId);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public bool ContainsCommand(Keys key)
         {
-            var ok = _accelerators.ContainsKey(key);
-            return ok;
+            return _accelerators.ContainsKey(key);
         }
 
         /// <summary>
@@ -147,8 +145,7 @@ namespace Solnolia.JetComponentFactory.Managed
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool AcceleratorsLoaded()
         {
-            var ok = _hAccel != null;
-            return ok;
+            return _hAccel != null;
         }
 
         /// <summary>

@@ -85,8 +85,7 @@ namespace Solnolia.JetComponentFactory.Managed
         [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool Equals(MacroItem other)
         {
-            var equals = base.Equals(other);
-            return equals;
+            return base.Equals(other);
         }
 
         #endregion Methods

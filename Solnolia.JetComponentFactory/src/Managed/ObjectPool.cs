@@ -32,8 +32,7 @@ namespace Solnolia.JetComponentFactory.Managed
         [return : MarshalAs(UnmanagedType.U1)]
         public bool IsLoaded()
         {
-            bool result = this.WaitUntilLoaded(0);
-            return result;
+            return this.WaitUntilLoaded(0);
         }
 
         [return : MarshalAs(UnmanagedType.U1)]
@@ -43,16 +42,13 @@ namespace Solnolia.JetComponentFactory.Managed
             {
                 waitForMs = -1;
             }
-            bool result;
-            result = (this._loaded != null && this._loaded.WaitOne(waitForMs));
-            return result;
+            return (this._loaded != null && this._loaded.WaitOne(waitForMs));
         }
 
         [return : MarshalAs(UnmanagedType.U1)]
         public bool WaitUntilLoaded()
         {
-            bool result = this.WaitUntilLoaded(-1);
-            return result;
+            return this.WaitUntilLoaded(-1);
         }
 
         #endregion
@@ -125,20 +121,17 @@ namespace Solnolia.JetComponentFactory.Managed
         #endregion
         public Collection<ObjectPoolItem> GetAllAlarmControls()
         {
-            Collection<ObjectPoolItem> result = this.GetAllOfType(NativeObjectType.ET_ALARM_CONTROL );
-            return result;
+            return this.GetAllOfType(NativeObjectType.ET_ALARM_CONTROL );
         }
 
         public Collection<ObjectPoolItem> GetAllMacros()
         {
-            Collection<ObjectPoolItem> result = this.GetAllOfType(NativeObjectType.ET_MACRO );
-            return result;
+            return this.GetAllOfType(NativeObjectType.ET_MACRO );
         }
 
         public Collection<ObjectPoolItem> GetAllFillStyles()
         {
-            Collection<ObjectPoolItem> result = this.GetAllOfType(NativeObjectType.ET_FILL_STYLE );
-            return result;
+            return this.GetAllOfType(NativeObjectType.ET_FILL_STYLE );
         }
 
         /// <param name="type">native object type to look for</param>

@@ -37,8 +37,7 @@ namespace Solnolia.JetComponentFactory.Managed
 
         public override unsafe int GetHashCode()
         {
-            var result = ((IntPtr)_pNativeBaseObjectPtr).GetHashCode();
-            return result;
+            return ((IntPtr)_pNativeBaseObjectPtr).GetHashCode();
         }
 
         [return : MarshalAs(UnmanagedType.U1)]

@@ -79,8 +79,7 @@ namespace Solnolia.JetComponentFactory.Managed.Resources
         /// </summary>
         public ResourceItem Clone()
         {
-            var clonedItem = new ResourceItem(ID, Type, Value, SourceFile);
-            return clonedItem;
+            return new ResourceItem(ID, Type, Value, SourceFile);
         }
 
         #endregion Methods

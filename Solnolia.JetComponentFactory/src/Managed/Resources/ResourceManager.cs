@@ -73,8 +73,7 @@ namespace Solnolia.JetComponentFactory.Managed.Resources
         /// </summary>
         public virtual Collection<ResourceItem> GetActiveResourceItems()
         {
-            var activeItems = GetActiveResourceItemsWithType(ResourceItemType.ALL);
-            return activeItems;
+            return GetActiveResourceItemsWithType(ResourceItemType.ALL);
         }
 
         public virtual unsafe string GetActiveLanguage()
