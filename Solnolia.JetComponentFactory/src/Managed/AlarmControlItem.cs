@@ -9,7 +9,7 @@ namespace Solnolia.JetComponentFactory.Managed
         public static AlarmControlItem Get(uint id, ObjectPool objectPool)
         {
             return id >= 1 && objectPool != null
-                             ? (AlarmControlItem)(objectPool.WaitUntilLoaded()
+                             ? (objectPool.WaitUntilLoaded()
                                                    ? objectPool.GetObjectPoolItemById(id) as AlarmControlItem
                                                    : null)
                              : null;

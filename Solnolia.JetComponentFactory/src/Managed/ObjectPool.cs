@@ -144,7 +144,7 @@ namespace Solnolia.JetComponentFactory.Managed
             {
                 this.HandleDisposed();
                 collection3 = new Collection<ObjectPoolItem>();
-                item = (ObjectPoolItem) null;
+                item = null;
                 using (Dictionary<IntPtr, ObjectPoolItem>.ValueCollection.Enumerator enumerator = this._createdItems.Values.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
@@ -262,7 +262,7 @@ namespace Solnolia.JetComponentFactory.Managed
                     pNativeVisual = (IntPtr)this._pNativeObjectPool->GetMask(maskGuid);
                     if (pNativeVisual == IntPtr.Zero)
                     {
-                        return (ObjectPoolItem) null;
+                        return null;
                     }
                     this._nativeMasks.Add(maskGuid, pNativeVisual);
                 }
@@ -312,13 +312,13 @@ namespace Solnolia.JetComponentFactory.Managed
             ObjectPoolItem objectPoolItem;
             lock (this._syncObject)
             {
-                objectPoolItem = (ObjectPoolItem) null;
+                objectPoolItem = null;
                 if (pObject != null)
                 {
-                    var pNativeBaseObjectPtr = new global::System.IntPtr((void*)pObject);
+                    var pNativeBaseObjectPtr = new global::System.IntPtr(pObject);
                     if (!this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
                     {
-                        objectPoolItem = GetObjectPoolItem(new global::System.IntPtr((void*)pObject));
+                        objectPoolItem = GetObjectPoolItem(new global::System.IntPtr(pObject));
                     }
                     if (objectPoolItem != null)
                     {
@@ -335,7 +335,7 @@ namespace Solnolia.JetComponentFactory.Managed
             ObjectPoolItem objectPoolItem;
             lock (this._syncObject)
             {
-                objectPoolItem = (ObjectPoolItem) null;
+                objectPoolItem = null;
                 if (pObject != null)
                 {
                     if ((objectPoolItem = GetObjectPoolItem(pObject)) != null)
@@ -351,7 +351,7 @@ namespace Solnolia.JetComponentFactory.Managed
             ObjectPoolItem objectPoolItem;
             lock (this._syncObject)
             {
-                objectPoolItem = (ObjectPoolItem) null;
+                objectPoolItem = null;
 
                 if (pNewModel != null)
                 {
@@ -374,13 +374,13 @@ namespace Solnolia.JetComponentFactory.Managed
             ObjectPoolItem objectPoolItem;
             lock (this._syncObject)
             {
-                objectPoolItem = (ObjectPoolItem)null;
+                objectPoolItem = null;
                 if (pParentObject != null)
                 {
-                    var pNativeBaseObjectPtr = new global::System.IntPtr((void*)pParentObject);
+                    var pNativeBaseObjectPtr = new global::System.IntPtr(pParentObject);
                     if (!this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
                     {
-                        objectPoolItem = GetObjectPoolItem(new global::System.IntPtr((void*)pParentObject));
+                        objectPoolItem = GetObjectPoolItem(new global::System.IntPtr(pParentObject));
                     }
                     if (objectPoolItem != null)
                     {
@@ -396,13 +396,13 @@ namespace Solnolia.JetComponentFactory.Managed
             ObjectPoolItem objectPoolItem;
             lock (this._syncObject)
             {
-                objectPoolItem = (ObjectPoolItem) null;
+                objectPoolItem = null;
                 if (pObject != null)
                 {
-                    var pNativeBaseObjectPtr = new global::System.IntPtr((void*) pObject);
+                    var pNativeBaseObjectPtr = new global::System.IntPtr(pObject);
                     if (this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
                     {
-                        pNativeBaseObjectPtr = new global::System.IntPtr((void*) pObject);
+                        pNativeBaseObjectPtr = new global::System.IntPtr(pObject);
                         if (this._createdItems.Remove(pNativeBaseObjectPtr))
                         {
                             raise_ItemDisposed(objectPoolItem);
@@ -419,7 +419,7 @@ namespace Solnolia.JetComponentFactory.Managed
             {
                 if (this._pNativeObjectPool == (INativeObjectPool*) 0)
                 {
-                    return (ObjectPoolItem) null;
+                    return null;
                 }
                 foreach (ObjectPoolItem item2 in this._createdItems.Values)
                 {
@@ -429,7 +429,7 @@ namespace Solnolia.JetComponentFactory.Managed
                     }
                 }
             }
-            return (ObjectPoolItem)null;
+            return null;
         }
 
         public void HandleDisposed()
@@ -445,19 +445,19 @@ namespace Solnolia.JetComponentFactory.Managed
 
         protected unsafe ObjectPoolItem GetObjectPoolItem(INativeBaseObject* pObject)
         {
-            ObjectPoolItem objectPoolItem = (ObjectPoolItem) null;
+            ObjectPoolItem objectPoolItem = null;
             if (pObject == null)
             {
-                return (ObjectPoolItem) null;
+                return null;
             }
             lock (this._syncObject)
             {
                 this.HandleDisposed();
                 if (this._pNativeObjectPool == (INativeObjectPool*) 0)
                 {
-                    return (ObjectPoolItem) null;
+                    return null;
                 }
-                var pNativeBaseObjectPtr = new global::System.IntPtr((void*) pObject);
+                var pNativeBaseObjectPtr = new global::System.IntPtr(pObject);
                 if (!this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
                 {
                     objectPoolItem = ObjectPoolItem.FromNative(pObject, this);
@@ -483,7 +483,7 @@ namespace Solnolia.JetComponentFactory.Managed
         /// <param name="objectPtr">Object ptr.</param>
         public unsafe ObjectPoolItem GetObjectPoolItem(IntPtr objectPtr)
         {
-            return objectPtr.Equals(IntPtr.Zero) ? (ObjectPoolItem) null : GetObjectPoolItem((INativeBaseObject*)(void*)objectPtr);
+            return objectPtr.Equals(IntPtr.Zero) ? null : GetObjectPoolItem((INativeBaseObject*)(void*)objectPtr);
         }
 
         public unsafe INativeObjectPool* GetNativeObjectPool()
