@@ -8,7 +8,7 @@ namespace Solnolia.Common.Components.ComponentModel
   {
     private string GetValueStaticString(ITypeDescriptorContext context)
     {
-      var property = context.PropertyDescriptor as PropertyDescriptor;
+      var property = context.PropertyDescriptor;
       JetValueStaticStringAttribute attribute = property.Attributes[typeof(JetValueStaticStringAttribute)] as JetValueStaticStringAttribute;
       if (attribute != null)
       {

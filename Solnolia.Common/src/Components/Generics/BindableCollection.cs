@@ -70,7 +70,7 @@ namespace Solnolia.Common.Components.Generics
 
             if (fIndexOfItem >= 0)
             {
-                Collectiontype eItem = (Collectiontype)Items[fIndexOfItem];
+                Collectiontype eItem = Items[fIndexOfItem];
                 return eItem;
             }
             return default(Collectiontype);

@@ -12,7 +12,7 @@ namespace Solnolia.Common.Components.Generics
 
         public static Boolean IsDefaultValue<Type>(object value)
         {
-            object normalized = (object) default(Type);
+            object normalized = default(Type);
             if (normalized == null)
             {
                 return value == null;

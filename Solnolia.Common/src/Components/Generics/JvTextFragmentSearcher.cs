@@ -654,7 +654,7 @@ namespace Solnolia.Common.Components.Generics
             {
                 return -1;
             }
-            IJvTextFragmentSearchable cast = startItem as IJvTextFragmentSearchable;
+            IJvTextFragmentSearchable cast = startItem;
             if (cast == null)
             {
                 return 0;

@@ -79,7 +79,7 @@ namespace Solnolia.Common.Components.Iterator
                 else
                     Current = GetNextSibling(Current);
             }
-            else if (((composite = (TCompositeType)(Current as TCompositeType)) != default(TCompositeType)) &&
+            else if (((composite = Current as TCompositeType) != default(TCompositeType)) &&
                 (composite.HasChildren()))
             {   // TCompositeType and has at least 1 child
                 //  => enters the subtree under RootItem in the first call.
@@ -91,7 +91,7 @@ namespace Solnolia.Common.Components.Iterator
             }
             else
             {   // TCompositeType but no children
-                Current = GetNextSibling(composite as TLeafType);
+                Current = GetNextSibling(composite);
             }
 
             if (Current == null)
