@@ -73,8 +73,7 @@ namespace Solnolia.Common.ProductVersionInfo
 					iMinor = JVConvert.toInt(sDotSeperatedItems[1]);
 				}
 			}
-			System.UInt32 ret = (uint)JVConvert.MakeLong(iMinor, iMajor);
-			return ret;
+			return (uint)JVConvert.MakeLong(iMinor, iMajor);
 		}
 	}
 }

@@ -170,8 +170,7 @@ namespace Solnolia.Common.Components.ComponentModel
         /// <returns></returns>
         public PropertyDescriptorCollection GetProperties()
         {
-            var propertyDescriptorCollection = TypeDescriptor.GetProperties(this, true);
-            return propertyDescriptorCollection;
+            return TypeDescriptor.GetProperties(this, true);
         }
 
         /// <summary>

@@ -182,8 +182,7 @@ namespace Solnolia.Common.Components.ComponentModel
                 PropertyJetStringListAttribute v = (PropertyJetStringListAttribute)pdc.Attributes[typeof(PropertyJetStringListAttribute)];
                 if (v != null)
                 {
-                    StandardValuesCollection items = ((IJetTypeListConverterConformable)context.Instance).GetValuesCollection(v.Name);
-                    return items;
+                    return ((IJetTypeListConverterConformable)context.Instance).GetValuesCollection(v.Name);
                 }
             }
             return base.GetStandardValues(context);

@@ -70,8 +70,7 @@ namespace Solnolia.Common.Components.Generics
 
             if (fIndexOfItem >= 0)
             {
-                Collectiontype eItem = Items[fIndexOfItem];
-                return eItem;
+                return Items[fIndexOfItem];
             }
             return default(Collectiontype);
         }

@@ -142,8 +142,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
             get
             {
                 var unInterfaceID = JVConvert.ToUInt(GetHWPropValueString("ID_INTERFACE_TYP", "", false));
-                var strInterface = Jet32Ex2DotNet.GetJet32InterfaceName(unInterfaceID);
-                return strInterface;
+                return Jet32Ex2DotNet.GetJet32InterfaceName(unInterfaceID);
             }
             set 
             { 
