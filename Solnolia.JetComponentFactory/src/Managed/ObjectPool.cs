@@ -139,11 +139,11 @@ namespace Solnolia.JetComponentFactory.Managed
         public Collection<ObjectPoolItem> GetAllOfType(NativeObjectType type)
         {
             ObjectPoolItem item;
-            Collection<ObjectPoolItem> collection3;
+            Collection<ObjectPoolItem> collection;
             lock (this._syncObject)
             {
                 this.HandleDisposed();
-                collection3 = new Collection<ObjectPoolItem>();
+                collection = new Collection<ObjectPoolItem>();
                 item = null;
                 using (Dictionary<IntPtr, ObjectPoolItem>.ValueCollection.Enumerator enumerator = this._createdItems.Values.GetEnumerator())
                 {
@@ -152,12 +152,12 @@ namespace Solnolia.JetComponentFactory.Managed
                         item = enumerator.Current;
                         if (item.Type == (int)type)
                         {
-                            collection3.Add(item);
+                            collection.Add(item);
                         }
                     }
                 }
             }
-            return collection3;
+            return collection;
         }
 
         /// <summary>
@@ -421,11 +421,11 @@ namespace Solnolia.JetComponentFactory.Managed
                 {
                     return null;
                 }
-                foreach (ObjectPoolItem item2 in this._createdItems.Values)
+                foreach (ObjectPoolItem item in this._createdItems.Values)
                 {
-                    if (item2.ObjectId == objectId)
+                    if (item.ObjectId == objectId)
                     {
-                        return item2;
+                        return item;
                     }
                 }
             }
