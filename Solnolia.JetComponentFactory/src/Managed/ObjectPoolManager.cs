@@ -75,9 +75,7 @@ namespace Solnolia.JetComponentFactory.Managed
         /// </summary>
         public virtual ObjectPool GetProjectObjectPool(Guid projectGuid)
         {
-            var projectObjectPool = GetProjectObjectPool(projectGuid.ToString());
-
-            return projectObjectPool;
+            return GetProjectObjectPool(projectGuid.ToString());
         }
 
         /// <summary>

@@ -144,9 +144,7 @@ namespace Solnolia.JetComponentFactory.Managed.Resources
         /// </summary>
         private ResourceItemType GetResourceItemTypeFromValue(int value)
         {
-            var itemValueToConvert = (ResourceItemType)value;
-
-            return itemValueToConvert;
+            return (ResourceItemType)value;
         }
 
         #endregion Methods
