@@ -51,9 +51,7 @@ namespace Solnolia.Common.Components.Generics
             {
                 if (!Contains(_Prototype))
                 {
-                    Collectiontype newobject = _Prototype.Clone();
-
-                    return newobject;
+                    return _Prototype.Clone();
                 }
             }
 
