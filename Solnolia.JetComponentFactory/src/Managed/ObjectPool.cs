@@ -79,11 +79,11 @@ namespace Solnolia.JetComponentFactory.Managed
             remove { this._itemChangedHandler = (Action<ObjectPoolItem>) Delegate.Remove(this._itemChangedHandler, value); }
         }
 
-        protected virtual void raise_ItemChanged(ObjectPoolItem value0) {
+        protected virtual void raise_ItemChanged(ObjectPoolItem item) {
             Action<ObjectPoolItem> itemChanged = null;
             itemChanged = this._itemChangedHandler;
             if (itemChanged != null) {
-                itemChanged(value0);
+                itemChanged(item);
             }
         }
 
@@ -95,11 +95,11 @@ namespace Solnolia.JetComponentFactory.Managed
             remove { this._itemDisposedHandler = (Action<ObjectPoolItem>) Delegate.Remove(this._itemDisposedHandler, value); }
         }
 
-        protected virtual void raise_ItemDisposed(ObjectPoolItem value0) {
+        protected virtual void raise_ItemDisposed(ObjectPoolItem item) {
             Action<ObjectPoolItem> itemDisposed = null;
             itemDisposed = this._itemDisposedHandler;
             if (itemDisposed != null) {
-                itemDisposed(value0);
+                itemDisposed(item);
             }
         }
 
@@ -111,11 +111,11 @@ namespace Solnolia.JetComponentFactory.Managed
             remove { this._itemAddedHandler = (Action<ObjectPoolItem>) Delegate.Remove(this._itemAddedHandler, value); }
         }
 
-        protected virtual void raise_ItemAdded(ObjectPoolItem value0) {
+        protected virtual void raise_ItemAdded(ObjectPoolItem item) {
             Action<ObjectPoolItem> itemAdded = null;
             itemAdded = this._itemAddedHandler;
             if (itemAdded != null) {
-                itemAdded(value0);
+                itemAdded(item);
             }
         }
         #endregion
