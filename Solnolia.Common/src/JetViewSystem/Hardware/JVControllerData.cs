@@ -83,7 +83,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
                     else // TCP
                     {
                         // any controller over tcp
-                        SetHWPropValue("ID_CONTROLLER_TYP", 254.ToString());
+                        SetHWPropValue("ID_CONTROLLER_TYP", ((int)JET32CONTROLLERTYPEDotNet.ANY_CONTROLLER_TCP).ToString());
                         SetHWPropValue("ID_USE_TCP", 1.ToString());
                     }
                 }
@@ -168,7 +168,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
                     }
                     else // TCP, ETHERNET
                     {
-                        return 254;
+                        return (int)JET32CONTROLLERTYPEDotNet.ANY_CONTROLLER_TCP;
                     }                    
                 }
 
