@@ -74,10 +74,10 @@ namespace JVDeviceManager
             switch (e.Action)
             {
                 case RotaryEncoderManager.action.OK:
-                    if (e.OldState != 0)
+                    if (e.OldState != RotaryEncoderManager.state.NotFocused)
                     {
-                        RotaryEncoderManager.keybd_event((byte)VK_Code.VK_RETURN, 0, 4, 0);
-                        RotaryEncoderManager.keybd_event((byte)VK_Code.VK_RETURN, 0, 6, 0);
+                        RotaryEncoderManager.keybd_event(VK_Code.VK_RETURN, 0, 4, 0);
+                        RotaryEncoderManager.keybd_event(VK_Code.VK_RETURN, 0, 6, 0);
                     }
                     return true;
                 default:

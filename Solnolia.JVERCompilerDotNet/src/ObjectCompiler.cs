@@ -761,8 +761,7 @@ namespace Solnolia.JVERCompilerDotNet
 				XmlNode node = null;
 				if (m_dictObjectID2XMLNodes.TryGetValue(nRID, out node) && node != null)
 				{
-					var obj = LoadObject(nRID, node);
-					return obj;
+					return LoadObject(nRID, node);
 				}
 			}
 			return null;
@@ -926,7 +925,7 @@ namespace Solnolia.JVERCompilerDotNet
 					int nValue = ResourceMgr.GetRID(str, false);
 					if (nValue < 0)
 					{
-						WarningLogger.Log(1016, this.m_nRID, str);
+						WarningLogger.Log(WarningMessage.PropNoRID, this.m_nRID, str);
 						return -1;
 					}
 
@@ -987,8 +986,8 @@ namespace Solnolia.JVERCompilerDotNet
 		{
 			get
 			{
-				bool bole = JVConvert.toBool(XmlUtils.GetXmlProperty(this.m_xmlNode, "PropertySheet[@Name='Button']/", "checked"));
-				if (!bole)
+				bool bChecked = JVConvert.toBool(XmlUtils.GetXmlProperty(this.m_xmlNode, "PropertySheet[@Name='Button']/", "checked"));
+				if (!bChecked)
 				{
 					return 0;
 				}

@@ -921,8 +921,8 @@ namespace Solnolia.JVWorkspaceView.Controller
 					return;
 				}
 
-				bool addExisting = false;
-				JVProjectItem projectItem = Model.Instance.WorkspaceItem.AddProject(importISOISOObjectPool.ProjectPath, importISOISOObjectPool.PlatformType, importISOISOObjectPool.DisplayTemplate, importISOISOObjectPool.DisplayName, importISOISOObjectPool.AddExisting, addExisting);
+				bool addNeededMasks = false;
+				JVProjectItem projectItem = Model.Instance.WorkspaceItem.AddProject(importISOISOObjectPool.ProjectPath, importISOISOObjectPool.PlatformType, importISOISOObjectPool.DisplayTemplate, importISOISOObjectPool.DisplayName, importISOISOObjectPool.AddExisting, addNeededMasks);
 				if(projectItem == null)
 				{
 					return;
@@ -1105,8 +1105,8 @@ namespace Solnolia.JVWorkspaceView.Controller
 			
 			if(moveFirstTry)
 			{
-				string sourceFileName = ((JVWorkspaceItemBase)fileItem).ItemPath;
-				string targetFileName = targetPath + Path.GetFileName( ((JVWorkspaceItemBase)fileItem).ItemPath );
+				string sourceFileName = fileItem.ItemPath;
+				string targetFileName = targetPath + Path.GetFileName( fileItem.ItemPath );
 
 				if(File.Exists(targetFileName) && File.Exists(sourceFileName))
 				{
@@ -1128,7 +1128,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 					return;
 				}
 				
-				((JVWorkspaceItemBase)fileItem).ItemPath = targetFileName;
+				fileItem.ItemPath = targetFileName;
 
 				if (fileItem.ItemType == WorkspaceItemType.Page)
 				{
@@ -1137,7 +1137,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				
 				if(ComSink != null)
 				{
-					ComSink.OnFileMoved(((JVWorkspaceItemBase)fileItem).Project.Guid, sourceFileName, targetFileName);
+					ComSink.OnFileMoved(fileItem.Project.Guid, sourceFileName, targetFileName);
 				}
 			}
 
@@ -1145,14 +1145,14 @@ namespace Solnolia.JVWorkspaceView.Controller
 			targetItem.Items.Add(fileItem);
 			fileItem.Parent = targetItem;
 
-			switch(((JVWorkspaceItemBase)fileItem).ItemType)
+			switch(fileItem.ItemType)
 			{
 				case WorkspaceItemType.Page:
 					fileItem.Icon = null;
-					if(((JVWorkspaceItemBase)fileItem).CommServiceFile != null)
+					if(fileItem.CommServiceFile != null)
 					{
-						((JVWorkspaceItemBase)fileItem).CommServiceFile.RecalcIsLink();
-						((JVWorkspaceItemBase)fileItem).CommServiceFile.Icon = null;
+						fileItem.CommServiceFile.RecalcIsLink();
+						fileItem.CommServiceFile.Icon = null;
 					}
 					break;
 				case WorkspaceItemType.CommServices:
@@ -1391,8 +1391,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 		{
 			try
 			{
-				bool flag = view.GetShowTooltip();
-				view.SetShowTooltip(!flag);
+				view.SetShowTooltip(!view.GetShowTooltip());
 			}
 			catch (Exception exc)
 			{
@@ -1477,7 +1476,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 					return;
 				}
 
-				bool addExisting = !dlg.AddExisting;
+				bool addNeededMasks = !dlg.AddExisting;
 				try
 				{
 					string projectFileName = dlg.ProjectPath;
@@ -1536,7 +1535,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 					}
 
 					projectItem = Model.Instance.WorkspaceItem.AddProject(projectFileName, dlg.PlatformType,
-						                                              dlg.DisplayTemplate, dlg.DisplayName, dlg.AddExisting, addExisting);
+						                                              dlg.DisplayTemplate, dlg.DisplayName, dlg.AddExisting, addNeededMasks);
 				}
 				catch (Exception exc)
 				{
@@ -1840,7 +1839,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				XmlDocument xmlResultdoc = new XmlDocument();
 				xmlResultdoc.LoadXml(taskResult.Result);
 				string text = XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageText");
-				MessageBoxIcon icon = (MessageBoxIcon)JVConvert.toInt(XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageType"), 0x40);
+				MessageBoxIcon icon = (MessageBoxIcon)JVConvert.toInt(XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageType"), (int)MessageBoxIcon.Information);
 				MessageBox.Show(view, text, Solnolia.JVWorkspaceView.Properties.Resources.Text_ExportResourceToCSV, MessageBoxButtons.OK, icon);
 			}
 		}
@@ -1890,7 +1889,7 @@ namespace Solnolia.JVWorkspaceView.Controller
 				XmlDocument xmlResultdoc = new XmlDocument();
 				xmlResultdoc.LoadXml(taskResult.Result);
 				string text = XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageText");
-				MessageBoxIcon icon = (MessageBoxIcon)JVConvert.toInt(XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageType"), 0x40);
+				MessageBoxIcon icon = (MessageBoxIcon)JVConvert.toInt(XmlUtils.GetXmlProperty(xmlResultdoc.FirstChild, "MessageType"), (int)MessageBoxIcon.Information);
 				MessageBox.Show(view, text, Solnolia.JVWorkspaceView.Properties.Resources.Text_ImportResourceToCSV, MessageBoxButtons.OK, icon);
 			}
 		}

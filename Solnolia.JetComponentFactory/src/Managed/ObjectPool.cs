@@ -32,8 +32,7 @@ namespace Solnolia.JetComponentFactory.Managed
         [return : MarshalAs(UnmanagedType.U1)]
         public bool IsLoaded()
         {
-            bool result = this.WaitUntilLoaded(0);
-            return result;
+            return this.WaitUntilLoaded(0);
         }
 
         [return : MarshalAs(UnmanagedType.U1)]
@@ -43,16 +42,13 @@ namespace Solnolia.JetComponentFactory.Managed
             {
                 waitForMs = -1;
             }
-            bool result;
-            result = (this._loaded != null && this._loaded.WaitOne(waitForMs));
-            return result;
+            return (this._loaded != null && this._loaded.WaitOne(waitForMs));
         }
 
         [return : MarshalAs(UnmanagedType.U1)]
         public bool WaitUntilLoaded()
         {
-            bool result = this.WaitUntilLoaded(-1);
-            return result;
+            return this.WaitUntilLoaded(-1);
         }
 
         #endregion
@@ -83,11 +79,11 @@ namespace Solnolia.JetComponentFactory.Managed
             remove { this._itemChangedHandler = (Action<ObjectPoolItem>) Delegate.Remove(this._itemChangedHandler, value); }
         }
 
-        protected virtual void raise_ItemChanged(ObjectPoolItem value0) {
+        protected virtual void raise_ItemChanged(ObjectPoolItem item) {
             Action<ObjectPoolItem> itemChanged = null;
             itemChanged = this._itemChangedHandler;
             if (itemChanged != null) {
-                itemChanged(value0);
+                itemChanged(item);
             }
         }
 
@@ -99,11 +95,11 @@ namespace Solnolia.JetComponentFactory.Managed
             remove { this._itemDisposedHandler = (Action<ObjectPoolItem>) Delegate.Remove(this._itemDisposedHandler, value); }
         }
 
-        protected virtual void raise_ItemDisposed(ObjectPoolItem value0) {
+        protected virtual void raise_ItemDisposed(ObjectPoolItem item) {
             Action<ObjectPoolItem> itemDisposed = null;
             itemDisposed = this._itemDisposedHandler;
             if (itemDisposed != null) {
-                itemDisposed(value0);
+                itemDisposed(item);
             }
         }
 
@@ -115,30 +111,27 @@ namespace Solnolia.JetComponentFactory.Managed
             remove { this._itemAddedHandler = (Action<ObjectPoolItem>) Delegate.Remove(this._itemAddedHandler, value); }
         }
 
-        protected virtual void raise_ItemAdded(ObjectPoolItem value0) {
+        protected virtual void raise_ItemAdded(ObjectPoolItem item) {
             Action<ObjectPoolItem> itemAdded = null;
             itemAdded = this._itemAddedHandler;
             if (itemAdded != null) {
-                itemAdded(value0);
+                itemAdded(item);
             }
         }
         #endregion
         public Collection<ObjectPoolItem> GetAllAlarmControls()
         {
-            Collection<ObjectPoolItem> result = this.GetAllOfType(NativeObjectType.ET_ALARM_CONTROL );
-            return result;
+            return this.GetAllOfType(NativeObjectType.ET_ALARM_CONTROL );
         }
 
         public Collection<ObjectPoolItem> GetAllMacros()
         {
-            Collection<ObjectPoolItem> result = this.GetAllOfType(NativeObjectType.ET_MACRO );
-            return result;
+            return this.GetAllOfType(NativeObjectType.ET_MACRO );
         }
 
         public Collection<ObjectPoolItem> GetAllFillStyles()
         {
-            Collection<ObjectPoolItem> result = this.GetAllOfType(NativeObjectType.ET_FILL_STYLE );
-            return result;
+            return this.GetAllOfType(NativeObjectType.ET_FILL_STYLE );
         }
 
         /// <param name="type">native object type to look for</param>
@@ -146,12 +139,12 @@ namespace Solnolia.JetComponentFactory.Managed
         public Collection<ObjectPoolItem> GetAllOfType(NativeObjectType type)
         {
             ObjectPoolItem item;
-            Collection<ObjectPoolItem> collection3;
+            Collection<ObjectPoolItem> collection;
             lock (this._syncObject)
             {
                 this.HandleDisposed();
-                collection3 = new Collection<ObjectPoolItem>();
-                item = (ObjectPoolItem) null;
+                collection = new Collection<ObjectPoolItem>();
+                item = null;
                 using (Dictionary<IntPtr, ObjectPoolItem>.ValueCollection.Enumerator enumerator = this._createdItems.Values.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
@@ -159,12 +152,12 @@ namespace Solnolia.JetComponentFactory.Managed
                         item = enumerator.Current;
                         if (item.Type == (int)type)
                         {
-                            collection3.Add(item);
+                            collection.Add(item);
                         }
                     }
                 }
             }
-            return collection3;
+            return collection;
         }
 
         /// <summary>
@@ -269,7 +262,7 @@ namespace Solnolia.JetComponentFactory.Managed
                     pNativeVisual = (IntPtr)this._pNativeObjectPool->GetMask(maskGuid);
                     if (pNativeVisual == IntPtr.Zero)
                     {
-                        return (ObjectPoolItem) null;
+                        return null;
                     }
                     this._nativeMasks.Add(maskGuid, pNativeVisual);
                 }
@@ -319,13 +312,13 @@ namespace Solnolia.JetComponentFactory.Managed
             ObjectPoolItem objectPoolItem;
             lock (this._syncObject)
             {
-                objectPoolItem = (ObjectPoolItem) null;
+                objectPoolItem = null;
                 if (pObject != null)
                 {
-                    var pNativeBaseObjectPtr = new global::System.IntPtr((void*)pObject);
+                    var pNativeBaseObjectPtr = new global::System.IntPtr(pObject);
                     if (!this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
                     {
-                        objectPoolItem = GetObjectPoolItem(new global::System.IntPtr((void*)pObject));
+                        objectPoolItem = GetObjectPoolItem(new global::System.IntPtr(pObject));
                     }
                     if (objectPoolItem != null)
                     {
@@ -342,7 +335,7 @@ namespace Solnolia.JetComponentFactory.Managed
             ObjectPoolItem objectPoolItem;
             lock (this._syncObject)
             {
-                objectPoolItem = (ObjectPoolItem) null;
+                objectPoolItem = null;
                 if (pObject != null)
                 {
                     if ((objectPoolItem = GetObjectPoolItem(pObject)) != null)
@@ -358,7 +351,7 @@ namespace Solnolia.JetComponentFactory.Managed
             ObjectPoolItem objectPoolItem;
             lock (this._syncObject)
             {
-                objectPoolItem = (ObjectPoolItem) null;
+                objectPoolItem = null;
 
                 if (pNewModel != null)
                 {
@@ -381,13 +374,13 @@ namespace Solnolia.JetComponentFactory.Managed
             ObjectPoolItem objectPoolItem;
             lock (this._syncObject)
             {
-                objectPoolItem = (ObjectPoolItem)null;
+                objectPoolItem = null;
                 if (pParentObject != null)
                 {
-                    var pNativeBaseObjectPtr = new global::System.IntPtr((void*)pParentObject);
+                    var pNativeBaseObjectPtr = new global::System.IntPtr(pParentObject);
                     if (!this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
                     {
-                        objectPoolItem = GetObjectPoolItem(new global::System.IntPtr((void*)pParentObject));
+                        objectPoolItem = GetObjectPoolItem(new global::System.IntPtr(pParentObject));
                     }
                     if (objectPoolItem != null)
                     {
@@ -403,13 +396,13 @@ namespace Solnolia.JetComponentFactory.Managed
             ObjectPoolItem objectPoolItem;
             lock (this._syncObject)
             {
-                objectPoolItem = (ObjectPoolItem) null;
+                objectPoolItem = null;
                 if (pObject != null)
                 {
-                    var pNativeBaseObjectPtr = new global::System.IntPtr((void*) pObject);
+                    var pNativeBaseObjectPtr = new global::System.IntPtr(pObject);
                     if (this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
                     {
-                        pNativeBaseObjectPtr = new global::System.IntPtr((void*) pObject);
+                        pNativeBaseObjectPtr = new global::System.IntPtr(pObject);
                         if (this._createdItems.Remove(pNativeBaseObjectPtr))
                         {
                             raise_ItemDisposed(objectPoolItem);
@@ -426,17 +419,17 @@ namespace Solnolia.JetComponentFactory.Managed
             {
                 if (this._pNativeObjectPool == (INativeObjectPool*) 0)
                 {
-                    return (ObjectPoolItem) null;
+                    return null;
                 }
-                foreach (ObjectPoolItem item2 in this._createdItems.Values)
+                foreach (ObjectPoolItem item in this._createdItems.Values)
                 {
-                    if (item2.ObjectId == objectId)
+                    if (item.ObjectId == objectId)
                     {
-                        return item2;
+                        return item;
                     }
                 }
             }
-            return (ObjectPoolItem)null;
+            return null;
         }
 
         public void HandleDisposed()
@@ -452,19 +445,19 @@ namespace Solnolia.JetComponentFactory.Managed
 
         protected unsafe ObjectPoolItem GetObjectPoolItem(INativeBaseObject* pObject)
         {
-            ObjectPoolItem objectPoolItem = (ObjectPoolItem) null;
+            ObjectPoolItem objectPoolItem = null;
             if (pObject == null)
             {
-                return (ObjectPoolItem) null;
+                return null;
             }
             lock (this._syncObject)
             {
                 this.HandleDisposed();
                 if (this._pNativeObjectPool == (INativeObjectPool*) 0)
                 {
-                    return (ObjectPoolItem) null;
+                    return null;
                 }
-                var pNativeBaseObjectPtr = new global::System.IntPtr((void*) pObject);
+                var pNativeBaseObjectPtr = new global::System.IntPtr(pObject);
                 if (!this._createdItems.TryGetValue(pNativeBaseObjectPtr, out objectPoolItem))
                 {
                     objectPoolItem = ObjectPoolItem.FromNative(pObject, this);
@@ -490,7 +483,7 @@ namespace Solnolia.JetComponentFactory.Managed
         /// <param name="objectPtr">Object ptr.</param>
         public unsafe ObjectPoolItem GetObjectPoolItem(IntPtr objectPtr)
         {
-            return objectPtr.Equals(IntPtr.Zero) ? (ObjectPoolItem) null : GetObjectPoolItem((INativeBaseObject*)(void*)objectPtr);
+            return objectPtr.Equals(IntPtr.Zero) ? null : GetObjectPoolItem((INativeBaseObject*)(void*)objectPtr);
         }
 
         public unsafe INativeObjectPool* GetNativeObjectPool()

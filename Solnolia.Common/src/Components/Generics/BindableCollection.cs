@@ -51,9 +51,7 @@ namespace Solnolia.Common.Components.Generics
             {
                 if (!Contains(_Prototype))
                 {
-                    Collectiontype newobject = _Prototype.Clone();
-
-                    return newobject;
+                    return _Prototype.Clone();
                 }
             }
 
@@ -70,8 +68,7 @@ namespace Solnolia.Common.Components.Generics
 
             if (fIndexOfItem >= 0)
             {
-                Collectiontype eItem = (Collectiontype)Items[fIndexOfItem];
-                return eItem;
+                return Items[fIndexOfItem];
             }
             return default(Collectiontype);
         }

@@ -83,7 +83,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
                     else // TCP
                     {
                         // any controller over tcp
-                        SetHWPropValue("ID_CONTROLLER_TYP", 254.ToString());
+                        SetHWPropValue("ID_CONTROLLER_TYP", ((int)JET32CONTROLLERTYPEDotNet.ANY_CONTROLLER_TCP).ToString());
                         SetHWPropValue("ID_USE_TCP", 1.ToString());
                     }
                 }
@@ -142,8 +142,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
             get
             {
                 var unInterfaceID = JVConvert.ToUInt(GetHWPropValueString("ID_INTERFACE_TYP", "", false));
-                var strInterface = Jet32Ex2DotNet.GetJet32InterfaceName(unInterfaceID);
-                return strInterface;
+                return Jet32Ex2DotNet.GetJet32InterfaceName(unInterfaceID);
             }
             set 
             { 
@@ -169,7 +168,7 @@ namespace Solnolia.Common.JetViewSystem.Hardware
                     }
                     else // TCP, ETHERNET
                     {
-                        return 254;
+                        return (int)JET32CONTROLLERTYPEDotNet.ANY_CONTROLLER_TCP;
                     }                    
                 }
 

@@ -73,8 +73,7 @@ namespace Solnolia.JetComponentFactory.Managed.Resources
         /// </summary>
         public virtual Collection<ResourceItem> GetActiveResourceItems()
         {
-            var activeItems = GetActiveResourceItemsWithType(ResourceItemType.ALL);
-            return activeItems;
+            return GetActiveResourceItemsWithType(ResourceItemType.ALL);
         }
 
         public virtual unsafe string GetActiveLanguage()
@@ -145,9 +144,7 @@ namespace Solnolia.JetComponentFactory.Managed.Resources
         /// </summary>
         private ResourceItemType GetResourceItemTypeFromValue(int value)
         {
-            var itemValueToConvert = (ResourceItemType)value;
-
-            return itemValueToConvert;
+            return (ResourceItemType)value;
         }
 
         #endregion Methods
