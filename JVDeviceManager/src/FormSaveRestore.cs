@@ -253,8 +253,8 @@ namespace JVDeviceManager
 				}
 
 				// must reboot device (dialog-data has to be saved)
-				((DialogData) dialogData).MustReboot = true;
-				((DialogData) dialogData).IsModified = true;
+				dialogData.MustReboot = true;
+				dialogData.IsModified = true;
 			}
 		}
 
@@ -275,8 +275,8 @@ namespace JVDeviceManager
 				}
 
 				// must reboot device (dialog-data has to be saved)
-				((DialogData) dialogData).MustReboot = true;
-				((DialogData) dialogData).IsModified = true;
+				dialogData.MustReboot = true;
+				dialogData.IsModified = true;
 			}
 		}
 
