@@ -71,7 +71,7 @@ namespace Solnolia.JVWorkspace
             newDisplay_XmlNode.AppendChild(propertiesNode);
 
             //create new workspace item for the new display
-            newDisplay = new JVDisplayItem(this, "", newDisplay_XmlNode as XmlElement);
+            newDisplay = new JVDisplayItem(this, "", newDisplay_XmlNode);
             newDisplay.InitNew(displayTemplate, newDisplayName);
 
             Items.Add(newDisplay);

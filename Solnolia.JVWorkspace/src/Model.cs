@@ -2620,9 +2620,9 @@ namespace Solnolia.JVWorkspace
                     if (!traceItem.IsSystemTrace)
                     {
                         string line = string.Empty;
-                        if ((object[])traceItem.Args != null)
+                        if (traceItem.Args != null)
                         {
-                            line = string.Format(traceItem.Format, (object[])traceItem.Args);
+                            line = string.Format(traceItem.Format, traceItem.Args);
                         }
                         else
                         {
