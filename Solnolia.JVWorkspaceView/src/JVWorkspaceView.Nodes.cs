@@ -98,7 +98,7 @@ namespace Solnolia.JVWorkspaceView
                         workspaceItem != null &&
                         workspaceItem.ItemType == global::Solnolia.Common.DataTypes.JetViewSystem.WorkspaceItemType.Folder
                     )
-                        (workspaceItem as JVItemBase).Icon = null;
+                        workspaceItem.Icon = null;
                     workspaceViewModel.OnNodeChanged(node);
                     break;
             }
