@@ -30,7 +30,7 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
-    public void property_pages_load_once_show_their_control_when_selected_and_save_parent_first()
+    public void Property_pages_load_once_show_their_control_when_selected_and_save_parent_first()
     {
       var log = new List<string>();
       var general = new Page("General", log);
@@ -52,7 +52,7 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
-    public void shortcut_text_is_parsed_and_formatted_and_the_picker_returns_the_chosen_keys()
+    public void Shortcut_text_is_parsed_and_formatted_and_the_picker_returns_the_chosen_keys()
     {
       var shortcut = new JVShortcut("ctrl + Shift+D5");
       Assert.Equal(Keys.Control | Keys.Shift | Keys.D5, shortcut.GetKeys());

@@ -46,7 +46,7 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
-    public void the_connection_test_reports_the_controller_that_answers_and_the_error_when_none_does()
+    public void The_connection_test_reports_the_controller_that_answers_and_the_error_when_none_does()
     {
       var listener = new TcpListener(IPAddress.Loopback, 0);
       listener.Start();
@@ -65,7 +65,7 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
-    public void colour_picker_returns_the_palette_colour_clicked()
+    public void Colour_picker_returns_the_palette_colour_clicked()
     {
       var attribute = new JetColorListAttribute("Colors", JetColorListAttribute.eColorType.eISOColors16);
       var host = EditorHost.ForValue(attribute, null);
@@ -93,7 +93,7 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
-    public void colour_mapping_shows_the_mapping_and_returns_it_with_the_colour_set()
+    public void Colour_mapping_shows_the_mapping_and_returns_it_with_the_colour_set()
     {
       var mapping = string.Join("|", Enumerable.Range(0, ISOColorTable.MaxColors).Select(i => "#000000"));
       var host = EditorHost.ForValue(new JetColorMappingAttribute(JetColorMappingAttribute.ColorMappingType.colorMappingType256To16), control =>
@@ -127,7 +127,7 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
-    public void line_art_turns_the_bit_string_into_check_boxes_and_back()
+    public void Line_art_turns_the_bit_string_into_check_boxes_and_back()
     {
       const string dashed = "1100110011001100";
       var host = EditorHost.ForValue(null, control =>
@@ -140,7 +140,7 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
-    public void macro_extern_variables_are_shown_by_name_and_written_back()
+    public void Macro_extern_variables_are_shown_by_name_and_written_back()
     {
       var control = new ConfigMacroExternVarsControl();
       control.SetExtVars("<Macro-ExtVars><vars><var name='speed'>10</var><var name='limit'><![CDATA[a<b]]></var></vars></Macro-ExtVars>");
@@ -151,7 +151,7 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
-    public void polygon_points_are_moved_added_removed_copied_and_pasted()
+    public void Polygon_points_are_moved_added_removed_copied_and_pasted()
     {
       const string value = "<InParam><PolyPointObject ObjectName='Poly' ObjectID='7' /><Points>" +
         "<Point x='0' y='0' /><Point x='10' y='0' /><Point x='10' y='10' /><Point x='0' y='10' /></Points></InParam>";

@@ -14,7 +14,7 @@ namespace Solnolia.Tests.Controls
     private class Sink : IMessageLoggerSink { }
 
     [Fact]
-    public void a_loader_shows_its_view_in_a_window_returns_a_dialog_result_and_closes_on_dispose()
+    public void A_loader_shows_its_view_in_a_window_returns_a_dialog_result_and_closes_on_dispose()
     {
       IntPtr parent = Gui.NativeParent();
       var loader = new MessageLoggerLoader();

@@ -28,7 +28,7 @@ namespace Solnolia.Tests.Controls
       "<Object Class='CStringVariable' ObjectName='Greeting' JVS-ID='7' /></Objects></JetView-ObjectPool>";
 
     [Fact]
-    public void the_picker_lists_the_tags_of_the_masks_service_and_the_pool_variables_and_returns_the_choice()
+    public void The_picker_lists_the_tags_of_the_masks_service_and_the_pool_variables_and_returns_the_choice()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -74,7 +74,7 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
-    public void colour_change_limits_are_shown_one_a_row_and_written_back_with_the_new_limit()
+    public void Colour_change_limits_are_shown_one_a_row_and_written_back_with_the_new_limit()
     {
       const string limits = "(10;#FF0000;500)(@Level;#00FF00;)";
       var host = EditorHost.ForValue(null, dialog =>
@@ -90,7 +90,7 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
-    public void the_export_and_the_communication_service_dialogs_return_what_was_chosen()
+    public void The_export_and_the_communication_service_dialogs_return_what_was_chosen()
     {
       var languages = new List<JVResourceLanguage> { new JVResourceLanguage("English", 1033), new JVResourceLanguage("Deutsch", 1031) };
       var export = Gui.Run(() =>
