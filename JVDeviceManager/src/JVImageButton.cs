@@ -160,32 +160,24 @@ namespace JVDeviceManager
             Rectangle area = ClientRectangle;
             area.Width -= 1;
             area.Height -= 1;
-            Pen penBlack = new Pen(Color.Black);
-            Pen penDarkGray = new Pen(Color.DarkGray);
-            Pen penLightGray = new Pen(Color.LightGray);
-            Pen penWhite = new Pen(Color.White);
             if (!bPushed)
             {
-                g.DrawLine(penBlack, area.Right, area.Top, area.Right, area.Bottom);
+                g.DrawLine(Pens.Black, area.Right, area.Top, area.Right, area.Bottom);
                 area.Width -= 1;
-                g.DrawRectangle(penDarkGray, area);
-                g.DrawLine(penLightGray, area.Left + 1, area.Top + 1, area.Left + 1, area.Bottom - 1);
-                g.DrawLine(penLightGray, area.Left + 1, area.Top + 1, area.Right - 1, area.Top + 1);
+                g.DrawRectangle(Pens.DarkGray, area);
+                g.DrawLine(Pens.LightGray, area.Left + 1, area.Top + 1, area.Left + 1, area.Bottom - 1);
+                g.DrawLine(Pens.LightGray, area.Left + 1, area.Top + 1, area.Right - 1, area.Top + 1);
             }
             else
             {
-                g.DrawLine(penBlack, area.Left, area.Top, area.Right, area.Top);
-                g.DrawLine(penBlack, area.Left, area.Top + 1, area.Right - 1, area.Top + 1);
-                g.DrawLine(penBlack, area.Left, area.Top, area.Left, area.Bottom);
-                g.DrawLine(penBlack, area.Left + 1, area.Top, area.Left + 1, area.Bottom - 1);
-                g.DrawLine(penWhite, area.Right, area.Top, area.Right, area.Bottom);
-                g.DrawLine(penLightGray, area.Left + 1, area.Bottom, area.Right - 1, area.Bottom);
-                g.DrawLine(penLightGray, area.Right - 1, area.Top + 1, area.Right - 1, area.Bottom);
+                g.DrawLine(Pens.Black, area.Left, area.Top, area.Right, area.Top);
+                g.DrawLine(Pens.Black, area.Left, area.Top + 1, area.Right - 1, area.Top + 1);
+                g.DrawLine(Pens.Black, area.Left, area.Top, area.Left, area.Bottom);
+                g.DrawLine(Pens.Black, area.Left + 1, area.Top, area.Left + 1, area.Bottom - 1);
+                g.DrawLine(Pens.White, area.Right, area.Top, area.Right, area.Bottom);
+                g.DrawLine(Pens.LightGray, area.Left + 1, area.Bottom, area.Right - 1, area.Bottom);
+                g.DrawLine(Pens.LightGray, area.Right - 1, area.Top + 1, area.Right - 1, area.Bottom);
             }
-            penBlack.Dispose();
-            penDarkGray.Dispose();
-            penLightGray.Dispose();
-            penWhite.Dispose();
             if (Focused)
             {
                 area.Inflate(-3, -3);
