@@ -151,6 +151,16 @@ namespace Solnolia.Tests.Controls
     }
 
     [Fact]
+    public void Macro_extern_variables_of_text_that_is_no_xml_are_written_back_as_an_empty_list()
+    {
+      var control = new ConfigMacroExternVarsControl();
+      control.SetExtVars("speed=10");
+      var doc = new System.Xml.XmlDocument();
+      doc.LoadXml(control.GetExtVars());
+      Assert.Equal(0, doc.DocumentElement.SelectNodes("vars/var").Count);
+    }
+
+    [Fact]
     public void Polygon_points_are_moved_added_removed_copied_and_pasted()
     {
       const string value = "<InParam><PolyPointObject ObjectName='Poly' ObjectID='7' /><Points>" +

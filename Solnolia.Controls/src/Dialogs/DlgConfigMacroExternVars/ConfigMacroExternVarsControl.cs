@@ -1,7 +1,7 @@
 /*
  * Loads macro external variables from an XML string, sorts them by name and gives them to an
  * ExternVarsModel shown in a two-column tree whose value column is editable. GetExtVars writes the
- * model's list back in the same vars/var shape, so it expects SetExtVars to have run. Columns
+ * model's list back in the same vars/var shape, with no var before a successful SetExtVars. Columns
  * split the tree's width evenly on resize.
  */
 using System;
@@ -66,7 +66,7 @@ namespace Solnolia.Controls.Dialogs.DlgConfigMacroExternVars
             xml += "<?xml version=\"1.0\"?>";
             xml += "    <Macro-ExtVars>    ";
             xml += "    <vars>             ";
-            foreach (ExternVar var in _model.Variables)
+            foreach (ExternVar var in _model.Variables ?? new List<ExternVar>())
             {
                 xml += "<var name='" + SecurityElement.Escape(var.Name) + "'><![CDATA[" + (var.Value ?? "").Replace("]]>", "]]]]><![CDATA[>") + "]]></var>";
             }
