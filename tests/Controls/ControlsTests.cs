@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Solnolia.Common.DataTypes.Properties;
 using Solnolia.Controls.PropertyPageTree;
+using Solnolia.Controls.ViewClasses;
 using Solnolia.Controls.ViewClasses.ShortCutSelection;
 using Xunit;
 
@@ -49,6 +50,21 @@ namespace Solnolia.Tests.Controls
         }
       });
       Assert.Equal(new[] { "load General", "load Output", "load Compiler", "save General", "save Output", "save Compiler" }, log);
+    }
+
+    [Fact]
+    public void A_removed_row_after_a_group_row_without_description_takes_only_its_own_controls()
+    {
+      var texts = Gui.Run(() =>
+      {
+        var table = new JVConfigurationTLP(new System.Drawing.Size(300, 200), new[] { new ColumnStyle(SizeType.Percent, 65), new ColumnStyle(SizeType.Percent, 35) });
+        table.StartGroupRow("Common", null);
+        table.AddRow(SupportedRowControls.LabelRow, new Label { Text = "1" }, "First", null);
+        table.AddRow(SupportedRowControls.LabelRow, new Label { Text = "2" }, "Second", null);
+        table.RemoveRow(1);
+        return table.Controls.Cast<Control>().Select(control => control.Text).ToArray();
+      });
+      Assert.Equal(new[] { "Common", "  Second", "2" }, texts);
     }
 
     [Fact]

@@ -69,13 +69,18 @@ namespace Solnolia.Controls.ViewClasses
       {
         return;
       }
-      if (this.Controls.Count < (rowIndex * 2) + 2)
+      Control label = this.ControlAt(0, rowIndex);
+      Control value = this.ControlAt(1, rowIndex);
+      if (null == label)
       {
         return;
       }
 
-      this.Controls.RemoveAt(rowIndex * 2);
-      this.Controls.RemoveAt(rowIndex * 2);
+      this.Controls.Remove(label);
+      if (value != label)
+      {
+        this.Controls.Remove(value);
+      }
       this.RowCount -= 1;
     }
 
