@@ -88,6 +88,7 @@ namespace Solnolia.Controls
 
          if (onMenuPopup != null)
          {
+            contextMenu.Popup -= onMenuPopup;
             contextMenu.Popup += onMenuPopup;
          }
 

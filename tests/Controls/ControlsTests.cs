@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Solnolia.Common.DataTypes.Properties;
+using Solnolia.Controls;
 using Solnolia.Controls.PropertyPageTree;
 using Solnolia.Controls.ViewClasses;
 using Solnolia.Controls.ViewClasses.ShortCutSelection;
@@ -30,6 +32,11 @@ namespace Solnolia.Tests.Controls
       public override string PropertyPageName { get { return _name; } }
     }
 
+    private class OpenedMenu : ContextMenu
+    {
+      public void Open() { OnPopup(EventArgs.Empty); }
+    }
+
     [Fact]
     public void Property_pages_load_once_show_their_control_when_selected_and_save_parent_first()
     {
@@ -50,6 +57,23 @@ namespace Solnolia.Tests.Controls
         }
       });
       Assert.Equal(new[] { "load General", "load Output", "load Compiler", "save General", "save Output", "save Compiler" }, log);
+    }
+
+    [Fact]
+    public void A_menu_updated_from_its_strip_again_and_again_calls_its_popup_handler_once_a_popup()
+    {
+      int popups = 0;
+      Gui.Run(() =>
+      {
+        var strip = new ContextMenuStrip();
+        strip.Items.Add("Open");
+        var menu = new OpenedMenu();
+        EventHandler popup = (sender, e) => popups++;
+        ContextMenuHelper.UpdateContextMenuFromStrip(menu, strip, null, popup);
+        ContextMenuHelper.UpdateContextMenuFromStrip(menu, strip, null, popup);
+        menu.Open();
+      });
+      Assert.Equal(1, popups);
     }
 
     [Fact]
