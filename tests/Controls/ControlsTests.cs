@@ -6,6 +6,7 @@ using Solnolia.Common.DataTypes.Properties;
 using Solnolia.Controls;
 using Solnolia.Controls.PropertyPageTree;
 using Solnolia.Controls.ViewClasses;
+using Solnolia.Controls.ViewClasses.JVListControl;
 using Solnolia.Controls.ViewClasses.ShortCutSelection;
 using Xunit;
 
@@ -89,6 +90,30 @@ namespace Solnolia.Tests.Controls
         return table.Controls.Cast<Control>().Select(control => control.Text).ToArray();
       });
       Assert.Equal(new[] { "Common", "  Second", "2" }, texts);
+    }
+
+    [Fact]
+    public void Return_in_the_editor_of_the_last_row_adds_no_row_unless_auto_insertion_is_allowed()
+    {
+      Func<bool, string[]> edit = allow => Gui.Run(() =>
+      {
+        var editor = new TextBox();
+        var list = new JVListControl { Dock = DockStyle.Fill, AllowAutoInsertNewItems = allow };
+        list.Columns.Add(new ColumnHeader { Text = "Name", Width = 100, Tag = editor });
+        list.Items.Add(new ListViewItem(new[] { "" }));
+        using (var form = new Form { Controls = { list } })
+        {
+          form.Show();
+          list.SetColumnControls();
+          form.ActiveControl = list;
+          Gui.Type(list, Keys.Return);
+          editor.Text = "Speed";
+          Gui.Type(editor, Keys.Return);
+          return list.Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
+        }
+      });
+      Assert.Equal(new[] { "Speed" }, edit(false));
+      Assert.Equal(new[] { "Speed", "" }, edit(true));
     }
 
     [Fact]

@@ -102,8 +102,8 @@ namespace Solnolia.Controls.ViewClasses.JVListControl
 
 
 		/// <summary>
-		/// Read only by OnSelectedItemChanged; the Return-key path in the key handler appends rows
-		/// without checking it.
+		/// Read by OnSelectedItemChanged and by the Return-key path of the key handler, which both
+		/// append rows only when it is set.
 		/// </summary>
 		[Description("Allows adding new items when the user navigates over the end of listed items"),
 		DefaultValue(false),
@@ -288,9 +288,9 @@ namespace Solnolia.Controls.ViewClasses.JVListControl
 								bSubItemsEmpty = false;
 							}
 						}
-						// Appends a row only when the edited row is the last one and now has text
-						// in at least one cell.
-						if (!bSubItemsEmpty && _selectedItem.Index == Items.Count - 1)
+						// Appends a row only when auto insertion is allowed, the edited row is the
+						// last one and now has text in at least one cell.
+						if (AllowAutoInsertNewItems && !bSubItemsEmpty && _selectedItem.Index == Items.Count - 1)
 						{
 							AddNewRow();
 						}
