@@ -399,6 +399,7 @@ namespace Solnolia.JVWorkspace
             {
                 case JVOpenResult.Error:
                 case JVOpenResult.Cancel:
+                    m_bIsLoading = false;
                     this.CloseWorkspace();
                     return false;
                     

@@ -86,6 +86,19 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
+    public void A_workspace_that_fails_to_load_leaves_later_project_changes_reported()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        Assert.False(ws.Model.LoadWorkspace(ws.File("Broken.jvw", "<JetView-Project />"), false));
+        ws.Model.ShellOpenProject(project.ItemPath);
+        ws.Model.SetProjectModified(ws.Model.GetActiveProjectGuid(), true);
+        Assert.Equal("OnProjectModifiedChanged True", ws.Sink.Calls.Last());
+      }
+    }
+
+    [Fact]
     public void Start_page_is_only_a_mask_of_a_type_the_platform_allows_as_start_page()
     {
       using (var ws = new WorkspaceFixture())
