@@ -2222,7 +2222,8 @@ namespace Solnolia.JVWorkspace
 
             foreach (var itemT in watchList)
             {
-                m_WorkspaceItem.FindChildItems(itemT, true, children);
+                children.Clear();
+                project.FindChildItems(itemT, true, children);
 
                 foreach (JVWorkspaceItemBase item in children)
                 {

@@ -70,13 +70,15 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Removing_the_active_project_makes_the_next_one_active_and_can_delete_its_folder()
+    public void Removing_the_active_project_closes_its_documents_once_makes_the_next_one_active_and_can_delete_its_folder()
     {
       using (var ws = new WorkspaceFixture())
       {
         JVProjectItem first = ws.AddProject("First");
         JVProjectItem second = ws.AddProject("Second");
+        WorkspaceJobTests.AddMask(ws, second, "Kept");
         ws.Model.RemoveProject(first, true);
+        Assert.Equal(new[] { "OnCloseDocument WindowMask1.jvi" }, ws.Sink.Calls.Where(call => call.StartsWith("OnCloseDocument")));
         Assert.False(Directory.Exists(first.ProjectPath));
         Assert.Contains("OnRemoveObjectPool", ws.Sink.Calls);
         Assert.Equal(second.Guid, ws.Model.GetActiveProjectGuid());
