@@ -537,7 +537,7 @@ namespace Solnolia.JVWorkspace
             {
                 if (item is not null)
                 {
-                    item.LoadFromProjectFile(itemElement);
+                    item.LoadFromProjectFile(item.ParentXmlNode);
                 }
             }
         }

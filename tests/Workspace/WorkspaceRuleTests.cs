@@ -189,5 +189,23 @@ namespace Solnolia.Tests.Workspace
         Assert.True(ws.Model.IsProjectModified(project.Guid));
       }
     }
+
+    [Fact]
+    public void A_folder_keeps_its_own_comm_service_when_the_project_is_reopened()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        ws.Model.AddFolder(project.VisuFolderItem, "Sub");
+        JVFileItem folder = project.VisuFolderItem.Items.OfType<JVFileItem>().Single(item => item.ItemType == WorkspaceItemType.Folder);
+        string service = Path.Combine(folder.ItemPath, "Services.jcs");
+        File.WriteAllText(service, "<JetView-Communication-Services Version='1.2' />");
+        ws.Model.AddNewCommunicationService(folder, service);
+        Assert.True(ws.Model.SaveProject(project.Guid, true, false));
+        ws.Reload();
+        folder = ws.Model.GetProjectFromGuid(project.Guid).VisuFolderItem.Items.OfType<JVFileItem>().Single(item => item.ItemType == WorkspaceItemType.Folder);
+        Assert.Equal(service, folder.CommServiceFile.ItemPath);
+      }
+    }
   }
 }
