@@ -638,6 +638,18 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
+    public void A_new_workspace_without_its_folder_keeps_its_name_in_the_project_folder()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        string project, workspace;
+        Assert.True(Solnolia.JVWorkspaceView.Dialogs.NewProjectHelper.ValidateSettings("Display1", JVDisplayTemplates.Items.First(), "Cab", ws.Folder,
+          false, false, "Plant", ws.Folder, PlatformType.pfJVER_PC, out project, out workspace));
+        Assert.Equal(Path.Combine(ws.Folder, "Cab", "Plant.jvw"), workspace);
+      }
+    }
+
+    [Fact]
     public void the_IDE_imports_an_ISO_pool_opens_a_project_shows_its_compatibility_and_has_resources_exported_and_imported()
     {
       using (var f = new ViewFixture())

@@ -92,7 +92,7 @@ namespace Solnolia.JVWorkspaceView.Dialogs
             else
             {
                 newProjectPath = projectWorkspace + projectFileName + Path.DirectorySeparatorChar + projectFileName + ResFile.EXT_JVP;
-                newWorkspacePath = projectWorkspace + projectFileName + Path.DirectorySeparatorChar + projectFileName + ResFile.EXT_JVW;
+                newWorkspacePath = projectWorkspace + projectFileName + Path.DirectorySeparatorChar + workspaceFileName + ResFile.EXT_JVW;
             }
 
             // verify new path (if a folder exists and contains some files)
