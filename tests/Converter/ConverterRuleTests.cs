@@ -54,6 +54,30 @@ namespace Solnolia.Tests.Converter
       }
     }
 
+    [Fact]
+    public void An_ISO_device_without_service_ID_gets_the_generic_display_settings()
+    {
+      using (var oldFolder = new TempFolder())
+      using (var newFolder = new TempFolder())
+      {
+        string project = oldFolder.File("Iso.jvp", "<JetView-Project ProductVersion=\"3.0.1.1868\" PlatformID=\"6\" />");
+        oldFolder.File("Iso.jvd", "<JVS-ISO-Device-Manager><ISO-Device Name=\"Terminal\"><Propertysheet Name=\"SoftKeyMaskProperties\">" +
+          P("PageWidth", "480") + "</Propertysheet></ISO-Device></JVS-ISO-Device-Manager>");
+
+        var converter = new CJVERProjectConverter();
+        string target = newFolder.Path;
+        Assert.True(converter.DoConvert(false, project, ref target, ConversionType.updateISODeviceConfiguration | ConversionType.conversionDialog));
+
+        XmlElement device = (XmlElement)Load(newFolder.Path, "Iso.jvd").SelectSingleNode("//ISO-Device");
+        Assert.Equal("1", device.GetAttribute("IsGeneric"));
+        Assert.Equal("480", device.SelectSingleNode("Propertysheet/Property[@Name='PageWidth']/Value").InnerText);
+        Assert.Equal("6", device.SelectSingleNode("Propertysheet/Property[@Name='NoOfSoftKeysPerLine']/Value").InnerText);
+        int warnings, errors, exceptions;
+        converter.GetMessageCounters(out warnings, out errors, out exceptions);
+        Assert.Equal(0, errors + exceptions);
+      }
+    }
+
     private static XmlDocument Pool(string lines)
     {
       var doc = new XmlDocument();

@@ -132,12 +132,11 @@ namespace Solnolia.JVERProjectConverterDotNet.XMLConverter
             }
 
             XmlAttribute serviceIdAttr = isoDevice.Attributes.GetNamedItem(ResXML.SERVICEID) as XmlAttribute;
+            this._isoDeciceProperties = new ISODeciceProperties();
 
             if (serviceIdAttr != null)
             {
                 // Get the proper templates
-                this._isoDeciceProperties = new ISODeciceProperties();
-
                 if (!String.IsNullOrEmpty(serviceIdAttr.Value))
                 {
                     string templatePath = Path.Combine(this._isoDevicesTemplatesPath, serviceIdAttr.Value);
