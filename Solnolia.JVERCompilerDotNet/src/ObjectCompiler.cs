@@ -332,16 +332,15 @@ namespace Solnolia.JVERCompilerDotNet
 				Compiler.StopOnAbortionRequest();
 
 				int nRID = JVConvert.toInt(XmlUtils.GetXmlNodeAttribute(node, "JVS-ID"));
-				LoadObject(nRID, node);
+				Object obj = LoadObject(nRID, node);
 
 				string sClass = XmlUtils.GetXmlNodeAttribute(node, "Class");
 				if (JVConvert.GetTypeFromClass(sClass) == ObjectType.Macro)
 				{
-					Macro macro = new Macro(this, node);
-					if (macro.IsValid)
+					Macro macro = obj as Macro;
+					if (macro != null && macro.IsValid)
 					{
 						listMacros.Add(macro);
-						m_listMacros.Add(macro);
 					}
 				}
 			}

@@ -190,6 +190,7 @@ namespace Solnolia.Tests.Compiler
                       CompilerFixture.Macro(19001, "\nSetValue(Level, 5)") + "</Objects></JetView-ObjectPool>";
 
         Assert.Equal("19000:Speed,Limit|19001:Level", JverCompiler.Instance.GetMacroExternVars(c.Project, pool));
+        Assert.Equal(2, ObjectCompiler.This.Macros.Count);
       }
     }
 
