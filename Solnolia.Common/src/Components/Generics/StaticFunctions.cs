@@ -711,7 +711,7 @@ namespace Solnolia.Common.Components.Generics
             return res;
         }
 
-        public static bool Merge<T>(List<T> list, T[] arr, bool SortListBeforeMerge, IComparer<T> comparer = null)
+        public static bool Merge<T>(ref List<T> list, T[] arr, bool SortListBeforeMerge, IComparer<T> comparer = null)
         {
             if ((arr == null || arr.Length < 1))
             {
