@@ -17,5 +17,14 @@ namespace Solnolia.Tests.Common
       Assert.Equal("_Tuer", stx);
       Assert.False(StxConformTokenString.IsStxConform("a b"));
     }
+
+    [Fact]
+    public void Build_leaves_an_empty_or_blank_name_empty()
+    {
+      string stx;
+      StxConformTokenString.Build("   ", out stx);
+      Assert.Equal("", stx);
+      Assert.Equal("", new StxConformTokenString().Build(""));
+    }
   }
 }

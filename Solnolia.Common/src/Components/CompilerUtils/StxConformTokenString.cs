@@ -37,6 +37,10 @@ namespace Solnolia.Common.Components.CompilerUtils
     public static void Build(String unformatted, out String stxConform)
     {
       stxConform = unformatted.Trim(new [] { ' ' });
+      if (stxConform.Length < 1)
+      {
+        return;
+      }
 
       var chars = stxConform[0];
       bool isLetter = chars == '_'; // underscore is always valid
