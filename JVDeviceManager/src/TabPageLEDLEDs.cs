@@ -13,8 +13,8 @@ namespace JVDeviceManager
             DialogDataLEDs dialogDataLEDs = (DialogDataLEDs)m_dialogData;
 
             edStartRegisterNew.Value = dialogDataLEDs.m_ledStartRegister;
-            edCountNew.Value = dialogDataLEDs.m_ledCountRegister;
             edCountNew.Maximum = dialogDataLEDs.m_ledCount;
+            edCountNew.Value = System.Math.Min(dialogDataLEDs.m_ledCountRegister, dialogDataLEDs.m_ledCount);
             edPollFreqency.Value = dialogDataLEDs.m_ledPollFrequency;
             edOnComError.Value = dialogDataLEDs.m_ledOnComError;
 

@@ -131,6 +131,26 @@ namespace Solnolia.Tests.DeviceManager
     }
 
     [Fact]
+    public void LEDs_a_count_above_64_shows_on_a_device_with_more_LEDs()
+    {
+      const string Leds = @"\Flash\Solnolia\USB\BLKConf.xml";
+      Device.Reset();
+      Device.Write(Leds, Device.Read(Leds).Replace("Count=\"8\"", "Count=\"100\""));
+      XmlDocument config = Device.Config();
+      config.SelectSingleNode("JVDeviceInfo/Features/Feature[@Index='12']/Value").InnerText = "128";
+      Ui.Run(() =>
+      {
+        FormLEDs form = new FormLEDs();
+        form.LoadConfigFromXML(config);
+        form.LoadConfigFromDevice();
+        form.Show();
+        Application.DoEvents();
+        Assert.Equal(100m, Ui.Find<NumericUpDown>(form, "edCountNew").Value);
+        form.Close();
+      });
+    }
+
+    [Fact]
     public void LEDs_a_device_on_the_serial_line_takes_the_Ethernet_interface_of_an_imported_configuration()
     {
       const string Leds = @"\Flash\Solnolia\USB\BLKConf.xml";
