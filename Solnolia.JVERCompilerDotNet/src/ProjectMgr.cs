@@ -893,7 +893,7 @@ namespace Solnolia.JVERCompilerDotNet
         /// <param name="safeName">The sanitized name, possibly empty if not repairable</param>
         private void BuildSafeDefineToken(Object o, out string safeName)
         {
-            if (string.IsNullOrEmpty(o.Name))
+            if (string.IsNullOrWhiteSpace(o.Name))
             {
                 safeName = o.Type + "_" + o.RID.ToString(CultureInfo.InvariantCulture);
                 WarningLogger.Log(1040, o.RID, safeName);

@@ -122,7 +122,7 @@ namespace Solnolia.Tests.Compiler
     }
 
     [Fact]
-    public void Objects_of_the_same_name_declare_one_constant_in_the_stx_interface()
+    public void Objects_of_the_same_name_declare_one_constant_and_a_blank_name_a_generated_one_in_the_stx_interface()
     {
       using (var c = new CompilerFixture(_host, CompilerFixture.Rectangle + CompilerFixture.Rectangle.Replace("3000", "3001")))
       {
@@ -130,6 +130,12 @@ namespace Solnolia.Tests.Compiler
 
         Assert.Single(Regex.Matches(c.Text("STX/VisualInterface.stxp"), @"\bRect\s+= \d+;"));
         Assert.Contains(c.Ide.Lines, line => line.Contains("Warning(1042)"));
+      }
+      using (var c = new CompilerFixture(_host, CompilerFixture.Rectangle.Replace("ObjectName='Rect'", "ObjectName='  '")))
+      {
+        c.Build();
+
+        Assert.Matches(new Regex(@"\w+_3000\s+= 3000;"), c.Text("STX/VisualInterface.stxp"));
       }
     }
 
