@@ -133,6 +133,13 @@ namespace Solnolia.Tests.ProjectMgr
     }
 
     [Fact]
+    public void Trigger_comparer_set_to_no_case_matches_texts_that_differ_in_case_only()
+    {
+      Assert.True(new TriggerComparer(TriggerComparerType.Equals, true).Match(StringValue.Create("Open"), StringValue.Create("OPEN")));
+      Assert.False(new TriggerComparer(TriggerComparerType.Equals, false).Match(StringValue.Create("Open"), StringValue.Create("OPEN")));
+    }
+
+    [Fact]
     public void Tree_written_to_xml_reads_back_with_names_ids_descriptions_and_priorities()
     {
       var file = new AlarmServiceFile();

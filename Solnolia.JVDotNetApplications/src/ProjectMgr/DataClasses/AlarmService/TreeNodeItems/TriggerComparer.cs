@@ -197,7 +197,9 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService.Tree
             var comparer = new ValueComparer();
             if (comparer.CanCompare(first, second))
             {
-                int result = comparer.Compare(first, second);
+                int result = CompareNoCase && first.Value is string && second.Value is string
+                    ? string.Compare((string)first.Value, (string)second.Value, StringComparison.CurrentCultureIgnoreCase)
+                    : comparer.Compare(first, second);
                 switch (Type)
                 {
                     case TriggerComparerType.Equals:
