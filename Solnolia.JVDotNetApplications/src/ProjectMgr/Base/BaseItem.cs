@@ -726,7 +726,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base
         /// </summary>
         public int CompareTo(BaseItem other)
         {
-            if (other == null || other.FilePath == null)
+            if (other == null || (other.FilePath == null && this.FilePath != null))
                 return -1;
 
             if (this.FilePath != null)
@@ -734,7 +734,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base
                 return string.Compare(this.FilePath, other.FilePath, StringComparison.OrdinalIgnoreCase);
             }
 
-            if (this.Name != null)
+            if (other.FilePath == null)
             {
                 return string.Compare(this.Name, other.Name, StringComparison.OrdinalIgnoreCase);
             }
