@@ -202,6 +202,11 @@ namespace Solnolia.Tests.Dialogs
       Assert.Equal(content(LibraryFolder.Library("JetStdLibrary")), content(imported));
 
       Assert.Equal(new[] { "JetStdLibrary" }, Gui.Run(() => tree.tree.Nodes.Cast<TreeNode>().Select(library => library.Text).ToArray()));
+
+      // a deleted library leaves the tree; the demo version's default library is made anew in its place
+      Library deleted = LibraryFolder.Library("JetStdLibrary");
+      Act(() => { select("JetStdLibrary"); tree.DeleteClick(null, EventArgs.Empty); }, "MessageBoxForm", dialog => LibraryFolder.Click(dialog, "Yes"));
+      Host.WaitUntil(() => Gui.Run(() => tree.tree.Nodes.Count == 1 && tree.tree.Nodes[0].Tag != deleted));
       loader.Dispose();
       Gui.Run(Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset);
     }

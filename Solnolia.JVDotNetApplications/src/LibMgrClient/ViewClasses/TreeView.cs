@@ -1524,7 +1524,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
 
             tree.Nodes.RemoveAt (index);
 
-            var libraryNode = CreateTreeNode (library);
+            var libraryNode = this.LibraryManager.Libraries.Contains (library) ? CreateTreeNode (library) : null;
             if (libraryNode == null)
             {
                 return;
