@@ -626,7 +626,7 @@ namespace Solnolia.Tests.WorkspaceView
     }
 
     [Fact]
-    public void A_new_workspace_named_with_its_extension_gets_the_extension_once()
+    public void A_new_workspace_gets_its_extension_once_and_keeps_its_name_without_its_own_folder()
     {
       using (var ws = new WorkspaceFixture())
       {
@@ -634,15 +634,6 @@ namespace Solnolia.Tests.WorkspaceView
         Assert.True(Solnolia.JVWorkspaceView.Dialogs.NewProjectHelper.ValidateSettings("Display1", JVDisplayTemplates.Items.First(), "Cab", ws.Folder,
           false, true, "Plant.jvw", ws.Folder, PlatformType.pfJVER_PC, out project, out workspace));
         Assert.Equal(Path.Combine(ws.Folder, "Plant", "Plant.jvw"), workspace);
-      }
-    }
-
-    [Fact]
-    public void A_new_workspace_without_its_folder_keeps_its_name_in_the_project_folder()
-    {
-      using (var ws = new WorkspaceFixture())
-      {
-        string project, workspace;
         Assert.True(Solnolia.JVWorkspaceView.Dialogs.NewProjectHelper.ValidateSettings("Display1", JVDisplayTemplates.Items.First(), "Cab", ws.Folder,
           false, false, "Plant", ws.Folder, PlatformType.pfJVER_PC, out project, out workspace));
         Assert.Equal(Path.Combine(ws.Folder, "Cab", "Plant.jvw"), workspace);
