@@ -1,8 +1,12 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Solnolia.Common.DataTypes.Properties;
+using Solnolia.Controls;
 using Solnolia.Controls.PropertyPageTree;
+using Solnolia.Controls.ViewClasses;
+using Solnolia.Controls.ViewClasses.JVListControl;
 using Solnolia.Controls.ViewClasses.ShortCutSelection;
 using Xunit;
 
@@ -29,6 +33,11 @@ namespace Solnolia.Tests.Controls
       public override string PropertyPageName { get { return _name; } }
     }
 
+    private class OpenedMenu : ContextMenu
+    {
+      public void Open() { OnPopup(EventArgs.Empty); }
+    }
+
     [Fact]
     public void Property_pages_load_once_show_their_control_when_selected_and_save_parent_first()
     {
@@ -49,6 +58,62 @@ namespace Solnolia.Tests.Controls
         }
       });
       Assert.Equal(new[] { "load General", "load Output", "load Compiler", "save General", "save Output", "save Compiler" }, log);
+    }
+
+    [Fact]
+    public void A_menu_updated_from_its_strip_again_and_again_calls_its_popup_handler_once_a_popup()
+    {
+      int popups = 0;
+      Gui.Run(() =>
+      {
+        var strip = new ContextMenuStrip();
+        strip.Items.Add("Open");
+        var menu = new OpenedMenu();
+        EventHandler popup = (sender, e) => popups++;
+        ContextMenuHelper.UpdateContextMenuFromStrip(menu, strip, null, popup);
+        ContextMenuHelper.UpdateContextMenuFromStrip(menu, strip, null, popup);
+        menu.Open();
+      });
+      Assert.Equal(1, popups);
+    }
+
+    [Fact]
+    public void A_removed_row_after_a_group_row_without_description_takes_only_its_own_controls()
+    {
+      var texts = Gui.Run(() =>
+      {
+        var table = new JVConfigurationTLP(new System.Drawing.Size(300, 200), new[] { new ColumnStyle(SizeType.Percent, 65), new ColumnStyle(SizeType.Percent, 35) });
+        table.StartGroupRow("Common", null);
+        table.AddRow(SupportedRowControls.LabelRow, new Label { Text = "1" }, "First", null);
+        table.AddRow(SupportedRowControls.LabelRow, new Label { Text = "2" }, "Second", null);
+        table.RemoveRow(1);
+        return table.Controls.Cast<Control>().Select(control => control.Text).ToArray();
+      });
+      Assert.Equal(new[] { "Common", "  Second", "2" }, texts);
+    }
+
+    [Fact]
+    public void Return_in_the_editor_of_the_last_row_adds_no_row_unless_auto_insertion_is_allowed()
+    {
+      Func<bool, string[]> edit = allow => Gui.Run(() =>
+      {
+        var editor = new TextBox();
+        var list = new JVListControl { Dock = DockStyle.Fill, AllowAutoInsertNewItems = allow };
+        list.Columns.Add(new ColumnHeader { Text = "Name", Width = 100, Tag = editor });
+        list.Items.Add(new ListViewItem(new[] { "" }));
+        using (var form = new Form { Controls = { list } })
+        {
+          form.Show();
+          list.SetColumnControls();
+          form.ActiveControl = list;
+          Gui.Type(list, Keys.Return);
+          editor.Text = "Speed";
+          Gui.Type(editor, Keys.Return);
+          return list.Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
+        }
+      });
+      Assert.Equal(new[] { "Speed" }, edit(false));
+      Assert.Equal(new[] { "Speed", "" }, edit(true));
     }
 
     [Fact]

@@ -70,18 +70,33 @@ namespace Solnolia.Tests.Workspace
     }
 
     [Fact]
-    public void Removing_the_active_project_makes_the_next_one_active_and_can_delete_its_folder()
+    public void Removing_the_active_project_closes_its_documents_once_makes_the_next_one_active_and_can_delete_its_folder()
     {
       using (var ws = new WorkspaceFixture())
       {
         JVProjectItem first = ws.AddProject("First");
         JVProjectItem second = ws.AddProject("Second");
+        WorkspaceJobTests.AddMask(ws, second, "Kept");
         ws.Model.RemoveProject(first, true);
+        Assert.Equal(new[] { "OnCloseDocument WindowMask1.jvi" }, ws.Sink.Calls.Where(call => call.StartsWith("OnCloseDocument")));
         Assert.False(Directory.Exists(first.ProjectPath));
         Assert.Contains("OnRemoveObjectPool", ws.Sink.Calls);
         Assert.Equal(second.Guid, ws.Model.GetActiveProjectGuid());
         ws.Reload();
         Assert.Equal(new[] { second.Guid }, ws.Model.WorkspaceItem.GetAllProjectGuids());
+      }
+    }
+
+    [Fact]
+    public void A_workspace_that_fails_to_load_leaves_later_project_changes_reported()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        Assert.False(ws.Model.LoadWorkspace(ws.File("Broken.jvw", "<JetView-Project />"), false));
+        ws.Model.ShellOpenProject(project.ItemPath);
+        ws.Model.SetProjectModified(ws.Model.GetActiveProjectGuid(), true);
+        Assert.Equal("OnProjectModifiedChanged True", ws.Sink.Calls.Last());
       }
     }
 
@@ -172,6 +187,24 @@ namespace Solnolia.Tests.Workspace
         ws.Reload();
         Assert.Null(ws.Model.GetProjectFromGuid(project.Guid).VisuFolderItem.CommServiceFile);
         Assert.True(ws.Model.IsProjectModified(project.Guid));
+      }
+    }
+
+    [Fact]
+    public void A_folder_keeps_its_own_comm_service_when_the_project_is_reopened()
+    {
+      using (var ws = new WorkspaceFixture())
+      {
+        JVProjectItem project = ws.AddProject();
+        ws.Model.AddFolder(project.VisuFolderItem, "Sub");
+        JVFileItem folder = project.VisuFolderItem.Items.OfType<JVFileItem>().Single(item => item.ItemType == WorkspaceItemType.Folder);
+        string service = Path.Combine(folder.ItemPath, "Services.jcs");
+        File.WriteAllText(service, "<JetView-Communication-Services Version='1.2' />");
+        ws.Model.AddNewCommunicationService(folder, service);
+        Assert.True(ws.Model.SaveProject(project.Guid, true, false));
+        ws.Reload();
+        folder = ws.Model.GetProjectFromGuid(project.Guid).VisuFolderItem.Items.OfType<JVFileItem>().Single(item => item.ItemType == WorkspaceItemType.Folder);
+        Assert.Equal(service, folder.CommServiceFile.ItemPath);
       }
     }
   }
