@@ -9,6 +9,8 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems
     {
         public ObjectPool ObjectPool { get; set; }
 
+        public bool IgnoreCase { get; set; }
+
         public bool CanCompare(ValueItem first, ValueItem second)
         {
             if (ReferenceEquals(null, first))
@@ -63,7 +65,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.ValueItems
 
             var firstValue = GetValue(first);
             var secondValue = GetValue(second);
-            return Comparer.Default.Compare(firstValue, secondValue);
+            return (IgnoreCase ? (IComparer)CaseInsensitiveComparer.Default : Comparer.Default).Compare(firstValue, secondValue);
         }
 
         #endregion

@@ -194,12 +194,10 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.DataClasses.AlarmService.Tree
 
         public bool Match(ValueItem first, ValueItem second)
         {
-            var comparer = new ValueComparer();
+            var comparer = new ValueComparer { IgnoreCase = CompareNoCase };
             if (comparer.CanCompare(first, second))
             {
-                int result = CompareNoCase && first.Value is string && second.Value is string
-                    ? string.Compare((string)first.Value, (string)second.Value, StringComparison.CurrentCultureIgnoreCase)
-                    : comparer.Compare(first, second);
+                int result = comparer.Compare(first, second);
                 switch (Type)
                 {
                     case TriggerComparerType.Equals:
