@@ -2039,8 +2039,8 @@ namespace Solnolia.JVWorkspace
                     {
                         var overwrite = false;
                         fileInfo.CopyTo(path, overwrite);
-                        fileItem = new JVFileItem(parentItem, path, null, WorkspaceItemType.Unknown);
                     }
+                    fileItem = new JVFileItem(parentItem, path, null, WorkspaceItemType.Unknown);
                 }
                 catch (Exception ex)
                 {

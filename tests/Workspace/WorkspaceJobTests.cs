@@ -173,6 +173,8 @@ namespace Solnolia.Tests.Workspace
         JVFileItem folder = project.VisuFolderItem.Items.OfType<JVFileItem>().Single(item => item.ItemType == WorkspaceItemType.Folder);
         JVFileItem file = ws.Model.AddFile(folder, ws.File("logo.png", "png"), true);
         Assert.True(File.Exists(Path.Combine(project.ProjectPath, "Pictures", "logo.png")));
+        // a file that already lies in the project folder is added in place
+        Assert.NotNull(ws.Model.AddFile(project.VisuFolderItem, ws.File(Path.Combine("Demo", "Notes.txt"), "notes"), true));
         Assert.False(ws.Model.RemoveFolder(folder));
         ws.Model.RemoveFile(file, true);
         Assert.False(File.Exists(file.ItemPath));
