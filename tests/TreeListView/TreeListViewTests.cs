@@ -323,7 +323,7 @@ namespace Solnolia.Tests.TreeListView
     }
 
     [Fact]
-    public void CheckBoxAndIconCellsReadTheirValues()
+    public void CheckBoxIconAndDottedButtonCellsReadAndDrawTheirValues()
     {
       Gui.Run(() =>
       {
@@ -338,8 +338,9 @@ namespace Solnolia.Tests.TreeListView
           g.Clear(Color.Red);
         NodeIcon icon = new NodeIcon { VirtualMode = true };
         icon.ValueNeeded += (s, e) => e.Value = e.Node.Index == 0 ? image : null;
+        NodeTextWithDottedButton dotted = new NodeTextWithDottedButton { DataPropertyName = "Name" };
         Form form;
-        TreeViewAdv tree = ShowTree(model, out form, check, icon);
+        TreeViewAdv tree = ShowTree(model, out form, check, icon, dotted);
         using (form)
         {
           Point box = CellCentre(tree, tree.Root.Children[0], check);
@@ -360,6 +361,13 @@ namespace Solnolia.Tests.TreeListView
             Point iconCell = new Point(cell.X + 5, cell.Y + cell.Height / 2);
             Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(iconCell.X, iconCell.Y).ToArgb());
             Assert.NotEqual(Color.Red.ToArgb(), shot.GetPixel(iconCell.X, iconCell.Y + tree.RowHeight).ToArgb());
+
+            // The button's text, black, lies inside the button at the cell's right end.
+            DrawContext context = tree.CreateContext(null);
+            context.Bounds = Cell(tree, tree.Root.Children[0], dotted);
+            Rectangle button = dotted.GetButtonBounds(tree.Root.Children[0], context);
+            Assert.True(Enumerable.Range(button.X + 2, button.Width - 4)
+              .Any(x => Enumerable.Range(button.Y + 2, button.Height - 4).Any(y => shot.GetPixel(x, y).GetBrightness() < 0.3f)));
           }
         }
       });

@@ -133,7 +133,7 @@ namespace Solnolia.Controls.TreeListView.Tree.NodeControls
                 );
 
             TextRenderer.DrawText(context.Graphics, ButtonText, Parent.Font,
-                new Point(buttonbounds.Left + 1, buttonbounds.Top + NodeTextWithDottedButton.ImageHeigth + 3), Color.Black);
+                buttonbounds, Color.Black, GetTextFormatFlags());
         }
 
         protected void ComputeButtonState(Point pt, Rectangle contextBounds,
