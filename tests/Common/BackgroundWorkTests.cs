@@ -192,12 +192,14 @@ namespace Solnolia.Tests.Common
     }
 
     [Fact]
-    public void A_deleted_and_written_again_file_can_be_watched_again()
+    public void A_file_not_yet_written_or_deleted_and_written_again_is_watched_once_written()
     {
       using (var folder = new TempFolder())
       {
-        var item = new WatchedFile { FilePath = folder.File("again.txt", "a") };
+        var item = new WatchedFile { FilePath = Path.Combine(folder.Path, "again.txt") };
         var events = new FileEvents();
+        Assert.False(FileSystemWatcherHandler.AddFileWatcherToSingleton(item, events));
+        folder.File("again.txt", "a");
         Assert.True(FileSystemWatcherHandler.AddFileWatcherToSingleton(item, events));
         File.Delete(item.FilePath);
         Assert.True(events.Deleted.WaitOne(10000));

@@ -87,7 +87,10 @@ namespace Solnolia.Common.Components.FileUtils.FileWatcher
         public FileSystemWatcherItem(IFilePathItem item, IFileEventHandler fileEventHandler)
             : this()
         {
-            this.AddItem(item, fileEventHandler);
+            if (this.AddItem(item, fileEventHandler) == false)
+            {
+                throw new ArgumentException("Cannot watch file: " + (item == null ? null : item.FilePath));
+            }
         }
 
         public void Dispose()
