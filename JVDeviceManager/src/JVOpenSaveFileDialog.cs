@@ -466,71 +466,81 @@ namespace JVDeviceManager
 
                 this.lvFiles.Visible = false;
 
-                this.lvFiles.Items.Clear();
+                try
+                {
+                    this.lvFiles.Items.Clear();
 
-                int imgCount = this.lvFiles.ResetImageList();
+                    int imgCount = this.lvFiles.ResetImageList();
                 
-                FileAttributes ignoreAttributes = FileAttributes.Directory | FileAttributes.Temporary;
+                    FileAttributes ignoreAttributes = FileAttributes.Directory | FileAttributes.Temporary;
 
-                if (!Directory.Exists(Common.DevicePath.Map(directory)))
-                {
-                    directory = @"\";
-                }
-
-                string[] directories;
-                directories = Directory.GetDirectories(Common.DevicePath.Map(directory));
-                foreach (string dir in directories)
-                {
-                    string[] subDirs = dir.Split(new char[] { '\\', '/' });
-                    ListViewItem item = new ListViewItem(subDirs[subDirs.Length - 1]);
-                    FileInfo dirInfo = new FileInfo(dir);
-                    if ((dirInfo.Attributes & ignoreAttributes) == ignoreAttributes)
+                    if (!Directory.Exists(Common.DevicePath.Map(directory)))
                     {
-                        item.ImageIndex = FileListView.ICO_STORAGE;
+                        directory = @"\";
                     }
-                    else
-                    {
-                        item.ImageIndex = FileListView.ICO_DIR;
-                    }
-                    item.SubItems.Add("Directory");
-                    this.lvFiles.Items.Add(item);
-                }
 
-                {
-                    string filter = "*";
-                    if (m_FilterCollection != null)
+                    string[] directories;
+                    directories = Directory.GetDirectories(Common.DevicePath.Map(directory));
+                    foreach (string dir in directories)
                     {
-                        filter = cbFileType.SelectedValue.ToString();
-                    }
-                    string[] files;
-                    files = Directory.GetFiles(Common.DevicePath.Map(directory), filter);
-                    foreach (string s in files)
-                    {
-                        string[] dirs = s.Split(new char[] { '\\', '/' });
-                        ListViewItem item = new ListViewItem(dirs[dirs.Length - 1]);
-
-                        SHFILEINFO shfi = new SHFILEINFO();
-                        try
+                        string[] subDirs = dir.Split(new char[] { '\\', '/' });
+                        ListViewItem item = new ListViewItem(subDirs[subDirs.Length - 1]);
+                        FileInfo dirInfo = new FileInfo(dir);
+                        if ((dirInfo.Attributes & ignoreAttributes) == ignoreAttributes)
                         {
-                            SHGetFileInfo(s, 0, ref shfi, (uint)Marshal.SizeOf(shfi), SHGFI_ICON | SHGFI_SMALLICON);
+                            item.ImageIndex = FileListView.ICO_STORAGE;
                         }
-                        catch (Exception)
+                        else
                         {
+                            item.ImageIndex = FileListView.ICO_DIR;
                         }
-                        // without a shell icon the file keeps the list's own file icon
-                        item.ImageIndex = FileListView.ICO_FILE;
-                        if (shfi.hIcon != IntPtr.Zero)
-                        {
-                            Icon ico = Icon.FromHandle(shfi.hIcon);
-                            this.lvFiles.SmallImageList.Images.Add(ico);
-                            item.ImageIndex = imgCount++;
-                        }
-                        item.SubItems.Add("File");
+                        item.SubItems.Add("Directory");
                         this.lvFiles.Items.Add(item);
                     }
+
+                    {
+                        string filter = "*";
+                        if (m_FilterCollection != null)
+                        {
+                            filter = cbFileType.SelectedValue.ToString();
+                        }
+                        string[] files;
+                        files = Directory.GetFiles(Common.DevicePath.Map(directory), filter);
+                        foreach (string s in files)
+                        {
+                            string[] dirs = s.Split(new char[] { '\\', '/' });
+                            ListViewItem item = new ListViewItem(dirs[dirs.Length - 1]);
+
+                            SHFILEINFO shfi = new SHFILEINFO();
+                            try
+                            {
+                                SHGetFileInfo(s, 0, ref shfi, (uint)Marshal.SizeOf(shfi), SHGFI_ICON | SHGFI_SMALLICON);
+                            }
+                            catch (Exception)
+                            {
+                            }
+                            // without a shell icon the file keeps the list's own file icon
+                            item.ImageIndex = FileListView.ICO_FILE;
+                            if (shfi.hIcon != IntPtr.Zero)
+                            {
+                                Icon ico = Icon.FromHandle(shfi.hIcon);
+                                this.lvFiles.SmallImageList.Images.Add(ico);
+                                item.ImageIndex = imgCount++;
+                            }
+                            item.SubItems.Add("File");
+                            this.lvFiles.Items.Add(item);
+                        }
                 
+                        this.lvFiles.Visible = true;
+                        Cursor.Current = Cursors.Default;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // a folder that cannot be listed shows what was listed so far, and why it stopped
                     this.lvFiles.Visible = true;
                     Cursor.Current = Cursors.Default;
+                    JVMessageBox.Show(ex.Message);
                 }
             }
         }

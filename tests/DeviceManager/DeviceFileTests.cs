@@ -76,6 +76,26 @@ namespace Solnolia.Tests.DeviceManager
     }
 
     [Fact]
+    public void File_dialog_tells_why_a_folder_cannot_be_listed_and_shows_its_list_again()
+    {
+      Device.Reset();
+      Ui.Run(() =>
+      {
+        using (var boxes = new Answer<JVMessageBoxForm>(box => box.DialogResult = DialogResult.OK))
+        {
+          // a file type without a pattern: listing the folder's files fails
+          JVOpenFileDialog dialog = new JVOpenFileDialog { Filter = "Projects|" };
+          dialog.Show();
+          Application.DoEvents();
+          dialog.InitialDirectory = @"\Flash";
+          Assert.Equal(2, boxes.Texts.Count);
+          Assert.True(Ui.Find<ListView>(dialog, "lvFiles").Visible);
+          Assert.Same(Cursors.Default, Cursor.Current);
+        }
+      });
+    }
+
+    [Fact]
     public void Startup_keeps_the_marker_lines_of_the_start_file_so_the_external_application_is_read_back()
     {
       Device.Reset();
