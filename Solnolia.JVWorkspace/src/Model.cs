@@ -919,6 +919,7 @@ namespace Solnolia.JVWorkspace
             }
 
             bool result = false;
+            JVFileItem oldStartPage = maskItem.Project.StartPage;
             try
             {
                 maskItem.Project.StartPage = maskItem;
@@ -936,6 +937,7 @@ namespace Solnolia.JVWorkspace
             }
             else
             {
+                maskItem.Project.StartPage = oldStartPage;
                 this.traceSource.TraceEvent(TraceEventType.Error, 0, "Cannot set active mask. Internal error.");
                 return false;
             }

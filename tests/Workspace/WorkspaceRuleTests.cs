@@ -109,6 +109,9 @@ namespace Solnolia.Tests.Workspace
         JVFileItem workingSet = project.GetAllMasks().Single(mask => mask.MaskType == MaskType.WorkingSet);
         JVFileItem dataMask = project.GetAllMasks().Single(mask => mask.MaskType == MaskType.DataMask);
         Assert.False(ws.Model.SetActiveMask(workingSet));
+        ws.Sink.ActiveMaskRefused = true;
+        Assert.False(ws.Model.SetActiveMask(dataMask));
+        ws.Sink.ActiveMaskRefused = false;
         Assert.Equal(Guid.Empty, ws.Model.GetStartPage(project.Guid));
         Assert.True(ws.Model.SetActiveMask(dataMask));
         Assert.True(dataMask.IsActive);

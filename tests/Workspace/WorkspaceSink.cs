@@ -10,7 +10,7 @@ namespace Solnolia.Tests.Workspace
   /// <summary>
   /// The IDE's side of the model for the tests: records each call, names new masks and writes the
   /// mask files the IDE would write (marking the project modified); every request succeeds unless a
-  /// test makes the pool save fail.
+  /// test makes the pool save fail or the active mask change refused.
   /// </summary>
   public class WorkspaceSink : IJVWorkspaceModelSinkCOM
   {
@@ -18,6 +18,9 @@ namespace Solnolia.Tests.Workspace
 
     /// <summary>Makes the IDE fail to save the object pool and masks.</summary>
     public bool PoolSaveFails;
+
+    /// <summary>Makes the IDE refuse a change of the active mask.</summary>
+    public bool ActiveMaskRefused;
 
     /// <summary>The IDE's answer for the languages of a project's resource file.</summary>
     public string ResourceLanguages = string.Empty;
@@ -56,7 +59,7 @@ namespace Solnolia.Tests.Workspace
     }
     public void OnCreateNewDocument(Guid guidProject, string documentFile) { Record("OnCreateNewDocument " + Path.GetFileName(documentFile)); }
     public bool OnSaveObjectPoolAndMasks(Guid guidProject, bool silent) { if (PoolSaveFails) throw new COMException("Save failed"); return Record("OnSaveObjectPoolAndMasks"); }
-    public bool OnActiveMaskChanged(Guid guidProject, Guid guidActiveMask) { return Record("OnActiveMaskChanged " + guidActiveMask); }
+    public bool OnActiveMaskChanged(Guid guidProject, Guid guidActiveMask) { return Record("OnActiveMaskChanged " + guidActiveMask) && !ActiveMaskRefused; }
     public void OnActiveProjectChanged(Guid guidActiveProject) { Record("OnActiveProjectChanged " + guidActiveProject); }
     public void OnCompile(Guid guidProject, bool rebuild) { Record("OnCompile"); }
     public void OnDeploy(Guid guidProject) { Record("OnDeploy"); }
