@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.JetViewSystem.Display;
@@ -292,6 +293,13 @@ namespace Solnolia.Tests.ProjectMgr
 
         Assert.True(ProgramHost.WaitUntil(() => (jdeView = Gui.Run(() => Gui.Find<JdeItemView>(view))) != null));
         TreeViewAdv tree = jdeView.JDEItemTreeView;
+        // a search typed while the file has no items is run again once it has them
+        TestFiles.Write(ws.Project.TagDbFileList[0].FilePath, TestFiles.Jde("Speed").Replace("STXItems", "Empty"));
+        Assert.True(ProgramHost.WaitUntil(() => ws.Project.FindTagDbItemFromPath("Machine.Speed") == null));
+        Gui.Run(() => view.richTextBoxSearchText.Text = "e");
+        Thread.Sleep(1600); // the file checker takes no change of the file it reloaded in the last 1.5 s
+        TestFiles.Write(ws.Project.TagDbFileList[0].FilePath, TestFiles.Jde("Speed"));
+        Assert.True(ProgramHost.WaitUntil(() => ws.Project.FindTagDbItemFromPath("Machine.Speed") != null));
         Gui.Run(() =>
         {
           Assert.Equal("Demo", Gui.Find<JVTagDBProjectTabPage>(view).Text);

@@ -627,14 +627,13 @@ namespace Solnolia.JVDotNetApplications.JetTagDB.ViewClasses
 			// If the project has changed, reinitialize the search
 			if (!file.Equals(_lastUsedJdeFileForSearching))
 			{
-				_lastUsedJdeFileForSearching = file;
-
-				// Indicate, that we are searching in another file now
 				if (file.CanUseJDEItems())
 				{
 					var root = file.ScopeRoot;
 					if (root != null)
 					{
+						// Indicate, that we are searching in another file now
+						_lastUsedJdeFileForSearching = file;
 						_textSearcher.StartCollectingData(root, -1);
 					}
 				}
