@@ -123,6 +123,15 @@ namespace Solnolia.Tests.ProjectMgr
         TestFiles.Write(tags.FilePath, TestFiles.Jde("Velocity"));
         Assert.True(ProgramHost.WaitUntil(() => project.FindTagDbItemFromPath("Machine.Velocity") != null));
         Assert.Null(project.FindTagDbItemFromPath("Machine.Speed"));
+
+        // a hardware file changed into one that can't be read is reported invalid on its reload, not loaded
+        string state = null;
+        project.HardwareList.AfterItemLoaded += item => state = "loaded";
+        project.HardwareList.AfterItemInvalid += item => state = "invalid";
+        File.WriteAllText(project.HardwareList.FilePath, "<Hardware");
+        project.HardwareList.Reload();
+        Assert.True(ProgramHost.WaitUntil(() => state != null));
+        Assert.Equal("invalid", state);
       }
     }
 

@@ -149,7 +149,7 @@ namespace Solnolia.JVDotNetApplications.ProjectMgr.Base.Loader
                         if (success && Reload)
                             SerializableFile.AfterReadingFile(ReadingFileState.Reloaded);
                         else
-                            SerializableFile.AfterReadingFile(ReadingFileState.Success);
+                            SerializableFile.AfterReadingFile(success ? ReadingFileState.Success : ReadingFileState.Failed);
                         OnLoadingDone(success);
                     }
                     catch (Exception ex)
