@@ -207,6 +207,14 @@ namespace Solnolia.Tests.Dialogs
       Library deleted = LibraryFolder.Library("JetStdLibrary");
       Act(() => { select("JetStdLibrary"); tree.DeleteClick(null, EventArgs.Empty); }, "MessageBoxForm", dialog => LibraryFolder.Click(dialog, "Yes"));
       Host.WaitUntil(() => Gui.Run(() => tree.tree.Nodes.Count == 1 && tree.tree.Nodes[0].Tag != deleted));
+      // Enter as the dropped-down tree gets it where no accept button takes it first, with no node selected: the tree closes
+      Assert.False(Gui.Run(() =>
+      {
+        tree.ParentForm.Show();
+        tree.tree.SelectedNode = null;
+        typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree.tree, new object[] { new KeyEventArgs(Keys.Enter) });
+        return tree.ParentForm.Visible;
+      }));
       loader.Dispose();
       Gui.Run(Solnolia.JVDotNetApplications.Properties.Settings.Default.Reset);
     }

@@ -483,7 +483,7 @@ namespace Solnolia.JVDotNetApplications.LibMgrClient.ViewClasses
             {
                 case Keys.Enter:
                     OnComponentSelected (tree.SelectedNode);
-                    LibraryManager.CreateImageViewSelection (tree.SelectedNode.Tag as Composite);
+                    LibraryManager.CreateImageViewSelection (tree.SelectedNode?.Tag as Composite);
                     this.HideTreeView ();
                     break;
                 case Keys.Tab:
