@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Solnolia.Common.DataTypes.JetViewSystem;
 using Solnolia.Common.JetViewSystem.Display;
@@ -122,6 +123,15 @@ namespace Solnolia.Tests.ProjectMgr
         TestFiles.Write(tags.FilePath, TestFiles.Jde("Velocity"));
         Assert.True(ProgramHost.WaitUntil(() => project.FindTagDbItemFromPath("Machine.Velocity") != null));
         Assert.Null(project.FindTagDbItemFromPath("Machine.Speed"));
+
+        // a hardware file changed into one that can't be read is reported invalid on its reload, not loaded
+        string state = null;
+        project.HardwareList.AfterItemLoaded += item => state = "loaded";
+        project.HardwareList.AfterItemInvalid += item => state = "invalid";
+        File.WriteAllText(project.HardwareList.FilePath, "<Hardware");
+        project.HardwareList.Reload();
+        Assert.True(ProgramHost.WaitUntil(() => state != null));
+        Assert.Equal("invalid", state);
       }
     }
 
@@ -292,6 +302,13 @@ namespace Solnolia.Tests.ProjectMgr
 
         Assert.True(ProgramHost.WaitUntil(() => (jdeView = Gui.Run(() => Gui.Find<JdeItemView>(view))) != null));
         TreeViewAdv tree = jdeView.JDEItemTreeView;
+        // a search typed while the file has no items is run again once it has them
+        TestFiles.Write(ws.Project.TagDbFileList[0].FilePath, TestFiles.Jde("Speed").Replace("STXItems", "Empty"));
+        Assert.True(ProgramHost.WaitUntil(() => ws.Project.FindTagDbItemFromPath("Machine.Speed") == null));
+        Gui.Run(() => view.richTextBoxSearchText.Text = "e");
+        Thread.Sleep(1600); // the file checker takes no change of the file it reloaded in the last 1.5 s
+        TestFiles.Write(ws.Project.TagDbFileList[0].FilePath, TestFiles.Jde("Speed"));
+        Assert.True(ProgramHost.WaitUntil(() => ws.Project.FindTagDbItemFromPath("Machine.Speed") != null));
         Gui.Run(() =>
         {
           Assert.Equal("Demo", Gui.Find<JVTagDBProjectTabPage>(view).Text);
