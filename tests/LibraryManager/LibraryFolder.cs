@@ -13,15 +13,18 @@ using Xunit;
 namespace Solnolia.Tests.LibraryManager
 {
   using Solnolia.JetUtilityServer.LibraryManager;
+  using Solnolia.JetUtilityServer.LibraryManager.Classes;
   using Solnolia.JetUtilityServer.LibraryManager.DataClasses;
   using LibraryManager = Solnolia.JetUtilityServer.LibraryManager.LibraryManager;
 
   /// <summary>
   /// The one library manager of the test run, started on a temp library folder that the
   /// manager's config file (beside its assembly) names as the user library folder; the config
-  /// file is restored once the manager has read it. The folder holds a version 1.0 and two
-  /// version 2.0 libraries when Initialize runs. The dialogs keep their bounds in a dialog
-  /// settings file under a temp config home, which is given up again at the end.
+  /// file is restored once the manager has read it. Test runs of the same build take turns at the
+  /// file under a lock, as one would else start on another's folder; each writes through its own
+  /// working folder, as the manager's one in the temp folder is shared by them. The folder holds
+  /// a version 1.0 and two version 2.0 libraries when Initialize runs. The dialogs keep their
+  /// bounds in a dialog settings file under a temp config home, which is given up again at the end.
   /// </summary>
   public sealed class LibraryFolder : IDisposable
   {
@@ -35,6 +38,8 @@ namespace Solnolia.Tests.LibraryManager
       System.IO.File.WriteAllText(File("Motors"), LibraryXml.Version2("Motors", "Drives", "Servo"));
       System.IO.File.WriteAllText(File("Gears"), LibraryXml.Version2("Gears", "Spur", "Pinion"));
       string config = typeof(LibraryManager).Assembly.Location + ".config";
+      var turn = new FileStream(config + ".lock", FileMode.OpenOrCreate);
+      Outside(() => turn.Lock(0, 1));
       string oldConfig = System.IO.File.Exists(config) ? System.IO.File.ReadAllText(config) : null;
       System.IO.File.WriteAllText(config, "<configuration><appSettings>"
         + "<add key=\"UserLibraryPath\" value=\"" + Path + "\"/><add key=\"BackupLibraries\" value=\"false\"/>"
@@ -47,7 +52,10 @@ namespace Solnolia.Tests.LibraryManager
       {
         if (oldConfig == null) System.IO.File.Delete(config);
         else System.IO.File.WriteAllText(config, oldConfig);
+        turn.Dispose();
       }
+      typeof(LibraryFileInfo).GetProperty("WorkingFolder", BindingFlags.NonPublic | BindingFlags.Static)
+        .SetValue(null, System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Path, "work")).FullName);
     }
 
     private readonly string _configHome;
